@@ -1,0 +1,63 @@
+using tellatro.e_Sklepy.PrestaShop.Model;
+using tellatro.e_Sklepy.PrestaShop.Model.AuxEntities;
+using System.IO;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace tellatro.e_Sklepy.Helpers
+{
+    /// <summary>
+    /// X M L   H E L P E R
+    /// </summary>
+    public static class XmlHelper
+    {
+        public static string SerializeToXml<T>(this T input)
+        {
+            XmlSerializer serializer = new XmlSerializer(typeof(T));
+
+            string XmlStr = string.Empty;
+            using (var sw = new tellatro.e_Sklepy.XmlHelper.Utf8StringWriter())
+            {
+                using (var writer = XmlWriter.Create(sw))
+                {
+                    serializer.Serialize(writer, input);
+                    XmlStr = sw.ToString(); // Your XML
+                }
+            }
+
+            return XmlStr;
+        }
+
+        /// <summary>
+        /// Used for PrestaShop payloads, where the listed types are written without xmlns
+        /// attributes.
+        /// </summary>
+        public static string SerializeToStringWithoutNamespaces<T>(this T input)
+        {
+            using (var sw = new tellatro.e_Sklepy.XmlHelper.Utf8StringWriter())
+            {
+                using (var writer = XmlWriter.Create(sw))
+                {
+                    var attrs = new XmlAttributes();
+                    var overrides = new XmlAttributeOverrides();
+                    attrs.Xmlns = false;
+                    attrs.XmlType = new XmlTypeAttribute() { Namespace = "" };
+                    overrides.Add(typeof(order), attrs);
+                    overrides.Add(typeof(order_row), attrs);
+                    overrides.Add(typeof(AssociationsOrder), attrs);
+                    overrides.Add(typeof(product), attrs);
+                    XmlSerializer serializer = new XmlSerializer(typeof(T), overrides);
+                    XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
+                    ns.Add("", ""); // Default namespaces
+                    serializer.Serialize(writer, input, ns);
+                    var temp = sw.ToString();
+
+                    // Removes the leftover default namespace on the model types the overrides do
+                    // not cover.
+                    temp = temp.Replace(@"xmlns=""tellatro.e_Sklepy/PrestaShop/Model""", "");
+                    return temp;
+                }
+            }
+        }
+    }
+}

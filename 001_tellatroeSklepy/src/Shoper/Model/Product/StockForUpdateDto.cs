@@ -1,0 +1,11 @@
+namespace tellatro.e_Sklepy.Shoper.Model.Product
+{
+    /// <summary>
+    /// Update body carrying only the quantity.
+    /// </summary>
+    public class StockForUpdateDto
+    {
+        public decimal stock { get; set; }
+    }
+
+}

@@ -1,0 +1,138 @@
+namespace Tellatro.ImportyKsiegowe.ImportItems
+{
+    using Soneta.Business;
+    using Soneta.Core;
+    using Soneta.Ksiega;
+    using Soneta.Types;
+    using Soneta.Zadania;
+    using Soneta.Zadania.Budzetowanie;
+    using System;
+
+    /// <summary>
+    /// One analytic allocation line. It goes to the document's description, or to the source
+    /// description when OpisZrodla is non-zero.
+    /// </summary>
+    public class Analityka : ImportItem
+    {
+        public string Symbol { get; set; }
+
+        public decimal Kwota { get; set; }
+        public string KwotaSymbol { get; set; }
+
+        public string Nazwa { get; set; }
+        public string Kod { get; set; }
+        public string Wymiar { get; set; }
+
+        public string Budzet { get; set; }
+        public string PozycjaBudzetu { get; set; }
+        public int OpisZrodla { get; set; }
+
+        public decimal KwotaDodatkowa { get; set; }
+        public string KwotaDodatkowaSymbol { get; set; }
+
+        public Analityka()
+            : base(ImportItemType.Analityka)
+        {
+        }
+
+        public override bool ForceSave
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        public override bool Acceptable
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        public override Row Import(ImportContext context)
+        {
+            // ImportRow receives null when the line was skipped as zero.
+            var analitic = this.ImportImplementation(context);
+            this.ImportRow(context, analitic);
+            return analitic;
+        }
+
+        private ElemOpisuAnalitycznego ImportImplementation(ImportContext context)
+        {
+            var businessContext = context.BusinessContext;
+            var ewid = businessContext.Ewidencja;
+            if (ewid == null)
+            {
+                throw new ArgumentOutOfRangeException("context", "Kontekst importu nie posiada ewidencji");
+            }
+
+            var zrodlo = businessContext.ZrodloOpisu;
+            // A source description is required only when OpisZrodla is non-zero.
+            if (zrodlo == null && this.OpisZrodla != 0)
+            {
+                throw new ArgumentOutOfRangeException("context", "Kontekst importu nie posiada źródła opisu");
+            }
+
+            // With CancelZeroPOZ set, a line whose two amounts are both zero is skipped and no row
+            // is created.
+            if (this.Kwota == 0 && this.KwotaDodatkowa == 0 && context.Settings.CancelZeroPOZ)
+            {
+                return null;
+            }
+
+            // Only an exact empty string is rejected here. A null Symbol is not caught by this
+            // check.
+            if (this.Symbol == "")
+            {
+                throw new Exception(string.Format("Brak symbolu analityki o nazwie {0} (dokument {1} z dnia {2}, źródło {3})", Nazwa, ewid.NumerDokumentu, ewid.DataDokumentu, zrodlo));
+            }
+
+            ElemOpisuAnalitycznego row2;
+            if (this.OpisZrodla == 0)
+            {
+                row2 = new ElementOpisuEwidencji(ewid);
+            }
+            else
+            {
+                row2 = new ElementOpisuZrodla(zrodlo);
+            }
+
+            var analitics = KsiegaModule.GetInstance(context).OpisAnalityczny;
+            analitics.AddRow(row2);
+
+            // An empty dimension defaults to "Przychody".
+            row2.Wymiar = string.IsNullOrEmpty(this.Wymiar) ? "Przychody" : this.Wymiar;
+            row2.Symbol = this.Symbol;
+            row2.Kwota = string.IsNullOrWhiteSpace(this.KwotaSymbol) ? (Currency)this.Kwota : new Currency(this.Kwota, this.KwotaSymbol);
+            
+            // With a currency symbol, the extra amount is set even when it is zero. Without one,
+            // only a non-zero amount is set.
+            if (!string.IsNullOrWhiteSpace(this.KwotaDodatkowaSymbol))
+            {
+                row2.KwotaDodatkowa = new Currency(this.KwotaDodatkowa, this.KwotaDodatkowaSymbol);
+            }
+            else if (this.KwotaDodatkowa != 0)
+            {
+                row2.KwotaDodatkowa = this.KwotaDodatkowa;
+            }
+
+            // The name is checked against the 80-character limit of the description field.
+            row2.Opis = this.SprawdzDlugoscPolaTekstowego(this.Nazwa, 80, "opis analityki");
+            // The budget position is linked only when both symbols are given and the budget is
+            // found. An unknown budget leaves the field unset without error.
+            if (!string.IsNullOrEmpty(this.Budzet) && !string.IsNullOrEmpty(this.PozycjaBudzetu))
+            {
+                var mo = ZadaniaModule.GetInstance(row2);
+                var projekt = mo.BudzetyProjektu.wgSymbol[this.Budzet];
+                if (projekt != null)
+                {
+                    row2.PozycjaBudzProj = (IPozycjaBudzProjRow)mo.PozycjeBudzProj.wgSymbol[this.PozycjaBudzetu, projekt].GetNext();
+                }
+            }
+
+            return row2;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+namespace Tellatro.ImportyKsiegowe.TellatroTxt
+{
+    using Soneta.Business;
+    using Soneta.Business.ImpExp;
+
+    /// <summary>
+    /// Import filter offering the text format in the generic import dialog.
+    /// </summary>
+    public sealed class TellatroTxtImportFilter : ImportFilter
+    {
+        public override object CreateReader10()
+        {
+            QueryContextInformation info = QueryContextInformation.Create<NamedStream>(this.Import);
+            info.Caption = "tellatro txt";
+            return info;
+        }
+
+        /// <summary>
+        /// No Context is passed, only the Login, so the importer works from the login alone; the
+        /// result becomes a message box.
+        /// </summary>
+        private object Import(NamedStream namedStream)
+        {
+            var importer = new TellatroTxtFileImporter(new ImportParams(this.Login, (Context)null, (ImportSettings.Settings)null));
+            var result = importer.Import(namedStream);
+
+            new Log("Import księgowy", true);
+            return ImportMessage.GetMessageBoxInformation(result);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Xml.Serialization;
+
+namespace tellatro.Integrator
+{
+    [XmlType]
+    public class Metadata
+    {
+        public string Identyfikator { get; set; }
+    }
+}
