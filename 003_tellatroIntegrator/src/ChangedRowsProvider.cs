@@ -51,7 +51,7 @@ namespace tellatro.Integrator
                 }
 
                 RowCondition conditionGuid = new FieldCondition.In("Guid", arrayList.ToArray());
-                conditionGuid &= RowCondition.Compile(pars.Condition);
+                conditionGuid &= string.IsNullOrEmpty(pars.Condition) ? RowCondition.Empty : RowCondition.Compile(pars.Condition);
                 var viewSource = session.Tables[pars.TableName, true].PrimaryKey.CreateView();
                 viewSource.Condition = conditionGuid;
                 

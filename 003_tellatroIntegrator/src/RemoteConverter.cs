@@ -26,7 +26,7 @@ namespace tellatro.Integrator
         public object ConvertGet(Session session, IList rows, bool shouldCheckRestrictions)
         {
             DefXmlNagIntegrator defXml = CoreModule.GetInstance(session).DefsXmlNag
-                                                .WgSelektor[SelektorDefXml.Integratora].Cast<DefXmlNagIntegrator>()
+                                                .WgSelektor[SelektorDefXml.Integracja].Cast<DefXmlNagIntegrator>()
                                                 .FirstOrDefault(
                                                     n =>
                                                     n.Nazwa == this._pars.SchemaName &&
@@ -45,7 +45,7 @@ namespace tellatro.Integrator
             }
 
             var newRowsList = new List<string>();
-            var propertyCalculator = defXml.GetPropertyCalculator(defXml.DefXmlElemRoot, null);
+            var propertyCalculator = defXml.GetPropertyCalculator(defXml.DefXmlElemRoot);
             foreach (var row in rows)
             {
                 if (pars != null)

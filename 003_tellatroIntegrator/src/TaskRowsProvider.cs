@@ -74,7 +74,7 @@ namespace tellatro.Integrator
                     last = tmpRows[tmpRows.Length - 1] as ZadanieZewnSynch;
 
                     var view2 = session.Tables[pars.TableName, true].PrimaryKey.CreateView();
-                    view2.Condition = RowCondition.Compile(pars.Condition) & guidId.Keys
+                    view2.Condition = (string.IsNullOrEmpty(pars.Condition) ? RowCondition.Empty : RowCondition.Compile(pars.Condition)) & guidId.Keys
                         .Aggregate(RowCondition.Empty, (x, y) => x | new FieldCondition.Equal("Guid", y));
                     list.AddRange(view2.OrderBy(x => guidId[x.GetGuidedRoot().Guid]));
                 }

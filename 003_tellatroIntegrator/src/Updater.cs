@@ -149,8 +149,8 @@ namespace tellatro.Integrator
                                 }
 
                                 encoding = Encoding.GetEncoding(schemaResultDefinition.KodowanieZnakow);
-                                var calc = schemaDefinition.GetPropertyCalculator(
-                                    schemaDefinition.DefXmlElemRoot);
+                                var calc = schemaResultDefinition.GetPropertyCalculator(
+                                    schemaResultDefinition.DefXmlElemRoot);
                                 if (!string.IsNullOrEmpty(pars.SchemaParam))
                                 {
                                     calc?.AddToDict("EXTERNAL_PARAM_Integrator", pars.SchemaParam);

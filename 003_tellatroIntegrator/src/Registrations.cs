@@ -1,0 +1,3 @@
+using Soneta.Business;
+
+[assembly: Service(typeof(tellatro.Integrator.IIntegrator), typeof(tellatro.Integrator.Integrator), Published = true)]

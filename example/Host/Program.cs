@@ -1,0 +1,97 @@
+// The host's part: a small console host that loads the add-ons as the ERP does. It fills the
+// stand-in database from a data file, then runs a service of an add-on named on the command line
+// and prints what it returns and the rows that changed.
+//   Host <data.xml> service <service type> <method> [Name=Value ...]
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using Soneta.Business;
+using Soneta.Business.Db;
+
+namespace Host
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            var session = new Login().CreateSession(false, false);
+            Load(session, args[0]);
+            session.Save();
+            int mark = BusinessModule.GetInstance(session).ChangeInfos.Select(c => c.ID).DefaultIfEmpty().Max();
+            var addIns = Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "tellatro*.dll")
+                .Select(Assembly.LoadFrom).ToList();
+            try
+            {
+                object result;
+                switch (args[1])
+                {
+                    case "service":
+                        result = RunService(session, addIns, args[2], args[3], args.Skip(4).ToArray());
+                        break;
+                    default:
+                        throw new ArgumentException("Unknown command " + args[1]);
+                }
+                Console.WriteLine(result);
+            }
+            catch (Exception e)
+            {
+                while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+                Console.WriteLine("Error: " + e.Message);
+                return 1;
+            }
+            finally
+            {
+                foreach (var change in BusinessModule.GetInstance(session).ChangeInfos.Cast<ChangeInfo>().Where(c => c.ID > mark))
+                    Console.WriteLine($"changed: {change.SourceTable} {change.SourceGuid}");
+            }
+            return 0;
+        }
+
+        /// <summary>Makes the registered implementation of the service with the session, as the host
+        /// does, and calls the method with one parameter object filled from Name=Value pairs.</summary>
+        private static object RunService(Session session, System.Collections.Generic.List<Assembly> addIns, string serviceName, string methodName, string[] values)
+        {
+            var registration = addIns.SelectMany(a => a.GetCustomAttributes<ServiceAttribute>())
+                .First(s => s.ServiceType.FullName == serviceName);
+            var service = Activator.CreateInstance(registration.Implementation, session);
+            var method = registration.ServiceType.GetMethod(methodName);
+            var parameter = Activator.CreateInstance(method.GetParameters()[0].ParameterType);
+            foreach (var pair in values.Select(v => v.Split(new[] { '=' }, 2)))
+            {
+                var property = parameter.GetType().GetProperty(pair[0]);
+                property.SetValue(parameter, Convert.ChangeType(pair[1], property.PropertyType, CultureInfo.InvariantCulture));
+            }
+            return method.Invoke(service, new[] { parameter });
+        }
+
+        /// <summary>Reads the data file: one element per row, named after its type, with attributes for
+        /// its properties (a row property takes the referenced row's ID; Config.X sets a setting).</summary>
+        private static void Load(Session session, string path)
+        {
+            var rowTypes = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
+                .Where(t => typeof(Row).IsAssignableFrom(t) && !t.IsAbstract).ToList();
+            foreach (var element in XDocument.Load(path).Root.Elements())
+            {
+                var row = (Row)Activator.CreateInstance(rowTypes.First(t => t.Name == element.Name.LocalName));
+                foreach (var attribute in element.Attributes())
+                {
+                    object target = row;
+                    var names = attribute.Name.LocalName.Split('.');
+                    foreach (var name in names.Take(names.Length - 1)) target = target.GetType().GetProperty(name).GetValue(target);
+                    var property = target.GetType().GetProperty(names.Last());
+                    var type = property.PropertyType;
+                    object value = typeof(Row).IsAssignableFrom(type)
+                        ? session.Tables[Database.TableNameOf(type)][int.Parse(attribute.Value)]
+                        : type.IsEnum ? Enum.Parse(type, attribute.Value)
+                        : type == typeof(Guid) ? Guid.Parse(attribute.Value)
+                        : Convert.ChangeType(attribute.Value, type, CultureInfo.InvariantCulture);
+                    property.SetValue(target, value);
+                }
+                session.AddRow(row);
+            }
+        }
+    }
+}

@@ -1,0 +1,353 @@
+// Stand-in for the host ERP (Soneta.Business): an in-memory database per Login, sessions that
+// see the same rows, rows, tables, keys and views. Only what the add-ons call.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using Soneta.Business.Db;
+using Soneta.Core;
+
+namespace Soneta.Business
+{
+    public interface ISessionable : IDisposable
+    {
+        Session Session { get; }
+    }
+
+    public interface ITransaction : IDisposable
+    {
+        void Commit();
+        void CommitUI();
+    }
+
+    public enum RowState { Detached, New, Modified, Unchanged, Deleted }
+
+    public class Operator
+    {
+        public string Name { get; set; }
+        public override string ToString() => Name;
+    }
+
+    /// <summary>The in-memory database: rows by table name, ids per table, settings.</summary>
+    public class Database
+    {
+        /// <summary>Table name, its row type and its table class.</summary>
+        public static readonly Dictionary<string, (Type Row, Type Table)> Schema = new Dictionary<string, (Type, Type)>
+        {
+            ["Towary"] = (typeof(Soneta.Towary.Towar), typeof(Table)),
+            ["ChangeInfos"] = (typeof(ChangeInfo), typeof(ChangeInfoTable)),
+            ["SystemyZewn"] = (typeof(SystemZewn), typeof(CoreModule.SystemZewnTable)),
+            ["ElementySysZewn"] = (typeof(ElemSysZewn), typeof(Table)),
+            ["SysZewnImpDefs"] = (typeof(SysZewnImpDef), typeof(Table)),
+            ["ZadaniaZewnSynch"] = (typeof(ZadanieZewnSynch), typeof(CoreModule.ZadanieZewnSynchTable)),
+            ["DefsXmlNag"] = (typeof(DefXmlNag), typeof(CoreModule.DefXmlNagTable)),
+            ["DefXmlFiltry"] = (typeof(DefXmlFiltr), typeof(CoreModule.DefXmlFiltrTable)),
+            ["SysZewnDefXmls"] = (typeof(SystemZewnDefXmlNag), typeof(CoreModule.SystemZewnDefXmlNagTable)),
+        };
+
+        internal readonly Dictionary<string, List<Row>> Rows = new Dictionary<string, List<Row>>();
+        private readonly Dictionary<string, int> lastIds = new Dictionary<string, int>();
+        internal readonly Dictionary<Type, object> Settings = new Dictionary<Type, object>();
+
+        public static string TableNameOf(Type rowType) =>
+            Schema.Where(s => s.Value.Row.IsAssignableFrom(rowType)).OrderBy(s => s.Value.Row == rowType ? 0 : 1)
+                .Select(s => s.Key).FirstOrDefault() ?? throw new ArgumentException("No table for " + rowType.Name);
+
+        internal List<Row> RowsOf(string table)
+        {
+            if (!Rows.TryGetValue(table, out var list)) Rows[table] = list = new List<Row>();
+            return list;
+        }
+
+        internal void Attach(Row row, Session session)
+        {
+            string table = TableNameOf(row.GetType());
+            lastIds.TryGetValue(table, out int last);
+            row.ID = lastIds[table] = last + 1;
+            row.Session = session;
+            row.StoredIn = table;
+            row.State = RowState.New;
+            if (row is GuidedRow guided && guided.Guid == Guid.Empty) guided.Guid = Guid.NewGuid();
+            RowsOf(table).Add(row);
+            Changed(row, session);
+        }
+
+        internal void Changed(Row row, Session session)
+        {
+            if (row is ChangeInfo) return;
+            var root = row.GetGuidedRoot();
+            var info = new ChangeInfo { SourceTable = row.StoredIn, SourceGuid = root?.Guid ?? Guid.Empty, Time = DateTime.Now };
+            Attach(info, session);
+            info.State = RowState.Unchanged;
+        }
+
+        internal void MarkSaved()
+        {
+            foreach (var row in Rows.Values.SelectMany(r => r).Where(r => r.State != RowState.Unchanged))
+                row.State = RowState.Unchanged;
+        }
+    }
+
+    public class Login
+    {
+        /// <summary>A new database holding the definitions shipped in Schemas/*.xslt beside the program.</summary>
+        public Login() : this(new Database())
+        {
+            var folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Schemas");
+            if (!Directory.Exists(folder)) return;
+            var session = CreateSession(false, false);
+            foreach (var file in Directory.GetFiles(folder, "*.xslt"))
+                session.AddRow(DefXmlNagIntegrator.FromFile(file));
+            session.Save();
+        }
+
+        public Login(Database database)
+        {
+            Database = database;
+            Operator = new Operator { Name = "Administrator" };
+        }
+
+        public Database Database { get; }
+        public Operator Operator { get; set; }
+
+        public Session CreateSession(bool readOnly, bool config) => new Session(this);
+    }
+
+    public class Session : ISessionable
+    {
+        private readonly Dictionary<string, Table> tables = new Dictionary<string, Table>();
+
+        public Session(Login login)
+        {
+            Login = login;
+            Tables = new TableCollection(this);
+        }
+
+        public Login Login { get; }
+        public TableCollection Tables { get; }
+        public List<Verifier> Verifiers { get; } = new List<Verifier>();
+        Session ISessionable.Session => this;
+
+        public Row this[Row row] => row;
+
+        public T AddRow<T>(T row) where T : Row
+        {
+            Login.Database.Attach(row, this);
+            return row;
+        }
+
+        public ITransaction Logout(bool editMode) => new Transaction(this);
+        public void Save() => Login.Database.MarkSaved();
+        public void Dispose() { }
+
+        public class TableCollection
+        {
+            private readonly Session session;
+            internal TableCollection(Session session) { this.session = session; }
+
+            public Table this[string name, bool required = true]
+            {
+                get
+                {
+                    if (session.tables.TryGetValue(name, out var table)) return table;
+                    if (!Database.Schema.TryGetValue(name, out var schema))
+                        return required ? throw new ArgumentException("Unknown table " + name) : null;
+                    table = (Table)Activator.CreateInstance(schema.Table, true);
+                    table.Session = session;
+                    table.Name = name;
+                    return session.tables[name] = table;
+                }
+            }
+        }
+
+        private class Transaction : ITransaction
+        {
+            private readonly Session session;
+            public Transaction(Session session) { this.session = session; }
+            public void Commit() => session.Login.Database.MarkSaved();
+            public void CommitUI() => Commit();
+            public void Dispose() { }
+        }
+    }
+
+    public abstract class Row
+    {
+        private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+        public int ID { get; internal set; }
+        public Session Session { get; internal set; }
+        public RowState State { get; internal set; } = RowState.Detached;
+        internal string StoredIn { get; set; }
+        public Table Table => Session?.Tables[StoredIn];
+
+        protected T Get<T>([CallerMemberName] string name = null) =>
+            values.TryGetValue(name, out var value) ? (T)value : default(T);
+
+        protected void Set(object value, [CallerMemberName] string name = null)
+        {
+            values[name] = value;
+            if (Session == null || State == RowState.Deleted) return;
+            if (State == RowState.Unchanged) State = RowState.Modified;
+            Session.Login.Database.Changed(this, Session);
+        }
+
+        public virtual GuidedRow GetGuidedRoot() => this as GuidedRow;
+
+        public void Delete()
+        {
+            if (Session == null) return;
+            Session.Login.Database.RowsOf(StoredIn).Remove(this);
+            Session.Login.Database.Changed(this, Session);
+            State = RowState.Deleted;
+        }
+
+        /// <summary>The value of a property path such as "SystemZewn.Guid".</summary>
+        public object GetValue(string path)
+        {
+            object value = this;
+            foreach (var name in path.Split('.'))
+            {
+                if (value == null) return null;
+                var prop = value.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance)
+                           ?? throw new ArgumentException($"No property {name} in {value.GetType().Name}");
+                value = prop.GetValue(value);
+            }
+            return value;
+        }
+    }
+
+    public abstract class GuidedRow : Row
+    {
+        public Guid Guid { get => Get<Guid>(); set => Set(value); }
+    }
+
+    /// <summary>Rows in an order, optionally filtered; views are made from it.</summary>
+    public class SubTable : IEnumerable<Row>
+    {
+        internal SubTable(Func<IEnumerable<Row>> rows, Comparison<Row> order)
+        {
+            Rows = rows;
+            Order = order;
+        }
+
+        internal Func<IEnumerable<Row>> Rows { get; }
+        internal Comparison<Row> Order { get; }
+
+        public View CreateView() => new View(this);
+        public IEnumerator<Row> GetEnumerator() => View.Sorted(Rows(), Order).GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public class Key : SubTable
+    {
+        internal Key(Func<IEnumerable<Row>> rows, Comparison<Row> order) : base(rows, order) { }
+    }
+
+    public class Table : IEnumerable<Row>
+    {
+        public Session Session { get; internal set; }
+        public string Name { get; internal set; }
+
+        internal IEnumerable<Row> AllRows => Session.Login.Database.RowsOf(Name);
+
+        public Row this[int id] => AllRows.FirstOrDefault(r => r.ID == id)
+                                   ?? throw new KeyNotFoundException($"Row {id} not found in {Name}");
+
+        public Key PrimaryKey => new Key(() => AllRows, (a, b) => a.ID.CompareTo(b.ID));
+
+        public View CreateView() => PrimaryKey.CreateView();
+
+        public T AddRow<T>(T row) where T : Row => Session.AddRow(row);
+
+        /// <summary>Rows of the given type whose predicate holds, in ID order.</summary>
+        protected SubTable Filter<T>(Func<T, bool> predicate) where T : Row =>
+            new SubTable(() => AllRows.OfType<T>().Where(predicate), (a, b) => a.ID.CompareTo(b.ID));
+
+        public IEnumerator<Row> GetEnumerator() => PrimaryKey.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public class View : IEnumerable<Row>
+    {
+        private readonly SubTable source;
+
+        internal View(SubTable source) { this.source = source; }
+
+        public int LoadingRowsCount { get; set; }
+        public RowCondition Condition { get; set; } = RowCondition.Empty;
+
+        internal static IEnumerable<Row> Sorted(IEnumerable<Row> rows, Comparison<Row> order)
+        {
+            var list = rows.ToList();
+            list.Sort(order);
+            return list;
+        }
+
+        private IEnumerable<Row> Visible() => Sorted(source.Rows(), source.Order).Where(r => (Condition ?? RowCondition.Empty).IsTrue(r));
+
+        /// <summary>Reads the rows after <paramref name="last"/> (from the start when null), at most
+        /// LoadingRowsCount of them; true when more rows follow.</summary>
+        public bool GetNext(Row last, out Row[] rows)
+        {
+            var after = Visible().Where(r => last == null || source.Order(r, last) > 0).ToList();
+            int count = LoadingRowsCount > 0 ? LoadingRowsCount : after.Count;
+            rows = after.Take(count).ToArray();
+            return after.Count > count;
+        }
+
+        public IEnumerator<Row> GetEnumerator() => Visible().GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public class Context
+    {
+        public Context(Session session) { Session = session; }
+        public Session Session { get; }
+    }
+
+    public interface ICommittable
+    {
+        object OnCommitting(Context cx);
+        object OnCommitted(Context cx);
+    }
+
+    public abstract class Verifier
+    {
+        public virtual string Description => GetType().Name;
+        public abstract object Source { get; }
+        protected abstract bool IsValid();
+        public bool Check() => IsValid();
+    }
+
+    [AttributeUsage(AttributeTargets.All)]
+    public class CaptionAttribute : Attribute
+    {
+        public CaptionAttribute(string caption) { Caption = caption; }
+        public string Caption { get; }
+    }
+
+    [AttributeUsage(AttributeTargets.Property)]
+    public class RequiredAttribute : Attribute { }
+}
+
+namespace Soneta.Business
+{
+    /// <summary>Registers an add-on's service with the host: the host makes the implementation
+    /// with its session when a caller asks for the service.</summary>
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
+    public class ServiceAttribute : Attribute
+    {
+        public ServiceAttribute(Type serviceType, Type implementation)
+        {
+            ServiceType = serviceType;
+            Implementation = implementation;
+        }
+
+        public Type ServiceType { get; }
+        public Type Implementation { get; }
+        public bool Published { get; set; }
+    }
+}

@@ -1,0 +1,81 @@
+// Stand-in for the host ERP: small host types (Soneta.Types, Soneta.Tools, Soneta.Langs,
+// Soneta.Business.Db, Soneta.Business.UI, Soneta.Business.Licence). Only what the add-ons call.
+using System;
+using System.Globalization;
+using Soneta.Business;
+
+namespace Soneta.Types
+{
+    public struct Date : IComparable
+    {
+        private readonly DateTime value;
+        public Date(int year, int month, int day) { value = new DateTime(year, month, day); }
+        private Date(DateTime value) { this.value = value.Date; }
+
+        public static readonly Date Empty = new Date();
+        public static Date Today => new Date(DateTime.Today);
+        public static Date Parse(string text) => new Date(DateTime.Parse(text, CultureInfo.InvariantCulture));
+        public int CompareTo(object obj) => value.CompareTo(((Date)obj).value);
+        public override string ToString() => value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+    }
+}
+
+namespace Soneta.Tools
+{
+    public static class CoreTools
+    {
+        public static string Translate(string text) => text;
+        public static string TranslateFormat(string format, params object[] args) => string.Format(format, args);
+    }
+}
+
+namespace Soneta.Langs
+{
+    [AttributeUsage(AttributeTargets.All)]
+    public class TranslateIgnoreAttribute : Attribute { }
+}
+
+namespace Soneta.Business.Licence
+{
+    using Soneta.Types;
+
+    /// <summary>The licence check of the add-ons: there is no licence here, so it always refuses.</summary>
+    public static class TellatroLicence
+    {
+        public static void AddInLicenceCheck(this Login login, string vendor, string addIn, Date date) =>
+            throw new UnauthorizedAccessException($"Brak licencji na dodatek '{addIn}' ({vendor}).");
+    }
+}
+
+namespace Soneta.Business.Db
+{
+    public class BusinessModule
+    {
+        private readonly Session session;
+        private BusinessModule(Session session) { this.session = session; }
+        public static BusinessModule GetInstance(ISessionable sessionable) => new BusinessModule(sessionable.Session);
+        public ChangeInfoTable ChangeInfos => (ChangeInfoTable)session.Tables["ChangeInfos"];
+    }
+
+    public class ChangeInfoTable : Table
+    {
+        public Key ByTime => new Key(() => AllRows, (a, b) =>
+        {
+            int byTime = ((ChangeInfo)a).Time.CompareTo(((ChangeInfo)b).Time);
+            return byTime != 0 ? byTime : a.ID.CompareTo(b.ID);
+        });
+    }
+
+    /// <summary>One change of a row, recorded by the database.</summary>
+    public class ChangeInfo : Row
+    {
+        public string SourceTable { get => Get<string>(); set => Set(value); }
+        public Guid SourceGuid { get => Get<Guid>(); set => Set(value); }
+        public DateTime Time { get => Get<DateTime>(); set => Set(value); }
+    }
+}
+
+// Namespaces that the add-ons import without using a type from them.
+namespace Soneta.Xml { internal static class NamespaceHolder { } }
+namespace Soneta.Xml.Schema { internal static class NamespaceHolder { } }
+namespace Soneta.Core.Extensions { internal static class NamespaceHolder { } }
