@@ -1,3 +1,5 @@
 using Soneta.Business;
+using Soneta.Business.UI;
 
 [assembly: Service(typeof(tellatro.Integrator.IIntegrator), typeof(tellatro.Integrator.Integrator), Published = true)]
+[assembly: MenuTool(typeof(tellatro.Integrator.Exchange.IntegratorMenuToolsWorker))]

@@ -1,8 +1,10 @@
 // The host's part: a small console host that loads the add-ons as the ERP does. It fills the
-// stand-in database from a data file, then runs a service of an add-on named on the command line
-// and prints what it returns and the rows that changed.
+// stand-in database from a data file, then runs a service or a dialog of an add-on named on the
+// command line and prints what it returns, the trace output and the rows that changed.
 //   Host <data.xml> service <service type> <method> [Name=Value ...]
+//   Host <data.xml> dialog <dialog class> [Property=Choice,Choice ...]
 using System;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -10,6 +12,7 @@ using System.Reflection;
 using System.Xml.Linq;
 using Soneta.Business;
 using Soneta.Business.Db;
+using Soneta.Business.UI;
 
 namespace Host
 {
@@ -17,6 +20,7 @@ namespace Host
     {
         public static int Main(string[] args)
         {
+            Trace.Listeners.Add(new ConsoleTraceListener());
             var session = new Login().CreateSession(false, false);
             Load(session, args[0]);
             session.Save();
@@ -31,6 +35,9 @@ namespace Host
                     case "service":
                         result = RunService(session, addIns, args[2], args[3], args.Skip(4).ToArray());
                         break;
+                    case "dialog":
+                        result = RunDialog(session, addIns, args[2], args.Skip(3).ToArray());
+                        break;
                     default:
                         throw new ArgumentException("Unknown command " + args[1]);
                 }
@@ -44,8 +51,10 @@ namespace Host
             }
             finally
             {
-                foreach (var change in BusinessModule.GetInstance(session).ChangeInfos.Cast<ChangeInfo>().Where(c => c.ID > mark))
-                    Console.WriteLine($"changed: {change.SourceTable} {change.SourceGuid}");
+                foreach (var change in BusinessModule.GetInstance(session).ChangeInfos.Cast<ChangeInfo>().Where(c => c.ID > mark)
+                             .Select(c => (c.SourceTable, c.SourceGuid)).Distinct())
+                    Console.WriteLine($"changed: {change.SourceTable} " + session.Tables[change.SourceTable]
+                        .FirstOrDefault(r => r.GetGuidedRoot()?.Guid == change.SourceGuid));
             }
             return 0;
         }
@@ -67,8 +76,30 @@ namespace Host
             return method.Invoke(service, new[] { parameter });
         }
 
+        /// <summary>Opens a dialog registered in the tools menu with the session, chooses the rows named
+        /// for each property from the dialog's GetList lookup, checks the verifiers and commits.</summary>
+        private static object RunDialog(Session session, System.Collections.Generic.List<Assembly> addIns, string name, string[] values)
+        {
+            var type = addIns.SelectMany(a => a.GetCustomAttributes<MenuToolAttribute>()).Select(m => m.Dialog).First(t => t.Name == name);
+            var dialog = Activator.CreateInstance(type, session);
+            foreach (var pair in values.Select(v => v.Split(new[] { '=' }, 2)))
+            {
+                var property = type.GetProperty(pair[0]);
+                var choices = ((System.Collections.IEnumerable)type.GetMethod("GetList" + pair[0]).Invoke(dialog, null)).Cast<Row>();
+                var chosen = choices.Where(r => pair[1].Split(',').Contains(r.ToString())).ToArray();
+                var array = Array.CreateInstance(property.PropertyType.GetElementType(), chosen.Length);
+                Array.Copy(chosen, array, chosen.Length);
+                property.SetValue(dialog, array);
+            }
+            var failed = session.Verifiers.FirstOrDefault(v => !v.Check());
+            if (failed != null) throw new InvalidOperationException(failed.Description);
+            var committable = (ICommittable)dialog;
+            var context = new Context(session);
+            return committable.OnCommitting(context) ?? committable.OnCommitted(context) ?? "OK";
+        }
+
         /// <summary>Reads the data file: one element per row, named after its type, with attributes for
-        /// its properties (a row property takes the referenced row's ID; Config.X sets a setting).</summary>
+        /// its properties (a row property takes the referenced row's ID, or Table:ID; Config.X sets a setting).</summary>
         private static void Load(Session session, string path)
         {
             var rowTypes = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
@@ -83,8 +114,9 @@ namespace Host
                     foreach (var name in names.Take(names.Length - 1)) target = target.GetType().GetProperty(name).GetValue(target);
                     var property = target.GetType().GetProperty(names.Last());
                     var type = property.PropertyType;
+                    var reference = attribute.Value.Split(':');
                     object value = typeof(Row).IsAssignableFrom(type)
-                        ? session.Tables[Database.TableNameOf(type)][int.Parse(attribute.Value)]
+                        ? session.Tables[reference.Length > 1 ? reference[0] : Database.TableNameOf(type)][int.Parse(reference.Last())]
                         : type.IsEnum ? Enum.Parse(type, attribute.Value)
                         : type == typeof(Guid) ? Guid.Parse(attribute.Value)
                         : Convert.ChangeType(attribute.Value, type, CultureInfo.InvariantCulture);

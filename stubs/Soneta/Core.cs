@@ -163,6 +163,8 @@ namespace Soneta.Core.Config
 
     public class SystemZewnSettingsKomunikacja
     {
+        /// <summary>The address of the remote system's service.</summary>
+        public string Adres { get; set; }
         public string Baza { get; set; }
         public string Login { get; set; }
         public string Haslo { get; set; }

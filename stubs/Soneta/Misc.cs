@@ -79,3 +79,44 @@ namespace Soneta.Business.Db
 namespace Soneta.Xml { internal static class NamespaceHolder { } }
 namespace Soneta.Xml.Schema { internal static class NamespaceHolder { } }
 namespace Soneta.Core.Extensions { internal static class NamespaceHolder { } }
+
+namespace Soneta.Business.UI
+{
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Linq;
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public class DataFormStyleAttribute : Attribute
+    {
+        public bool UseDialog { get; set; }
+        public int DefaultWidth { get; set; }
+    }
+
+    /// <summary>Registers a dialog in the host's tools menu; the host opens it with a new session.</summary>
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
+    public class MenuToolAttribute : Attribute
+    {
+        public MenuToolAttribute(Type dialog) { Dialog = dialog; }
+        public Type Dialog { get; }
+    }
+
+    public static class LookupInfo
+    {
+        /// <summary>The rows of a table that a user may choose from.</summary>
+        public class TableItem : IEnumerable<Row>
+        {
+            private readonly Table table;
+            private readonly RowCondition condition;
+
+            public TableItem(Table table, RowCondition condition)
+            {
+                this.table = table;
+                this.condition = condition;
+            }
+
+            public IEnumerator<Row> GetEnumerator() => table.Where(condition.IsTrue).GetEnumerator();
+            IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+        }
+    }
+}

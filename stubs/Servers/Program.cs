@@ -1,0 +1,30 @@
+// Stand-ins for outside servers: the console entry. Starts every stand-in on 127.0.0.1, prints
+// their base URLs and serves until Enter is pressed or the input ends.
+//   Servers [port] [remote data file]
+// The remote data file fills the method-invoker stand-in: its root's attributes Baza, Operator and
+// Haslo are the credentials; a Row element (attribute Tabela) holds one row; a Task element
+// (Tabela, Akcja, SystemZewn, Zapis) is an open synchronisation task.
+using System;
+using System.Linq;
+using System.Threading;
+using System.Xml.Linq;
+
+namespace Servers
+{
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            int port = args.Length > 0 ? int.Parse(args[0]) : 0;
+            var data = args.Length > 1 ? XDocument.Load(args[1]).Root : new XElement("Remote");
+            using (var invoker = new MethodInvokerServer((string)data.Attribute("Baza"), (string)data.Attribute("Operator"), (string)data.Attribute("Haslo"), port))
+            {
+                foreach (var row in data.Elements("Row")) invoker.AddRow((string)row.Attribute("Tabela"), row.Elements().Single());
+                foreach (var task in data.Elements("Task"))
+                    invoker.AddTask((string)task.Attribute("Tabela"), (string)task.Attribute("Akcja"), (string)task.Attribute("SystemZewn"), (string)task.Attribute("Zapis"));
+                Console.WriteLine("method-invoker " + invoker.Url);
+                if (Console.In.ReadLine() == null) Thread.Sleep(Timeout.Infinite);
+            }
+        }
+    }
+}
