@@ -5,6 +5,8 @@
 //   Host <data.xml> dialog <dialog class> [Property=Choice,Choice ...]
 using System;
 using System.Diagnostics;
+using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -61,7 +63,7 @@ namespace Host
 
         /// <summary>Makes the registered implementation of the service with the session, as the host
         /// does, and calls the method with one parameter object filled from Name=Value pairs.</summary>
-        private static object RunService(Session session, System.Collections.Generic.List<Assembly> addIns, string serviceName, string methodName, string[] values)
+        private static object RunService(Session session, List<Assembly> addIns, string serviceName, string methodName, string[] values)
         {
             var registration = addIns.SelectMany(a => a.GetCustomAttributes<ServiceAttribute>())
                 .First(s => s.ServiceType.FullName == serviceName);
@@ -78,14 +80,14 @@ namespace Host
 
         /// <summary>Opens a dialog registered in the tools menu with the session, chooses the rows named
         /// for each property from the dialog's GetList lookup, checks the verifiers and commits.</summary>
-        private static object RunDialog(Session session, System.Collections.Generic.List<Assembly> addIns, string name, string[] values)
+        private static object RunDialog(Session session, List<Assembly> addIns, string name, string[] values)
         {
             var type = addIns.SelectMany(a => a.GetCustomAttributes<MenuToolAttribute>()).Select(m => m.Dialog).First(t => t.Name == name);
             var dialog = Activator.CreateInstance(type, session);
             foreach (var pair in values.Select(v => v.Split(new[] { '=' }, 2)))
             {
                 var property = type.GetProperty(pair[0]);
-                var choices = ((System.Collections.IEnumerable)type.GetMethod("GetList" + pair[0]).Invoke(dialog, null)).Cast<Row>();
+                var choices = ((IEnumerable)type.GetMethod("GetList" + pair[0]).Invoke(dialog, null)).Cast<Row>();
                 var chosen = choices.Where(r => pair[1].Split(',').Contains(r.ToString())).ToArray();
                 var array = Array.CreateInstance(property.PropertyType.GetElementType(), chosen.Length);
                 Array.Copy(chosen, array, chosen.Length);

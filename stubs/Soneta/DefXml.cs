@@ -81,7 +81,7 @@ namespace Soneta.Core
             {
                 var transform = Transform();
                 var settings = transform.OutputSettings.Clone();
-                settings.Encoding = encoding.GetPreamble().Length > 0 && encoding is UTF8Encoding ? new UTF8Encoding(false) : encoding;
+                settings.Encoding = encoding is UTF8Encoding ? new UTF8Encoding(false) : encoding;
                 settings.Indent = true;
                 using (var writer = XmlWriter.Create(stream, settings))
                     transform.Transform(generic.CreateReader(), Arguments(), writer);
