@@ -72,11 +72,13 @@ namespace tellatro.Tests
         }
 
         [Fact]
-        public void Get_ExportsRowsMatchingConditionAsCData()
+        public void Get_ExportsRowsMatchingConditionAndOperatorFilterAsCData()
         {
             AddTowar("A");
             AddTowar("B");
             AddTowar("C");
+            AddTowar("D");
+            core.DefXmlFiltry.AddRow(new DefXmlFiltr { Nazwa = "Towary", Operator = session.Login.Operator, Filtr = "Kod != 'D'" });
 
             var result = Get(new GetParams { Search = 1, Condition = "Kod != 'B'", ActionName = "Add" });
 
