@@ -181,7 +181,6 @@ namespace Soneta.Business
         public Session Session { get; internal set; }
         public RowState State { get; internal set; } = RowState.Detached;
         internal string StoredIn { get; set; }
-        public Table Table => Session?.Tables[StoredIn];
 
         protected T Get<T>([CallerMemberName] string name = null) =>
             values.TryGetValue(name, out var value) ? (T)value : default(T);
@@ -257,8 +256,6 @@ namespace Soneta.Business
                                    ?? throw new KeyNotFoundException($"Row {id} not found in {Name}");
 
         public Key PrimaryKey => new Key(() => AllRows, (a, b) => a.ID.CompareTo(b.ID));
-
-        public View CreateView() => PrimaryKey.CreateView();
 
         public T AddRow<T>(T row) where T : Row => Session.AddRow(row);
 

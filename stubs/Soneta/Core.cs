@@ -29,8 +29,6 @@ namespace Soneta.Core
 
         public CoreConfig Config => new CoreConfig(session.Login.Database);
         public SystemZewnTable SystemyZewn => (SystemZewnTable)session.Tables["SystemyZewn"];
-        public Table ElementySysZewn => session.Tables["ElementySysZewn"];
-        public Table SysZewnImpDefs => session.Tables["SysZewnImpDefs"];
         public ZadanieZewnSynchTable ZadaniaZewnSynch => (ZadanieZewnSynchTable)session.Tables["ZadaniaZewnSynch"];
         public DefXmlNagTable DefsXmlNag => (DefXmlNagTable)session.Tables["DefsXmlNag"];
         public DefXmlFiltrTable DefXmlFiltry => (DefXmlFiltrTable)session.Tables["DefXmlFiltry"];

@@ -9,11 +9,9 @@ namespace Soneta.Types
     public struct Date : IComparable
     {
         private readonly DateTime value;
-        public Date(int year, int month, int day) { value = new DateTime(year, month, day); }
         private Date(DateTime value) { this.value = value.Date; }
 
         public static readonly Date Empty = new Date();
-        public static Date Today => new Date(DateTime.Today);
         public static Date Parse(string text) => new Date(DateTime.Parse(text, CultureInfo.InvariantCulture));
         public int CompareTo(object obj) => value.CompareTo(((Date)obj).value);
         public override string ToString() => value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
@@ -24,7 +22,6 @@ namespace Soneta.Tools
 {
     public static class CoreTools
     {
-        public static string Translate(string text) => text;
         public static string TranslateFormat(string format, params object[] args) => string.Format(format, args);
     }
 }
