@@ -7,6 +7,8 @@ using Soneta.CRM;
 using Soneta.Core;
 using Soneta.Kadry;
 using Soneta.Kasa;
+using Kontrahent = Soneta.CRM.Kontrahent;
+using Pracownik = Soneta.Kadry.Pracownik;
 
 namespace Tellatro.ImportyKsiegowe
 {

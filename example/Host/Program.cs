@@ -3,6 +3,9 @@
 // command line and prints what it returns, the trace output and the rows that changed.
 //   Host <data.xml> service <service type> <method> [Name=Value ...]
 //   Host <data.xml> dialog <dialog class> [Property=Choice,Choice ...]
+//   Host <data.xml> worker <worker class> <action method>
+//   Host <data.xml> import <import filter class> <file>
+// A service's value @path stands for the text of that file.
 using System;
 using System.Diagnostics;
 using System.Collections;
@@ -14,6 +17,8 @@ using System.Reflection;
 using System.Xml.Linq;
 using Soneta.Business;
 using Soneta.Business.Db;
+using Soneta.Business.ImpExp;
+using Soneta.Types;
 using Soneta.Business.UI;
 
 namespace Host
@@ -27,8 +32,8 @@ namespace Host
             Load(session, args[0]);
             session.Save();
             int mark = BusinessModule.GetInstance(session).ChangeInfos.Select(c => c.ID).DefaultIfEmpty().Max();
-            var addIns = Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "tellatro*.dll")
-                .Select(Assembly.LoadFrom).ToList();
+            var addIns = Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll")
+                .Where(f => Path.GetFileName(f).StartsWith("tellatro", StringComparison.OrdinalIgnoreCase)).Select(Assembly.LoadFrom).ToList();
             try
             {
                 object result;
@@ -39,6 +44,12 @@ namespace Host
                         break;
                     case "dialog":
                         result = RunDialog(session, addIns, args[2], args.Skip(3).ToArray());
+                        break;
+                    case "worker":
+                        result = RunWorker(session, addIns, args[2], args[3]);
+                        break;
+                    case "import":
+                        result = RunImport(session, addIns, args[2], args[3]);
                         break;
                     default:
                         throw new ArgumentException("Unknown command " + args[1]);
@@ -73,7 +84,8 @@ namespace Host
             foreach (var pair in values.Select(v => v.Split(new[] { '=' }, 2)))
             {
                 var property = parameter.GetType().GetProperty(pair[0]);
-                property.SetValue(parameter, Convert.ChangeType(pair[1], property.PropertyType, CultureInfo.InvariantCulture));
+                var text = pair[1].StartsWith("@") ? File.ReadAllText(pair[1].Substring(1)) : pair[1];
+                property.SetValue(parameter, Convert.ChangeType(text, property.PropertyType, CultureInfo.InvariantCulture));
             }
             return method.Invoke(service, new[] { parameter });
         }
@@ -100,6 +112,27 @@ namespace Host
             return committable.OnCommitting(context) ?? committable.OnCommitted(context) ?? "OK";
         }
 
+        /// <summary>Makes a registered worker with the action's context, as the host does, and runs
+        /// its action method.</summary>
+        private static object RunWorker(Session session, List<Assembly> addIns, string name, string action)
+        {
+            var type = addIns.SelectMany(a => a.GetCustomAttributes<WorkerAttribute>()).Select(w => w.Worker).First(t => t.Name == name);
+            var worker = Activator.CreateInstance(type, new Context(session));
+            return type.GetMethod(action).Invoke(worker, null) ?? "OK";
+        }
+
+        /// <summary>Opens a registered import filter of the import dialog with the login and gives it
+        /// the chosen file.</summary>
+        private static object RunImport(Session session, List<Assembly> addIns, string name, string path)
+        {
+            var type = addIns.SelectMany(a => a.GetCustomAttributes<ImportFilterAttribute>()).Select(f => f.Filter).First(t => t.Name == name);
+            var filter = (ImportFilter)Activator.CreateInstance(type);
+            filter.Login = session.Login;
+            var query = (QueryContextInformation)filter.CreateReader10();
+            Console.WriteLine(query.Caption + ": " + path);
+            return query.Accept(new NamedStream(Path.GetFullPath(path), File.ReadAllBytes(path)));
+        }
+
         /// <summary>Reads the data file: one element per row, named after its type, with attributes for
         /// its properties (a row property takes the referenced row's ID, or Table:ID; Config.X sets a setting).</summary>
         private static void Load(Session session, string path)
@@ -121,6 +154,7 @@ namespace Host
                         ? session.Tables[reference.Length > 1 ? reference[0] : Database.TableNameOf(type)][int.Parse(reference.Last())]
                         : type.IsEnum ? Enum.Parse(type, attribute.Value)
                         : type == typeof(Guid) ? Guid.Parse(attribute.Value)
+                        : type == typeof(Date) ? Date.Parse(attribute.Value)
                         : Convert.ChangeType(attribute.Value, type, CultureInfo.InvariantCulture);
                     property.SetValue(target, value);
                 }

@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using Soneta.Business.App;
 using Soneta.Business.Db;
 using Soneta.Core;
 
@@ -19,8 +20,20 @@ namespace Soneta.Business
 
     public interface ITransaction : IDisposable
     {
+        Session Session { get; }
+        bool IsTouched { get; }
         void Commit();
         void CommitUI();
+    }
+
+    public interface IDatabaseTransaction : IDisposable
+    {
+        void Commit();
+    }
+
+    public interface IRow
+    {
+        RowState State { get; }
     }
 
     public enum RowState { Detached, New, Modified, Unchanged, Deleted }
@@ -46,11 +59,50 @@ namespace Soneta.Business
             ["DefsXmlNag"] = (typeof(DefXmlNag), typeof(CoreModule.DefXmlNagTable)),
             ["DefXmlFiltry"] = (typeof(DefXmlFiltr), typeof(CoreModule.DefXmlFiltrTable)),
             ["SysZewnDefXmls"] = (typeof(SystemZewnDefXmlNag), typeof(CoreModule.SystemZewnDefXmlNagTable)),
+            ["Attachments"] = (typeof(Attachment), typeof(Table)),
+            ["FeatureDefs"] = (typeof(FeatureDefinition), typeof(Table)),
+            ["OddzialyFirmy"] = (typeof(OddzialFirmy), typeof(CoreModule.OddzialFirmyTable)),
+            ["DefEwidencji"] = (typeof(DefEwidencji), typeof(CoreModule.DefEwidencjiTable)),
+            ["DokEwidencja"] = (typeof(DokEwidencji), typeof(Table)),
+            ["ProceduryVAT"] = (typeof(EwidencjaVat.ProceduraVAT), typeof(CoreModule.ProceduraVATTable)),
+            ["RelProceduryVAT"] = (typeof(EwidencjaVat.RelProceduraVAT), typeof(CoreModule.RelProceduraVATTable)),
+            ["Kraje"] = (typeof(Kraj), typeof(StaticsCoreModule.KrajTable)),
+            ["DefStawekVat"] = (typeof(DefStawkiVat), typeof(StaticsCoreModule.DefStawkiVatTable)),
+            ["DefinicjePOVAT"] = (typeof(EwidencjaVat.DefinicjaPowstaniaObowiazkuVAT), typeof(EwidencjaVat.StaticsEwidencjaVatModule.DefinicjaPOVATTable)),
+            ["ElemEwidencjiVAT"] = (typeof(EwidencjaVat.ElemEwidencjiVAT), typeof(Table)),
+            ["OpisAnalityczny"] = (typeof(ElemOpisuAnalitycznego), typeof(Table)),
+            ["OkresyObrach"] = (typeof(Ksiega.OkresObrachunkowy), typeof(Ksiega.KsiegaModule.OkresObrachTable)),
+            ["Dekrety"] = (typeof(Ksiega.DekretBase), typeof(Table)),
+            ["EwidencjeSP"] = (typeof(Kasa.EwidencjaSP), typeof(Kasa.KasaModule.EwidencjaSPTable)),
+            ["SposobyZaplaty"] = (typeof(Kasa.SposobZaplaty), typeof(Kasa.KasaModule.SposobZaplatyTable)),
+            ["Zaplaty"] = (typeof(Kasa.Zaplata), typeof(Table)),
+            ["Platnosci"] = (typeof(Kasa.Platnosc), typeof(Table)),
+            ["Kontrahenci"] = (typeof(CRM.Kontrahent), typeof(CRM.CRMModule.KontrahentTable)),
+            ["Pracownicy"] = (typeof(Kadry.Pracownik), typeof(Kadry.KadryModule.PracownikTable)),
+            ["PracHistorie"] = (typeof(Kadry.PracHistoria), typeof(Table)),
+            ["BudzetyProjektu"] = (typeof(Zadania.BudzetProjektu), typeof(Zadania.ZadaniaModule.BudzetTable)),
+            ["PozycjeBudzProj"] = (typeof(Zadania.PozycjaBudzProj), typeof(Zadania.ZadaniaModule.PozycjaTable)),
         };
 
         internal readonly Dictionary<string, List<Row>> Rows = new Dictionary<string, List<Row>>();
         private readonly Dictionary<string, int> lastIds = new Dictionary<string, int>();
         internal readonly Dictionary<Type, object> Settings = new Dictionary<Type, object>();
+        /// <summary>How to undo each change, newest last; transactions roll back to their mark.</summary>
+        private readonly List<Action> journal = new List<Action>();
+
+        internal int Mark => journal.Count;
+
+        internal void Record(Action undo) => journal.Add(undo);
+
+        internal void Rollback(int mark)
+        {
+            for (int i = journal.Count - 1; i >= mark; i--) journal[i]();
+            journal.RemoveRange(mark, journal.Count - mark);
+        }
+
+        /// <summary>The database transaction of an import: changes made until Commit are undone
+        /// when it is disposed without it.</summary>
+        public IDatabaseTransaction Logout() => new Transaction(this, null);
 
         public static string TableNameOf(Type rowType) =>
             Schema.Where(s => s.Value.Row.IsAssignableFrom(rowType)).OrderBy(s => s.Value.Row == rowType ? 0 : 1)
@@ -72,6 +124,7 @@ namespace Soneta.Business
             row.State = RowState.New;
             if (row is GuidedRow guided && guided.Guid == Guid.Empty) guided.Guid = Guid.NewGuid();
             RowsOf(table).Add(row);
+            Record(() => { RowsOf(table).Remove(row); row.State = RowState.Detached; });
             Changed(row, session);
         }
 
@@ -88,6 +141,37 @@ namespace Soneta.Business
         {
             foreach (var row in Rows.Values.SelectMany(r => r).Where(r => r.State != RowState.Unchanged))
                 row.State = RowState.Unchanged;
+        }
+
+        internal class Transaction : ITransaction, IDatabaseTransaction
+        {
+            private readonly Database database;
+            private readonly int mark;
+            private bool done;
+
+            public Transaction(Database database, Session session)
+            {
+                this.database = database;
+                Session = session;
+                mark = database.Mark;
+            }
+
+            public Session Session { get; }
+            public bool IsTouched => database.Mark > mark;
+
+            public void Commit()
+            {
+                done = true;
+                if (Session != null) database.MarkSaved();
+            }
+
+            public void CommitUI() => Commit();
+
+            public void Dispose()
+            {
+                if (!done) database.Rollback(mark);
+                done = true;
+            }
         }
     }
 
@@ -112,8 +196,12 @@ namespace Soneta.Business
 
         public Database Database { get; }
         public Operator Operator { get; set; }
+        public Session ConfigSession => CreateSession();
+        /// <summary>The login's own storage of files such as settings; empty unless the host sets a folder.</summary>
+        public IStorageProvider StorageProvider { get; set; } = new FileStorageProvider(null);
 
         public Session CreateSession(bool readOnly, bool config) => new Session(this);
+        public Session CreateSession() => new Session(this);
     }
 
     public class Session : ISessionable
@@ -129,9 +217,14 @@ namespace Soneta.Business
         public Login Login { get; }
         public TableCollection Tables { get; }
         public List<Verifier> Verifiers { get; } = new List<Verifier>();
+        public bool IsSaved { get; private set; }
         Session ISessionable.Session => this;
 
         public Row this[Row row] => row;
+
+        /// <summary>The module of type T (CoreModule, KsiegaModule, ...) for this session.</summary>
+        public T Get<T>() => (T)typeof(T).GetMethod("GetInstance", new[] { typeof(ISessionable) }).Invoke(null, new object[] { this });
+        public Context GetEmptyContext() => new Context(this);
 
         public T AddRow<T>(T row) where T : Row
         {
@@ -139,8 +232,14 @@ namespace Soneta.Business
             return row;
         }
 
-        public ITransaction Logout(bool editMode) => new Transaction(this);
-        public void Save() => Login.Database.MarkSaved();
+        public ITransaction Logout(bool editMode) => new Database.Transaction(Login.Database, this);
+
+        public void Save()
+        {
+            Login.Database.MarkSaved();
+            IsSaved = true;
+        }
+
         public void Dispose() { }
 
         public class TableCollection
@@ -162,18 +261,9 @@ namespace Soneta.Business
                 }
             }
         }
-
-        private class Transaction : ITransaction
-        {
-            private readonly Session session;
-            public Transaction(Session session) { this.session = session; }
-            public void Commit() => session.Login.Database.MarkSaved();
-            public void CommitUI() => Commit();
-            public void Dispose() { }
-        }
     }
 
-    public abstract class Row
+    public abstract class Row : IRow, ISessionable
     {
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
@@ -181,14 +271,27 @@ namespace Soneta.Business
         public Session Session { get; internal set; }
         public RowState State { get; internal set; } = RowState.Detached;
         internal string StoredIn { get; set; }
+        public Table Table => Session?.Tables[StoredIn];
+        public bool IsLive => State != RowState.Detached && State != RowState.Deleted;
+        public Features Features => new Features(this);
+        void IDisposable.Dispose() { }
+
+        /// <summary>The value of a feature of the row.</summary>
+        public object this[string feature]
+        {
+            get => values.TryGetValue("#" + feature, out var value) ? value : null;
+            set => Set(value, "#" + feature);
+        }
 
         protected T Get<T>([CallerMemberName] string name = null) =>
             values.TryGetValue(name, out var value) ? (T)value : default(T);
 
         protected void Set(object value, [CallerMemberName] string name = null)
         {
+            bool had = values.TryGetValue(name, out var old);
             values[name] = value;
             if (Session == null || State == RowState.Deleted) return;
+            Session.Login.Database.Record(() => { if (had) values[name] = old; else values.Remove(name); });
             if (State == RowState.Unchanged) State = RowState.Modified;
             Session.Login.Database.Changed(this, Session);
         }
@@ -198,8 +301,11 @@ namespace Soneta.Business
         public void Delete()
         {
             if (Session == null) return;
-            Session.Login.Database.RowsOf(StoredIn).Remove(this);
-            Session.Login.Database.Changed(this, Session);
+            var database = Session.Login.Database;
+            var state = State;
+            database.RowsOf(StoredIn).Remove(this);
+            database.Record(() => { database.RowsOf(StoredIn).Add(this); State = state; });
+            database.Changed(this, Session);
             State = RowState.Deleted;
         }
 
@@ -221,6 +327,7 @@ namespace Soneta.Business
     public abstract class GuidedRow : Row
     {
         public Guid Guid { get => Get<Guid>(); set => Set(value); }
+        public string Note { get => Get<string>(); set => Set(value); }
     }
 
     /// <summary>Rows in an order, optionally filtered; views are made from it.</summary>
@@ -243,12 +350,16 @@ namespace Soneta.Business
     public class Key : SubTable
     {
         internal Key(Func<IEnumerable<Row>> rows, Comparison<Row> order) : base(rows, order) { }
+
+        public Row GetNext() => this.FirstOrDefault();
+        public Row GetPrev() => this.LastOrDefault();
     }
 
     public class Table : IEnumerable<Row>
     {
         public Session Session { get; internal set; }
         public string Name { get; internal set; }
+        public string TableName => Name;
 
         internal IEnumerable<Row> AllRows => Session.Login.Database.RowsOf(Name);
 
@@ -258,6 +369,11 @@ namespace Soneta.Business
         public Key PrimaryKey => new Key(() => AllRows, (a, b) => a.ID.CompareTo(b.ID));
 
         public T AddRow<T>(T row) where T : Row => Session.AddRow(row);
+
+        public View CreateView() => PrimaryKey.CreateView();
+
+        /// <summary>The first row of the given type whose predicate holds, or null.</summary>
+        protected T Find<T>(Func<T, bool> predicate) where T : Row => AllRows.OfType<T>().FirstOrDefault(predicate);
 
         /// <summary>Rows of the given type whose predicate holds, in ID order.</summary>
         protected SubTable Filter<T>(Func<T, bool> predicate) where T : Row =>
@@ -301,8 +417,32 @@ namespace Soneta.Business
 
     public class Context
     {
+        private readonly Dictionary<Type, object> values = new Dictionary<Type, object>();
+
         public Context(Session session) { Session = session; }
+
+        public static Context Empty => new Context(null);
         public Session Session { get; }
+        public Login Login => Session?.Login;
+
+        public object this[Type type]
+        {
+            get => values.TryGetValue(type, out var value) ? value : null;
+            set => values[type] = value;
+        }
+
+        public bool Contains(Type type) => values.ContainsKey(type);
+        public void Set(object value)
+        {
+            if (value != null) values[value.GetType()] = value;
+        }
+
+        public Context Clone(Session session)
+        {
+            var clone = new Context(session);
+            foreach (var pair in values) clone.values[pair.Key] = pair.Value;
+            return clone;
+        }
     }
 
     public interface ICommittable

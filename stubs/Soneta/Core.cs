@@ -19,7 +19,7 @@ namespace Soneta.Core
         bool IsLicence(Session session);
     }
 
-    public class CoreModule
+    public partial class CoreModule
     {
         private readonly Session session;
 
@@ -34,7 +34,7 @@ namespace Soneta.Core
         public DefXmlFiltrTable DefXmlFiltry => (DefXmlFiltrTable)session.Tables["DefXmlFiltry"];
         public SystemZewnDefXmlNagTable SysZewnDefXmls => (SystemZewnDefXmlNagTable)session.Tables["SysZewnDefXmls"];
 
-        public class CoreConfig
+        public partial class CoreConfig
         {
             private readonly Soneta.Business.Database database;
             internal CoreConfig(Soneta.Business.Database database) { this.database = database; }

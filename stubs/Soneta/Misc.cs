@@ -14,6 +14,11 @@ namespace Soneta.Types
         public static readonly Date Empty = new Date();
         public static Date Parse(string text) => new Date(DateTime.Parse(text, CultureInfo.InvariantCulture));
         public int CompareTo(object obj) => value.CompareTo(((Date)obj).value);
+        public static implicit operator Date(DateTime value) => new Date(value);
+        public static bool operator ==(Date a, Date b) => a.value == b.value;
+        public static bool operator !=(Date a, Date b) => a.value != b.value;
+        public override bool Equals(object obj) => obj is Date d && d.value == value;
+        public override int GetHashCode() => value.GetHashCode();
         public override string ToString() => value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
     }
 }
@@ -23,6 +28,7 @@ namespace Soneta.Tools
     public static class CoreTools
     {
         public static string TranslateFormat(string format, params object[] args) => string.Format(format, args);
+        public static bool IsNullOrWhiteSpace(string text) => string.IsNullOrWhiteSpace(text);
     }
 }
 
@@ -41,6 +47,9 @@ namespace Soneta.Business.Licence
     {
         public static void AddInLicenceCheck(this Login login, string vendor, string addIn, Date date) =>
             throw new UnauthorizedAccessException($"Brak licencji na dodatek '{addIn}' ({vendor}).");
+
+        public static void CheckAddinLicence(this Login login, string vendor, string addIn, Date date, bool demo) =>
+            AddInLicenceCheck(login, vendor, addIn, date);
     }
 }
 

@@ -1,7 +1,6 @@
 namespace Tellatro.ImportyKsiegowe.ImportItems
 {
     using System;
-    using System.Xml.Serialization;
     using Soneta.EwidencjaVat;
     using Soneta.Business;
     using Soneta.CRM;

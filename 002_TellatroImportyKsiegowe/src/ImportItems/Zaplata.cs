@@ -1,7 +1,6 @@
 namespace Tellatro.ImportyKsiegowe.ImportItems
 {
     using System;
-    using System.Xml.Serialization;
     using ImportSettings;
     using Soneta.Business;
     using Soneta.Core;

@@ -7,6 +7,7 @@ namespace Tellatro.ImportyKsiegowe.Tools
     using System.Collections.Generic;
     using System.IO;
     using System.IO.Compression;
+    using Attachment = Tellatro.ImportyKsiegowe.ImportItems.Attachment;
 
     /// <summary>
     /// Adds import attachments to a row and GZip-compresses or decompresses raw bytes.
