@@ -86,6 +86,9 @@ namespace Soneta.Business
 
         internal readonly Dictionary<string, List<Row>> Rows = new Dictionary<string, List<Row>>();
         private readonly Dictionary<string, int> lastIds = new Dictionary<string, int>();
+        /// <summary>Rows added in an edit transaction: they have a temporary negative ID until saved.</summary>
+        private readonly List<Row> unsaved = new List<Row>();
+        private int lastTemporaryId;
         internal readonly Dictionary<Type, object> Settings = new Dictionary<Type, object>();
         /// <summary>How to undo each change, newest last; transactions roll back to their mark.</summary>
         private readonly List<Action> journal = new List<Action>();
@@ -117,8 +120,12 @@ namespace Soneta.Business
         internal void Attach(Row row, Session session)
         {
             string table = TableNameOf(row.GetType());
-            lastIds.TryGetValue(table, out int last);
-            row.ID = lastIds[table] = last + 1;
+            if (session.Editing > 0)
+            {
+                row.ID = --lastTemporaryId;
+                unsaved.Add(row);
+            }
+            else row.ID = NextId(table);
             row.Session = session;
             row.StoredIn = table;
             row.State = RowState.New;
@@ -137,8 +144,16 @@ namespace Soneta.Business
             info.State = RowState.Unchanged;
         }
 
+        private int NextId(string table)
+        {
+            lastIds.TryGetValue(table, out int last);
+            return lastIds[table] = last + 1;
+        }
+
         internal void MarkSaved()
         {
+            foreach (var row in unsaved.Where(r => r.ID < 0 && r.IsLive)) row.ID = NextId(row.StoredIn);
+            unsaved.Clear();
             foreach (var row in Rows.Values.SelectMany(r => r).Where(r => r.State != RowState.Unchanged))
                 row.State = RowState.Unchanged;
         }
@@ -154,6 +169,7 @@ namespace Soneta.Business
                 this.database = database;
                 Session = session;
                 mark = database.Mark;
+                if (session != null) session.Editing++;
             }
 
             public Session Session { get; }
@@ -161,8 +177,8 @@ namespace Soneta.Business
 
             public void Commit()
             {
-                done = true;
                 if (Session != null) database.MarkSaved();
+                End();
             }
 
             public void CommitUI() => Commit();
@@ -170,6 +186,12 @@ namespace Soneta.Business
             public void Dispose()
             {
                 if (!done) database.Rollback(mark);
+                End();
+            }
+
+            private void End()
+            {
+                if (!done && Session != null) Session.Editing--;
                 done = true;
             }
         }
@@ -218,6 +240,7 @@ namespace Soneta.Business
         public TableCollection Tables { get; }
         public List<Verifier> Verifiers { get; } = new List<Verifier>();
         public bool IsSaved { get; private set; }
+        internal int Editing { get; set; }
         Session ISessionable.Session => this;
 
         public Row this[Row row] => row;
