@@ -24,7 +24,7 @@ namespace Tellatro.ImportyKsiegowe
             }
 
             IImportResult result;
-            using (var reader = new TellatroTxtReader(txt))
+            using (var reader = new TellatroTxtReader(txt) { SourceInfo = sourceInfo })
             {
                 result = new Importer(_params).Import(reader);
             }
