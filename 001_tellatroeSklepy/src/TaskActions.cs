@@ -21,7 +21,7 @@ namespace tellatro.e_Sklepy
         public static void AddSynchronisationTask(DokumentHandlowy dokumentHandlowy, SynchronisationTaskAction action)
         {
             var coreModule = CoreModule.GetInstance(dokumentHandlowy);
-            var t = new FieldCondition.Equal("Typ", TypSystemuZewn.ESklep);
+            RowCondition t = new FieldCondition.Equal("Typ", TypSystemuZewn.ESklep);
             t &= new FieldCondition.Equal("Blokada", false);
             var systemyZewn = coreModule.SystemyZewn.WgSymbol[t];
             var enumerator = systemyZewn.GetEnumerator();
@@ -58,7 +58,7 @@ namespace tellatro.e_Sklepy
         public static void AddUpdateStatusTask(DokumentHandlowy dokumentHandlowy, StanDokumentuHandlowego newState, KategoriaHandlowa category)
         {
             var coreModule = CoreModule.GetInstance(dokumentHandlowy);
-            var t = new FieldCondition.Equal("Typ", TypSystemuZewn.ESklep);
+            RowCondition t = new FieldCondition.Equal("Typ", TypSystemuZewn.ESklep);
             t &= new FieldCondition.Equal("Blokada", false);
             var systemyZewn = coreModule.SystemyZewn.WgSymbol[t];
             var enumerator = systemyZewn.GetEnumerator();
@@ -243,13 +243,13 @@ namespace tellatro.e_Sklepy
                 case RodzajESklepu.Magento:
                     return "Magento_AfterSync";
 
-                case RodzajESklepu.Presta:
+                case RodzajESklepu.PrestaShop:
                     return "Presta_AfterSync";
 
-                case RodzajESklepu.Shoper:
+                case RodzajESklepu.NoveosShop:
                     return "Shoper_AfterSync";
 
-                case RodzajESklepu.Woocommerce:
+                case RodzajESklepu.WooCommerce:
                     return "WooCommerce_AfterSync";
 
                 default:

@@ -10,7 +10,7 @@ using System.IO;
 
 namespace tellatro.e_Sklepy
 {
-    public static class XmlHelper
+    public static partial class XmlHelper
     {
 
         /// <summary>

@@ -5,6 +5,7 @@
 //   Host <data.xml> dialog <dialog class> [Property=Choice,Choice ...]
 //   Host <data.xml> worker <worker class> <action method>
 //   Host <data.xml> import <import filter class> <file>
+//   Host <data.xml> actions
 // A service's value @path stands for the text of that file.
 using System;
 using System.Diagnostics;
@@ -50,6 +51,9 @@ namespace Host
                         break;
                     case "import":
                         result = RunImport(session, addIns, args[2], args[3]);
+                        break;
+                    case "actions":
+                        result = Actions(addIns);
                         break;
                     default:
                         throw new ArgumentException("Unknown command " + args[1]);
@@ -133,6 +137,37 @@ namespace Host
             return query.Accept(new NamedStream(Path.GetFullPath(path), File.ReadAllBytes(path)));
         }
 
+        /// <summary>The registrations of the add-ons: workers with their actions and the rows they serve,
+        /// initializers, handlers of document changes and services.</summary>
+        private static string Actions(List<Assembly> addIns)
+        {
+            var lines = new List<string>();
+            foreach (var addIn in addIns)
+            {
+                lines.Add(addIn.GetName().Name + ":");
+                foreach (var worker in addIn.GetCustomAttributes<WorkerAttribute>())
+                    foreach (var action in worker.Worker.GetMethods().Select(m => m.GetCustomAttribute<ActionAttribute>()).Where(a => a != null))
+                        lines.Add($"  action \"{action.Caption}\" {worker.Worker.Name} on {worker.RowType?.Name ?? "database"}");
+                lines.AddRange(addIn.GetCustomAttributes<MenuToolAttribute>().Select(m => "  menu tool " + m.Dialog.Name));
+                lines.AddRange(addIn.GetCustomAttributes<ImportFilterAttribute>().Select(f => "  import filter " + f.Filter.Name));
+                lines.AddRange(addIn.GetCustomAttributes<ProgramInitializerAttribute>().Select(i => "  initializer " + i.Initializer.Name));
+                lines.AddRange(addIn.GetCustomAttributes<Soneta.Handel.ZmianaDokumentuHandlowegoAttribute>().Select(h => "  trade document handler " + h.Handler.Name));
+                lines.AddRange(addIn.GetCustomAttributes<ServiceAttribute>().Select(s => $"  service {s.ServiceType.Name}: {s.Implementation.Name}"));
+            }
+            return string.Join(Environment.NewLine, lines);
+        }
+
+        /// <summary>The property of the most derived type that declares it.</summary>
+        private static PropertyInfo Property(Type type, string name)
+        {
+            for (; type != null; type = type.BaseType)
+            {
+                var property = type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (property != null) return property;
+            }
+            return null;
+        }
+
         /// <summary>Reads the data file: one element per row, named after its type, with attributes for
         /// its properties (a row property takes the referenced row's ID, or Table:ID; Config.X sets a setting).</summary>
         private static void Load(Session session, string path)
@@ -146,8 +181,8 @@ namespace Host
                 {
                     object target = row;
                     var names = attribute.Name.LocalName.Split('.');
-                    foreach (var name in names.Take(names.Length - 1)) target = target.GetType().GetProperty(name).GetValue(target);
-                    var property = target.GetType().GetProperty(names.Last());
+                    foreach (var name in names.Take(names.Length - 1)) target = Property(target.GetType(), name).GetValue(target);
+                    var property = Property(target.GetType(), names.Last());
                     var type = property.PropertyType;
                     var reference = attribute.Value.Split(':');
                     object value = typeof(Row).IsAssignableFrom(type)

@@ -59,7 +59,8 @@ namespace Soneta.Business
             Trace.WriteLine(args == null || args.Length == 0 ? format : string.Format(format, args), name);
     }
 
-    public enum ActionTarget { Menu, SessionOnly, ToolbarWithText }
+    [Flags]
+    public enum ActionTarget { Menu = 1, SessionOnly = 2, ToolbarWithText = 4, SelectableRow = 8, Row = 16, Object = 32 }
 
     [Flags]
     public enum ActionMode { None = 0, SingleSession = 1, ConfirmFinished = 2, ConfirmSave = 4, Progress = 8 }
@@ -76,6 +77,7 @@ namespace Soneta.Business
         public ActionMode Mode { get; set; }
         public ActionIcon Icon { get; set; }
         public int Priority { get; set; }
+        public string IconPath { get; set; }
     }
 
     /// <summary>Registers a worker with the host: the host makes it with the action's context and
@@ -109,10 +111,17 @@ namespace Soneta.Business
         public byte[] GetData() => data;
     }
 
-    /// <summary>Asks the user for a value of type T and hands it to the add-on's function.</summary>
+    /// <summary>Asks the user for a value (parameters to fill, or a value of type T) and hands it to
+    /// the add-on's handler.</summary>
     public class QueryContextInformation
     {
         private readonly Func<object, object> accept;
+
+        public QueryContextInformation(object parameters)
+        {
+            Parameters = parameters;
+            accept = value => AcceptHandler();
+        }
 
         private QueryContextInformation(Type type, Func<object, object> accept)
         {
@@ -122,11 +131,13 @@ namespace Soneta.Business
 
         public string Caption { get; set; }
         public Type Type { get; }
+        public object Parameters { get; }
+        public Func<object> AcceptHandler { get; set; }
 
         public static QueryContextInformation Create<T>(Func<T, object> accept) =>
             new QueryContextInformation(typeof(T), value => accept((T)value));
 
-        /// <summary>Called by the host with the value the user gave.</summary>
+        /// <summary>Called by the host once the user accepted, with the value the user gave.</summary>
         public object Accept(object value) => accept(value);
     }
 
@@ -190,7 +201,7 @@ namespace Soneta.Business.Db
     public enum AttachmentType { File }
 
     /// <summary>A file attached to a row.</summary>
-    public class Attachment : GuidedRow
+    public class Attachment : BusinessModule.AttachmentRow
     {
         public Attachment() { }
 
@@ -199,11 +210,6 @@ namespace Soneta.Business.Db
             Parent = parent;
             Type = type;
         }
-
-        public Row Parent { get => Get<Row>(); set => Set(value); }
-        public AttachmentType Type { get => Get<AttachmentType>(); set => Set(value); }
-        public string Name { get => Get<string>(); set => Set(value); }
-        public byte[] Data { get => Get<byte[]>(); set => Set(value); }
 
         public void LoadFromStream(Stream stream)
         {
@@ -243,6 +249,7 @@ namespace Soneta.Business.UI
     public class MessageBoxInformation
     {
         public MessageBoxInformation(string caption) { Caption = caption; }
+        public MessageBoxInformation(string caption, string text) : this(caption) { Text = text; }
         public string Caption { get; }
         public string Text { get; set; }
         public MessageBoxInformationType Type { get; set; }

@@ -50,7 +50,14 @@ namespace Soneta.Business
         /// <summary>Table name, its row type and its table class.</summary>
         public static readonly Dictionary<string, (Type Row, Type Table)> Schema = new Dictionary<string, (Type, Type)>
         {
-            ["Towary"] = (typeof(Soneta.Towary.Towar), typeof(Table)),
+            ["Towary"] = (typeof(Soneta.Towary.Towar), typeof(Soneta.Towary.TowaryModule.TowarTable)),
+            ["KodyKreskowe"] = (typeof(KodKreskowy), typeof(CoreModule.KodKreskowyTable)),
+            ["RelacjeZewn"] = (typeof(RelacjaZewn), typeof(CoreModule.RelacjaZewnTable)),
+            ["SysZewnStatusy"] = (typeof(SysZewnStatus), typeof(Table)),
+            ["Dictionary"] = (typeof(DictionaryItem), typeof(Table)),
+            ["Magazyny"] = (typeof(Soneta.Magazyny.Magazyn), typeof(Table)),
+            ["DokHandlowe"] = (typeof(Soneta.Handel.DokumentHandlowy), typeof(Table)),
+            ["PozycjeDokHan"] = (typeof(Soneta.Handel.PozycjaDokHandlowego), typeof(Table)),
             ["ChangeInfos"] = (typeof(ChangeInfo), typeof(ChangeInfoTable)),
             ["SystemyZewn"] = (typeof(SystemZewn), typeof(CoreModule.SystemZewnTable)),
             ["ElementySysZewn"] = (typeof(ElemSysZewn), typeof(Table)),
@@ -133,6 +140,7 @@ namespace Soneta.Business
             RowsOf(table).Add(row);
             Record(() => { RowsOf(table).Remove(row); row.State = RowState.Detached; });
             Changed(row, session);
+            RowEvents.Raise(row, RowEvents.Added);
         }
 
         internal void Changed(Row row, Session session)
@@ -222,6 +230,9 @@ namespace Soneta.Business
         /// <summary>The login's own storage of files such as settings; empty unless the host sets a folder.</summary>
         public IStorageProvider StorageProvider { get; set; } = new FileStorageProvider(null);
 
+        /// <summary>The add-on module of a vendor that the login's licence holds; there is none here.</summary>
+        public object this[string vendor, string addIn] => null;
+
         public Session CreateSession(bool readOnly, bool config) => new Session(this);
         public Session CreateSession() => new Session(this);
     }
@@ -248,6 +259,10 @@ namespace Soneta.Business
         /// <summary>The module of type T (CoreModule, KsiegaModule, ...) for this session.</summary>
         public T Get<T>() => (T)typeof(T).GetMethod("GetInstance", new[] { typeof(ISessionable) }).Invoke(null, new object[] { this });
         public Context GetEmptyContext() => new Context(this);
+        /// <summary>The row as seen by this session.</summary>
+        public T Get<T>(T row) where T : Row => row;
+        /// <summary>Tells the host's views that data changed; nothing to refresh here.</summary>
+        public void InvokeChanged() { }
 
         public T AddRow<T>(T row) where T : Row
         {
@@ -303,8 +318,14 @@ namespace Soneta.Business
         public object this[string feature]
         {
             get => values.TryGetValue("#" + feature, out var value) ? value : null;
-            set => Set(value, "#" + feature);
+            set
+            {
+                Set(value, "#" + feature);
+                OnFeatureModified();
+            }
         }
+
+        protected virtual void OnFeatureModified() { }
 
         protected T Get<T>([CallerMemberName] string name = null) =>
             values.TryGetValue(name, out var value) ? (T)value : default(T);
@@ -315,6 +336,8 @@ namespace Soneta.Business
             values[name] = value;
             if (Session == null || State == RowState.Deleted) return;
             Session.Login.Database.Record(() => { if (had) values[name] = old; else values.Remove(name); });
+            RowEvents.Raise(this, RowEvents.Editing);
+            RowEvents.Raise(this, name);
             if (State == RowState.Unchanged) State = RowState.Modified;
             Session.Login.Database.Changed(this, Session);
         }
@@ -330,6 +353,7 @@ namespace Soneta.Business
             database.Record(() => { database.RowsOf(StoredIn).Add(this); State = state; });
             database.Changed(this, Session);
             State = RowState.Deleted;
+            RowEvents.Raise(this, RowEvents.Deleted);
         }
 
         /// <summary>The value of a property path such as "SystemZewn.Guid".</summary>
@@ -339,8 +363,10 @@ namespace Soneta.Business
             foreach (var name in path.Split('.'))
             {
                 if (value == null) return null;
-                var prop = value.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance)
-                           ?? throw new ArgumentException($"No property {name} in {value.GetType().Name}");
+                PropertyInfo prop = null;
+                for (var type = value.GetType(); prop == null && type != null; type = type.BaseType)
+                    prop = type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (prop == null) throw new ArgumentException($"No property {name} in {value.GetType().Name}");
                 value = prop.GetValue(value);
             }
             return value;
@@ -356,6 +382,11 @@ namespace Soneta.Business
     /// <summary>Rows in an order, optionally filtered; views are made from it.</summary>
     public class SubTable : IEnumerable<Row>
     {
+        public SubTable(SubTable source) : this(source.Rows, source.Order) { }
+
+        /// <summary>The rows of this subtable that meet the condition.</summary>
+        public SubTable this[RowCondition condition] => new SubTable(() => Rows().Where(condition.IsTrue), Order);
+
         internal SubTable(Func<IEnumerable<Row>> rows, Comparison<Row> order)
         {
             Rows = rows;
@@ -396,10 +427,10 @@ namespace Soneta.Business
         public View CreateView() => PrimaryKey.CreateView();
 
         /// <summary>The first row of the given type whose predicate holds, or null.</summary>
-        protected T Find<T>(Func<T, bool> predicate) where T : Row => AllRows.OfType<T>().FirstOrDefault(predicate);
+        protected internal T Find<T>(Func<T, bool> predicate) where T : Row => AllRows.OfType<T>().FirstOrDefault(predicate);
 
         /// <summary>Rows of the given type whose predicate holds, in ID order.</summary>
-        protected SubTable Filter<T>(Func<T, bool> predicate) where T : Row =>
+        protected internal SubTable Filter<T>(Func<T, bool> predicate) where T : Row =>
             new SubTable(() => AllRows.OfType<T>().Where(predicate), (a, b) => a.ID.CompareTo(b.ID));
 
         public IEnumerator<Row> GetEnumerator() => PrimaryKey.GetEnumerator();
@@ -434,7 +465,21 @@ namespace Soneta.Business
             return after.Count > count;
         }
 
+        public Row GetFirst() => Visible().FirstOrDefault();
         public IEnumerator<Row> GetEnumerator() => Visible().GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    /// <summary>Rows of one type found by a key; GetNext gives the first or null.</summary>
+    public class RowSet<T> : IEnumerable<T> where T : Row
+    {
+        private readonly Func<IEnumerable<T>> rows;
+
+        public RowSet(Func<IEnumerable<T>> rows) { this.rows = rows; }
+
+        public RowSet<T> this[RowCondition condition] => new RowSet<T>(() => rows().Where(condition.IsTrue));
+        public T GetNext() => rows().FirstOrDefault();
+        public IEnumerator<T> GetEnumerator() => rows().ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
@@ -455,6 +500,14 @@ namespace Soneta.Business
         }
 
         public bool Contains(Type type) => values.ContainsKey(type);
+
+        /// <summary>The value of the context that is a T: a row, rows, parameters or the UI location.</summary>
+        public bool Get<T>(out T value)
+        {
+            var found = values.Values.OfType<T>().ToList();
+            value = found.FirstOrDefault();
+            return found.Count > 0;
+        }
         public void Set(object value)
         {
             if (value != null) values[value.GetType()] = value;
@@ -466,6 +519,75 @@ namespace Soneta.Business
             foreach (var pair in values) clone.values[pair.Key] = pair.Value;
             return clone;
         }
+    }
+
+    /// <summary>A worker or dialog made with the action's context.</summary>
+    public abstract class ContextBase
+    {
+        protected ContextBase(Context context) { Context = context; }
+        public Context Context { get; }
+        public Session Session => Context.Session;
+        /// <summary>Tells the host's form that a value changed; nothing to refresh here.</summary>
+        protected void OnChanged() { }
+    }
+
+    /// <summary>Marks a worker's property that the host fills from the action's context.</summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class ContextAttribute : Attribute { }
+
+    /// <summary>Where the user is in the host's UI.</summary>
+    public class UILocation
+    {
+        public string PageXmlName { get; set; }
+        public string FolderNormalizedPath { get; set; } = "";
+    }
+
+    public interface IProgramInitializer
+    {
+        void Initialize();
+    }
+
+    /// <summary>Registers an add-on's initializer, which the host calls once at start.</summary>
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
+    public class ProgramInitializerAttribute : Attribute
+    {
+        public ProgramInitializerAttribute(Type initializer) { Initializer = initializer; }
+        public Type Initializer { get; }
+    }
+
+    public class RowNotFoundException : Exception
+    {
+        public RowNotFoundException(string message) : base(message) { }
+    }
+
+    /// <summary>Handlers that add-ons register for rows of a type; the database calls them when such
+    /// a row is added, one of its properties is set (Editing, and the property's own name) or it is
+    /// deleted.</summary>
+    public static class RowEvents
+    {
+        public const string Added = "#Added", Editing = "#Editing", Deleted = "#Deleted";
+        private static readonly List<(Type Type, string Kind, Action<Row> Handler)> handlers = new List<(Type, string, Action<Row>)>();
+
+        public static void Register<T>(string kind, Action<T> handler) where T : Row =>
+            handlers.Add((typeof(T), kind, row => handler((T)row)));
+
+        internal static void Raise(Row row, string kind)
+        {
+            foreach (var handler in handlers.Where(h => h.Kind == kind && h.Type.IsInstanceOfType(row)).ToList())
+                handler.Handler(row);
+        }
+    }
+
+    /// <summary>The events of rows of type T, as a module's schema offers them.</summary>
+    public class RowSchema<T> where T : Row
+    {
+        public void AddOnAdded(Action<T> handler) => RowEvents.Register(RowEvents.Added, handler);
+        public void AddOnEditing(Action<T> handler) => RowEvents.Register(RowEvents.Editing, handler);
+        public void AddOnDeleted(Action<T> handler) => RowEvents.Register(RowEvents.Deleted, handler);
+        /// <summary>Rows are read into a session when the host starts, after the initializers ran.</summary>
+        public void AddOnLoaded(Action<T> handler) => RowEvents.Register("#Loaded", handler);
+        /// <summary>Called after the named property of a row was set.</summary>
+        protected void AddAfterEdit(string property, Action<T> handler) => RowEvents.Register(property, handler);
     }
 
     public interface ICommittable
@@ -480,13 +602,6 @@ namespace Soneta.Business
         public abstract object Source { get; }
         protected abstract bool IsValid();
         public bool Check() => IsValid();
-    }
-
-    [AttributeUsage(AttributeTargets.All)]
-    public class CaptionAttribute : Attribute
-    {
-        public CaptionAttribute(string caption) { Caption = caption; }
-        public string Caption { get; }
     }
 
     [AttributeUsage(AttributeTargets.Property)]

@@ -180,6 +180,12 @@ namespace Soneta.Business
             public override bool IsTrue(Row row) => Compare(row.GetValue(Field), Value) >= 0;
         }
 
+        public class TypeOf : FieldCondition
+        {
+            public TypeOf(string field, Type type) : base(field, type) { }
+            public override bool IsTrue(Row row) => ((Type)Value).IsInstanceOfType(row.GetValue(Field));
+        }
+
         public class In : FieldCondition
         {
             public In(string field, object[] values) : base(field, values) { }

@@ -51,13 +51,23 @@ namespace Soneta.Core
         public class SystemZewnTable : Table
         {
             public SystemZewn this[Guid guid] => AllRows.OfType<SystemZewn>().FirstOrDefault(s => s.Guid == guid);
-            public Lookup<string, SystemZewn> WgSymbol => new Lookup<string, SystemZewn>(k => AllRows.OfType<SystemZewn>().FirstOrDefault(s => s.Symbol == k));
+            public SymbolKey WgSymbol => new SymbolKey(this);
+
+            /// <summary>Systems by symbol, or those meeting a condition.</summary>
+            public class SymbolKey
+            {
+                private readonly SystemZewnTable table;
+                internal SymbolKey(SystemZewnTable table) { this.table = table; }
+                public SystemZewn this[string symbol] => table.Find<SystemZewn>(s => s.Symbol == symbol);
+                public SubTable this[RowCondition condition] => table.Filter<SystemZewn>(condition.IsTrue);
+            }
         }
 
         public class ZadanieZewnSynchTable : Table
         {
             public Lookup<string, SystemZewn, SubTable> WgTabela =>
                 new Lookup<string, SystemZewn, SubTable>((t, s) => Filter<ZadanieZewnSynch>(z => z.ZapisTabela == t && z.SystemZewn == s));
+            public SystemZewnKey<ZadanieZewnSynch> WgSystemZewn => new SystemZewnKey<ZadanieZewnSynch>(this, z => z.SystemZewn, z => z.Zapis);
         }
 
         public class DefXmlNagTable : Table
@@ -95,22 +105,22 @@ namespace Soneta.Core
         public TResult this[TKey1 key1, TKey2 key2] => find(key1, key2);
     }
 
-    public class SystemZewn : GuidedRow
+    public class SystemZewn : CoreModule.SystemZewnRow
     {
+        private SystemZewnSettingsKomunikacja config;
+
         public string Symbol { get => Get<string>(); set => Set(value); }
         public string Nazwa { get => Get<string>(); set => Set(value); }
-        public TypSystemuZewn Typ { get => Get<TypSystemuZewn>(); set => Set(value); }
         public bool Blokada { get => Get<bool>(); set => Set(value); }
-        public SystemZewnSettingsKomunikacja Config { get; } = new SystemZewnSettingsKomunikacja();
-        public IEnumerable<ElemSysZewn> ElementySysZewn =>
-            Session.Tables["ElementySysZewn"].OfType<ElemSysZewn>().Where(e => e.SystemZewn == this);
+        public SystemZewnSettingsKomunikacja Config => config ?? (config = CreateConfig());
+        protected virtual SystemZewnSettingsKomunikacja CreateConfig() => new SystemZewnSettingsKomunikacja();
+        public RowSet<ElemSysZewn> ElementySysZewn =>
+            new RowSet<ElemSysZewn>(() => Session.Tables["ElementySysZewn"].OfType<ElemSysZewn>().Where(e => e.SystemZewn == this));
         public override string ToString() => Symbol;
     }
 
-    public class ElemSysZewn : GuidedRow
+    public class ElemSysZewn : CoreModule.ElemSysZewnRow
     {
-        public SystemZewn SystemZewn { get => Get<SystemZewn>(); set => Set(value); }
-        public Row Element { get => Get<Row>(); set => Set(value); }
         public override string ToString() => Element?.ToString();
     }
 

@@ -6,6 +6,27 @@ using Soneta.Business;
 
 namespace Soneta.Types
 {
+    [AttributeUsage(AttributeTargets.All)]
+    public class CaptionAttribute : Attribute
+    {
+        public CaptionAttribute(string caption) { Caption = caption; }
+        public string Caption { get; }
+    }
+
+    [AttributeUsage(AttributeTargets.Property)]
+    public class PriorityAttribute : Attribute
+    {
+        public PriorityAttribute(int priority) { Priority = priority; }
+        public int Priority { get; }
+    }
+
+    [AttributeUsage(AttributeTargets.Property)]
+    public class DefaultWidthAttribute : Attribute
+    {
+        public DefaultWidthAttribute(int width) { Width = width; }
+        public int Width { get; }
+    }
+
     public struct Date : IComparable
     {
         private readonly DateTime value;
@@ -29,6 +50,12 @@ namespace Soneta.Tools
     {
         public static string TranslateFormat(string format, params object[] args) => string.Format(format, args);
         public static bool IsNullOrWhiteSpace(string text) => string.IsNullOrWhiteSpace(text);
+        public static string Translate(string text) => text;
+    }
+
+    public static class Extensions
+    {
+        public static bool AnyOf<T>(this T value, params T[] values) => Array.IndexOf(values, value) >= 0;
     }
 }
 
@@ -61,6 +88,24 @@ namespace Soneta.Business.Db
         private BusinessModule(Session session) { this.session = session; }
         public static BusinessModule GetInstance(ISessionable sessionable) => new BusinessModule(sessionable.Session);
         public ChangeInfoTable ChangeInfos => (ChangeInfoTable)session.Tables["ChangeInfos"];
+
+        public static readonly AttachmentEvents AttachmentSchema = new AttachmentEvents();
+
+        public class AttachmentEvents : RowSchema<AttachmentRow>
+        {
+            public void AddVisibleInNetAfterEdit(Action<AttachmentRow> handler) => AddAfterEdit(nameof(AttachmentRow.WidocznyWSieci), handler);
+        }
+
+        /// <summary>A file attached to a row.</summary>
+        public abstract class AttachmentRow : GuidedRow
+        {
+            public Row Parent { get => Get<Row>(); set => Set(value); }
+            public AttachmentType Type { get => Get<AttachmentType>(); set => Set(value); }
+            public string Name { get => Get<string>(); set => Set(value); }
+            public byte[] Data { get => Get<byte[]>(); set => Set(value); }
+            /// <summary>Shown on the net (in e-shops).</summary>
+            public bool WidocznyWSieci { get => Get<bool>(); set => Set(value); }
+        }
     }
 
     public class ChangeInfoTable : Table

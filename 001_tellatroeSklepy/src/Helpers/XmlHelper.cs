@@ -4,12 +4,12 @@ using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 
-namespace tellatro.e_Sklepy.Helpers
+namespace tellatro.e_Sklepy
 {
     /// <summary>
     /// X M L   H E L P E R
     /// </summary>
-    public static class XmlHelper
+    public static partial class XmlHelper
     {
         public static string SerializeToXml<T>(this T input)
         {

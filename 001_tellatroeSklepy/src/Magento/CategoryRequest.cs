@@ -1,5 +1,5 @@
-using tellatro.e_Sklepy.RestSharp;
-using tellatro.e_Sklepy.RestSharp.Deserializers;
+using RestSharp;
+using RestSharp.Deserializers;
 using tellatro.Integrator;
 using Soneta.Core;
 using System;

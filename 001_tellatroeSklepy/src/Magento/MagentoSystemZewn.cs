@@ -145,7 +145,7 @@ namespace tellatro.e_Sklepy.Magento
                             SchemaParam = System.Symbol,
                             ActionName = "UpdateShipmentInfo",
                             TableName = "DokHandlowe",
-                            Search = SearchType.NOT_DELETED,
+                            Search = IntegratorSearch.Options,
                             RowCount = 100,
                             LastId = lastId
                         };
@@ -233,7 +233,7 @@ namespace tellatro.e_Sklepy.Magento
                             ExternalSystem = System.Symbol,
                             SchemaParam = System.Symbol,
                             TableName = "DokHandlowe",
-                            Search = SearchType.NOT_DELETED,
+                            Search = IntegratorSearch.Options,
                             RowCount = 100,
                             LastId = lastId
                         };
@@ -363,7 +363,7 @@ namespace tellatro.e_Sklepy.Magento
 
                 var creds = new MagentoCredentials(System.Config.Serwer, System.Config.Login, System.Config.Haslo);
 
-                integrationAdminTokenServiceV1PortTypeClient client = ClientFactory<integrationAdminTokenServiceV1PortTypeClient, integrationAdminTokenServiceV1PortType>.Create(creds, string.IsNullOrWhiteSpace(System.Config.NazwaWidokuSklepu) ? "default" : System.Config.NazwaWidokuSklepu);
+                integrationAdminTokenServiceV1PortTypeClient client = ClientFactory<integrationAdminTokenServiceV1PortTypeClient, integrationAdminTokenServiceV1PortType>.Create(creds, string.IsNullOrWhiteSpace(System.Config.NazwaWidokuSklepu) ? "default" : System.Config.NazwaWidokuSklepu, false);
 
                 var data = new IntegrationAdminTokenServiceV1CreateAdminAccessTokenRequest()
                 {

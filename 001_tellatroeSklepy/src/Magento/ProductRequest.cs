@@ -127,7 +127,7 @@ namespace tellatro.e_Sklepy.Magento
 						{
 							TableName = "Towary",
 							SchemaName = "Magento_StockStatus_Upload",
-							Search = GetParams.SearchType.OnlyNew,
+							Search = IntegratorSearch.Options,
 							ExternalSystem = _magentoSystemZewn.System.Symbol,
 							SchemaParam = _magentoSystemZewn.System.Symbol,
 							ActionName = "UpdateStockInfo",
@@ -239,7 +239,7 @@ namespace tellatro.e_Sklepy.Magento
 						{
 							TableName = "ZadaniaZewnSynch",
 							SchemaName = "Magento_Products_Delete",
-							Search = GetParams.SearchType.New,
+							Search = IntegratorSearch.Condition,
 							ExternalSystem = _magentoSystemZewn.System.Symbol,
 							SchemaParam = _magentoSystemZewn.System.Symbol,
 							ActionName = "Delete",
@@ -373,7 +373,7 @@ namespace tellatro.e_Sklepy.Magento
 						{
 							TableName = "Towary",
 							SchemaName = "Magento_Products_Upload",
-							Search = GetParams.SearchType.OnlyNew,
+							Search = IntegratorSearch.Options,
 							ExternalSystem = _magentoSystemZewn.System.Symbol,
 							SchemaParam = _magentoSystemZewn.System.Symbol,
 							ActionName = actionName,

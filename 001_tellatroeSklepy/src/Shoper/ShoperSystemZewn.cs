@@ -1,9 +1,10 @@
+using Soneta.Core;
+
 namespace tellatro.e_Sklepy.Shoper
 {
     using tellatro.e_Sklepy.Shoper.Facades;
     using tellatro.e_Sklepy.Shoper.Factories;
     using tellatro.e_Sklepy.Shoper.Model;
-    using Soneta.Core;
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;

@@ -50,7 +50,7 @@ namespace tellatro.e_Sklepy.Workers
         public static bool IsEnabledConnect(SystemZewnESklep systemZewnESklep, SposobZaplaty sposobZaplaty)
         {
             // Presta is left out, so linking is only offered for Magento, Shoper and WooCommerce.
-            return systemZewnESklep.Config.Rodzaj.AnyOf(RodzajESklepu.Magento, RodzajESklepu.Shoper, RodzajESklepu.Woocommerce)
+            return systemZewnESklep.Config.Rodzaj.AnyOf(RodzajESklepu.Magento, RodzajESklepu.NoveosShop, RodzajESklepu.WooCommerce)
                 && systemZewnESklep.ElementySysZewn.Any(e => e.Element == sposobZaplaty);
         }
 

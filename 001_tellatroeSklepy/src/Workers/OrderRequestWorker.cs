@@ -105,7 +105,7 @@ namespace tellatro.e_Sklepy.Workers
 
             return new QueryContextInformation(_externalSystems)
             {
-                AcceptHandler = () => ReceiveOrders(null)
+                AcceptHandler = () => ReceiveOrders((Func<object>)null)
             };
         }
 
@@ -130,7 +130,7 @@ namespace tellatro.e_Sklepy.Workers
 
             return new QueryContextInformation(_externalSystems)
             {
-                AcceptHandler = () => UpdateOrders(null)
+                AcceptHandler = () => UpdateOrders((Func<object>)null)
             };
         }
 

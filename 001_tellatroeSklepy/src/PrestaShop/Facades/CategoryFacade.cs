@@ -5,7 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Xml;
-using tellatro.e_Sklepy.RestSharp;
+using RestSharp;
 using Soneta.Business;
 using Soneta.Business.Db;
 using Convert = System.Convert;
@@ -14,7 +14,7 @@ using tellatro.e_Sklepy.Helpers;
 using tellatro.e_Sklepy.PrestaShop.Factories;
 using tellatro.e_Sklepy.PrestaShop.Model;
 using tellatro.e_Sklepy.PrestaShop.Model.AuxEntities;
-using tellatro.e_Sklepy.RestSharp.Deserializers;
+using RestSharp.Deserializers;
 using Soneta.Core;
 
 namespace tellatro.e_Sklepy.PrestaShop.Facades

@@ -7,13 +7,13 @@ using System.Threading;
 using System.Xml;
 using tellatro.e_Sklepy.Helpers;
 using tellatro.e_Sklepy.PrestaShop.Model;
-using tellatro.e_Sklepy.RestSharp;
+using RestSharp;
 using Soneta.Core;
 using Soneta.Business.Db;
 using Soneta.Business;
 using tellatro.Integrator;
 using tellatro.e_Sklepy.PrestaShop.Factories;
-using tellatro.e_Sklepy.RestSharp.Deserializers;
+using RestSharp.Deserializers;
 
 namespace tellatro.e_Sklepy.PrestaShop.Facades
 {

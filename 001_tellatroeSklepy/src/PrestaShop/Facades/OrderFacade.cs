@@ -125,7 +125,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
 				// The session transaction is committed only after CheckForErrors finds no error in
 				// the Integrator result.
 				var updateParams = new UpdateParams { Data = XmlHelper.CreateUpdateParamsData(xml), TableName = "DokHandlowe", SchemaName = "Presta_Orders_Download", SchemaParam = this.System.Symbol, ExternalSystem = this.System.Symbol };
-				var result = Integrator.Integrator.Update(this.System.Session, updateParams);
+				var result = Integrator.Update(this.System.Session, updateParams);
                 var resultXml = XmlDocumentCreator.Create(result);
                 XmlHelper.CheckForErrors(resultXml, IntegratorAction.Update);
 				t.Commit();
@@ -175,12 +175,12 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
 							SchemaParam = this.System.Symbol,
 							ActionName = "UpdateShipmentInfo",
 							TableName = "DokHandlowe",
-							Search = (int)Searchs.New,
+							Search = IntegratorSearch.StatusFinalized,
 							RowCount = 100,
 							LastId = lastId
 						};
 
-						var result = Integrator.Integrator.Get(session, getParams);
+						var result = Integrator.Get(session, getParams);
                         var resultXml = XmlDocumentCreator.Create(result);
 
                         XmlHelper.CheckForErrors(resultXml, IntegratorAction.Get);
@@ -284,7 +284,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
 				SchemaParam = this.System.Symbol,
 				TableName = "DokHandlowe",
 				ActionName = detailsUpdate ? "UpdateOrder" : "UpdateStatus",
-				Search = (int)Searchs.New,
+				Search = IntegratorSearch.StatusFinalized,
 				RowCount = 100,
 				LastId = lastId
 			};
@@ -378,7 +378,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
 
 						var getParams = CreateParams(true, lastId);
 
-						var result = Integrator.Integrator.Get(session, getParams);
+						var result = Integrator.Get(session, getParams);
 						var resultXml = XmlDocumentCreator.Create(result);
 
 						XmlHelper.CheckForErrors(resultXml, IntegratorAction.Get);
@@ -547,7 +547,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
 
 						var getParams = CreateParams(false, lastId);
 
-						var result = Integrator.Integrator.Get(session, getParams);
+						var result = Integrator.Get(session, getParams);
 						var resultXml = XmlDocumentCreator.Create(result);
 
 						XmlHelper.CheckForErrors(resultXml, IntegratorAction.Get);

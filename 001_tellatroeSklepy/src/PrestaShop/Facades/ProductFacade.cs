@@ -1,13 +1,12 @@
 #region
 
-using tellatro.e_Sklepy.Enums;
 using tellatro.e_Sklepy.Helpers;
 using tellatro.e_Sklepy.PrestaShop.Factories;
 using tellatro.e_Sklepy.PrestaShop.Model;
 using tellatro.e_Sklepy.PrestaShop.Model.AuxEntities;
 using tellatro.e_Sklepy.PrestaShop.Model.Other;
-using tellatro.e_Sklepy.RestSharp;
-using tellatro.e_Sklepy.RestSharp.Deserializers;
+using RestSharp;
+using RestSharp.Deserializers;
 using tellatro.e_Sklepy.Services;
 using tellatro.Integrator;
 using Soneta.Business;
@@ -74,7 +73,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                         {
                             TableName = "Towary",
                             SchemaName = "Presta_Products_Upload",
-                            Search = SearchType.Current,
+                            Search = IntegratorSearch.Options,
                             ExternalSystem = System.Symbol,
                             SchemaParam = System.Symbol,
                             ActionName = "Add",
@@ -366,7 +365,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                         {
                             TableName = "ZadaniaZewnSynch",
                             SchemaName = "Presta_Products_Delete",
-                            Search = SearchType.First,
+                            Search = IntegratorSearch.Condition,
                             ExternalSystem = System.Symbol,
                             SchemaParam = System.Symbol,
                             ActionName = "Delete",
@@ -403,7 +402,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                                     {
                                         _productFactory.Delete(deleteProductModel.ExternalId);
                                     }
-                                    catch (Exception.PrestaClientException e) when (e.ResponseHttpStatusCode == HttpStatusCode.NotFound)
+                                    catch (PrestaClientException e) when (e.ResponseHttpStatusCode == HttpStatusCode.NotFound)
                                     {
                                         throw new global::System.Exception($"W e-sklepie PrestaShop nie znaleziono towaru z numerem ID: {deleteProductModel.ExternalId}.");
                                     }
@@ -470,7 +469,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                         {
                             TableName = "Towary",
                             SchemaName = "Presta_Products_Upload",
-                            Search = SearchType.Current,
+                            Search = IntegratorSearch.Options,
                             ExternalSystem = System.Symbol,
                             SchemaParam = System.Symbol,
                             ActionName = "UpdateImages",
@@ -574,7 +573,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                         {
                             TableName = "Towary",
                             SchemaName = "Presta_StockStatus_Upload",
-                            Search = SearchType.Current,
+                            Search = IntegratorSearch.Options,
                             ExternalSystem = System.Symbol,
                             SchemaParam = System.Symbol,
                             ActionName = "UpdateStockInfo",
@@ -613,13 +612,13 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                                 {
                                     parentProduct = _productFactory.Get(stockAvailable.id_product);
                                 }
-                                catch (Exception.PrestaClientException e) when (e.ResponseHttpStatusCode == HttpStatusCode.NotFound)
+                                catch (PrestaClientException e) when (e.ResponseHttpStatusCode == HttpStatusCode.NotFound)
                                 {
                                     result.Logs.Add(CoreTools.TranslateFormat("W e-sklepie PrestaShop nie znaleziono towaru z numerem ID: {0}.", stockAvailable.id_product));
                                     result.Interrupted++;
                                     continue;
                                 }
-                                catch (Exception.PrestaClientException e) when (e.ResponseHttpStatusCode == HttpStatusCode.Unauthorized)
+                                catch (PrestaClientException e) when (e.ResponseHttpStatusCode == HttpStatusCode.Unauthorized)
                                 {
                                     throw new global::System.Exception(ExceptionHelper.ModifyExceptionWhenWrongCredentials(e));
                                 }
@@ -635,7 +634,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                                 {
                                     _stockAvailableFactory.Update(stockAvailableOnList);
                                 }
-                                catch (Exception.PrestaClientException e)
+                                catch (PrestaClientException e)
                                 {
                                     result.Interrupted++;
                                     result.Logs.Add(ExceptionHelper.ModifyExceptionWhenWrongCredentials(e));
@@ -736,7 +735,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                         {
                             TableName = "Towary",
                             SchemaName = "Presta_Products_Upload",
-                            Search = SearchType.Current,
+                            Search = IntegratorSearch.Options,
                             ExternalSystem = System.Symbol,
                             SchemaParam = System.Symbol,
                             ActionName = "Update",
@@ -785,7 +784,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                                     {
                                         product = _productFactory.Get(modifiedProduct.id.Value);
                                     }
-                                    catch (Exception.PrestaClientException e) when (e.ResponseHttpStatusCode == HttpStatusCode.NotFound)
+                                    catch (PrestaClientException e) when (e.ResponseHttpStatusCode == HttpStatusCode.NotFound)
                                     {
                                         throw new global::System.Exception($"W e-sklepie PrestaShop nie znaleziono towaru z numerem ID: {modifiedProduct.id}.");
                                     }
@@ -862,7 +861,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                         SchemaName = "Presta_AttributeDefs_Delete",
                         ExternalSystem = System.Symbol,
                         ActionName = "Delete",
-                        Search = SearchType.First,
+                        Search = IntegratorSearch.Condition,
                         Condition = $"Akcja == \"Delete\" && SystemZewn.Symbol == \"{System.Symbol}\" && ZapisTabela == \"FeatureDefs\""
                     };
                     var result = Integrator.Get(session, getParams);
@@ -913,7 +912,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                         SchemaName = "Presta_AttributeDefs_Upload",
                         ExternalSystem = System.Symbol,
                         ActionName = "Add",
-                        Search = SearchType.Current,
+                        Search = IntegratorSearch.Options,
                         RowCount = Int32.MaxValue
                     };
                     var result = Integrator.Get(session, getParams);

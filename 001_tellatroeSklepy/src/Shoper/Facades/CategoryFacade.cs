@@ -59,7 +59,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
 
             // The full remote list is loaded once; categories created later in this run are not in
             // it.
-            List<Category> shoperCategories = _categoryFactory.GetAllCategories(accessToken.AccessToken).ToList();
+            List<Model.Categories.Category> shoperCategories = _categoryFactory.GetAllCategories(accessToken.AccessToken).ToList();
 
             CategoryComposities categoryHierarchyHead = _categoryFactory.GetCategoryTree(accessToken.AccessToken);
             categoryHierarchyHead.ForEach(c =>

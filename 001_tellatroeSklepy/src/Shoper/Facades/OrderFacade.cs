@@ -46,7 +46,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
             // count.
             foreach (var order in orders)
             {
-                var products = _orderFactory.GetAllOrderProducts(accessToken.AccessToken, order.order_id);
+                var products = _orderFactory.GetAllOrderProducts(accessToken.AccessToken, order.order_id.ToString());
                 orderProducts.Add(new OrderResponse
                 {
                     Order = order,

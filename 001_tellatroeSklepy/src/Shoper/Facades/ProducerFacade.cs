@@ -9,7 +9,6 @@ using tellatro.Integrator;
 using Soneta.Business;
 using Soneta.Business.Db;
 using Soneta.Core;
-using Soneta.Core.CoreModule;
 
 namespace tellatro.e_Sklepy.Shoper.Facades
 {
@@ -52,7 +51,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
 							ActionName = "UpdateProducerList", 
 							TableName = "SystemyZewn",
 							SchemaName = "Shoper_Producers_Upload", 
-							Search = IntegratorAction.GetProductList,
+							Search = 3,
 							ExternalSystem = this.System.Symbol, 
 							SchemaParam = this.System.Symbol, 
 							RowCount = 1,

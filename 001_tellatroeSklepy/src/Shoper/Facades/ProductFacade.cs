@@ -2,8 +2,8 @@ using Newtonsoft.Json;
 using tellatro.e_Sklepy.Exceptions;
 using tellatro.e_Sklepy.Helpers;
 using tellatro.e_Sklepy.PrestaShop.Model.Other;
-using tellatro.e_Sklepy.RestSharp;
-using tellatro.e_Sklepy.RestSharp.Deserializers;
+using RestSharp;
+using RestSharp.Deserializers;
 using tellatro.e_Sklepy.Shoper.Factories;
 using tellatro.e_Sklepy.Shoper.Model;
 using tellatro.e_Sklepy.Shoper.Model.Categories;
@@ -105,7 +105,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                 Thread.Sleep(20);
                                 var transactionDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
 
-                                var data = tellatro.e_Sklepy.Helpers.XmlHelper.Deserialize<ProductStockForUpdateDto>(transactionDocument);
+                                var data = XmlHelper.Deserialize<ProductStockForUpdateDto>(transactionDocument);
                                 try
                                 {
                                     _productFactory.UpdateStockInfo(data, accessToken.AccessToken);
@@ -458,6 +458,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                         var imageId = _productImagesFactory.Add(img, accessToken.AccessToken);
                                         if (!img.@default) continue;
                                         var prod = _productFactory.Get(product.product_id.Value, accessToken.AccessToken);
+                                        ((ProductDto)prod).product_id = product.product_id;
 
                                         prod.stock.gfx_id = imageId.ToString();
                                         _productFactory.UpdateProduct(prod, accessToken.AccessToken);
@@ -693,6 +694,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                             // that image, which makes it the product's main
                                             // picture.
                                             var prod = _productFactory.Get(id, token.AccessToken);
+                                            ((ProductDto)prod).product_id = id;
 
                                             prod.stock.gfx_id = imageId.ToString();
                                             _productFactory.UpdateProduct(prod, token.AccessToken);

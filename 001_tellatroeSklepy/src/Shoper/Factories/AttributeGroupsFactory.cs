@@ -1,4 +1,4 @@
-using tellatro.e_Sklepy.RestSharp;
+using RestSharp;
 using tellatro.e_Sklepy.Shoper.Model;
 using tellatro.e_Sklepy.Shoper.Model.Common;
 using Newtonsoft.Json;
@@ -31,7 +31,7 @@ namespace tellatro.e_Sklepy.Shoper.Factories
             int pageNumber = 1;
             while (hasNextPage)
             {
-                var result = Get(accessToken, filters, pageNumber: pageNumber);
+                var result = Get(accessToken, filters, page: pageNumber);
                 resultList.AddRange(result.List);
                 // Pages is the total page count; the loop stops once the current page reaches it.
                 // A count of 0 still ends after one request.

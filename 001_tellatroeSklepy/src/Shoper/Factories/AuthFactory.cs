@@ -1,6 +1,6 @@
 using System;
 using tellatro.e_Sklepy.Helpers;
-using tellatro.e_Sklepy.RestSharp;
+using RestSharp;
 using tellatro.e_Sklepy.Shoper.Model;
 
 namespace tellatro.e_Sklepy.Shoper.Factories

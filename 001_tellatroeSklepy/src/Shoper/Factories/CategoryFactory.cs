@@ -1,10 +1,12 @@
-using tellatro.e_Sklepy.RestSharp;
+using RestSharp;
 using tellatro.e_Sklepy.Shoper.Model;
 using tellatro.e_Sklepy.Shoper.Model.Categories;
 using System.Collections.Generic;
 
 namespace tellatro.e_Sklepy.Shoper.Factories
 {
+    using Category = tellatro.e_Sklepy.Shoper.Model.Categories.Category;
+
     /// <summary>
     /// Reads and creates categories.
     /// </summary>
@@ -25,7 +27,7 @@ namespace tellatro.e_Sklepy.Shoper.Factories
             int pageNumber = 1;
             while (hasNextPage)
             {
-                var result = Get(accessToken, "", pageNumber: pageNumber);
+                var result = Get(accessToken, "", page: pageNumber);
                 resultList.AddRange(result.List);
                 if (result.Pages > pageNumber)
                     pageNumber++;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using tellatro.e_Sklepy.RestSharp;
+using RestSharp;
 using tellatro.e_Sklepy.Shoper.Model;
 using tellatro.e_Sklepy.Shoper.Model.Orders;
 using Newtonsoft.Json;
@@ -41,7 +41,7 @@ namespace tellatro.e_Sklepy.Shoper.Factories
                 bool hasNextPage = true;
                 while (hasNextPage)
                 {
-                    var result = Get(accessToken, encodedFilter, pageNumber: pageNumber);
+                    var result = Get(accessToken, encodedFilter, page: pageNumber);
                     resultList.AddRange(result.List);
                     if (result.Pages > pageNumber)
                         pageNumber++;
@@ -77,7 +77,7 @@ namespace tellatro.e_Sklepy.Shoper.Factories
             while (hasNextPage)
             {
                 var result = SpecifiedGet<ListResponse<OrderProduct>>(accessToken, "order-products", filters,
-                    pageNumber: pageNumber);
+                    page: pageNumber);
                 resultList.AddRange(result.List);
                 if (result.Pages > pageNumber)
                     pageNumber++;

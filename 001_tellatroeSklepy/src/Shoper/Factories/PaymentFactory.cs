@@ -24,7 +24,7 @@ namespace tellatro.e_Sklepy.Shoper.Factories
             int pageNumber = 1;
             while (hasNextPage)
             {
-                var result = Get(accessToken, "", pageNumber: pageNumber);
+                var result = Get(accessToken, "", page: pageNumber);
                 resultList.AddRange(result.List);
                 if (result.Pages > pageNumber)
                     pageNumber++;

@@ -1,4 +1,4 @@
-using tellatro.e_Sklepy.RestSharp;
+using RestSharp;
 using tellatro.e_Sklepy.Shoper.Model;
 using tellatro.e_Sklepy.Shoper.Model.Product;
 using Newtonsoft.Json;
@@ -29,7 +29,7 @@ namespace tellatro.e_Sklepy.Shoper.Factories
             int pageNumber = 1;
             while (hasNextPage)
             {
-                var result = Get(accessToken, filters, pageNumber: pageNumber);
+                var result = Get(accessToken, filters, page: pageNumber);
                 resultList.AddRange(result.List);
                 if (result.Pages > pageNumber)
                     pageNumber++;

@@ -31,7 +31,7 @@ namespace tellatro.e_Sklepy.Shoper.Factories
             int pageNumber = 1;
             while (hasNextPage)
             {
-                var result = Get(accessToken, filters, pageNumber: pageNumber);
+                var result = Get(accessToken, filters, page: pageNumber);
                 resultList.AddRange(result.List);
                 if (result.Pages > pageNumber)
                     pageNumber++;

@@ -6,7 +6,6 @@ using tellatro.e_Sklepy.WooCommerce.Model.Categories;
 using Soneta.Business;
 using Soneta.Business.Db;
 using Soneta.Core;
-using Soneta.Core.CoreModule;
 using Soneta.Tools;
 using System;
 using System.Collections.Generic;

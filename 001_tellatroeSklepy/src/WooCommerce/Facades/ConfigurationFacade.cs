@@ -1,6 +1,5 @@
 using tellatro.e_Sklepy.Helpers;
 using tellatro.e_Sklepy.WooCommerce.Factories;
-using tellatro.e_Sklepy.WooCommerce.Model.Configuration;
 using tellatro.e_Sklepy.WooCommerce.Model.PaymentGateways;
 using tellatro.e_Sklepy.WooCommerce.Model.ShippingMethods;
 using Soneta.Business;
@@ -46,7 +45,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
         {
             try
             {
-                return shippingMethodFactory.SpecifiedGet<System.Collections.Generic.List<ShippingMethod>>(Credentials.User, Credentials.Password);
+                return shippingMethodFactory.SpecifiedGet<System.Collections.Generic.List<Model.ShippingMethods.ShippingMethod>>(Credentials.User, Credentials.Password);
             }
             catch (Exception e)
             {

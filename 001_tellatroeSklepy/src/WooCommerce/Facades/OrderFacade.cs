@@ -46,7 +46,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                         Data = XmlHelper.CreateUpdateParamsData(xmlOrders)
                     };
 
-                    var result = Integrator.Integrator.Update(((Row)this.System).Session, updateParams);
+                    var result = Integrator.Update(((Row)this.System).Session, updateParams);
                     var doc = XmlDocumentCreator.Create(result);
                     XmlHelper.CheckForErrors(doc, IntegratorAction.Update);
 
@@ -98,7 +98,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                                 LastId = lastId
                             };
 
-                            var result = Integrator.Integrator.Get(session, getParams);
+                            var result = Integrator.Get(session, getParams);
                             var doc = XmlDocumentCreator.Create(result);
                             XmlHelper.CheckForErrors(doc, IntegratorAction.Get);
 

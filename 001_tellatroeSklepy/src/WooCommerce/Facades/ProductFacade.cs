@@ -73,7 +73,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                             LastId = lastId
                         };
 
-                        string data = Integrator.Integrator.Get(session, parameters);
+                        string data = Integrator.Get(session, parameters);
 
                         // If the integrator returns the same data as the previous batch, the loop
                         // stops here. This guards against endless paging when lastId does not move
@@ -220,7 +220,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                             LastId = lastId
                         };
 
-                        string data = Integrator.Integrator.Get(session, parameters);
+                        string data = Integrator.Get(session, parameters);
 
                         if (resultComparer.IsTheSame(data))
                         {
@@ -413,7 +413,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                             LastId = lastId
                         };
 
-                        string data = Integrator.Integrator.Get(session, parameters);
+                        string data = Integrator.Get(session, parameters);
 
                         XmlDocument document = XmlDocumentCreator.Create(data);
 
@@ -522,7 +522,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                         Search = 1,
                         Condition = "Akcja == \"Delete\" && SystemZewn.Symbol == \"" + System.Symbol + "\" && ZapisTabela == \"FeatureDefs\""
                     };
-                    string data = Integrator.Integrator.Get(session, parameters);
+                    string data = Integrator.Get(session, parameters);
                     XmlDocument document = XmlDocumentCreator.Create(data);
                     XmlHelper.CheckForErrors(document, IntegratorAction.Get);
 
@@ -578,7 +578,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                         RowCount = int.MaxValue
                     };
 
-                    string data = Integrator.Integrator.Get(session, parameters);
+                    string data = Integrator.Get(session, parameters);
 
                     XmlDocument document = XmlDocumentCreator.Create(data);
                     var systemZewnESklep = (SystemZewnESklep)session[System];
@@ -654,7 +654,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                     Data = XmlHelper.CreateUpdateParamsData(toPost)
                 };
 
-                var result = Integrator.Integrator.Update(System.Session, updateParams);
+                var result = Integrator.Update(System.Session, updateParams);
                 
                 var document = XmlDocumentCreator.Create(result);
                 var rows = document.SelectNodes("UpdateResult/Rows/Row")?.Cast<XmlNode>().ToList();

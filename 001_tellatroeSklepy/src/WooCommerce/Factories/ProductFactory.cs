@@ -1,4 +1,4 @@
-using tellatro.e_Sklepy.RestSharp;
+using RestSharp;
 using Newtonsoft.Json;
 using System;
 

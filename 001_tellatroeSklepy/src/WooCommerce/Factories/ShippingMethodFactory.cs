@@ -2,7 +2,7 @@ using tellatro.e_Sklepy.WooCommerce.Model.ShippingMethods;
 
 namespace tellatro.e_Sklepy.WooCommerce.Factories
 {
-    public class ShippingMethodFactory : WooCommerceGenericFactory<ShippingMethod>
+    public class ShippingMethodFactory : WooCommerceGenericFactory<Model.ShippingMethods.ShippingMethod>
     {
         public ShippingMethodFactory(string baseUrl, string logPath) :
             base(baseUrl, logPath)

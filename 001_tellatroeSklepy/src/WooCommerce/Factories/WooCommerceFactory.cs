@@ -1,12 +1,12 @@
 using tellatro.e_Sklepy.Exceptions;
 using tellatro.e_Sklepy.Helpers;
-using tellatro.e_Sklepy.RestSharp;
-using tellatro.e_Sklepy.RestSharp.Authenticators;
+using RestSharp;
+using RestSharp.Authenticators;
 using Newtonsoft.Json;
 using Soneta.Tools;
 using System;
 using System.Linq;
-using tellatro.e_Sklepy.RestSharp.Authenticators.RestSharp.Authenticators.OAuth;
+using RestSharp.Authenticators.OAuth;
 using System.Net;
 using Environment = System.Environment;
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using tellatro.e_Sklepy.RestSharp;
+using RestSharp;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using tellatro.e_Sklepy.WooCommerce.Model;

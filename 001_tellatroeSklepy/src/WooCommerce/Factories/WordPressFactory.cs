@@ -1,7 +1,7 @@
 using tellatro.e_Sklepy.Exceptions;
 using tellatro.e_Sklepy.Helpers;
-using tellatro.e_Sklepy.RestSharp;
-using tellatro.e_Sklepy.RestSharp.Authenticators;
+using RestSharp;
+using RestSharp.Authenticators;
 using Newtonsoft.Json;
 using Soneta.Business;
 using System.Linq;

@@ -1,11 +1,10 @@
 using tellatro.e_Sklepy.Helpers;
-using tellatro.e_Sklepy.http;
-using tellatro.e_Sklepy.RestSharp;
+using RestSharp;
 using tellatro.e_Sklepy.WooCommerce.Model.WordPress;
 using Newtonsoft.Json;
 using System;
 using System.Net.Http;
-using Method = tellatro.e_Sklepy.RestSharp.Method;
+using Method = RestSharp.Method;
 
 namespace tellatro.e_Sklepy.WooCommerce.Factories
 {

@@ -56,12 +56,12 @@ namespace tellatro.e_Sklepy.Shoper.Model.Orders
         public int? status_id { get; set; }
 
         /// <summary>
-        /// Despite the IsNullable attribute, this is a plain int, so a missing value reads as 0.
+        /// Nullable like the other ids, so a missing value is written as nil rather than 0.
         /// </summary>
         [XmlElement(IsNullable = true)]
-        public int shipping_id { get; set; }
+        public int? shipping_id { get; set; }
 
         [XmlElement(IsNullable = true)]
-        public int payment_id { get; set; }
+        public int? payment_id { get; set; }
     }
 }

@@ -95,12 +95,12 @@ namespace tellatro.e_Sklepy.Shoper.Model.Product
 
                 foreach (int key in dict.Keys)
                 {
-                    var value = dict[key];
+                    var group = dict[key];
 
                     // Groups whose value is not an object get an empty inner dictionary, so every
                     // key from the response is kept.
-                    if (value.Type == JTokenType.Object)
-                        attributes.Add(key, value.ToObject<SerializableDictionary<int, string>>());
+                    if (group.Type == JTokenType.Object)
+                        attributes.Add(key, group.ToObject<SerializableDictionary<int, string>>());
                     else attributes.Add(key, new SerializableDictionary<int, string>());
                 }
 

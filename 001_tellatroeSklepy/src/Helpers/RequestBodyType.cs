@@ -1,0 +1,8 @@
+namespace tellatro.e_Sklepy.Helpers
+{
+    public enum RequestBodyType
+    {
+        FormUrlEncoded,
+        Json
+    }
+}
