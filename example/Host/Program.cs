@@ -3,7 +3,8 @@
 // command line and prints what it returns, the trace output and the rows that changed.
 //   Host <data.xml> service <service type> <method> [Name=Value ...]
 //   Host <data.xml> dialog <dialog class> [Property=Choice,Choice ...]
-//   Host <data.xml> worker <worker class> <action method>
+//   Host <data.xml> worker <worker class> <action method> [Table:ID ...] [Option=Value ...]
+//   Host <data.xml> edit <Table:ID> [Property=Value ...]
 //   Host <data.xml> import <import filter class> <file>
 //   Host <data.xml> actions
 // A service's value @path stands for the text of that file.
@@ -19,6 +20,7 @@ using System.Xml.Linq;
 using Soneta.Business;
 using Soneta.Business.Db;
 using Soneta.Business.ImpExp;
+using Soneta.Handel;
 using Soneta.Types;
 using Soneta.Business.UI;
 
@@ -29,12 +31,20 @@ namespace Host
         public static int Main(string[] args)
         {
             Trace.Listeners.Add(new ConsoleTraceListener());
-            var session = new Login().CreateSession(false, false);
+            var login = new Login();
+            var session = login.CreateSession(false, false);
             Load(session, args[0]);
             session.Save();
             int mark = BusinessModule.GetInstance(session).ChangeInfos.Select(c => c.ID).DefaultIfEmpty().Max();
             var addIns = Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll")
                 .Where(f => Path.GetFileName(f).StartsWith("tellatro", StringComparison.OrdinalIgnoreCase)).Select(Assembly.LoadFrom).ToList();
+            // The program starts: the add-ons' initializers and handlers of trade documents are
+            // registered, then the user's session reads the data.
+            foreach (var initializer in addIns.SelectMany(a => a.GetCustomAttributes<ProgramInitializerAttribute>()))
+                ((IProgramInitializer)Activator.CreateInstance(initializer.Initializer)).Initialize();
+            foreach (var handler in addIns.SelectMany(a => a.GetCustomAttributes<ZmianaDokumentuHandlowegoAttribute>()))
+                HandelModule.Zmiany.Add((IZmianaDokumentuHandlowego)Activator.CreateInstance(handler.Handler));
+            session = login.CreateSession(false, false);
             try
             {
                 object result;
@@ -47,7 +57,10 @@ namespace Host
                         result = RunDialog(session, addIns, args[2], args.Skip(3).ToArray());
                         break;
                     case "worker":
-                        result = RunWorker(session, addIns, args[2], args[3]);
+                        result = RunWorker(session, addIns, args[2], args[3], args.Skip(4).ToArray());
+                        break;
+                    case "edit":
+                        result = Edit(session, args[2], args.Skip(3).ToArray());
                         break;
                     case "import":
                         result = RunImport(session, addIns, args[2], args[3]);
@@ -116,13 +129,61 @@ namespace Host
             return committable.OnCommitting(context) ?? committable.OnCommitted(context) ?? "OK";
         }
 
-        /// <summary>Makes a registered worker with the action's context, as the host does, and runs
-        /// its action method.</summary>
-        private static object RunWorker(Session session, List<Assembly> addIns, string name, string action)
+        /// <summary>Makes a registered worker with the action's context holding the rows named (each
+        /// type of row also as an array, the selection), as the host does, and runs its action method.
+        /// When the action asks for options, they are set from Option=Value and accepted.</summary>
+        private static object RunWorker(Session session, List<Assembly> addIns, string name, string action, string[] values)
         {
             var type = addIns.SelectMany(a => a.GetCustomAttributes<WorkerAttribute>()).Select(w => w.Worker).First(t => t.Name == name);
-            var worker = Activator.CreateInstance(type, new Context(session));
-            return type.GetMethod(action).Invoke(worker, null) ?? "OK";
+            var context = new Context(session);
+            var rows = values.Where(v => !v.Contains("=")).Select(v => FindRow(session, v)).ToList();
+            foreach (var group in rows.GroupBy(r => r.GetType()))
+            {
+                var array = Array.CreateInstance(group.Key, group.Count());
+                Array.Copy(group.ToArray(), array, array.Length);
+                context[array.GetType()] = array;
+                context.Set(group.First());
+            }
+            var worker = type.GetConstructor(new[] { typeof(Context) }) != null ? Activator.CreateInstance(type, context) : Activator.CreateInstance(type);
+            foreach (var property in type.GetProperties().Where(p => p.GetCustomAttribute<ContextAttribute>() != null))
+                property.SetValue(worker, context[property.PropertyType] ?? rows.FirstOrDefault(property.PropertyType.IsInstanceOfType));
+            var method = type.GetMethod(action);
+            var result = method.Invoke(worker, method.GetParameters().Select(p => p.ParameterType == typeof(Context) ? (object)context : session).ToArray());
+            if (result is QueryContextInformation query && query.Parameters != null)
+            {
+                Set(query.Parameters, values.Where(v => v.Contains("=")));
+                result = query.Accept(null);
+            }
+            return result ?? "OK";
+        }
+
+        /// <summary>Sets properties of a row in a transaction of the session and saves it, as the user
+        /// editing the row does.</summary>
+        private static object Edit(Session session, string row, string[] values)
+        {
+            var target = FindRow(session, row);
+            using (var transaction = session.Logout(true))
+            {
+                Set(target, values);
+                transaction.Commit();
+            }
+            session.Save();
+            return target;
+        }
+
+        private static Row FindRow(Session session, string name)
+        {
+            var parts = name.Split(':');
+            return session.Tables[parts[0]][int.Parse(parts[1])];
+        }
+
+        private static void Set(object target, IEnumerable<string> values)
+        {
+            foreach (var pair in values.Select(v => v.Split(new[] { '=' }, 2)))
+            {
+                var property = Property(target.GetType(), pair[0]);
+                property.SetValue(target, Convert.ChangeType(pair[1], property.PropertyType, CultureInfo.InvariantCulture));
+            }
         }
 
         /// <summary>Opens a registered import filter of the import dialog with the login and gives it
@@ -151,7 +212,7 @@ namespace Host
                 lines.AddRange(addIn.GetCustomAttributes<MenuToolAttribute>().Select(m => "  menu tool " + m.Dialog.Name));
                 lines.AddRange(addIn.GetCustomAttributes<ImportFilterAttribute>().Select(f => "  import filter " + f.Filter.Name));
                 lines.AddRange(addIn.GetCustomAttributes<ProgramInitializerAttribute>().Select(i => "  initializer " + i.Initializer.Name));
-                lines.AddRange(addIn.GetCustomAttributes<Soneta.Handel.ZmianaDokumentuHandlowegoAttribute>().Select(h => "  trade document handler " + h.Handler.Name));
+                lines.AddRange(addIn.GetCustomAttributes<ZmianaDokumentuHandlowegoAttribute>().Select(h => "  trade document handler " + h.Handler.Name));
                 lines.AddRange(addIn.GetCustomAttributes<ServiceAttribute>().Select(s => $"  service {s.ServiceType.Name}: {s.Implementation.Name}"));
             }
             return string.Join(Environment.NewLine, lines);
@@ -169,7 +230,8 @@ namespace Host
         }
 
         /// <summary>Reads the data file: one element per row, named after its type, with attributes for
-        /// its properties (a row property takes the referenced row's ID, or Table:ID; Config.X sets a setting).</summary>
+        /// its properties (a row property takes the referenced row's ID, or Table:ID, a Guid property
+        /// Table:ID for that row's Guid; Config.X sets a setting).</summary>
         private static void Load(Session session, string path)
         {
             var rowTypes = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
@@ -188,6 +250,7 @@ namespace Host
                     object value = typeof(Row).IsAssignableFrom(type)
                         ? session.Tables[reference.Length > 1 ? reference[0] : Database.TableNameOf(type)][int.Parse(reference.Last())]
                         : type.IsEnum ? Enum.Parse(type, attribute.Value)
+                        : type == typeof(Guid) && reference.Length > 1 ? ((GuidedRow)session.Tables[reference[0]][int.Parse(reference[1])]).Guid
                         : type == typeof(Guid) ? Guid.Parse(attribute.Value)
                         : type == typeof(Date) ? Date.Parse(attribute.Value)
                         : Convert.ChangeType(attribute.Value, type, CultureInfo.InvariantCulture);

@@ -151,6 +151,7 @@ namespace Soneta.Business
         public FeatureTypeNumber TypeNumber { get => Get<FeatureTypeNumber>(); set => Set(value); }
         public string ReferenceTableName { get => Get<string>(); set => Set(value); }
         public Table ReferenceTable => Session.Tables[ReferenceTableName];
+        public override string ToString() => Name;
 
         public Type FeatureType
         {

@@ -133,10 +133,10 @@ namespace Soneta.Business
                 unsaved.Add(row);
             }
             else row.ID = NextId(table);
+            if (row is GuidedRow guided && guided.Guid == Guid.Empty) guided.Guid = Guid.NewGuid();
             row.Session = session;
             row.StoredIn = table;
             row.State = RowState.New;
-            if (row is GuidedRow guided && guided.Guid == Guid.Empty) guided.Guid = Guid.NewGuid();
             RowsOf(table).Add(row);
             Record(() => { RowsOf(table).Remove(row); row.State = RowState.Detached; });
             Changed(row, session);
@@ -295,7 +295,11 @@ namespace Soneta.Business
                     table = (Table)Activator.CreateInstance(schema.Table, true);
                     table.Session = session;
                     table.Name = name;
-                    return session.tables[name] = table;
+                    session.tables[name] = table;
+                    // The saved rows of the table are read into this session.
+                    foreach (var row in session.Login.Database.RowsOf(name).Where(r => r.State != RowState.New).ToList())
+                        RowEvents.Raise(row, RowEvents.Loaded);
+                    return table;
                 }
             }
         }
@@ -320,7 +324,7 @@ namespace Soneta.Business
             get => values.TryGetValue("#" + feature, out var value) ? value : null;
             set
             {
-                Set(value, "#" + feature);
+                Set(value, "#" + feature, false);
                 OnFeatureModified();
             }
         }
@@ -330,16 +334,20 @@ namespace Soneta.Business
         protected T Get<T>([CallerMemberName] string name = null) =>
             values.TryGetValue(name, out var value) ? (T)value : default(T);
 
-        protected void Set(object value, [CallerMemberName] string name = null)
+        protected void Set(object value, [CallerMemberName] string name = null) => Set(value, name, true);
+
+        /// <summary>Features are kept apart from the row's fields: setting one raises no row event.</summary>
+        private void Set(object value, string name, bool events)
         {
             bool had = values.TryGetValue(name, out var old);
             values[name] = value;
             if (Session == null || State == RowState.Deleted) return;
             Session.Login.Database.Record(() => { if (had) values[name] = old; else values.Remove(name); });
-            RowEvents.Raise(this, RowEvents.Editing);
-            RowEvents.Raise(this, name);
             if (State == RowState.Unchanged) State = RowState.Modified;
             Session.Login.Database.Changed(this, Session);
+            if (!events) return;
+            RowEvents.Raise(this, RowEvents.Editing);
+            RowEvents.Raise(this, name);
         }
 
         public virtual GuidedRow GetGuidedRoot() => this as GuidedRow;
@@ -561,11 +569,11 @@ namespace Soneta.Business
     }
 
     /// <summary>Handlers that add-ons register for rows of a type; the database calls them when such
-    /// a row is added, one of its properties is set (Editing, and the property's own name) or it is
-    /// deleted.</summary>
+    /// a row is added, one of its properties is set (Editing, and the property's own name), it is
+    /// deleted or read into a session (Loaded).</summary>
     public static class RowEvents
     {
-        public const string Added = "#Added", Editing = "#Editing", Deleted = "#Deleted";
+        public const string Added = "#Added", Editing = "#Editing", Deleted = "#Deleted", Loaded = "#Loaded";
         private static readonly List<(Type Type, string Kind, Action<Row> Handler)> handlers = new List<(Type, string, Action<Row>)>();
 
         public static void Register<T>(string kind, Action<T> handler) where T : Row =>
@@ -584,8 +592,8 @@ namespace Soneta.Business
         public void AddOnAdded(Action<T> handler) => RowEvents.Register(RowEvents.Added, handler);
         public void AddOnEditing(Action<T> handler) => RowEvents.Register(RowEvents.Editing, handler);
         public void AddOnDeleted(Action<T> handler) => RowEvents.Register(RowEvents.Deleted, handler);
-        /// <summary>Rows are read into a session when the host starts, after the initializers ran.</summary>
-        public void AddOnLoaded(Action<T> handler) => RowEvents.Register("#Loaded", handler);
+        /// <summary>Called for each saved row of the table when a session first reads the table.</summary>
+        public void AddOnLoaded(Action<T> handler) => RowEvents.Register(RowEvents.Loaded, handler);
         /// <summary>Called after the named property of a row was set.</summary>
         protected void AddAfterEdit(string property, Action<T> handler) => RowEvents.Register(property, handler);
     }

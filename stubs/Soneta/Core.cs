@@ -142,6 +142,7 @@ namespace Soneta.Core
         public string ZapisTabela { get => Get<string>(); set => Set(value); }
         public string Akcja { get => Get<string>(); set => Set(value); }
         public DateTime Data { get => Get<DateTime>(); set => Set(value); }
+        public override string ToString() => $"{SystemZewn} {ZapisTabela} {Akcja}";
     }
 
     public class DefXmlFiltr : GuidedRow
