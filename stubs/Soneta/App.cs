@@ -21,7 +21,7 @@ namespace Soneta.Business.App
     }
 
     /// <summary>Files of one folder; a provider without a folder holds no files.</summary>
-    public class FileStorageProvider : IStorageProvider
+    public partial class FileStorageProvider : IStorageProvider
     {
         private readonly string folder;
 
@@ -35,7 +35,7 @@ namespace Soneta.Business.App
     }
 
     /// <summary>Settings kept as XML files in a storage.</summary>
-    public abstract class SerializeBase
+    public abstract partial class SerializeBase
     {
         public static object Load(IStorageProvider provider, string fileName, Type type)
         {
@@ -48,7 +48,7 @@ namespace Soneta.Business.App
 namespace Soneta.Business
 {
     /// <summary>A named log of the host; here its lines go to the trace output.</summary>
-    public class Log
+    public partial class Log
     {
         private readonly string name;
 
@@ -69,7 +69,7 @@ namespace Soneta.Business
 
     /// <summary>Marks a worker's method as an action of the host's menu.</summary>
     [AttributeUsage(AttributeTargets.Method)]
-    public class ActionAttribute : Attribute
+    public partial class ActionAttribute : Attribute
     {
         public ActionAttribute(string caption) { Caption = caption; }
         public string Caption { get; }
@@ -83,7 +83,7 @@ namespace Soneta.Business
     /// <summary>Registers a worker with the host: the host makes it with the action's context and
     /// offers its actions for the rows of the given table type (null: for the whole database).</summary>
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-    public class WorkerAttribute : Attribute
+    public partial class WorkerAttribute : Attribute
     {
         public WorkerAttribute(Type worker) : this(worker, null) { }
         public WorkerAttribute(Type worker, Type rowType)
@@ -97,7 +97,7 @@ namespace Soneta.Business
     }
 
     /// <summary>A file chosen by the user.</summary>
-    public class NamedStream
+    public partial class NamedStream
     {
         private readonly byte[] data;
 
@@ -113,7 +113,7 @@ namespace Soneta.Business
 
     /// <summary>Asks the user for a value (parameters to fill, or a value of type T) and hands it to
     /// the add-on's handler.</summary>
-    public class QueryContextInformation
+    public partial class QueryContextInformation
     {
         private readonly Func<object, object> accept;
 
@@ -144,7 +144,7 @@ namespace Soneta.Business
     public enum FeatureTypeNumber { String, Int, Decimal, Bool, Date, ReferenceToRow }
 
     /// <summary>A feature that rows of one table may carry.</summary>
-    public class FeatureDefinition : GuidedRow
+    public partial class FeatureDefinition : GuidedRow
     {
         public string TableName { get => Get<string>(); set => Set(value); }
         public string Name { get => Get<string>(); set => Set(value); }
@@ -170,14 +170,14 @@ namespace Soneta.Business
         }
     }
 
-    public class Features
+    public partial class Features
     {
         private readonly Row row;
         internal Features(Row row) { this.row = row; }
 
         public DefinitionCollection Definitions => new DefinitionCollection(row);
 
-        public class DefinitionCollection
+        public partial class DefinitionCollection
         {
             private readonly Row row;
             internal DefinitionCollection(Row row) { this.row = row; }
@@ -202,7 +202,7 @@ namespace Soneta.Business.Db
     public enum AttachmentType { File }
 
     /// <summary>A file attached to a row.</summary>
-    public class Attachment : BusinessModule.AttachmentRow
+    public partial class Attachment : BusinessModule.AttachmentRow
     {
         public Attachment() { }
 
@@ -228,7 +228,7 @@ namespace Soneta.Business.ImpExp
     using Soneta.Business;
 
     /// <summary>A format of the host's import dialog: CreateReader10 tells the dialog what to ask for.</summary>
-    public abstract class ImportFilter
+    public abstract partial class ImportFilter
     {
         public Login Login { get; set; }
         public virtual object CreateReader10() => null;
@@ -236,7 +236,7 @@ namespace Soneta.Business.ImpExp
 
     /// <summary>Registers an import filter with the host's import dialog.</summary>
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-    public class ImportFilterAttribute : Attribute
+    public partial class ImportFilterAttribute : Attribute
     {
         public ImportFilterAttribute(Type filter) { Filter = filter; }
         public Type Filter { get; }
@@ -247,7 +247,7 @@ namespace Soneta.Business.UI
 {
     public enum MessageBoxInformationType { Information, Warning, Error }
 
-    public class MessageBoxInformation
+    public partial class MessageBoxInformation
     {
         public MessageBoxInformation(string caption) { Caption = caption; }
         public MessageBoxInformation(string caption, string text) : this(caption) { Text = text; }
@@ -262,7 +262,7 @@ namespace Soneta.Types.DynamicApi
 {
     /// <summary>Publishes a service method in the host's web API.</summary>
     [AttributeUsage(AttributeTargets.Method)]
-    public class DynamicApiMethodAttribute : Attribute
+    public partial class DynamicApiMethodAttribute : Attribute
     {
         public DynamicApiMethodAttribute(string method, string name)
         {
@@ -308,7 +308,7 @@ namespace Soneta.EI
     /// <summary>Reads the fields of one line separated by a character (';' by default); a field in
     /// double quotes may hold the separator, "" stands for a quote. Dates are yyyy-MM-dd, decimals
     /// use a dot (a comma is taken too); an empty number is 0 and an empty date Date.Empty.</summary>
-    public class CommaReader
+    public partial class CommaReader
     {
         private readonly string line;
         private readonly char comma;

@@ -38,14 +38,14 @@ namespace Soneta.Business
 
     public enum RowState { Detached, New, Modified, Unchanged, Deleted }
 
-    public class Operator
+    public partial class Operator
     {
         public string Name { get; set; }
         public override string ToString() => Name;
     }
 
     /// <summary>The in-memory database: rows by table name, ids per table, settings.</summary>
-    public class Database
+    public partial class Database
     {
         /// <summary>Table name, its row type and its table class.</summary>
         public static readonly Dictionary<string, (Type Row, Type Table)> Schema = new Dictionary<string, (Type, Type)>
@@ -205,7 +205,7 @@ namespace Soneta.Business
         }
     }
 
-    public class Login
+    public partial class Login
     {
         /// <summary>A new database holding the definitions shipped in Schemas/*.xslt beside the program.</summary>
         public Login() : this(new Database())
@@ -237,7 +237,7 @@ namespace Soneta.Business
         public Session CreateSession() => new Session(this);
     }
 
-    public class Session : ISessionable
+    public partial class Session : ISessionable
     {
         private readonly Dictionary<string, Table> tables = new Dictionary<string, Table>();
 
@@ -280,7 +280,7 @@ namespace Soneta.Business
 
         public void Dispose() { }
 
-        public class TableCollection
+        public partial class TableCollection
         {
             private readonly Session session;
             internal TableCollection(Session session) { this.session = session; }
@@ -305,7 +305,7 @@ namespace Soneta.Business
         }
     }
 
-    public abstract class Row : IRow, ISessionable
+    public abstract partial class Row : IRow, ISessionable
     {
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
@@ -381,14 +381,14 @@ namespace Soneta.Business
         }
     }
 
-    public abstract class GuidedRow : Row
+    public abstract partial class GuidedRow : Row
     {
         public Guid Guid { get => Get<Guid>(); set => Set(value); }
         public string Note { get => Get<string>(); set => Set(value); }
     }
 
     /// <summary>Rows in an order, optionally filtered; views are made from it.</summary>
-    public class SubTable : IEnumerable<Row>
+    public partial class SubTable : IEnumerable<Row>
     {
         public SubTable(SubTable source) : this(source.Rows, source.Order) { }
 
@@ -409,7 +409,7 @@ namespace Soneta.Business
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public class Key : SubTable
+    public partial class Key : SubTable
     {
         internal Key(Func<IEnumerable<Row>> rows, Comparison<Row> order) : base(rows, order) { }
 
@@ -417,7 +417,7 @@ namespace Soneta.Business
         public Row GetPrev() => this.LastOrDefault();
     }
 
-    public class Table : IEnumerable<Row>
+    public partial class Table : IEnumerable<Row>
     {
         public Session Session { get; internal set; }
         public string Name { get; internal set; }
@@ -445,7 +445,7 @@ namespace Soneta.Business
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public class View : IEnumerable<Row>
+    public partial class View : IEnumerable<Row>
     {
         private readonly SubTable source;
 
@@ -479,7 +479,7 @@ namespace Soneta.Business
     }
 
     /// <summary>Rows of one type found by a key; GetNext gives the first or null.</summary>
-    public class RowSet<T> : IEnumerable<T> where T : Row
+    public partial class RowSet<T> : IEnumerable<T> where T : Row
     {
         private readonly Func<IEnumerable<T>> rows;
 
@@ -491,7 +491,7 @@ namespace Soneta.Business
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public class Context
+    public partial class Context
     {
         private readonly Dictionary<Type, object> values = new Dictionary<Type, object>();
 
@@ -530,7 +530,7 @@ namespace Soneta.Business
     }
 
     /// <summary>A worker or dialog made with the action's context.</summary>
-    public abstract class ContextBase
+    public abstract partial class ContextBase
     {
         protected ContextBase(Context context) { Context = context; }
         public Context Context { get; }
@@ -541,10 +541,10 @@ namespace Soneta.Business
 
     /// <summary>Marks a worker's property that the host fills from the action's context.</summary>
     [AttributeUsage(AttributeTargets.Property)]
-    public class ContextAttribute : Attribute { }
+    public partial class ContextAttribute : Attribute { }
 
     /// <summary>Where the user is in the host's UI.</summary>
-    public class UILocation
+    public partial class UILocation
     {
         public string PageXmlName { get; set; }
         public string FolderNormalizedPath { get; set; } = "";
@@ -557,13 +557,13 @@ namespace Soneta.Business
 
     /// <summary>Registers an add-on's initializer, which the host calls once at start.</summary>
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-    public class ProgramInitializerAttribute : Attribute
+    public partial class ProgramInitializerAttribute : Attribute
     {
         public ProgramInitializerAttribute(Type initializer) { Initializer = initializer; }
         public Type Initializer { get; }
     }
 
-    public class RowNotFoundException : Exception
+    public partial class RowNotFoundException : Exception
     {
         public RowNotFoundException(string message) : base(message) { }
     }
@@ -571,7 +571,7 @@ namespace Soneta.Business
     /// <summary>Handlers that add-ons register for rows of a type; the database calls them when such
     /// a row is added, one of its properties is set (Editing, and the property's own name), it is
     /// deleted or read into a session (Loaded).</summary>
-    public static class RowEvents
+    public static partial class RowEvents
     {
         public const string Added = "#Added", Editing = "#Editing", Deleted = "#Deleted", Loaded = "#Loaded";
         private static readonly List<(Type Type, string Kind, Action<Row> Handler)> handlers = new List<(Type, string, Action<Row>)>();
@@ -587,7 +587,7 @@ namespace Soneta.Business
     }
 
     /// <summary>The events of rows of type T, as a module's schema offers them.</summary>
-    public class RowSchema<T> where T : Row
+    public partial class RowSchema<T> where T : Row
     {
         public void AddOnAdded(Action<T> handler) => RowEvents.Register(RowEvents.Added, handler);
         public void AddOnEditing(Action<T> handler) => RowEvents.Register(RowEvents.Editing, handler);
@@ -604,7 +604,7 @@ namespace Soneta.Business
         object OnCommitted(Context cx);
     }
 
-    public abstract class Verifier
+    public abstract partial class Verifier
     {
         public virtual string Description => GetType().Name;
         public abstract object Source { get; }
@@ -613,7 +613,7 @@ namespace Soneta.Business
     }
 
     [AttributeUsage(AttributeTargets.Property)]
-    public class RequiredAttribute : Attribute { }
+    public partial class RequiredAttribute : Attribute { }
 }
 
 namespace Soneta.Business
@@ -621,7 +621,7 @@ namespace Soneta.Business
     /// <summary>Registers an add-on's service with the host: the host makes the implementation
     /// with its session when a caller asks for the service.</summary>
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-    public class ServiceAttribute : Attribute
+    public partial class ServiceAttribute : Attribute
     {
         public ServiceAttribute(Type serviceType, Type implementation)
         {

@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 
 namespace Soneta.Business
 {
-    public abstract class RowCondition
+    public abstract partial class RowCondition
     {
         public static readonly RowCondition Empty = new EmptyCondition();
 
@@ -29,21 +29,21 @@ namespace Soneta.Business
             public override bool IsTrue(Row row) => true;
         }
 
-        public class And : RowCondition
+        public partial class And : RowCondition
         {
             private readonly RowCondition[] items;
             public And(params RowCondition[] items) { this.items = items; }
             public override bool IsTrue(Row row) => items.All(c => c.IsTrue(row));
         }
 
-        public class Or : RowCondition
+        public partial class Or : RowCondition
         {
             private readonly RowCondition[] items;
             public Or(params RowCondition[] items) { this.items = items; }
             public override bool IsTrue(Row row) => items.Any(c => c.IsTrue(row));
         }
 
-        public class Not : RowCondition
+        public partial class Not : RowCondition
         {
             private readonly RowCondition item;
             public Not(RowCondition item) { this.item = item; }
@@ -51,7 +51,7 @@ namespace Soneta.Business
         }
 
         /// <summary>True when a row of <c>table</c> refers to this row through <c>field</c>.</summary>
-        public class Exists : RowCondition
+        public partial class Exists : RowCondition
         {
             private readonly string table, field;
             public Exists(string table, string field) { this.table = table; this.field = field; }
@@ -136,7 +136,7 @@ namespace Soneta.Business
         }
     }
 
-    public abstract class FieldCondition : RowCondition
+    public abstract partial class FieldCondition : RowCondition
     {
         protected FieldCondition(string field, object value)
         {
@@ -162,31 +162,31 @@ namespace Soneta.Business
             return field is IComparable c ? c.CompareTo(value) : (field.Equals(value) ? 0 : (int?)null);
         }
 
-        public class Equal : FieldCondition
+        public partial class Equal : FieldCondition
         {
             public Equal(string field, object value) : base(field, value) { }
             public override bool IsTrue(Row row) => Compare(row.GetValue(Field), Value) == 0;
         }
 
-        public class Greater : FieldCondition
+        public partial class Greater : FieldCondition
         {
             public Greater(string field, object value) : base(field, value) { }
             public override bool IsTrue(Row row) => Compare(row.GetValue(Field), Value) > 0;
         }
 
-        public class GreaterEqual : FieldCondition
+        public partial class GreaterEqual : FieldCondition
         {
             public GreaterEqual(string field, object value) : base(field, value) { }
             public override bool IsTrue(Row row) => Compare(row.GetValue(Field), Value) >= 0;
         }
 
-        public class TypeOf : FieldCondition
+        public partial class TypeOf : FieldCondition
         {
             public TypeOf(string field, Type type) : base(field, type) { }
             public override bool IsTrue(Row row) => ((Type)Value).IsInstanceOfType(row.GetValue(Field));
         }
 
-        public class In : FieldCondition
+        public partial class In : FieldCondition
         {
             public In(string field, object[] values) : base(field, values) { }
             public override bool IsTrue(Row row)

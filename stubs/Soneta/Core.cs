@@ -48,13 +48,13 @@ namespace Soneta.Core
             }
         }
 
-        public class SystemZewnTable : Table
+        public partial class SystemZewnTable : Table
         {
             public SystemZewn this[Guid guid] => AllRows.OfType<SystemZewn>().FirstOrDefault(s => s.Guid == guid);
             public SymbolKey WgSymbol => new SymbolKey(this);
 
             /// <summary>Systems by symbol, or those meeting a condition.</summary>
-            public class SymbolKey
+            public partial class SymbolKey
             {
                 private readonly SystemZewnTable table;
                 internal SymbolKey(SystemZewnTable table) { this.table = table; }
@@ -63,26 +63,26 @@ namespace Soneta.Core
             }
         }
 
-        public class ZadanieZewnSynchTable : Table
+        public partial class ZadanieZewnSynchTable : Table
         {
             public Lookup<string, SystemZewn, SubTable> WgTabela =>
                 new Lookup<string, SystemZewn, SubTable>((t, s) => Filter<ZadanieZewnSynch>(z => z.ZapisTabela == t && z.SystemZewn == s));
             public SystemZewnKey<ZadanieZewnSynch> WgSystemZewn => new SystemZewnKey<ZadanieZewnSynch>(this, z => z.SystemZewn, z => z.Zapis);
         }
 
-        public class DefXmlNagTable : Table
+        public partial class DefXmlNagTable : Table
         {
             public Lookup<SelektorDefXml, IEnumerable<DefXmlNag>> WgSelektor =>
                 new Lookup<SelektorDefXml, IEnumerable<DefXmlNag>>(k => AllRows.OfType<DefXmlNag>().Where(d => d.Selektor == k).ToList());
         }
 
-        public class DefXmlFiltrTable : Table
+        public partial class DefXmlFiltrTable : Table
         {
             public Lookup<string, Operator, DefXmlFiltr> WgNazwaOperator =>
                 new Lookup<string, Operator, DefXmlFiltr>((n, o) => AllRows.OfType<DefXmlFiltr>().FirstOrDefault(f => f.Nazwa == n && f.Operator == o));
         }
 
-        public class SystemZewnDefXmlNagTable : Table
+        public partial class SystemZewnDefXmlNagTable : Table
         {
             public Lookup<SystemZewn, DefXmlNag, SystemZewnDefXmlNag> WgSystemZewn =>
                 new Lookup<SystemZewn, DefXmlNag, SystemZewnDefXmlNag>((s, d) =>
@@ -91,21 +91,21 @@ namespace Soneta.Core
     }
 
     /// <summary>A key read by indexer.</summary>
-    public class Lookup<TKey, TResult>
+    public partial class Lookup<TKey, TResult>
     {
         private readonly Func<TKey, TResult> find;
         public Lookup(Func<TKey, TResult> find) { this.find = find; }
         public TResult this[TKey key] => find(key);
     }
 
-    public class Lookup<TKey1, TKey2, TResult>
+    public partial class Lookup<TKey1, TKey2, TResult>
     {
         private readonly Func<TKey1, TKey2, TResult> find;
         public Lookup(Func<TKey1, TKey2, TResult> find) { this.find = find; }
         public TResult this[TKey1 key1, TKey2 key2] => find(key1, key2);
     }
 
-    public class SystemZewn : CoreModule.SystemZewnRow
+    public partial class SystemZewn : CoreModule.SystemZewnRow
     {
         private SystemZewnSettingsKomunikacja config;
 
@@ -119,13 +119,13 @@ namespace Soneta.Core
         public override string ToString() => Symbol;
     }
 
-    public class ElemSysZewn : CoreModule.ElemSysZewnRow
+    public partial class ElemSysZewn : CoreModule.ElemSysZewnRow
     {
         public override string ToString() => Element?.ToString();
     }
 
     /// <summary>An import definition element of an external system.</summary>
-    public class SysZewnImpDef : GuidedRow
+    public partial class SysZewnImpDef : GuidedRow
     {
         public string Tabela { get => Get<string>(); set => Set(value); }
         public string Akcja { get => Get<string>(); set => Set(value); }
@@ -135,7 +135,7 @@ namespace Soneta.Core
         public override string ToString() => $"{Tabela} {Akcja}";
     }
 
-    public class ZadanieZewnSynch : GuidedRow
+    public partial class ZadanieZewnSynch : GuidedRow
     {
         public SystemZewn SystemZewn { get => Get<SystemZewn>(); set => Set(value); }
         public Guid Zapis { get => Get<Guid>(); set => Set(value); }
@@ -145,14 +145,14 @@ namespace Soneta.Core
         public override string ToString() => $"{SystemZewn} {ZapisTabela} {Akcja}";
     }
 
-    public class DefXmlFiltr : GuidedRow
+    public partial class DefXmlFiltr : GuidedRow
     {
         public string Nazwa { get => Get<string>(); set => Set(value); }
         public Operator Operator { get => Get<Operator>(); set => Set(value); }
         public string Filtr { get => Get<string>(); set => Set(value); }
     }
 
-    public class SystemZewnDefXmlNag : GuidedRow
+    public partial class SystemZewnDefXmlNag : GuidedRow
     {
         public SystemZewn SystemZewn { get => Get<SystemZewn>(); set => Set(value); }
         public DefXmlNag DefXml { get => Get<DefXmlNag>(); set => Set(value); }
@@ -163,14 +163,14 @@ namespace Soneta.Core
 
 namespace Soneta.Core.Config
 {
-    public class IntegratorSettings
+    public partial class IntegratorSettings
     {
         public bool KomunikacjaTylkoZKluczemAPI { get; set; }
         public string ŚcieżkaDoPlikuZLogami { get; set; }
         public bool ZapisujLogi { get; set; }
     }
 
-    public class SystemZewnSettingsKomunikacja
+    public partial class SystemZewnSettingsKomunikacja
     {
         /// <summary>The address of the remote system's service.</summary>
         public string Adres { get; set; }

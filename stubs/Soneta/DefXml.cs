@@ -16,7 +16,7 @@ using Soneta.Business;
 
 namespace Soneta.Core
 {
-    public class DefXmlNag : GuidedRow
+    public partial class DefXmlNag : GuidedRow
     {
         public string Nazwa { get => Get<string>(); set => Set(value); }
         public SelektorDefXml Selektor { get => Get<SelektorDefXml>(); set => Set(value); }
@@ -24,15 +24,15 @@ namespace Soneta.Core
         public override string ToString() => Nazwa;
     }
 
-    public class DefXmlElem { }
+    public partial class DefXmlElem { }
 
-    public class PropertyCalculator
+    public partial class PropertyCalculator
     {
         internal readonly Dictionary<string, string> Values = new Dictionary<string, string>();
         public void AddToDict(string name, string value) => Values[name] = value;
     }
 
-    public class ImportExportInfo
+    public partial class ImportExportInfo
     {
         public bool ReadFile { get; set; }
         public byte[] Xml { get; set; }
@@ -40,7 +40,7 @@ namespace Soneta.Core
         public Row SourceRow { get; set; }
     }
 
-    public class DefXmlNagIntegrator : DefXmlNag
+    public partial class DefXmlNagIntegrator : DefXmlNag
     {
         /// <summary>The namespace of the stylesheet attribute that names the definition's table.</summary>
         public const string DefinitionNamespace = "urn:soneta:defxml";

@@ -44,29 +44,29 @@ namespace Soneta.Core
             public ConfigNode.SklepyInternetoweSettingsLeaf SklepyInternetoweSettings => Setting<ConfigNode.SklepyInternetoweSettingsLeaf>();
         }
 
-        public static class ConfigNode
+        public static partial class ConfigNode
         {
-            public class SklepyInternetoweSettingsLeaf
+            public partial class SklepyInternetoweSettingsLeaf
             {
                 public bool ZapisujLogi { get; set; }
                 public string ŚcieżkaDoPlikuZLogami { get; set; }
             }
 
-            public static class SystemZewnSettingsNode
+            public static partial class SystemZewnSettingsNode
             {
-                public class OgolneLeaf : SystemZewnSettingsKomunikacja
+                public partial class OgolneLeaf : SystemZewnSettingsKomunikacja
                 {
                     public string Serwer { get; set; }
                 }
             }
         }
 
-        public abstract class SystemZewnRow : GuidedRow
+        public abstract partial class SystemZewnRow : GuidedRow
         {
             public TypSystemuZewn Typ { get => Get<TypSystemuZewn>(); set => Set(value); }
         }
 
-        public abstract class ElemSysZewnRow : GuidedRow
+        public abstract partial class ElemSysZewnRow : GuidedRow
         {
             public SystemZewn SystemZewn { get => Get<SystemZewn>(); set => Set(value); }
             public Row Element { get => Get<Row>(); set => Set(value); }
@@ -74,26 +74,26 @@ namespace Soneta.Core
             public string ElementZewn { get => Get<string>(); set => Set(value); }
         }
 
-        public abstract class RelacjaZewnRow : GuidedRow
+        public abstract partial class RelacjaZewnRow : GuidedRow
         {
             public SystemZewn SystemZewn { get => Get<SystemZewn>(); set => Set(value); }
         }
 
-        public class RelacjaZewnTable : Table
+        public partial class RelacjaZewnTable : Table
         {
             public Lookup<string, Guid, RowSet<RelacjaZewn>> WgZapis =>
                 new Lookup<string, Guid, RowSet<RelacjaZewn>>((t, z) => new RowSet<RelacjaZewn>(() => AllRows.OfType<RelacjaZewn>().Where(r => r.ZapisTabela == t && r.Zapis == z)));
             public SystemZewnKey<RelacjaZewn> WgSystemZewn => new SystemZewnKey<RelacjaZewn>(this, r => r.SystemZewn, r => r.Zapis);
         }
 
-        public class KodKreskowyTable : Table
+        public partial class KodKreskowyTable : Table
         {
             public Lookup<string, SubTable> WgKodu => new Lookup<string, SubTable>(k => Filter<KodKreskowy>(r => r.Kod == k));
         }
     }
 
     /// <summary>Rows of a table that belong to an external system, or to a system and a record.</summary>
-    public class SystemZewnKey<T> : IEnumerable<T> where T : Row
+    public partial class SystemZewnKey<T> : IEnumerable<T> where T : Row
     {
         private readonly Table table;
         private readonly Func<T, SystemZewn> system;
@@ -113,7 +113,7 @@ namespace Soneta.Core
     }
 
     /// <summary>An e-shop: an external system of type ESklep with the shop's settings.</summary>
-    public class SystemZewnESklep : SystemZewn
+    public partial class SystemZewnESklep : SystemZewn
     {
         public SystemZewnESklep() { Typ = TypSystemuZewn.ESklep; }
 
@@ -131,7 +131,7 @@ namespace Soneta.Core
 
         public bool CzyZalacznikWidoczny(BusinessModule.AttachmentRow attachment) => attachment.WidocznyWSieci;
 
-        public class KomunikacjaSettings
+        public partial class KomunikacjaSettings
         {
             /// <summary>The shop's access token kept between calls.</summary>
             public object Token { get; set; }
@@ -139,7 +139,7 @@ namespace Soneta.Core
     }
 
     /// <summary>An external record that a row of the database stands for in a system.</summary>
-    public class RelacjaZewn : CoreModule.RelacjaZewnRow
+    public partial class RelacjaZewn : CoreModule.RelacjaZewnRow
     {
         public Guid Zapis { get => Get<Guid>(); set => Set(value); }
         public string ZapisTabela { get => Get<string>(); set => Set(value); }
@@ -149,7 +149,7 @@ namespace Soneta.Core
 
     /// <summary>A status of documents in an external system: orders in it are downloaded, and the
     /// status before which they are.</summary>
-    public class SysZewnStatus : GuidedRow
+    public partial class SysZewnStatus : GuidedRow
     {
         public SystemZewn SystemZewn { get => Get<SystemZewn>(); set => Set(value); }
         public string StatusZewn { get => Get<string>(); set => Set(value); }
@@ -158,7 +158,7 @@ namespace Soneta.Core
         public override string ToString() => StatusZewn;
     }
 
-    public class KodKreskowy : GuidedRow
+    public partial class KodKreskowy : GuidedRow
     {
         public string Kod { get => Get<string>(); set => Set(value); }
         public bool Obcy { get => Get<bool>(); set => Set(value); }
@@ -170,7 +170,7 @@ namespace Soneta.Core.Config
 {
     using Soneta.Core;
 
-    public class SystemZewnESklepSettings : CoreModule.ConfigNode.SystemZewnSettingsNode.OgolneLeaf
+    public partial class SystemZewnESklepSettings : CoreModule.ConfigNode.SystemZewnSettingsNode.OgolneLeaf
     {
         public RodzajESklepu Rodzaj { get; set; }
         public string HasloApi { get; set; }
@@ -186,7 +186,7 @@ namespace Soneta.Core.Config
         public string WarunekTowarow { get; set; }
         public OgolneSettings Ogolne { get; } = new OgolneSettings();
 
-        public class OgolneSettings
+        public partial class OgolneSettings
         {
             public bool ZadaniaSynchStanTow { get; set; }
             public bool ZadaniaSynchDok { get; set; }
@@ -197,7 +197,7 @@ namespace Soneta.Core.Config
 namespace Soneta.Business.Db
 {
     /// <summary>An entry of a dictionary of the host, such as a product group.</summary>
-    public class DictionaryItem : GuidedRow
+    public partial class DictionaryItem : GuidedRow
     {
         public string Category { get => Get<string>(); set => Set(value); }
         public string Value { get => Get<string>(); set => Set(value); }

@@ -39,20 +39,20 @@ namespace Soneta.Core
 
     public interface IZrodloOpisuAnalitycznego : IRow { }
 
-    public static class Tools
+    public static partial class Tools
     {
         /// <summary>The row that stands in for a merged row; here every row stands for itself.</summary>
         public static object Zamiennik(object row) => row;
     }
 
-    public class Numeracja
+    public partial class Numeracja
     {
         internal Numeracja(string numerPelny) { NumerPelny = numerPelny; }
         public string NumerPelny { get; }
         public override string ToString() => NumerPelny;
     }
 
-    public class Adres
+    public partial class Adres
     {
         public string Ulica { get; set; } = "";
         public string NrDomu { get; set; } = "";
@@ -85,21 +85,21 @@ namespace Soneta.Core
         public override string ToString() => $"{Ulica} {NrDomu}, {KodPocztowyS} {Miejscowosc}".Trim();
     }
 
-    public class OddzialFirmy : GuidedRow
+    public partial class OddzialFirmy : GuidedRow
     {
         public string Symbol { get => Get<string>(); set => Set(value); }
         public override string ToString() => Symbol;
     }
 
     /// <summary>A definition of registered documents, found by its symbol.</summary>
-    public class DefEwidencji : GuidedRow
+    public partial class DefEwidencji : GuidedRow
     {
         public string Symbol { get => Get<string>(); set => Set(value); }
         public override string ToString() => Symbol;
     }
 
     /// <summary>A registered document (VAT register, cash report, PK, other).</summary>
-    public abstract class DokEwidencji : GuidedRow, IZrodloOpisuAnalitycznego
+    public abstract partial class DokEwidencji : GuidedRow, IZrodloOpisuAnalitycznego
     {
         public abstract TypDokumentu Typ { get; }
         public DefEwidencji Definicja { get => Get<DefEwidencji>(); set => Set(value); }
@@ -119,12 +119,12 @@ namespace Soneta.Core
     }
 
     /// <summary>Other registered documents, such as warehouse documents.</summary>
-    public class InnaEwidencja : DokEwidencji, IDokumentPlatny
+    public partial class InnaEwidencja : DokEwidencji, IDokumentPlatny
     {
         public override TypDokumentu Typ => TypDokumentu.Inny;
     }
 
-    public class Kraj : GuidedRow
+    public partial class Kraj : GuidedRow
     {
         public string Kod2 { get => Get<string>(); set => Set(value); }
         public string Nazwa { get => Get<string>(); set => Set(value); }
@@ -132,7 +132,7 @@ namespace Soneta.Core
     }
 
     /// <summary>A VAT rate of a country: status and rate, 23% as 23.</summary>
-    public class DefStawkiVat : GuidedRow
+    public partial class DefStawkiVat : GuidedRow
     {
         public StatusStawkiVat Status { get => Get<StatusStawkiVat>(); set => Set(value); }
         public decimal Stawka { get => Get<decimal>(); set => Set(value); }
@@ -140,7 +140,7 @@ namespace Soneta.Core
         public override string ToString() => $"{Stawka}% {Status}";
     }
 
-    public class StaticsCoreModule
+    public partial class StaticsCoreModule
     {
         private readonly Session session;
         private StaticsCoreModule(Session session) { this.session = session; }
@@ -149,12 +149,12 @@ namespace Soneta.Core
         public KrajTable KrajeTbl => (KrajTable)session.Tables["Kraje"];
         public DefStawkiVatTable DefStawekVat => (DefStawkiVatTable)session.Tables["DefStawekVat"];
 
-        public class KrajTable : Table
+        public partial class KrajTable : Table
         {
             public Lookup<string, Kraj> WgKodu2 => new Lookup<string, Kraj>(k => Find<Kraj>(r => r.Kod2 == k));
         }
 
-        public class DefStawkiVatTable : Table
+        public partial class DefStawkiVatTable : Table
         {
             public DefStawkiVat this[StatusStawkiVat status, Percent stawka, Kraj kraj, bool zablokowane] =>
                 Find<DefStawkiVat>(d => d.Status == status && d.Stawka == stawka.Value * 100 && d.Kraj == kraj);
@@ -162,7 +162,7 @@ namespace Soneta.Core
     }
 
     /// <summary>An analytic description line of a document (or of another source row).</summary>
-    public abstract class ElemOpisuAnalitycznego : GuidedRow
+    public abstract partial class ElemOpisuAnalitycznego : GuidedRow
     {
         public IZrodloOpisuAnalitycznego Zrodlo { get => Get<IZrodloOpisuAnalitycznego>(); set => Set(value); }
         public string Wymiar { get => Get<string>(); set => Set(value); }
@@ -173,12 +173,12 @@ namespace Soneta.Core
         public IPozycjaBudzProjRow PozycjaBudzProj { get => Get<IPozycjaBudzProjRow>(); set => Set(value); }
     }
 
-    public class ElementOpisuEwidencji : ElemOpisuAnalitycznego
+    public partial class ElementOpisuEwidencji : ElemOpisuAnalitycznego
     {
         public ElementOpisuEwidencji(DokEwidencji ewidencja) { Zrodlo = ewidencja; }
     }
 
-    public class ElementOpisuZrodla : ElemOpisuAnalitycznego
+    public partial class ElementOpisuZrodla : ElemOpisuAnalitycznego
     {
         public ElementOpisuZrodla(IZrodloOpisuAnalitycznego zrodlo) { Zrodlo = zrodlo; }
     }
@@ -197,23 +197,23 @@ namespace Soneta.Core
             public EwidencjaDokumentowSettings EwidencjaDokumentów => Setting<EwidencjaDokumentowSettings>();
         }
 
-        public class OddzialFirmyTable : Table
+        public partial class OddzialFirmyTable : Table
         {
             public Lookup<string, OddzialFirmy> WgSymbolu => new Lookup<string, OddzialFirmy>(k => Find<OddzialFirmy>(r => r.Symbol == k));
         }
 
-        public class DefEwidencjiTable : Table
+        public partial class DefEwidencjiTable : Table
         {
             public Lookup<string, DefEwidencji> WgSymbolu => new Lookup<string, DefEwidencji>(k => Find<DefEwidencji>(r => r.Symbol == k));
         }
 
-        public class ProceduraVATTable : Table
+        public partial class ProceduraVATTable : Table
         {
             public Lookup<TypProceduryVAT, string, ProceduraVAT> WgTypu =>
                 new Lookup<TypProceduryVAT, string, ProceduraVAT>((t, s) => Find<ProceduraVAT>(r => r.Typ == t && r.Symbol == s));
         }
 
-        public class RelProceduraVATTable : Table
+        public partial class RelProceduraVATTable : Table
         {
             public Lookup<DokEwidencji, IEnumerable<RelProceduraVAT>> WgDokument =>
                 new Lookup<DokEwidencji, IEnumerable<RelProceduraVAT>>(d => AllRows.OfType<RelProceduraVAT>().Where(r => r.Dokument == d).ToList());
@@ -223,17 +223,17 @@ namespace Soneta.Core
 
 namespace Soneta.Core.Config
 {
-    public class OgolneSettings
+    public partial class OgolneSettings
     {
         public bool Wielooddziałowość { get; set; }
     }
 
-    public class EwidencjaDokumentowSettings
+    public partial class EwidencjaDokumentowSettings
     {
         public ExportOptimaSettings ExportOptima { get; } = new ExportOptimaSettings();
     }
 
-    public class ExportOptimaSettings
+    public partial class ExportOptimaSettings
     {
         public string IdentyfikatorBazyŹródłowej { get; set; } = "";
     }
@@ -253,7 +253,7 @@ namespace Soneta.EwidencjaVat
 
     public enum OdliczeniaVAT { Tak, Nie, Warunkowo }
 
-    public class ProceduraVAT : GuidedRow
+    public partial class ProceduraVAT : GuidedRow
     {
         public TypProceduryVAT Typ { get => Get<TypProceduryVAT>(); set => Set(value); }
         public string Symbol { get => Get<string>(); set => Set(value); }
@@ -261,7 +261,7 @@ namespace Soneta.EwidencjaVat
         public override string ToString() => Symbol;
     }
 
-    public class RelProceduraVAT : GuidedRow
+    public partial class RelProceduraVAT : GuidedRow
     {
         public RelProceduraVAT() { }
         public RelProceduraVAT(DokEwidencji dokument) { Dokument = dokument; }
@@ -269,7 +269,7 @@ namespace Soneta.EwidencjaVat
         public ProceduraVAT Procedura { get => Get<ProceduraVAT>(); set => Set(value); }
     }
 
-    public class DaneKontrahentaEwidencji
+    public partial class DaneKontrahentaEwidencji
     {
         public string Nazwa { get; set; }
         public string EuVAT { get; set; }
@@ -277,7 +277,7 @@ namespace Soneta.EwidencjaVat
     }
 
     /// <summary>A document of a VAT register: sales or purchases.</summary>
-    public abstract class VATEwidencja : DokEwidencji, IDokumentPlatny2
+    public abstract partial class VATEwidencja : DokEwidencji, IDokumentPlatny2
     {
         public bool PodlegaVAT { get => Get<bool>(); set => Set(value); }
         public Date DataOperacji { get => Get<Date>(); set => Set(value); }
@@ -292,24 +292,24 @@ namespace Soneta.EwidencjaVat
         public KierunekPlatnosci Kierunek => Typ == TypDokumentu.ZakupEwidencja ? KierunekPlatnosci.Rozchod : KierunekPlatnosci.Przychod;
     }
 
-    public class SprzedazEwidencja : VATEwidencja
+    public partial class SprzedazEwidencja : VATEwidencja
     {
         public override TypDokumentu Typ => TypDokumentu.SprzedażEwidencja;
     }
 
-    public class ZakupEwidencja : VATEwidencja
+    public partial class ZakupEwidencja : VATEwidencja
     {
         public override TypDokumentu Typ => TypDokumentu.ZakupEwidencja;
     }
 
-    public class NagEwidencjiVATAkcyzy
+    public partial class NagEwidencjiVATAkcyzy
     {
         public static TypEwidencjiVAT GetTypEwidecjiVAT(TypDokumentu typ) =>
             typ == TypDokumentu.SprzedażEwidencja ? TypEwidencjiVAT.Sprzedaz
             : typ == TypDokumentu.ZakupEwidencja ? TypEwidencjiVAT.Zakup : TypEwidencjiVAT.Brak;
     }
 
-    public class NagEwidencjiVAT : NagEwidencjiVATAkcyzy
+    public partial class NagEwidencjiVAT : NagEwidencjiVATAkcyzy
     {
         private readonly VATEwidencja ewidencja;
         internal NagEwidencjiVAT(VATEwidencja ewidencja) { this.ewidencja = ewidencja; }
@@ -318,13 +318,13 @@ namespace Soneta.EwidencjaVat
             ewidencja.Session.Tables["ElemEwidencjiVAT"].OfType<ElemEwidencjiVAT>().Where(e => e.Ewidencja == ewidencja).ToList();
     }
 
-    public abstract class ElemEwidencjiVATAkcyzy : GuidedRow
+    public abstract partial class ElemEwidencjiVATAkcyzy : GuidedRow
     {
         public GrupaElementuVAT Grupa { get => Get<GrupaElementuVAT>(); set => Set(value); }
     }
 
     /// <summary>A VAT line: net amount, VAT and gross at a rate.</summary>
-    public abstract class ElemEwidencjiVAT : ElemEwidencjiVATAkcyzy
+    public abstract partial class ElemEwidencjiVAT : ElemEwidencjiVATAkcyzy
     {
         protected ElemEwidencjiVAT(VATEwidencja ewidencja) { Ewidencja = ewidencja; }
 
@@ -365,20 +365,20 @@ namespace Soneta.EwidencjaVat
         public override string ToString() => $"{DefinicjaStawki} {Netto} {VAT} {Brutto}";
     }
 
-    public class ElemEwidencjiVATSprzedaz : ElemEwidencjiVAT
+    public partial class ElemEwidencjiVATSprzedaz : ElemEwidencjiVAT
     {
         public ElemEwidencjiVATSprzedaz(VATEwidencja ewidencja) : base(ewidencja) { }
         public override TypEwidencjiVAT Typ => TypEwidencjiVAT.Sprzedaz;
     }
 
-    public class ElemEwidencjiVATZakup : ElemEwidencjiVAT
+    public partial class ElemEwidencjiVATZakup : ElemEwidencjiVAT
     {
         public ElemEwidencjiVATZakup(VATEwidencja ewidencja) : base(ewidencja) { }
         public override TypEwidencjiVAT Typ => TypEwidencjiVAT.Zakup;
     }
 
     /// <summary>A rule for the date the VAT obligation arises, for sales or purchases.</summary>
-    public class DefinicjaPowstaniaObowiazkuVAT : GuidedRow
+    public partial class DefinicjaPowstaniaObowiazkuVAT : GuidedRow
     {
         public TypEwidencjiVAT Typ { get => Get<TypEwidencjiVAT>(); set => Set(value); }
         public string Nazwa { get => Get<string>(); set => Set(value); }
@@ -386,7 +386,7 @@ namespace Soneta.EwidencjaVat
         public override string ToString() => Nazwa;
     }
 
-    public class StaticsEwidencjaVatModule
+    public partial class StaticsEwidencjaVatModule
     {
         private readonly Session session;
         private StaticsEwidencjaVatModule(Session session) { this.session = session; }
@@ -394,7 +394,7 @@ namespace Soneta.EwidencjaVat
 
         public DefinicjaPOVATTable DefinicjePOVAT => (DefinicjaPOVATTable)session.Tables["DefinicjePOVAT"];
 
-        public class DefinicjaPOVATTable : Table
+        public partial class DefinicjaPOVATTable : Table
         {
             public Lookup<TypEwidencjiVAT, string, DefinicjaPowstaniaObowiazkuVAT> WgKodu =>
                 new Lookup<TypEwidencjiVAT, string, DefinicjaPowstaniaObowiazkuVAT>((t, n) => Find<DefinicjaPowstaniaObowiazkuVAT>(d => d.Typ == t && d.Nazwa == n));
@@ -420,7 +420,7 @@ namespace Soneta.Kasa
     }
 
     /// <summary>A cash or bank register.</summary>
-    public class EwidencjaSP : GuidedRow
+    public partial class EwidencjaSP : GuidedRow
     {
         public string Symbol { get => Get<string>(); set => Set(value); }
         public TypEwidencjiSP Typ { get => Get<TypEwidencjiSP>(); set => Set(value); }
@@ -428,33 +428,33 @@ namespace Soneta.Kasa
         public override string ToString() => Symbol;
     }
 
-    public class SposobZaplaty : GuidedRow
+    public partial class SposobZaplaty : GuidedRow
     {
         public string Nazwa { get => Get<string>(); set => Set(value); }
         public override string ToString() => Nazwa;
     }
 
     /// <summary>A cash report or bank statement of a register.</summary>
-    public abstract class RaportESPEwidencja : DokEwidencji
+    public abstract partial class RaportESPEwidencja : DokEwidencji
     {
         protected RaportESPEwidencja(EwidencjaSP ewidencjaSP) { EwidencjaSP = ewidencjaSP; }
         public EwidencjaSP EwidencjaSP { get => Get<EwidencjaSP>(); set => Set(value); }
     }
 
-    public class RaportKasowyEwidencja : RaportESPEwidencja
+    public partial class RaportKasowyEwidencja : RaportESPEwidencja
     {
         public RaportKasowyEwidencja(EwidencjaSP ewidencjaSP) : base(ewidencjaSP) { }
         public override TypDokumentu Typ => TypDokumentu.RaportESPKasowy;
     }
 
-    public class WyciagBankowyEwidencja : RaportESPEwidencja
+    public partial class WyciagBankowyEwidencja : RaportESPEwidencja
     {
         public WyciagBankowyEwidencja(EwidencjaSP ewidencjaSP) : base(ewidencjaSP) { }
         public override TypDokumentu Typ => TypDokumentu.RaportESPBankowy;
     }
 
     /// <summary>A payment in or out on a report.</summary>
-    public abstract class Zaplata : GuidedRow
+    public abstract partial class Zaplata : GuidedRow
     {
         protected Zaplata(RaportESPEwidencja raport)
         {
@@ -478,18 +478,18 @@ namespace Soneta.Kasa
         public override string ToString() => $"{GetType().Name} {Podmiot?.Kod} {Kwota}";
     }
 
-    public class WplataEwidencja : Zaplata
+    public partial class WplataEwidencja : Zaplata
     {
         public WplataEwidencja(RaportESPEwidencja raport) : base(raport) { }
     }
 
-    public class WyplataEwidencja : Zaplata
+    public partial class WyplataEwidencja : Zaplata
     {
         public WyplataEwidencja(RaportESPEwidencja raport) : base(raport) { }
     }
 
     /// <summary>A receivable or liability of a document.</summary>
-    public abstract class Platnosc : GuidedRow
+    public abstract partial class Platnosc : GuidedRow
     {
         protected Platnosc(IDokumentPlatny dokument) { Dokument = (Row)dokument; }
 
@@ -503,17 +503,17 @@ namespace Soneta.Kasa
         public override string ToString() => $"{GetType().Name} {Podmiot?.Kod} {Kwota} {Termin}";
     }
 
-    public class Naleznosc : Platnosc
+    public partial class Naleznosc : Platnosc
     {
         public Naleznosc(IDokumentPlatny dokument) : base(dokument) { }
     }
 
-    public class Zobowiazanie : Platnosc
+    public partial class Zobowiazanie : Platnosc
     {
         public Zobowiazanie(IDokumentPlatny dokument) : base(dokument) { }
     }
 
-    public class KasaModule
+    public partial class KasaModule
     {
         private readonly Session session;
         private KasaModule(Session session) { this.session = session; }
@@ -524,12 +524,12 @@ namespace Soneta.Kasa
         public SposobZaplatyTable SposobyZaplaty => (SposobZaplatyTable)session.Tables["SposobyZaplaty"];
         public EwidencjaSPTable EwidencjeSP => (EwidencjaSPTable)session.Tables["EwidencjeSP"];
 
-        public class SposobZaplatyTable : Table
+        public partial class SposobZaplatyTable : Table
         {
             public Lookup<string, SposobZaplaty> WgNazwy => new Lookup<string, SposobZaplaty>(k => Find<SposobZaplaty>(r => r.Nazwa == k));
         }
 
-        public class EwidencjaSPTable : Table
+        public partial class EwidencjaSPTable : Table
         {
             public Lookup<string, EwidencjaSP> WgSymbolu => new Lookup<string, EwidencjaSP>(k => Find<EwidencjaSP>(r => r.Symbol == k));
         }
@@ -540,7 +540,7 @@ namespace Soneta.Ksiega
 {
     using Soneta.Kasa;
 
-    public class OkresObrachunkowy : GuidedRow
+    public partial class OkresObrachunkowy : GuidedRow
     {
         public string Symbol { get => Get<string>(); set => Set(value); }
         public Date Od { get => Get<Date>(); set => Set(value); }
@@ -549,14 +549,14 @@ namespace Soneta.Ksiega
     }
 
     /// <summary>A PK accounting document.</summary>
-    public class PKEwidencja : DokEwidencji, IDokumentPlatny
+    public partial class PKEwidencja : DokEwidencji, IDokumentPlatny
     {
         public override TypDokumentu Typ => TypDokumentu.PK;
         public void SetPodmiot(IPodmiot podmiot) => Podmiot = podmiot;
     }
 
     /// <summary>A pre-posted entry of a document in a period.</summary>
-    public class DekretBase : GuidedRow
+    public partial class DekretBase : GuidedRow
     {
         public DokEwidencji Ewidencja { get => Get<DokEwidencji>(); set => Set(value); }
         public OkresObrachunkowy Okres { get => Get<OkresObrachunkowy>(); set => Set(value); }
@@ -567,7 +567,7 @@ namespace Soneta.Ksiega
         public override string ToString() => $"{Numer} {Ewidencja?.NumerDokumentu} {Kwota}";
     }
 
-    public class WynikPredekretacji
+    public partial class WynikPredekretacji
     {
         public List<Exception> Errors { get; } = new List<Exception>();
         public List<DekretBase> Dekrety { get; } = new List<DekretBase>();
@@ -575,7 +575,7 @@ namespace Soneta.Ksiega
 
     /// <summary>Pre-posts a document: one entry of its value in the context's accounting period,
     /// marked wrong when the document's date falls outside the period.</summary>
-    public class ManagerKsiegowan
+    public partial class ManagerKsiegowan
     {
         private readonly Context context;
 
@@ -600,7 +600,7 @@ namespace Soneta.Ksiega
         }
     }
 
-    public class KsiegaModule
+    public partial class KsiegaModule
     {
         private readonly Session session;
         private KsiegaModule(Session session) { this.session = session; }
@@ -610,7 +610,7 @@ namespace Soneta.Ksiega
         public Table OpisAnalityczny => session.Tables["OpisAnalityczny"];
         public Table Dekrety => session.Tables["Dekrety"];
 
-        public class OkresObrachTable : Table
+        public partial class OkresObrachTable : Table
         {
             public Key WgOkresu => new Key(() => AllRows, (a, b) => ((OkresObrachunkowy)a).Od.CompareTo(((OkresObrachunkowy)b).Od));
         }
@@ -621,7 +621,7 @@ namespace Soneta.CRM
 {
     using Soneta.Core;
 
-    public class Kontrahent : GuidedRow, IPodmiotKasowy
+    public partial class Kontrahent : GuidedRow, IPodmiotKasowy
     {
         public string Kod { get => Get<string>(); set => Set(value); }
         public string Nazwa { get => Get<string>(); set => Set(value); }
@@ -638,7 +638,7 @@ namespace Soneta.CRM
         public override string ToString() => $"{Kod} {Nazwa} {EuVAT}";
     }
 
-    public class CRMModule
+    public partial class CRMModule
     {
         private readonly Session session;
         private CRMModule(Session session) { this.session = session; }
@@ -646,7 +646,7 @@ namespace Soneta.CRM
 
         public KontrahentTable Kontrahenci => (KontrahentTable)session.Tables["Kontrahenci"];
 
-        public class KontrahentTable : Table
+        public partial class KontrahentTable : Table
         {
             public Kontrahent Incydentalny => Find<Kontrahent>(k => k.JestIncydentalny);
             public Lookup<string, Kontrahent> WgKodu => new Lookup<string, Kontrahent>(k => Find<Kontrahent>(r => r.Kod == k));
@@ -661,7 +661,7 @@ namespace Soneta.Kadry
 
     public enum TypyWieloetatowosci { Brak, Glówny, Dodatkowy }
 
-    public class Pracownik : GuidedRow, IPodmiotKasowy
+    public partial class Pracownik : GuidedRow, IPodmiotKasowy
     {
         public string Kod { get => Get<string>(); set => Set(value); }
         public string Nazwa { get => Get<string>(); set => Set(value); }
@@ -670,13 +670,13 @@ namespace Soneta.Kadry
     }
 
     /// <summary>An employee's data valid from a date.</summary>
-    public class PracHistoria : GuidedRow
+    public partial class PracHistoria : GuidedRow
     {
         public Pracownik Pracownik { get => Get<Pracownik>(); set => Set(value); }
         public string PESEL { get => Get<string>(); set => Set(value); }
     }
 
-    public class KadryModule
+    public partial class KadryModule
     {
         private readonly Session session;
         private KadryModule(Session session) { this.session = session; }
@@ -685,7 +685,7 @@ namespace Soneta.Kadry
         public Table PracHistorie => session.Tables["PracHistorie"];
         public PracownikTable Pracownicy => (PracownikTable)session.Tables["Pracownicy"];
 
-        public class PracownikTable : Table
+        public partial class PracownikTable : Table
         {
             public Lookup<string, Pracownik> WgKodu => new Lookup<string, Pracownik>(k => Find<Pracownik>(r => r.Kod == k));
         }
@@ -701,18 +701,18 @@ namespace Soneta.Zadania
 {
     using Soneta.Core;
 
-    public class BudzetProjektu : GuidedRow
+    public partial class BudzetProjektu : GuidedRow
     {
         public string Symbol { get => Get<string>(); set => Set(value); }
     }
 
-    public class PozycjaBudzProj : GuidedRow, IPozycjaBudzProjRow
+    public partial class PozycjaBudzProj : GuidedRow, IPozycjaBudzProjRow
     {
         public BudzetProjektu Budzet { get => Get<BudzetProjektu>(); set => Set(value); }
         public string Symbol { get => Get<string>(); set => Set(value); }
     }
 
-    public class ZadaniaModule
+    public partial class ZadaniaModule
     {
         private readonly Session session;
         private ZadaniaModule(Session session) { this.session = session; }
@@ -721,12 +721,12 @@ namespace Soneta.Zadania
         public BudzetTable BudzetyProjektu => (BudzetTable)session.Tables["BudzetyProjektu"];
         public PozycjaTable PozycjeBudzProj => (PozycjaTable)session.Tables["PozycjeBudzProj"];
 
-        public class BudzetTable : Table
+        public partial class BudzetTable : Table
         {
             public Lookup<string, BudzetProjektu> wgSymbol => new Lookup<string, BudzetProjektu>(k => Find<BudzetProjektu>(r => r.Symbol == k));
         }
 
-        public class PozycjaTable : Table
+        public partial class PozycjaTable : Table
         {
             public Lookup<string, BudzetProjektu, Key> wgSymbol =>
                 new Lookup<string, BudzetProjektu, Key>((s, b) => new Key(() => AllRows.OfType<PozycjaBudzProj>().Where(p => p.Symbol == s && p.Budzet == b), (x, y) => x.ID.CompareTo(y.ID)));

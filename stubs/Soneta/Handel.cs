@@ -13,7 +13,7 @@ namespace Soneta.Magazyny
 
     public enum TypPartii { Brak, Zakupu, Produkcji }
 
-    public class Magazyn : GuidedRow
+    public partial class Magazyn : GuidedRow
     {
         public string Symbol { get => Get<string>(); set => Set(value); }
         public override string ToString() => Symbol;
@@ -26,7 +26,7 @@ namespace Soneta.Handel
 
     public enum KategoriaHandlowa { Sprzedaz, Zakup, Monit, Przeniesienie, ZamowienieOdbiorcy }
 
-    public class HandelModule
+    public partial class HandelModule
     {
         private readonly Session session;
         private HandelModule(Session session) { this.session = session; }
@@ -38,12 +38,12 @@ namespace Soneta.Handel
 
         public Table DokHandlowe => session.Tables["DokHandlowe"];
 
-        public class DokumentHandlowyEvents : RowSchema<DokumentHandlowyRow>
+        public partial class DokumentHandlowyEvents : RowSchema<DokumentHandlowyRow>
         {
             public void AddStatusZewnAfterEdit(Action<DokumentHandlowyRow> handler) => AddAfterEdit(nameof(DokumentHandlowyRow.StatusZewn), handler);
         }
 
-        public abstract class DokumentHandlowyRow : GuidedRow
+        public abstract partial class DokumentHandlowyRow : GuidedRow
         {
             public string Numer { get => Get<string>(); set => Set(value); }
             public KategoriaHandlowa Kategoria { get => Get<KategoriaHandlowa>(); set => Set(value); }
@@ -55,7 +55,7 @@ namespace Soneta.Handel
         }
     }
 
-    public class DokumentHandlowy : HandelModule.DokumentHandlowyRow
+    public partial class DokumentHandlowy : HandelModule.DokumentHandlowyRow
     {
         public DokumentHandlowy Nadrzedny { get => Get<DokumentHandlowy>(); set => Set(value); }
         public IEnumerable<DokumentHandlowy> Nadrzędne => Nadrzedny == null ? new DokumentHandlowy[0] : new[] { Nadrzedny };
@@ -80,7 +80,7 @@ namespace Soneta.Handel
         public override string ToString() => Numer;
     }
 
-    public class PozycjaDokHandlowego : GuidedRow
+    public partial class PozycjaDokHandlowego : GuidedRow
     {
         public DokumentHandlowy Dokument { get => Get<DokumentHandlowy>(); set => Set(value); }
         public Towar Towar { get => Get<Towar>(); set => Set(value); }
@@ -98,32 +98,32 @@ namespace Soneta.Handel
         void Zatwierdzony(ZmianaDokumentuHandlowegoArgs args);
     }
 
-    public class ZmianaDokumentuHandlowegoArgs
+    public partial class ZmianaDokumentuHandlowegoArgs
     {
         public ZmianaDokumentuHandlowegoArgs(DokumentHandlowy dokument) { Dokument = dokument; }
         public DokumentHandlowy Dokument { get; }
     }
 
-    public class ZmianaStanuDokumentuHandlowegoArgs : ZmianaDokumentuHandlowegoArgs
+    public partial class ZmianaStanuDokumentuHandlowegoArgs : ZmianaDokumentuHandlowegoArgs
     {
         public ZmianaStanuDokumentuHandlowegoArgs(DokumentHandlowy dokument, StanDokumentuHandlowego nowyStan) : base(dokument) { NowyStan = nowyStan; }
         public StanDokumentuHandlowego NowyStan { get; }
     }
 
-    public class ZmianaPozycjiDokumentuArgs { }
+    public partial class ZmianaPozycjiDokumentuArgs { }
 
-    public class WyliczenieCenyPozycjiDokumentuArgs { }
+    public partial class WyliczenieCenyPozycjiDokumentuArgs { }
 
     /// <summary>Registers a handler of changes of trade documents with the host.</summary>
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-    public class ZmianaDokumentuHandlowegoAttribute : Attribute
+    public partial class ZmianaDokumentuHandlowegoAttribute : Attribute
     {
         public ZmianaDokumentuHandlowegoAttribute(Type handler) { Handler = handler; }
         public Type Handler { get; }
     }
 
     /// <summary>An action of the trade module's menu.</summary>
-    public class HandelActionAttribute : ActionAttribute
+    public partial class HandelActionAttribute : ActionAttribute
     {
         public HandelActionAttribute(string caption) : base(caption) { }
     }
@@ -133,7 +133,7 @@ namespace Soneta.Handel.Extensions { internal static class NamespaceHolder { } }
 
 namespace Soneta.Kasa.Extensions
 {
-    public static class EnumerableExtensions
+    public static partial class EnumerableExtensions
     {
         public static void ForEachElement<T>(this IEnumerable<T> items, Action<T> action)
         {

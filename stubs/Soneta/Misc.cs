@@ -7,21 +7,21 @@ using Soneta.Business;
 namespace Soneta.Types
 {
     [AttributeUsage(AttributeTargets.All)]
-    public class CaptionAttribute : Attribute
+    public partial class CaptionAttribute : Attribute
     {
         public CaptionAttribute(string caption) { Caption = caption; }
         public string Caption { get; }
     }
 
     [AttributeUsage(AttributeTargets.Property)]
-    public class PriorityAttribute : Attribute
+    public partial class PriorityAttribute : Attribute
     {
         public PriorityAttribute(int priority) { Priority = priority; }
         public int Priority { get; }
     }
 
     [AttributeUsage(AttributeTargets.Property)]
-    public class DefaultWidthAttribute : Attribute
+    public partial class DefaultWidthAttribute : Attribute
     {
         public DefaultWidthAttribute(int width) { Width = width; }
         public int Width { get; }
@@ -46,14 +46,14 @@ namespace Soneta.Types
 
 namespace Soneta.Tools
 {
-    public static class CoreTools
+    public static partial class CoreTools
     {
         public static string TranslateFormat(string format, params object[] args) => string.Format(format, args);
         public static bool IsNullOrWhiteSpace(string text) => string.IsNullOrWhiteSpace(text);
         public static string Translate(string text) => text;
     }
 
-    public static class Extensions
+    public static partial class Extensions
     {
         public static bool AnyOf<T>(this T value, params T[] values) => Array.IndexOf(values, value) >= 0;
     }
@@ -62,7 +62,7 @@ namespace Soneta.Tools
 namespace Soneta.Langs
 {
     [AttributeUsage(AttributeTargets.All)]
-    public class TranslateIgnoreAttribute : Attribute { }
+    public partial class TranslateIgnoreAttribute : Attribute { }
 }
 
 namespace Soneta.Business.Licence
@@ -70,7 +70,7 @@ namespace Soneta.Business.Licence
     using Soneta.Types;
 
     /// <summary>The licence check of the add-ons: there is no licence here, so it always refuses.</summary>
-    public static class TellatroLicence
+    public static partial class TellatroLicence
     {
         public static void AddInLicenceCheck(this Login login, string vendor, string addIn, Date date) =>
             throw new UnauthorizedAccessException($"Brak licencji na dodatek '{addIn}' ({vendor}).");
@@ -82,7 +82,7 @@ namespace Soneta.Business.Licence
 
 namespace Soneta.Business.Db
 {
-    public class BusinessModule
+    public partial class BusinessModule
     {
         private readonly Session session;
         private BusinessModule(Session session) { this.session = session; }
@@ -91,13 +91,13 @@ namespace Soneta.Business.Db
 
         public static readonly AttachmentEvents AttachmentSchema = new AttachmentEvents();
 
-        public class AttachmentEvents : RowSchema<AttachmentRow>
+        public partial class AttachmentEvents : RowSchema<AttachmentRow>
         {
             public void AddVisibleInNetAfterEdit(Action<AttachmentRow> handler) => AddAfterEdit(nameof(AttachmentRow.WidocznyWSieci), handler);
         }
 
         /// <summary>A file attached to a row.</summary>
-        public abstract class AttachmentRow : GuidedRow
+        public abstract partial class AttachmentRow : GuidedRow
         {
             public Row Parent { get => Get<Row>(); set => Set(value); }
             public AttachmentType Type { get => Get<AttachmentType>(); set => Set(value); }
@@ -108,7 +108,7 @@ namespace Soneta.Business.Db
         }
     }
 
-    public class ChangeInfoTable : Table
+    public partial class ChangeInfoTable : Table
     {
         public Key ByTime => new Key(() => AllRows, (a, b) =>
         {
@@ -118,7 +118,7 @@ namespace Soneta.Business.Db
     }
 
     /// <summary>One change of a row, recorded by the database.</summary>
-    public class ChangeInfo : Row
+    public partial class ChangeInfo : Row
     {
         public string SourceTable { get => Get<string>(); set => Set(value); }
         public Guid SourceGuid { get => Get<Guid>(); set => Set(value); }
@@ -138,7 +138,7 @@ namespace Soneta.Business.UI
     using System.Linq;
 
     [AttributeUsage(AttributeTargets.Class)]
-    public class DataFormStyleAttribute : Attribute
+    public partial class DataFormStyleAttribute : Attribute
     {
         public bool UseDialog { get; set; }
         public int DefaultWidth { get; set; }
@@ -146,16 +146,16 @@ namespace Soneta.Business.UI
 
     /// <summary>Registers a dialog in the host's tools menu; the host opens it with a new session.</summary>
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-    public class MenuToolAttribute : Attribute
+    public partial class MenuToolAttribute : Attribute
     {
         public MenuToolAttribute(Type dialog) { Dialog = dialog; }
         public Type Dialog { get; }
     }
 
-    public static class LookupInfo
+    public static partial class LookupInfo
     {
         /// <summary>The rows of a table that a user may choose from.</summary>
-        public class TableItem : IEnumerable<Row>
+        public partial class TableItem : IEnumerable<Row>
         {
             private readonly Table table;
             private readonly RowCondition condition;

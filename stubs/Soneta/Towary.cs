@@ -8,7 +8,7 @@ namespace Soneta.Towary
 {
     using Soneta.Core;
 
-    public class TowaryModule
+    public partial class TowaryModule
     {
         private readonly Session session;
         private TowaryModule(Session session) { this.session = session; }
@@ -19,21 +19,21 @@ namespace Soneta.Towary
         public TowarTable Towary => (TowarTable)session.Tables["Towary"];
         public CoreModule Core => CoreModule.GetInstance(session);
 
-        public abstract class TowarRow : GuidedRow
+        public abstract partial class TowarRow : GuidedRow
         {
             public string Kod { get => Get<string>(); set => Set(value); }
             public string Nazwa { get => Get<string>(); set => Set(value); }
             public string EAN { get => Get<string>(); set => Set(value); }
         }
 
-        public class TowarTable : Table
+        public partial class TowarTable : Table
         {
             public Towar this[Guid guid] => Find<Towar>(t => t.Guid == guid);
             public Lookup<string, RowSet<Towar>> WgEAN => new Lookup<string, RowSet<Towar>>(e => new RowSet<Towar>(() => AllRows.OfType<Towar>().Where(t => t.EAN == e)));
         }
     }
 
-    public class Towar : TowaryModule.TowarRow
+    public partial class Towar : TowaryModule.TowarRow
     {
         /// <summary>Raised when a feature of the product is set.</summary>
         public event EventHandler FeatureModified;
