@@ -16,6 +16,8 @@ namespace tellatro.Tests
     {
         private readonly Session session = new Login().CreateSession();
 
+        public ESklepyTests() => TestHost.Start();
+
         private SystemZewnESklep AddShop(string symbol, RodzajESklepu rodzaj, bool blokada = false)
         {
             var shop = session.AddRow(new SystemZewnESklep { Symbol = symbol, Blokada = blokada });

@@ -18,12 +18,6 @@ namespace tellatro.Tests
     /// its trade-document handler and its dialog, as the host calls them.</summary>
     public class SynchronisationTaskTests
     {
-        static SynchronisationTaskTests()
-        {
-            new Initializer().Initialize();
-            HandelModule.Zmiany.Add(new StockUpdate());
-        }
-
         private readonly Login login = new Login();
         private readonly Session user;
         private readonly Guid kubek, talerz;
@@ -32,6 +26,7 @@ namespace tellatro.Tests
         /// STARY takes all but is blocked. KUBEK is linked to ON, OFF and STARY; TALERZ to none.</summary>
         public SynchronisationTaskTests()
         {
+            TestHost.Start();
             var session = login.CreateSession();
             SystemZewnESklep Shop(string symbol, bool flags, bool blokada = false)
             {
