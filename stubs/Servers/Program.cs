@@ -1,6 +1,8 @@
 // Stand-ins for outside servers: the console entry. Starts every stand-in on 127.0.0.1, prints
 // their base URLs and serves until Enter is pressed or the input ends.
-//   Servers [port] [remote data file]
+//   Servers [port] [remote data file] [--shoper <data file>]
+// The Shoper data file: root attributes Port, ClientId and ClientSecret; its elements fill the
+// Shoper stand-in (see ShoperServer.Load).
 // The remote data file fills the method-invoker stand-in: its root's attributes Baza, Operator and
 // Haslo are the credentials; a Row element (attribute Tabela) holds one row; a Task element
 // (Tabela, Akcja, SystemZewn, Zapis) is an open synchronisation task.
@@ -15,6 +17,13 @@ namespace Servers
     {
         public static void Main(string[] args)
         {
+            int shoper = Array.IndexOf(args, "--shoper");
+            var shoperData = shoper < 0 ? null : XDocument.Load(args[shoper + 1]).Root;
+            if (shoper >= 0) args = args.Take(shoper).Concat(args.Skip(shoper + 2)).ToArray();
+            var shoperServer = shoperData == null ? null
+                : new ShoperServer((string)shoperData.Attribute("ClientId"), (string)shoperData.Attribute("ClientSecret"), (int?)shoperData.Attribute("Port") ?? 0);
+            shoperServer?.Load(shoperData);
+            if (shoperServer != null) Console.WriteLine("shoper " + shoperServer.Url);
             int port = args.Length > 0 ? int.Parse(args[0]) : 0;
             var data = args.Length > 1 ? XDocument.Load(args[1]).Root : new XElement("Remote");
             using (var invoker = new MethodInvokerServer((string)data.Attribute("Baza"), (string)data.Attribute("Operator"), (string)data.Attribute("Haslo"), port))

@@ -95,7 +95,11 @@ namespace Soneta.Core
             using (var input = XmlReader.Create(new MemoryStream(info.Xml)))
             using (var writer = XmlWriter.Create(builder))
                 Transform().Transform(input, Arguments(), writer);
-            return GenericXml.Read(Session, TableName, XDocument.Parse(builder.ToString()).Root);
+            // A stylesheet may give several rows at once under <Rows> (e.g. the tasks that a job did).
+            var root = XDocument.Parse(builder.ToString()).Root;
+            // An element's attribute Table names another table (e.g. the relation of a record just sent).
+            return root.Name == "Rows" ? root.Elements().Select(e => GenericXml.Read(Session, (string)e.Attribute("Table") ?? TableName, e)).ToList().LastOrDefault()
+                : GenericXml.Read(Session, TableName, root);
         }
 
         private XslCompiledTransform Transform()
@@ -117,16 +121,18 @@ namespace Soneta.Core
 
     /// <summary>The generic XML form of a row: scalar properties as elements, referenced rows nested
     /// one level, row collections as repeated elements; ID and Guid as attributes. On import the
-    /// attributes ID, Guid or Key (a property name) name an existing row; Delete="true" deletes it.</summary>
+    /// attributes ID, Guid or Key (property names, comma-separated) name an existing row; Delete="true" deletes it.
+    /// The row's external relations are elements RelacjaZewn (attribute SystemZewn, the external id as text).</summary>
     internal static class GenericXml
     {
         private static IEnumerable<PropertyInfo> Properties(Type type) =>
             type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(p => p.GetIndexParameters().Length == 0 && p.DeclaringType != typeof(Row) && p.DeclaringType != typeof(GuidedRow));
+                .Where(p => p.GetIndexParameters().Length == 0 && p.DeclaringType != typeof(Row) && p.DeclaringType != typeof(GuidedRow)
+                            && !typeof(Table).IsAssignableFrom(p.PropertyType));
 
         private static bool IsScalar(Type type) =>
             type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)
-            || type == typeof(Guid) || type == typeof(Soneta.Types.Date);
+            || type == typeof(Guid) || type == typeof(Soneta.Types.Date) || type == typeof(byte[]);
 
         public static XElement Write(Row row, bool nested, string name = null)
         {
@@ -142,6 +148,10 @@ namespace Soneta.Core
                 else if (value is IEnumerable items)
                     element.Add(items.OfType<Row>().Select(item => Write(item, true, property.Name)));
             }
+            // The row's external relations: <RelacjaZewn SystemZewn="symbol">external id</RelacjaZewn>.
+            if (!nested && row is GuidedRow g && row.Session != null)
+                element.Add(row.Session.Tables["RelacjeZewn"].OfType<RelacjaZewn>().Where(r => r.Zapis == g.Guid)
+                    .Select(r => new XElement("RelacjaZewn", new XAttribute("SystemZewn", r.SystemZewn?.Symbol ?? ""), r.ZapisZewn)));
             return element;
         }
 
@@ -163,6 +173,7 @@ namespace Soneta.Core
             }
             foreach (var child in element.Elements())
             {
+                if (child.Name == "RelacjaZewn") continue;
                 var property = row.GetType().GetProperty(child.Name.LocalName);
                 if (property == null || !property.CanWrite)
                     throw new InvalidOperationException($"Pole '{child.Name.LocalName}' nie istnieje w tabeli '{tableName}'.");
@@ -175,6 +186,13 @@ namespace Soneta.Core
                 property.SetValue(row, value);
             }
             if (added) session.AddRow(row);
+            foreach (var relation in element.Elements("RelacjaZewn").Where(r => !session.Tables["RelacjeZewn"].OfType<RelacjaZewn>()
+                         .Any(x => x.Zapis == ((GuidedRow)row).Guid && x.ZapisZewn == r.Value && x.SystemZewn?.Symbol == (string)r.Attribute("SystemZewn"))))
+                session.AddRow(new RelacjaZewn
+                {
+                    SystemZewn = session.Tables["SystemyZewn"].OfType<SystemZewn>().First(s => s.Symbol == (string)relation.Attribute("SystemZewn")),
+                    ZapisTabela = tableName, Zapis = ((GuidedRow)row).Guid, ZapisZewn = relation.Value
+                });
             return row;
         }
 
@@ -186,7 +204,7 @@ namespace Soneta.Core
             if (!string.IsNullOrEmpty(id) && int.Parse(id) > 0)
                 return table.FirstOrDefault(r => r.ID == int.Parse(id));
             if (!string.IsNullOrEmpty(key))
-                return table.FirstOrDefault(r => Format(r.GetValue(key)) == element.Element(key)?.Value);
+                return table.FirstOrDefault(r => key.Split(',').All(k => Format(r.GetValue(k)) == element.Element(k)?.Value));
             if (Guid.TryParse(guid, out var g))
                 return table.FirstOrDefault(r => (r as GuidedRow)?.Guid == g);
             return null;
@@ -198,6 +216,7 @@ namespace Soneta.Core
             {
                 case null: return null;
                 case bool b: return b ? "true" : "false";
+                case byte[] bytes: return Convert.ToBase64String(bytes);
                 case DateTime d: return XmlConvert.ToString(d, XmlDateTimeSerializationMode.Unspecified);
                 case IFormattable f: return f.ToString(null, CultureInfo.InvariantCulture);
                 default: return value.ToString();
@@ -209,6 +228,7 @@ namespace Soneta.Core
             if (type == typeof(string)) return text;
             if (type.IsEnum) return Enum.Parse(type, text);
             if (type == typeof(Guid)) return Guid.Parse(text);
+            if (type == typeof(byte[])) return Convert.FromBase64String(text);
             if (type == typeof(DateTime)) return XmlConvert.ToDateTime(text, XmlDateTimeSerializationMode.Unspecified);
             if (type == typeof(Soneta.Types.Date)) return Soneta.Types.Date.Parse(text);
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);

@@ -1,0 +1,7 @@
+<?xml version="1.0" encoding="utf-8"?>
+<!-- Integrator definition Shoper_AttributeDefs_Delete (table ZadaniaZewnSynch): the shop's id of a feature whose Delete task is queued. -->
+<xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform" xmlns:def="urn:soneta:defxml" def:table="ZadaniaZewnSynch" exclude-result-prefixes="def">
+  <xsl:template match="/ZadanieZewnSynch">
+    <DeleteAttributeRequestModel><ExternalId><xsl:value-of select="ZapisZewn"/></ExternalId></DeleteAttributeRequestModel>
+  </xsl:template>
+</xsl:stylesheet>
