@@ -9,7 +9,7 @@ namespace Soneta.Towary
 {
     public partial class Towar
     {
-        public decimal Cena { get => Get<decimal>(); set => Set(value); }
+        public decimal CenaSprzedazy { get => Get<decimal>(); set => Set(value); }
         public decimal Stan { get => Get<decimal>(); set => Set(value); }
         /// <summary>The product's attachments shown on the net (its images in e-shops).</summary>
         public IEnumerable<Attachment> Zalaczniki => Session.Tables["Attachments"].OfType<Attachment>().Where(a => a.Parent == this && a.WidocznyWSieci).ToList();
