@@ -147,7 +147,8 @@ namespace Host
             var worker = type.GetConstructor(new[] { typeof(Context) }) != null ? Activator.CreateInstance(type, context) : Activator.CreateInstance(type);
             foreach (var property in type.GetProperties().Where(p => p.GetCustomAttribute<ContextAttribute>() != null))
                 property.SetValue(worker, context[property.PropertyType] ?? rows.FirstOrDefault(property.PropertyType.IsInstanceOfType));
-            var method = type.GetMethod(action);
+            // The action's method: the one marked as an action when the name is overloaded.
+            var method = type.GetMethods().Where(m => m.Name == action).OrderBy(m => m.GetCustomAttribute<ActionAttribute>() == null).First();
             var result = method.Invoke(worker, method.GetParameters().Select(p => p.ParameterType == typeof(Context) ? (object)context : session).ToArray());
             if (result is QueryContextInformation query && query.Parameters != null)
             {

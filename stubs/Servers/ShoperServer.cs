@@ -28,7 +28,7 @@ namespace Servers
         private readonly string clientId, clientSecret;
         private readonly HashSet<string> tokens = new HashSet<string>();
         private readonly Dictionary<string, List<JObject>> data = Keys.Keys.ToDictionary(k => k, k => new List<JObject>());
-        private int lastId;
+        private readonly Dictionary<string, int> lastIds = new Dictionary<string, int>();
 
         public ShoperServer(string clientId, string clientSecret, int port = 0)
         {
@@ -49,10 +49,11 @@ namespace Servers
             lock (data)
             {
                 var key = Keys[resource];
-                int id = item[key] == null || item[key].Type == JTokenType.Null ? ++lastId : (int)item[key];
-                lastId = Math.Max(lastId, id);
+                lastIds.TryGetValue(resource, out int last);
+                int id = item[key] == null || item[key].Type == JTokenType.Null ? last + 1 : (int)item[key];
+                lastIds[resource] = Math.Max(last, id);
                 item[key] = id;
-                if (resource == "products" && item["stock"] is JObject stock && stock["stock_id"] == null) stock["stock_id"] = ++lastId;
+                if (resource == "products" && item["stock"] is JObject stock && stock["stock_id"] == null) stock["stock_id"] = id;
                 data[resource].Add(item);
                 return id;
             }
