@@ -1,6 +1,7 @@
 // Stand-ins for outside servers: the console entry. Starts every stand-in on 127.0.0.1, prints
 // their base URLs and serves until Enter is pressed or the input ends.
 //   Servers [port] [remote data file]
+//   Servers --woocommerce <data file>   (the WooCommerce stand-in alone; see WooCommerceServer.Load)
 // The remote data file fills the method-invoker stand-in: its root's attributes Baza, Operator and
 // Haslo are the credentials; a Row element (attribute Tabela) holds one row; a Task element
 // (Tabela, Akcja, SystemZewn, Zapis) is an open synchronisation task.
@@ -15,6 +16,15 @@ namespace Servers
     {
         public static void Main(string[] args)
         {
+            if (args.Length == 2 && args[0] == "--woocommerce")
+            {
+                using (var woo = WooCommerceServer.Load(args[1]))
+                {
+                    Console.WriteLine("woocommerce " + woo.Url);
+                    if (Console.In.ReadLine() == null) Thread.Sleep(Timeout.Infinite);
+                }
+                return;
+            }
             int port = args.Length > 0 ? int.Parse(args[0]) : 0;
             var data = args.Length > 1 ? XDocument.Load(args[1]).Root : new XElement("Remote");
             using (var invoker = new MethodInvokerServer((string)data.Attribute("Baza"), (string)data.Attribute("Operator"), (string)data.Attribute("Haslo"), port))

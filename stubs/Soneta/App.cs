@@ -150,7 +150,7 @@ namespace Soneta.Business
         public string Name { get => Get<string>(); set => Set(value); }
         public FeatureTypeNumber TypeNumber { get => Get<FeatureTypeNumber>(); set => Set(value); }
         public string ReferenceTableName { get => Get<string>(); set => Set(value); }
-        public Table ReferenceTable => Session.Tables[ReferenceTableName];
+        public Table ReferenceTable => ReferenceTableName == null ? null : Session.Tables[ReferenceTableName];
         public override string ToString() => Name;
 
         public Type FeatureType

@@ -95,7 +95,11 @@ namespace Soneta.Core
             using (var input = XmlReader.Create(new MemoryStream(info.Xml)))
             using (var writer = XmlWriter.Create(builder))
                 Transform().Transform(input, Arguments(), writer);
-            return GenericXml.Read(Session, TableName, XDocument.Parse(builder.ToString()).Root);
+            var root = XDocument.Parse(builder.ToString()).Root;
+            // A root named Rows holds several rows, each in the table its attribute Table names
+            // (the definition's table by default); the first row read is returned.
+            if (root.Name.LocalName != "Rows") return GenericXml.Read(Session, TableName, root);
+            return root.Elements().Select(e => GenericXml.Read(Session, (string)e.Attribute("Table") ?? TableName, e)).ToList().FirstOrDefault();
         }
 
         private XslCompiledTransform Transform()
@@ -117,7 +121,8 @@ namespace Soneta.Core
 
     /// <summary>The generic XML form of a row: scalar properties as elements, referenced rows nested
     /// one level, row collections as repeated elements; ID and Guid as attributes. On import the
-    /// attributes ID, Guid or Key (a property name) name an existing row; Delete="true" deletes it.</summary>
+    /// attributes ID, Guid or Key (property names, separated by spaces) name an existing row;
+    /// Delete="true" deletes it; a reference may name its table in the attribute Table.</summary>
     internal static class GenericXml
     {
         private static IEnumerable<PropertyInfo> Properties(Type type) =>
@@ -168,7 +173,7 @@ namespace Soneta.Core
                     throw new InvalidOperationException($"Pole '{child.Name.LocalName}' nie istnieje w tabeli '{tableName}'.");
                 object value;
                 if (typeof(Row).IsAssignableFrom(property.PropertyType))
-                    value = Find(session.Tables[Database.TableNameOf(property.PropertyType)], child)
+                    value = Find(session.Tables[(string)child.Attribute("Table") ?? Database.TableNameOf(property.PropertyType)], child)
                             ?? throw new InvalidOperationException($"Nie znaleziono zapisu '{child}' dla pola '{property.Name}'.");
                 else
                     value = Parse(child.Value, property.PropertyType);
@@ -186,7 +191,7 @@ namespace Soneta.Core
             if (!string.IsNullOrEmpty(id) && int.Parse(id) > 0)
                 return table.FirstOrDefault(r => r.ID == int.Parse(id));
             if (!string.IsNullOrEmpty(key))
-                return table.FirstOrDefault(r => Format(r.GetValue(key)) == element.Element(key)?.Value);
+                return table.FirstOrDefault(r => key.Split(' ').All(k => Format(r.GetValue(k)) == element.Element(k)?.Value));
             if (Guid.TryParse(guid, out var g))
                 return table.FirstOrDefault(r => (r as GuidedRow)?.Guid == g);
             return null;

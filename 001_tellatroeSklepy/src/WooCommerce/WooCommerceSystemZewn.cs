@@ -70,7 +70,7 @@ namespace tellatro.e_Sklepy.WooCommerce
                 totalCount = 0;
                 productsMaps =
                         productFacade.GetAllProducts(page, pageSize)
-                            .Select((x) => new ProductMap{ExternalId = x.id, ExternalName = x.name}).ToList();
+                            .Select((x) => new ProductMap{ExternalId = x.id, ExternalName = x.name, EAN = x.global_unique_id}).ToList();
             }
             catch (Exception ex)
             {

@@ -13,6 +13,11 @@ namespace tellatro.e_Sklepy.WooCommerce.Model
         public string id { get; set; }
         public string name { get; set; }
         public string sku { get; set; }
+        public string regular_price { get; set; }
+        /// <summary>GTIN, UPC, EAN or ISBN.</summary>
+        public string global_unique_id { get; set; }
+        public bool? manage_stock { get; set; }
+        public int? stock_quantity { get; set; }
         public string variation_id { get; set; }
         public List<int> variations { get; set; }
         public List<ProductImage> images { get; set; }

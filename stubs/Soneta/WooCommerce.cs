@@ -1,0 +1,67 @@
+// Stand-in for the host ERP: the members that the WooCommerce definitions of the Integrator read
+// and write (a product's price, stock and pictures, the external relations of products, documents
+// and tasks). Only what those definitions use.
+using System;
+using System.Linq;
+using Soneta.Business;
+using Soneta.Business.Db;
+using Soneta.Core;
+
+namespace Soneta.Towary
+{
+    public partial class Towar
+    {
+        public decimal CenaPodstawowa { get => Get<decimal>(); set => Set(value); }
+        /// <summary>The quantity in stock.</summary>
+        public decimal Stan { get => Get<decimal>(); set => Set(value); }
+        /// <summary>The product's attachments, its pictures among them.</summary>
+        public RowSet<Attachment> Zalaczniki => new RowSet<Attachment>(() => Session.Tables["Attachments"].OfType<Attachment>().Where(a => a.Parent == this));
+        public RowSet<RelacjaZewn> RelacjeZewn => this.Relacje();
+    }
+}
+
+namespace Soneta.Handel
+{
+    public partial class DokumentHandlowy
+    {
+        public RowSet<RelacjaZewn> RelacjeZewn => this.Relacje();
+    }
+}
+
+namespace Soneta.Business.Db
+{
+    public partial class BusinessModule
+    {
+        public abstract partial class AttachmentRow
+        {
+            /// <summary>The file's content as base64 text.</summary>
+            public string DataBase64 { get => Data == null ? null : Convert.ToBase64String(Data); set => Data = Convert.FromBase64String(value); }
+        }
+    }
+}
+
+namespace Soneta.Core
+{
+    public partial class RelacjaZewn
+    {
+        public string SystemZewnSymbol => SystemZewn?.Symbol;
+    }
+
+    public partial class ElemSysZewn
+    {
+        /// <summary>The element's value as the host shows it (a product group's path).</summary>
+        public string Wartosc => Element?.ToString();
+    }
+
+    public partial class ZadanieZewnSynch
+    {
+        /// <summary>The external id of the task's record in the task's system.</summary>
+        public string ZapisZewn => Session.Tables["RelacjeZewn"].OfType<RelacjaZewn>().FirstOrDefault(r => r.SystemZewn == SystemZewn && r.Zapis == Zapis)?.ZapisZewn;
+    }
+
+    public static partial class RelacjeExtensions
+    {
+        public static RowSet<RelacjaZewn> Relacje(this GuidedRow row) =>
+            new RowSet<RelacjaZewn>(() => row.Session.Tables["RelacjeZewn"].OfType<RelacjaZewn>().Where(r => r.Zapis == row.Guid));
+    }
+}
