@@ -147,7 +147,8 @@ namespace Host
             var worker = type.GetConstructor(new[] { typeof(Context) }) != null ? Activator.CreateInstance(type, context) : Activator.CreateInstance(type);
             foreach (var property in type.GetProperties().Where(p => p.GetCustomAttribute<ContextAttribute>() != null))
                 property.SetValue(worker, context[property.PropertyType] ?? rows.FirstOrDefault(property.PropertyType.IsInstanceOfType));
-            var method = type.GetMethod(action);
+            // The action method, not its overloads of the same name.
+            var method = type.GetMethods().FirstOrDefault(m => m.Name == action && m.GetCustomAttribute<ActionAttribute>() != null) ?? type.GetMethod(action);
             var result = method.Invoke(worker, method.GetParameters().Select(p => p.ParameterType == typeof(Context) ? (object)context : session).ToArray());
             if (result is QueryContextInformation query && query.Parameters != null)
             {

@@ -49,6 +49,7 @@ namespace Servers
             lock (sync)
             {
                 if (item["id"] == null || item["id"].Type == JTokenType.Integer) item["id"] = ++lastId;
+                if (collection == "products" && item["images"] == null) item["images"] = new JArray();
                 this[collection].Add(item);
                 return item;
             }

@@ -99,20 +99,29 @@ namespace tellatro.Tests
             server.Add("payment_gateways", new JObject { ["id"] = "cod", ["title"] = "Pobranie", ["method_title"] = "Za pobraniem" });
             server.Add("shipping_methods", new JObject { ["id"] = "flat_rate", ["title"] = "Stała stawka" });
             var sposob = session.AddRow(new SposobZaplaty { Nazwa = "Gotówka" });
-            var element = session.AddRow(new ElemSysZewn { SystemZewn = shop, Element = sposob });
+            var dostawa = session.AddRow(new DictionaryItem { Category = "SposobDostawy", Value = "Kurier" });
+            var payment = session.AddRow(new ElemSysZewn { SystemZewn = shop, Element = sposob });
+            var shipping = session.AddRow(new ElemSysZewn { SystemZewn = shop, Element = dostawa });
             var context = new Context(session);
             context.Set(shop);
             context.Set(sposob);
+            context.Set(dostawa);
 
-            var dialog = new ConnectPayments(context);
-            var list = (string[])dialog.GetListPaymentMethod();
-            dialog.PaymentMethod = list[1];
-            context.Set(dialog);
+            var payments = new ConnectPayments(context);
+            var paymentList = (string[])payments.GetListPaymentMethod();
+            payments.PaymentMethod = paymentList[1];
+            context.Set(payments);
+            var shippings = new ConnectShippingMethods(context);
+            var shippingList = (string[])shippings.GetListShippingMethod();
+            shippings.ShippingMethod = shippingList[0];
+            context.Set(shippings);
+            // What each action's dialog runs when the user accepts it.
             typeof(ConnectPaymentMethodWorker).GetMethod("ConnectPaymentMethod", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new ConnectPaymentMethodWorker(context), null);
+            typeof(ConnectShippingMethodWorker).GetMethod("ConnectShippingMethod", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new ConnectShippingMethodWorker(context), null);
 
-            Assert.Equal(new[] { "bacs - Przelew bankowy", "cod - Za pobraniem" }, list);
-            Assert.Equal("cod", element.ElementZewn);
-            Assert.Equal(new[] { ("flat_rate", "Stała stawka") }, Client.GetShippingMethods().Select(m => (m.Code, m.Name)));
+            Assert.Equal(new[] { "bacs - Przelew bankowy", "cod - Za pobraniem" }, paymentList);
+            Assert.Equal(new[] { "flat_rate - Stała stawka" }, shippingList);
+            Assert.Equal(("cod", "flat_rate"), (payment.ElementZewn, shipping.ElementZewn));
         }
 
         [Fact]
