@@ -92,6 +92,7 @@ namespace Servers
                     if (path.StartsWith(Media)) answer = HandleMedia(request, path.Substring(Media.Length).Trim('/'), body);
                     else if (path.StartsWith(Api)) answer = HandleApi(request, path.Substring(Api.Length).Trim('/'), body);
                     else throw new ApiError(404, "rest_no_route", "No route was found matching the URL and request method.");
+                    if (request.HttpMethod == "POST") status = 201;
                 }
                 catch (ApiError e)
                 {
