@@ -3,6 +3,7 @@
 //   Servers [port] [remote data file] [--shoper <data file>]
 // The Shoper data file: root attributes Port, ClientId and ClientSecret; its elements fill the
 // Shoper stand-in (see ShoperServer.Load).
+//   Servers --woocommerce <data file>   (the WooCommerce stand-in alone; see WooCommerceServer.Load)
 // The remote data file fills the method-invoker stand-in: its root's attributes Baza, Operator and
 // Haslo are the credentials; a Row element (attribute Tabela) holds one row; a Task element
 // (Tabela, Akcja, SystemZewn, Zapis) is an open synchronisation task.
@@ -24,6 +25,15 @@ namespace Servers
                 : new ShoperServer((string)shoperData.Attribute("ClientId"), (string)shoperData.Attribute("ClientSecret"), (int?)shoperData.Attribute("Port") ?? 0);
             shoperServer?.Load(shoperData);
             if (shoperServer != null) Console.WriteLine("shoper " + shoperServer.Url);
+            if (args.Length == 2 && args[0] == "--woocommerce")
+            {
+                using (var woo = WooCommerceServer.Load(args[1]))
+                {
+                    Console.WriteLine("woocommerce " + woo.Url);
+                    if (Console.In.ReadLine() == null) Thread.Sleep(Timeout.Infinite);
+                }
+                return;
+            }
             int port = args.Length > 0 ? int.Parse(args[0]) : 0;
             var data = args.Length > 1 ? XDocument.Load(args[1]).Root : new XElement("Remote");
             using (var invoker = new MethodInvokerServer((string)data.Attribute("Baza"), (string)data.Attribute("Operator"), (string)data.Attribute("Haslo"), port))
