@@ -14,7 +14,8 @@ namespace tellatro.e_Sklepy.Magento
 
         public MagentoCredentials(string server, string user, string password)
         {
-            Server = server;
+            // The message inspector rewrites namespaces to this address, so it must end with "/".
+            Server = server?.TrimEnd('/') + "/";
             User = user;
             Password = password;
         }

@@ -363,7 +363,7 @@ namespace tellatro.e_Sklepy.Magento
 
                 var creds = new MagentoCredentials(System.Config.Serwer, System.Config.Login, System.Config.Haslo);
 
-                integrationAdminTokenServiceV1PortTypeClient client = ClientFactory<integrationAdminTokenServiceV1PortTypeClient, integrationAdminTokenServiceV1PortType>.Create(creds, string.IsNullOrWhiteSpace(System.Config.NazwaWidokuSklepu) ? "default" : System.Config.NazwaWidokuSklepu, false);
+                integrationAdminTokenServiceV1PortTypeClient client = ClientFactory<integrationAdminTokenServiceV1PortTypeClient, integrationAdminTokenServiceV1PortType>.Create(creds, string.IsNullOrWhiteSpace(System.Config.NazwaWidokuSklepu) ? "default" : System.Config.NazwaWidokuSklepu, false, "", false);
 
                 var data = new IntegrationAdminTokenServiceV1CreateAdminAccessTokenRequest()
                 {
