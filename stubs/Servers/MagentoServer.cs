@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 
 namespace Servers
@@ -215,11 +216,7 @@ namespace Servers
                     return Result((int)attribute.Element("attributeId"));
                 }
                 case "salesOrderRepositoryV1GetList":
-                {
-                    var filters = r.Descendants("filters").Elements("item").ToList();
-                    var orders = Orders.Where(o => filters.All(f => (string)o.Element((string)f.Element("field")) == (string)f.Element("value")));
-                    return Result(Page(r, orders.ToList()));
-                }
+                    return Result(Page(r, Orders));
                 case "salesOrderManagementV1AddComment":
                 {
                     var order = Find(Orders, "entityId", (string)r.Element("id"), "order");
@@ -278,11 +275,14 @@ namespace Servers
             return stock;
         }
 
-        /// <summary>A page as searchCriteria asks (currentPage from 1, pageSize; all when absent):
-        /// items plus totalCount of all.</summary>
-        private static IEnumerable<XElement> Page(XElement r, List<XElement> all)
+        /// <summary>A page as searchCriteria asks (the filters' fields equal to their values, field
+        /// names as attribute_set_id; currentPage from 1, pageSize; all when absent): items plus
+        /// totalCount of all that match.</summary>
+        private static IEnumerable<XElement> Page(XElement r, List<XElement> list)
         {
             var criteria = r.Element("searchCriteria");
+            var filters = criteria?.Descendants("filters").Elements("item").ToList() ?? new List<XElement>();
+            var all = list.Where(e => filters.All(f => (string)e.Element(Regex.Replace((string)f.Element("field"), "_([a-z])", m => m.Groups[1].Value.ToUpper())) == (string)f.Element("value"))).ToList();
             int size = (int?)criteria?.Element("pageSize") ?? 0, page = (int?)criteria?.Element("currentPage") ?? 1;
             var items = size > 0 ? all.Skip((page - 1) * size).Take(size) : all;
             return new[] { Items("items", items), new XElement("totalCount", all.Count) };

@@ -95,7 +95,10 @@ namespace Soneta.Core
             using (var input = XmlReader.Create(new MemoryStream(info.Xml)))
             using (var writer = XmlWriter.Create(builder))
                 Transform().Transform(input, Arguments(), writer);
-            return GenericXml.Read(Session, TableName, XDocument.Parse(builder.ToString()).Root);
+            // A root named Rows holds several rows; the last one read is returned.
+            var root = XDocument.Parse(builder.ToString()).Root;
+            return root.Name == "Rows" ? root.Elements().Select(e => GenericXml.Read(Session, TableName, e)).LastOrDefault()
+                : GenericXml.Read(Session, TableName, root);
         }
 
         private XslCompiledTransform Transform()
@@ -117,12 +120,15 @@ namespace Soneta.Core
 
     /// <summary>The generic XML form of a row: scalar properties as elements, referenced rows nested
     /// one level, row collections as repeated elements; ID and Guid as attributes. On import the
-    /// attributes ID, Guid or Key (a property name) name an existing row; Delete="true" deletes it.</summary>
+    /// attributes ID, Guid or Key (property paths separated by commas; a path with a dot is only a key value) name an existing row; Delete="true" deletes it;
+    /// the attribute Table reads the element into another table than the definition's.
+    /// The row's external relations are RelacjaZewn elements (SystemZewn symbol, ZapisZewn).</summary>
     internal static class GenericXml
     {
         private static IEnumerable<PropertyInfo> Properties(Type type) =>
             type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(p => p.GetIndexParameters().Length == 0 && p.DeclaringType != typeof(Row) && p.DeclaringType != typeof(GuidedRow));
+                .Where(p => p.GetIndexParameters().Length == 0 && p.DeclaringType != typeof(Row) && p.DeclaringType != typeof(GuidedRow)
+                            && !typeof(Table).IsAssignableFrom(p.PropertyType));
 
         private static bool IsScalar(Type type) =>
             type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)
@@ -142,11 +148,15 @@ namespace Soneta.Core
                 else if (value is IEnumerable items)
                     element.Add(items.OfType<Row>().Select(item => Write(item, true, property.Name)));
             }
+            if (!nested && row is GuidedRow root)
+                element.Add(row.Session.Tables["RelacjeZewn"].OfType<RelacjaZewn>().Where(r => r.Zapis == root.Guid)
+                    .Select(r => new XElement("RelacjaZewn", new XElement("SystemZewn", r.SystemZewn?.Symbol), new XElement("ZapisZewn", r.ZapisZewn))));
             return element;
         }
 
         public static Row Read(Session session, string tableName, XElement element)
         {
+            tableName = (string)element.Attribute("Table") ?? tableName;
             var row = Find(session.Tables[tableName], element);
             if ((string)element.Attribute("Delete") == "true")
             {
@@ -163,6 +173,7 @@ namespace Soneta.Core
             }
             foreach (var child in element.Elements())
             {
+                if (child.Name == "RelacjaZewn" || child.Name.LocalName.Contains(".")) continue;
                 var property = row.GetType().GetProperty(child.Name.LocalName);
                 if (property == null || !property.CanWrite)
                     throw new InvalidOperationException($"Pole '{child.Name.LocalName}' nie istnieje w tabeli '{tableName}'.");
@@ -175,6 +186,13 @@ namespace Soneta.Core
                 property.SetValue(row, value);
             }
             if (added) session.AddRow(row);
+            // An external relation of the row, added when it is missing.
+            foreach (var relation in element.Elements("RelacjaZewn"))
+            {
+                var system = session.Tables["SystemyZewn"].OfType<SystemZewn>().First(z => z.Symbol == (string)relation.Element("SystemZewn"));
+                if (!session.Tables["RelacjeZewn"].OfType<RelacjaZewn>().Any(r => r.SystemZewn == system && r.Zapis == ((GuidedRow)row).Guid))
+                    session.AddRow(new RelacjaZewn { SystemZewn = system, Zapis = ((GuidedRow)row).Guid, ZapisTabela = tableName, ZapisZewn = (string)relation.Element("ZapisZewn") });
+            }
             return row;
         }
 
@@ -186,7 +204,7 @@ namespace Soneta.Core
             if (!string.IsNullOrEmpty(id) && int.Parse(id) > 0)
                 return table.FirstOrDefault(r => r.ID == int.Parse(id));
             if (!string.IsNullOrEmpty(key))
-                return table.FirstOrDefault(r => Format(r.GetValue(key)) == element.Element(key)?.Value);
+                return table.FirstOrDefault(r => key.Split(',').All(k => Format(r.GetValue(k)) == element.Element(k)?.Value));
             if (Guid.TryParse(guid, out var g))
                 return table.FirstOrDefault(r => (r as GuidedRow)?.Guid == g);
             return null;

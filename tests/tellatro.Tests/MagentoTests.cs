@@ -5,6 +5,8 @@ using Servers;
 using Soneta.Business;
 using Soneta.Core;
 using Soneta.Core.Enums;
+using Soneta.Handel;
+using Soneta.Towary;
 using tellatro.e_Sklepy;
 using tellatro.e_Sklepy.Magento;
 using Xunit;
@@ -42,6 +44,23 @@ namespace tellatro.Tests
                 server.Products.Add(new XElement("product", new XElement("id", i), new XElement("sku", "SKU" + i), new XElement("name", "Towar " + i), new XElement("price", 10 * i)));
         }
 
+        private Towar AddTowar(string kod, string sku = null, decimal stan = 0)
+        {
+            var towar = session.AddRow(new Towar { Kod = kod, Nazwa = "Towar " + kod, Cena = 12.5m, StanMagazynu = stan });
+            if (sku != null) Link(towar, "Towary", sku);
+            return towar;
+        }
+
+        private void Link(GuidedRow row, string table, string external) =>
+            session.AddRow(new RelacjaZewn { SystemZewn = shop, Zapis = row.Guid, ZapisTabela = table, ZapisZewn = external });
+
+        private ZadanieZewnSynch AddTask(Guid zapis, string table, string akcja) =>
+            session.AddRow(new ZadanieZewnSynch { SystemZewn = shop, Zapis = zapis, ZapisTabela = table, Akcja = akcja });
+
+        private string[] Tasks() => CoreModule.GetInstance(session).ZadaniaZewnSynch.OfType<ZadanieZewnSynch>().Select(t => t.ZapisTabela + ":" + t.Akcja).ToArray();
+
+        private XElement ServerProduct(string sku) => server.Products.SingleOrDefault(p => (string)p.Element("sku") == sku);
+
         [Fact]
         public void CheckConnection_TakesATokenAndFailsForAWrongPasswordOrAddress()
         {
@@ -78,6 +97,99 @@ namespace tellatro.Tests
             Assert.Equal(5, total);
             Assert.Equal(new[] { "SKU1:Towar 1", "SKU2:Towar 2" }, first.Select(p => p.ExternalId + ":" + p.ExternalName));
             Assert.Equal(new[] { "SKU5" }, last.Select(p => p.ExternalId));
+        }
+    
+        [Fact]
+        public void AddProductToTellatro_CreatesTheLinkedProductFromTheShopProduct()
+        {
+            AddProducts(2);
+            var guid = Client.AddProductToTellatro("SKU2");
+            var towar = TowaryModule.GetInstance(session).Towary[guid];
+            Assert.Equal(("SKU2", "Towar 2", 20m), (towar.Kod, towar.Nazwa, towar.Cena));
+            Assert.Equal("SKU2", CoreModule.GetInstance(session).RelacjeZewn.WgSystemZewn[shop, guid].Single().ZapisZewn);
+        }
+
+        [Fact]
+        public void SendStockStatus_SetsTheStockAndAnswersAMissingSkuAsTheFaultTheCodeReads()
+        {
+            AddProducts(1);
+            AddTask(AddTowar("T1", "SKU1", 7).Guid, "Towary", "UpdateStockInfo");
+            AddTask(AddTowar("BRAK", stan: 3).Guid, "Towary", "UpdateStockInfo");
+            var result = Client.SendStockStatus();
+            Assert.Equal((1, 1), (result.Completed, result.Interrupted));
+            var stock = ServerProduct("SKU1").Element("extensionAttributes").Element("stockItem");
+            Assert.Equal(("7", "true"), ((string)stock.Element("qty"), (string)stock.Element("isInStock")));
+            Assert.Equal(new[] { "Towary:UpdateStockInfo" }, Tasks());
+        }
+
+        [Fact]
+        public void SendProducts_CarriesCategoriesAttributesAndProductsAndClearsTheirTasks()
+        {
+            AddProducts(2);
+            var grupa = session.AddRow(new Soneta.Business.Db.DictionaryItem { Category = "F.Grupa", Value = "Kubki" });
+            var element = session.AddRow(new ElemSysZewn { SystemZewn = shop, Element = grupa, Rodzaj = RodzajElementuESklepu.GrupaTowarow });
+            server.Categories.Add(new XElement("category", new XElement("id", 50), new XElement("parentId", 1), new XElement("name", "Stara")));
+            AddTask(shop.Guid, "SystemyZewn", "UpdateProductGroups");
+            var cecha = session.AddRow(new FeatureDefinition { TableName = "Towary", Name = "Kolor" });
+            AddTask(cecha.Guid, "FeatureDefs", "Add");
+            var zmieniony = AddTowar("SKU1", "SKU1");
+            zmieniony.Nazwa = "Kubek duży";
+            AddTask(zmieniony.Guid, "Towary", "Update");
+            AddTask(AddTowar("SKU2", "SKU2").Guid, "Towary", "Delete");
+            var nowy = AddTowar("NOWY");
+            AddTask(nowy.Guid, "Towary", "Add");
+
+            var result = Client.SendProducts();
+
+            Assert.Equal((3, 0), (result.Completed, result.Interrupted));
+            Assert.Equal(new[] { "Root Catalog:0", "Kubki:1" }, server.Categories.Select(c => (string)c.Element("name") + ":" + (string)c.Element("parentId")));
+            Assert.Equal((string)server.Categories[1].Element("id"), element.ElementZewn);
+            var kolor = server.Attributes.Single();
+            Assert.Equal(("kolor", "4"), ((string)kolor.Element("attributeCode"), (string)kolor.Element("attributeSetId")));
+            Assert.Equal("Attributes", (string)server.AttributeGroups.Single().Element("attributeGroupName"));
+            Assert.Equal("Kubek duży", (string)ServerProduct("SKU1").Element("name"));
+            Assert.Null(ServerProduct("SKU2"));
+            Assert.Equal(("Towar NOWY", "12.5", "4"), ((string)ServerProduct("NOWY").Element("name"), (string)ServerProduct("NOWY").Element("price"), (string)ServerProduct("NOWY").Element("attributeSetId")));
+            Assert.Equal("NOWY", CoreModule.GetInstance(session).RelacjeZewn.WgSystemZewn[shop, nowy.Guid].Single().ZapisZewn);
+            Assert.Empty(Tasks());
+        }
+
+        [Fact]
+        public void SendProducts_TakesAnExistingAttributeAnsweredAsAlreadyExists()
+        {
+            server.Attributes.Add(new XElement("attribute", new XElement("attributeId", 9), new XElement("attributeCode", "kolor")));
+            AddTask(session.AddRow(new FeatureDefinition { TableName = "Towary", Name = "Kolor" }).Guid, "FeatureDefs", "Add");
+            Client.SendProducts();
+            Assert.Equal(("9", "4"), ((string)server.Attributes.Single().Element("attributeId"), (string)server.Attributes.Single().Element("attributeSetId")));
+            Assert.Empty(Tasks());
+        }
+
+        [Fact]
+        public void ReceiveOrders_CreatesTheOrdersOfTheConfiguredStatusesLinkedToTheShop()
+        {
+            server.Orders.Add(XElement.Parse("<order><entityId>100</entityId><incrementId>000000100</incrementId><status>pending</status></order>"));
+            server.Orders.Add(XElement.Parse("<order><entityId>101</entityId><incrementId>000000101</incrementId><status>complete</status></order>"));
+            session.AddRow(new SysZewnStatus { SystemZewn = shop, StatusZewn = "pending", StatusPrzed = "pending", Pobieranie = true });
+            Client.ReceiveOrders();
+            var order = HandelModule.GetInstance(session).DokHandlowe.OfType<DokumentHandlowy>().Single();
+            Assert.Equal(("000000100", KategoriaHandlowa.ZamowienieOdbiorcy, "pending"), (order.Numer, order.Kategoria, order.StatusZewn));
+            Assert.Equal("100", CoreModule.GetInstance(session).RelacjeZewn.WgSystemZewn[shop, order.Guid].Single().ZapisZewn);
+        }
+
+        [Fact]
+        public void UpdateOrders_SendsShipmentsAndCommentsOfTheLinkedOrders()
+        {
+            server.Orders.Add(XElement.Parse("<order><entityId>100</entityId><incrementId>000000100</incrementId><status>pending</status></order>"));
+            var dok = session.AddRow(new DokumentHandlowy { Numer = "ZO/1", Kategoria = KategoriaHandlowa.ZamowienieOdbiorcy, StatusZewn = "processing" });
+            Link(dok, "DokHandlowe", "100");
+            AddTask(dok.Guid, "DokHandlowe", "UpdateStatus");
+            AddTask(dok.Guid, "DokHandlowe", "UpdateShipmentInfo");
+            Assert.Equal(1, Client.UpdateOrders());
+            var order = server.Orders.Single();
+            Assert.Equal("processing", (string)order.Element("status"));
+            Assert.Equal("ZO/1: Bufor", (string)order.Element("statusHistories").Element("item").Element("comment"));
+            Assert.Equal("100", (string)server.Shipments.Single().Element("orderId"));
+            Assert.Empty(Tasks());
         }
     }
 }

@@ -190,8 +190,7 @@ namespace tellatro.e_Sklepy.Magento
                             });
                         }
                     }
-                    // This reads through _session rather than mySession, unlike UpdateCategories.
-                    var systemZewn = (SystemZewnESklep)_session[_magentoSystemZewn.System];
+                    var systemZewn = (SystemZewnESklep)mySession[_magentoSystemZewn.System];
                     TaskActions.DeleteSynchronizationTasks(systemZewn, tasks);
                     tr.Commit();
                 }
@@ -266,7 +265,7 @@ namespace tellatro.e_Sklepy.Magento
 
                         }
                     }
-                    var systemZewn = (SystemZewnESklep)_session[_magentoSystemZewn.System];
+                    var systemZewn = (SystemZewnESklep)mySession[_magentoSystemZewn.System];
                     TaskActions.DeleteSynchronizationTasks(systemZewn, tasks);
                     tr.Commit();
 

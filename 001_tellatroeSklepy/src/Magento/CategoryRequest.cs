@@ -78,6 +78,7 @@ namespace tellatro.e_Sklepy.Magento
             int index = 0;
             int lastId = 0;
             int i;
+            var comparer = new ResultComparer();
             while (process)
             {
                 // Reset per page so the progress message counts from one within each fetched
@@ -92,7 +93,6 @@ namespace tellatro.e_Sklepy.Magento
                         // row after the last one processed.
                         var getParams = GetIntegratorParams(_magentoSystemZewn, lastId);
                         var result = Integrator.Get(mySession, getParams);
-                        var comparer = new ResultComparer();
                         // An identical result to the previous call returns at once, which also
                         // ends the loop if the integrator keeps returning the same page.
                         if (comparer.IsTheSame(result)) { return counter; }

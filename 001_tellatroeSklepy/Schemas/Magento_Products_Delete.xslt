@@ -1,0 +1,11 @@
+<?xml version="1.0" encoding="utf-8"?>
+<!-- Integrator definition Magento_Products_Delete (table ZadaniaZewnSynch): a Delete task of a product as the Magento delete by the SKU of its relation. -->
+<xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform" xmlns:def="urn:soneta:defxml" def:table="ZadaniaZewnSynch"
+    xmlns:m="http://203.0.113.20/magento22/soap/default?services=catalogProductRepositoryV1%2CcatalogProductAttributeTypesListV1%2CcatalogProductAttributeRepositoryV1%2CcatalogProductTypeListV1%2CsalesOrderRepositoryV1%2CsalesOrderManagementV1%2CcatalogInventoryStockRegistryV1" xmlns:s="http://203.0.113.20/magento22/soap/default?services=salesShipOrderV1" exclude-result-prefixes="def s">
+  <xsl:param name="EXTERNAL_PARAM_ExternalSystem"/>
+  <xsl:template match="/ZadanieZewnSynch">
+    <CatalogProductRepositoryV1DeleteByIdRequest>
+      <m:sku><xsl:value-of select="ZapisZewn"/></m:sku>
+    </CatalogProductRepositoryV1DeleteByIdRequest>
+  </xsl:template>
+</xsl:stylesheet>

@@ -1,0 +1,17 @@
+<?xml version="1.0" encoding="utf-8"?>
+<!-- Integrator definition Magento_Products_Upload (table Towary): a product as the Magento product to save (SKU: its relation to the shop, else its code); guid names the product. -->
+<xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform" xmlns:def="urn:soneta:defxml" def:table="Towary"
+    xmlns:m="http://203.0.113.20/magento22/soap/default?services=catalogProductRepositoryV1%2CcatalogProductAttributeTypesListV1%2CcatalogProductAttributeRepositoryV1%2CcatalogProductTypeListV1%2CsalesOrderRepositoryV1%2CsalesOrderManagementV1%2CcatalogInventoryStockRegistryV1" xmlns:s="http://203.0.113.20/magento22/soap/default?services=salesShipOrderV1" exclude-result-prefixes="def s">
+  <xsl:param name="EXTERNAL_PARAM_ExternalSystem"/>
+  <xsl:template match="/Towar">
+    <CatalogDataProductInterface>
+      <guid><xsl:value-of select="@Guid"/></guid>
+      <m:sku><xsl:value-of select="RelacjaZewn[SystemZewn = $EXTERNAL_PARAM_ExternalSystem]/ZapisZewn | Kod[not(../RelacjaZewn[SystemZewn = $EXTERNAL_PARAM_ExternalSystem])]"/></m:sku>
+      <m:name><xsl:value-of select="Nazwa"/></m:name>
+      <m:price><xsl:value-of select="Cena"/></m:price>
+      <m:status>1</m:status>
+      <m:visibility>4</m:visibility>
+      <m:typeId>simple</m:typeId>
+    </CatalogDataProductInterface>
+  </xsl:template>
+</xsl:stylesheet>

@@ -1,0 +1,28 @@
+// Stand-in for the host ERP: the members that the Magento jobs' definitions read (a product's price
+// and stock, the name of a configuration element's row, the external id of a synchronisation task's row).
+using System.Linq;
+using Soneta.Business;
+
+namespace Soneta.Towary
+{
+    public partial class Towar
+    {
+        public decimal Cena { get => Get<decimal>(); set => Set(value); }
+        public decimal StanMagazynu { get => Get<decimal>(); set => Set(value); }
+    }
+}
+
+namespace Soneta.Core
+{
+    public partial class ElemSysZewn
+    {
+        /// <summary>The name of the configuration element's row (such as a product group).</summary>
+        public string Nazwa => Element?.ToString();
+    }
+
+    public partial class ZadanieZewnSynch
+    {
+        /// <summary>The external id of the task's row: that of its relation to the task's system.</summary>
+        public string ZapisZewn => Session.Tables["RelacjeZewn"].OfType<RelacjaZewn>().FirstOrDefault(r => r.SystemZewn == SystemZewn && r.Zapis == Zapis)?.ZapisZewn;
+    }
+}
