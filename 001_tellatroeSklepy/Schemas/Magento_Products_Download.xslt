@@ -7,7 +7,7 @@
     <Towar Key="Kod">
       <Kod><xsl:value-of select="m:sku"/></Kod>
       <Nazwa><xsl:value-of select="m:name"/></Nazwa>
-      <xsl:if test="m:price"><Cena><xsl:value-of select="m:price"/></Cena></xsl:if>
+      <xsl:if test="m:price"><CenaPodstawowa><xsl:value-of select="m:price"/></CenaPodstawowa></xsl:if>
       <RelacjaZewn><SystemZewn><xsl:value-of select="$EXTERNAL_PARAM_ExternalSystem"/></SystemZewn><ZapisZewn><xsl:value-of select="m:sku"/></ZapisZewn></RelacjaZewn>
     </Towar>
   </xsl:template>

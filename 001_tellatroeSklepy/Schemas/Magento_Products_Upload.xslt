@@ -8,7 +8,7 @@
       <guid><xsl:value-of select="@Guid"/></guid>
       <m:sku><xsl:value-of select="RelacjaZewn[SystemZewn = $EXTERNAL_PARAM_ExternalSystem]/ZapisZewn | Kod[not(../RelacjaZewn[SystemZewn = $EXTERNAL_PARAM_ExternalSystem])]"/></m:sku>
       <m:name><xsl:value-of select="Nazwa"/></m:name>
-      <m:price><xsl:value-of select="Cena"/></m:price>
+      <m:price><xsl:value-of select="CenaPodstawowa"/></m:price>
       <m:status>1</m:status>
       <m:visibility>4</m:visibility>
       <m:typeId>simple</m:typeId>

@@ -43,7 +43,7 @@ namespace Servers
             this.password = password;
             Store(Categories, "id", new XElement("category", new XElement("parentId", 0),
                 new XElement("name", "Root Catalog"), new XElement("isActive", true)));
-            Store(AttributeSets, "attributeSetId", new XElement("attributeSet", new XElement("attributeSetName", "Default"), new XElement("entityTypeId", 4)));
+            Store(AttributeSets, "attributeSetId", new XElement("attributeSet", new XElement("attributeSetId", 4), new XElement("attributeSetName", "Default"), new XElement("entityTypeId", 4)));
             foreach (var e in data?.Elements() ?? Enumerable.Empty<XElement>())
             {
                 switch (e.Name.LocalName)

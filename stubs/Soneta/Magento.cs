@@ -7,7 +7,7 @@ namespace Soneta.Towary
 {
     public partial class Towar
     {
-        public decimal Cena { get => Get<decimal>(); set => Set(value); }
+        public decimal CenaPodstawowa { get => Get<decimal>(); set => Set(value); }
         public decimal StanMagazynu { get => Get<decimal>(); set => Set(value); }
     }
 }

@@ -46,7 +46,7 @@ namespace tellatro.Tests
 
         private Towar AddTowar(string kod, string sku = null, decimal stan = 0)
         {
-            var towar = session.AddRow(new Towar { Kod = kod, Nazwa = "Towar " + kod, Cena = 12.5m, StanMagazynu = stan });
+            var towar = session.AddRow(new Towar { Kod = kod, Nazwa = "Towar " + kod, CenaPodstawowa = 12.5m, StanMagazynu = stan });
             if (sku != null) Link(towar, "Towary", sku);
             return towar;
         }
@@ -105,7 +105,7 @@ namespace tellatro.Tests
             AddProducts(2);
             var guid = Client.AddProductToTellatro("SKU2");
             var towar = TowaryModule.GetInstance(session).Towary[guid];
-            Assert.Equal(("SKU2", "Towar 2", 20m), (towar.Kod, towar.Nazwa, towar.Cena));
+            Assert.Equal(("SKU2", "Towar 2", 20m), (towar.Kod, towar.Nazwa, towar.CenaPodstawowa));
             Assert.Equal("SKU2", CoreModule.GetInstance(session).RelacjeZewn.WgSystemZewn[shop, guid].Single().ZapisZewn);
         }
 
