@@ -147,7 +147,7 @@ namespace Host
             var worker = type.GetConstructor(new[] { typeof(Context) }) != null ? Activator.CreateInstance(type, context) : Activator.CreateInstance(type);
             foreach (var property in type.GetProperties().Where(p => p.GetCustomAttribute<ContextAttribute>() != null))
                 property.SetValue(worker, context[property.PropertyType] ?? rows.FirstOrDefault(property.PropertyType.IsInstanceOfType));
-            var method = type.GetMethod(action);
+            var method = type.GetMethods().First(m => m.Name == action && m.GetCustomAttribute<ActionAttribute>() != null);
             var result = method.Invoke(worker, method.GetParameters().Select(p => p.ParameterType == typeof(Context) ? (object)context : session).ToArray());
             if (result is QueryContextInformation query && query.Parameters != null)
             {
