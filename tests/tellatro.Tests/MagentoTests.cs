@@ -6,6 +6,8 @@ using Soneta.Business;
 using Soneta.Core;
 using Soneta.Core.Enums;
 using Soneta.Handel;
+using Soneta.Kasa;
+using tellatro.e_Sklepy.Workers;
 using Soneta.Towary;
 using tellatro.e_Sklepy;
 using tellatro.e_Sklepy.Magento;
@@ -78,6 +80,55 @@ namespace tellatro.Tests
         {
             Assert.Equal(new[] { "checkmo:Czek", "banktransfer:Przelew" }, Client.GetPaymentMethods().Select(p => p.Code + ":" + p.Name));
             Assert.Equal(new[] { "flatrate:Kurier" }, Client.GetShippingMethods().Select(p => p.Code + ":" + p.Name));
+        }
+
+        /// <summary>The action's accept handler, which its licence check guards.</summary>
+        private static void Accept(object worker, string method) =>
+            worker.GetType().GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(worker, null);
+
+        [Fact]
+        public void ConnectDialogs_ListTheCartsMethodsAndStoreTheChosenIdOnTheConfigurationElement()
+        {
+            var zaplata = session.AddRow(new SposobZaplaty { Nazwa = "Przelew" });
+            var dostawa = session.AddRow(new Soneta.Business.Db.DictionaryItem { Category = "Handel.Dostawa", Value = "Kurier" });
+            var elemZaplata = session.AddRow(new ElemSysZewn { SystemZewn = shop, Element = zaplata });
+            var elemDostawa = session.AddRow(new ElemSysZewn { SystemZewn = shop, Element = dostawa });
+            var context = new Context(session);
+            context.Set(shop);
+            context.Set(zaplata);
+            context.Set(dostawa);
+            var payments = new ConnectPayments(context);
+            var shipping = new ConnectShippingMethods(context);
+            Assert.Equal(new[] { "checkmo - Czek", "banktransfer - Przelew" }, (string[])payments.GetListPaymentMethod());
+            Assert.Equal(new[] { "flatrate - Kurier" }, ((System.Collections.IEnumerable)shipping.GetListShippingMethod()).Cast<string>());
+            payments.PaymentMethod = "banktransfer - Przelew";
+            shipping.ShippingMethod = "flatrate - Kurier";
+            context.Set(payments);
+            context.Set(shipping);
+            Accept(new ConnectPaymentMethodWorker(context), "ConnectPaymentMethod");
+            Accept(new ConnectShippingMethodWorker(context), "ConnectShippingMethod");
+            Assert.Equal(("banktransfer", "flatrate"), (elemZaplata.ElementZewn, elemDostawa.ElementZewn));
+        }
+
+        [Fact]
+        public void ConnectProducts_PagesTheShopProductsAndAddsRepointsOrRemovesLinksOnCommit()
+        {
+            AddProducts(3);
+            shop.Config.IloscMapowanychTowarow = 2;
+            var kubek = AddTowar("KUBEK", "SKU1");
+            var talerz = AddTowar("TALERZ", "SKU2");
+            var dialog = new ConnectProducts(new ShopFactory().Create(shop));
+            Assert.Equal(new[] { "SKU1:KUBEK", "SKU2:TALERZ" }, dialog.CurrentList.Select(m => m.ExternalId + ":" + m.InternalProduct?.Kod));
+            dialog.CurrentList[0].InternalProduct = talerz;
+            dialog.CurrentList[1].InternalProduct = null;
+            dialog.DownloadNext();
+            Assert.Equal(new[] { "SKU3" }, dialog.CurrentList.Select(m => m.ExternalId));
+            Assert.True(dialog.IsDownloadNextDisabled());
+            dialog.CurrentList[0].InternalProduct = kubek;
+            dialog.OnCommitting(null);
+            dialog.OnCommitted(null);
+            Assert.Equal(new[] { "SKU1:TALERZ", "SKU3:KUBEK" }, CoreModule.GetInstance(session).RelacjeZewn.WgSystemZewn[shop]
+                .Select(r => r.ZapisZewn + ":" + TowaryModule.GetInstance(session).Towary[r.Zapis].Kod).OrderBy(x => x));
         }
 
         [Fact]
