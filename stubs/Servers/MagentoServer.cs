@@ -24,6 +24,7 @@ namespace Servers
         private readonly string user, password;
         private readonly HashSet<string> tokens = new HashSet<string>();
         private readonly Dictionary<List<XElement>, int> lastIds = new Dictionary<List<XElement>, int>();
+        private int lastImageId;
 
         public readonly List<XElement> Products = new List<XElement>();
         public readonly List<XElement> Categories = new List<XElement>();
@@ -247,13 +248,22 @@ namespace Servers
             ?? throw new Fault("The product that was requested doesn't exist. Verify the product and try again. (SKU " + sku + ")");
 
         /// <summary>Adds a product or updates the one with its SKU (elements sent replace the stored
-        /// ones); a URL key or a name taken by another product is refused.</summary>
+        /// ones, so a gallery sent replaces the gallery); a name taken by another product is refused
+        /// as a taken URL key.</summary>
         private XElement SaveProduct(XElement product)
         {
             var stored = Products.FirstOrDefault(p => (string)p.Element("sku") == (string)product.Element("sku"));
             if (Products.Any(p => p != stored && (string)p.Element("name") == (string)product.Element("name")))
                 throw new Fault("URL key for specified store already exists.");
             product.Element("id")?.Remove();
+            // Images sent with their content are kept as files named after them.
+            foreach (var image in product.Element("mediaGalleryEntries")?.Elements("item").Where(i => i.Element("content") != null) ?? Enumerable.Empty<XElement>())
+            {
+                string name = (string)image.Element("content").Element("name");
+                image.SetElementValue("id", ++lastImageId);
+                image.SetElementValue("file", $"/{name[0]}/{name[1]}/{name}");
+                image.Element("content").Remove();
+            }
             if (stored == null) return Store(Products, "id", product);
             foreach (var e in product.Elements())
             {

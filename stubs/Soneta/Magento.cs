@@ -1,7 +1,10 @@
-// Stand-in for the host ERP: the members that the Magento jobs' definitions read (a product's price
-// and stock, the name of a configuration element's row, the external id of a synchronisation task's row).
+// Stand-in for the host ERP: the members that the Magento jobs' definitions read (a product's price,
+// stock and attachments shown on the net with their data, the name of a configuration element's row,
+// the external id of a synchronisation task's row).
+using System;
 using System.Linq;
 using Soneta.Business;
+using Soneta.Business.Db;
 
 namespace Soneta.Towary
 {
@@ -9,6 +12,16 @@ namespace Soneta.Towary
     {
         public decimal CenaPodstawowa { get => Get<decimal>(); set => Set(value); }
         public decimal StanMagazynu { get => Get<decimal>(); set => Set(value); }
+        public RowSet<Attachment> ZalacznikiWSieci =>
+            new RowSet<Attachment>(() => Session.Tables["Attachments"].OfType<Attachment>().Where(a => a.Parent == this && a.WidocznyWSieci));
+    }
+}
+
+namespace Soneta.Business.Db
+{
+    public partial class Attachment
+    {
+        public string DaneBase64 => Data == null ? null : Convert.ToBase64String(Data);
     }
 }
 

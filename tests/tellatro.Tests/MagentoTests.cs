@@ -189,16 +189,21 @@ namespace tellatro.Tests
             AddTask(AddTowar("SKU2", "SKU2").Guid, "Towary", "Delete");
             var nowy = AddTowar("NOWY");
             AddTask(nowy.Guid, "Towary", "Add");
+            session.AddRow(new Soneta.Business.Db.Attachment(zmieniony, Soneta.Business.Db.AttachmentType.File) { Name = "kubek.jpg", Data = new byte[] { 1, 2, 3 }, WidocznyWSieci = true });
+            session.AddRow(new Soneta.Business.Db.Attachment(zmieniony, Soneta.Business.Db.AttachmentType.File) { Name = "ukryty.jpg", Data = new byte[] { 4 } });
+            AddTask(zmieniony.Guid, "Towary", "UpdateImages");
 
             var result = Client.SendProducts();
 
-            Assert.Equal((3, 0), (result.Completed, result.Interrupted));
+            Assert.Equal((4, 0), (result.Completed, result.Interrupted));
             Assert.Equal(new[] { "Root Catalog:0", "Kubki:1" }, server.Categories.Select(c => (string)c.Element("name") + ":" + (string)c.Element("parentId")));
             Assert.Equal((string)server.Categories[1].Element("id"), element.ElementZewn);
             var kolor = server.Attributes.Single();
             Assert.Equal(("kolor", "4"), ((string)kolor.Element("attributeCode"), (string)kolor.Element("attributeSetId")));
             Assert.Equal("Attributes", (string)server.AttributeGroups.Single().Element("attributeGroupName"));
             Assert.Equal("Kubek duży", (string)ServerProduct("SKU1").Element("name"));
+            var image = ServerProduct("SKU1").Element("mediaGalleryEntries").Elements("item").Single();
+            Assert.Equal(("kubek.jpg", "/k/u/kubek.jpg", "image"), ((string)image.Element("label"), (string)image.Element("file"), (string)image.Element("types").Element("item")));
             Assert.Null(ServerProduct("SKU2"));
             Assert.Equal(("Towar NOWY", "12.5", "4"), ((string)ServerProduct("NOWY").Element("name"), (string)ServerProduct("NOWY").Element("price"), (string)ServerProduct("NOWY").Element("attributeSetId")));
             Assert.Equal("NOWY", CoreModule.GetInstance(session).RelacjeZewn.WgSystemZewn[shop, nowy.Guid].Single().ZapisZewn);
