@@ -223,13 +223,15 @@ namespace tellatro.Tests
         [Fact]
         public void ReceiveOrders_CreatesTheOrdersOfTheConfiguredStatusesLinkedToTheShop()
         {
-            server.Orders.Add(XElement.Parse("<order><entityId>100</entityId><incrementId>000000100</incrementId><status>pending</status></order>"));
+            var kubek = AddTowar("SKU1");
+            server.Orders.Add(XElement.Parse("<order><entityId>100</entityId><incrementId>000000100</incrementId><status>pending</status><items><item><sku>SKU1</sku><qtyOrdered>2</qtyOrdered></item></items></order>"));
             server.Orders.Add(XElement.Parse("<order><entityId>101</entityId><incrementId>000000101</incrementId><status>complete</status></order>"));
             session.AddRow(new SysZewnStatus { SystemZewn = shop, StatusZewn = "pending", StatusPrzed = "pending", Pobieranie = true });
             Client.ReceiveOrders();
             var order = HandelModule.GetInstance(session).DokHandlowe.OfType<DokumentHandlowy>().Single();
             Assert.Equal(("000000100", KategoriaHandlowa.ZamowienieOdbiorcy, "pending"), (order.Numer, order.Kategoria, order.StatusZewn));
             Assert.Equal("100", CoreModule.GetInstance(session).RelacjeZewn.WgSystemZewn[shop, order.Guid].Single().ZapisZewn);
+            Assert.Equal(new[] { (kubek, 2m) }, order.Pozycje.Select(p => (p.Towar, p.Ilosc)));
         }
 
         [Fact]
