@@ -37,14 +37,15 @@ namespace Servers
 
         /// <summary>Starts the shop for the admin user; data (optional) is a Magento element whose
         /// children product, category, attributeSet, order and cart are stored as given (ids
-        /// assigned where missing). A root category (id 1) and the attribute set "Default" exist.</summary>
+        /// assigned where missing). A root category (id 1) and the attribute set "Default" (id 4) exist.</summary>
         public MagentoServer(string user, string password, int port = 0, XElement data = null)
         {
             this.user = user;
             this.password = password;
             Store(Categories, "id", new XElement("category", new XElement("parentId", 0),
                 new XElement("name", "Root Catalog"), new XElement("isActive", true)));
-            Store(AttributeSets, "attributeSetId", new XElement("attributeSet", new XElement("attributeSetId", 4), new XElement("attributeSetName", "Default"), new XElement("entityTypeId", 4)));
+            Store(AttributeSets, "attributeSetId", new XElement("attributeSet", new XElement("attributeSetId", 4),
+                new XElement("attributeSetName", "Default"), new XElement("entityTypeId", 4)));
             foreach (var e in data?.Elements() ?? Enumerable.Empty<XElement>())
             {
                 switch (e.Name.LocalName)
@@ -71,6 +72,7 @@ namespace Servers
         {
             element = new XElement(element);
             lastIds.TryGetValue(list, out int last);
+            last = Math.Max(last, list.Select(e => (int?)e.Element(idName) ?? 0).DefaultIfEmpty().Max());
             if (element.Element(idName) == null) element.AddFirst(new XElement(idName, ++last));
             lastIds[list] = Math.Max(last, (int)element.Element(idName));
             list.Add(element);
@@ -94,7 +96,8 @@ namespace Servers
             {
                 try
                 {
-                    if (!path.StartsWith("/soap/") || request.Name != XName.Get(op + "Request", ns) || !services.Split(',').Any(s => op.StartsWith(s)))
+                    if (!path.StartsWith("/soap/") || request.Name != XName.Get(op + "Request", ns)
+                        || !services.Split(',').Any(s => op.StartsWith(s)))
                         throw new Fault($"Request does not match the service namespace {ns}");
                     if (op != "integrationAdminTokenServiceV1CreateAdminAccessToken")
                     {
@@ -106,15 +109,16 @@ namespace Servers
                 }
                 catch (Fault f)
                 {
-                    HttpServer.Reply(context, 500, "text/xml; charset=utf-8", new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "SOAP-ENV", Soap), new XElement(Soap + "Body",
-                        new XElement(Soap + "Fault", new XElement("faultcode", "SOAP-ENV:Sender"), new XElement("faultstring", f.Message)))).ToString());
+                    Reply(context, 500, ns, new XElement(Soap + "Fault", new XElement("faultcode", "SOAP-ENV:Sender"), new XElement("faultstring", f.Message)));
                     return;
                 }
             }
-            XNamespace ns1 = ns;
-            HttpServer.Reply(context, 200, "text/xml; charset=utf-8", new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "SOAP-ENV", Soap), new XAttribute(XNamespace.Xmlns + "ns1", ns),
-                new XElement(Soap + "Body", new XElement(ns1 + (op + "Response"), result))).ToString());
+            Reply(context, 200, ns, new XElement(XName.Get(op + "Response", ns), result));
         }
+
+        private static void Reply(HttpListenerContext context, int status, string ns, XElement body) =>
+            HttpServer.Reply(context, status, "text/xml; charset=utf-8", new XElement(Soap + "Envelope",
+                new XAttribute(XNamespace.Xmlns + "SOAP-ENV", Soap), new XAttribute(XNamespace.Xmlns + "ns1", ns), new XElement(Soap + "Body", body)).ToString());
 
         private sealed class Fault : Exception
         {
@@ -224,7 +228,8 @@ namespace Servers
                     var history = r.Element("statusHistory");
                     if (order.Element("statusHistories") == null) order.Add(new XElement("statusHistories"));
                     order.Element("statusHistories").Add(new XElement("item", history.Nodes()));
-                    if (!string.IsNullOrEmpty((string)history.Element("status"))) order.SetElementValue("status", (string)history.Element("status"));
+                    if (!string.IsNullOrEmpty((string)history.Element("status")))
+                        order.SetElementValue("status", (string)history.Element("status"));
                     return Result(true);
                 }
                 case "salesShipOrderV1Execute":
@@ -257,7 +262,7 @@ namespace Servers
                 throw new Fault("URL key for specified store already exists.");
             product.Element("id")?.Remove();
             // Images sent with their content are kept as files named after them.
-            foreach (var image in product.Element("mediaGalleryEntries")?.Elements("item").Where(i => i.Element("content") != null) ?? Enumerable.Empty<XElement>())
+            foreach (var image in product.Descendants("mediaGalleryEntries").Elements("item").Where(i => i.Element("content") != null))
             {
                 string name = (string)image.Element("content").Element("name");
                 image.SetElementValue("id", ++lastImageId);
@@ -292,7 +297,8 @@ namespace Servers
         {
             var criteria = r.Element("searchCriteria");
             var filters = criteria?.Descendants("filters").Elements("item").ToList() ?? new List<XElement>();
-            var all = list.Where(e => filters.All(f => (string)e.Element(Regex.Replace((string)f.Element("field"), "_([a-z])", m => m.Groups[1].Value.ToUpper())) == (string)f.Element("value"))).ToList();
+            var all = list.Where(e => filters.All(f =>
+                (string)e.Element(Regex.Replace((string)f.Element("field"), "_([a-z])", m => m.Groups[1].Value.ToUpper())) == (string)f.Element("value"))).ToList();
             int size = (int?)criteria?.Element("pageSize") ?? 0, page = (int?)criteria?.Element("currentPage") ?? 1;
             var items = size > 0 ? all.Skip((page - 1) * size).Take(size) : all;
             return new[] { Items("items", items), new XElement("totalCount", all.Count) };

@@ -18,7 +18,8 @@ namespace Servers
             int m = Array.IndexOf(args, "--magento");
             if (m >= 0)
             {
-                // The Magento shop: the data file's root holds User, Password and Port, its children the shop's data.
+                // The Magento shop: the data file's root holds User, Password and Port, its children
+                // the shop's data (see MagentoServer).
                 var shop = XDocument.Load(args[m + 1]).Root;
                 var magento = new MagentoServer((string)shop.Attribute("User"), (string)shop.Attribute("Password"), (int?)shop.Attribute("Port") ?? 0, shop);
                 Console.WriteLine("magento " + magento.Url);

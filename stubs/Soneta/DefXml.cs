@@ -120,9 +120,10 @@ namespace Soneta.Core
 
     /// <summary>The generic XML form of a row: scalar properties as elements, referenced rows nested
     /// one level, row collections as repeated elements; ID and Guid as attributes. On import the
-    /// attributes ID, Guid or Key (property paths separated by commas; a path with a dot is only a key value) name an existing row; Delete="true" deletes it;
-    /// the attribute Table reads the element into another table than the definition's.
-    /// The row's external relations are RelacjaZewn elements (SystemZewn symbol, ZapisZewn).</summary>
+    /// attributes ID, Guid or Key (property paths separated by commas; an element named by a path with
+    /// a dot is only a key value) name an existing row; Delete="true" deletes it; the attribute Table
+    /// reads the element into another table than the definition's. The row's external relations are
+    /// RelacjaZewn elements (SystemZewn symbol, ZapisZewn).</summary>
     internal static class GenericXml
     {
         private static IEnumerable<PropertyInfo> Properties(Type type) =>
