@@ -97,6 +97,7 @@ namespace tellatro.Tests
             context.Set(shop);
             context.Set(zaplata);
             context.Set(dostawa);
+            Assert.True(ConnectPaymentMethodWorker.IsEnabledConnect(shop, zaplata) && ConnectShippingMethodWorker.IsEnabledConnect(shop, dostawa));
             var payments = new ConnectPayments(context);
             var shipping = new ConnectShippingMethods(context);
             Assert.Equal(new[] { "checkmo - Czek", "banktransfer - Przelew" }, (string[])payments.GetListPaymentMethod());

@@ -51,7 +51,7 @@ namespace tellatro.e_Sklepy.Workers
             // Requires a supported shop kind, an existing element for this delivery method and the
             // "Handel.Dostawa" category, matching what ConnectShippingMethod relies on.
             return systemZewnESklep.Config.Rodzaj.AnyOf(Soneta.Core.Enums.RodzajESklepu.PrestaShop, Soneta.Core.Enums.RodzajESklepu.WooCommerce,
-                    Soneta.Core.Enums.RodzajESklepu.GetIt) && 
+                    Soneta.Core.Enums.RodzajESklepu.GetIt, Soneta.Core.Enums.RodzajESklepu.Magento) && 
                    systemZewnESklep.ElementySysZewn.Any(e => e.Element == sposobDostawy) && sposobDostawy.Category != null &&
                    sposobDostawy.Category.Equals("Handel.Dostawa");
         }
