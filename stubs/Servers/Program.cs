@@ -4,6 +4,7 @@
 // The Shoper data file: root attributes Port, ClientId and ClientSecret; its elements fill the
 // Shoper stand-in (see ShoperServer.Load).
 //   Servers --woocommerce <data file>   (the WooCommerce stand-in alone; see WooCommerceServer.Load)
+//   Servers [port] [remote data file] [--magento <data file>]   (see MagentoServer)
 // The remote data file fills the method-invoker stand-in: its root's attributes Baza, Operator and
 // Haslo are the credentials; a Row element (attribute Tabela) holds one row; a Task element
 // (Tabela, Akcja, SystemZewn, Zapis) is an open synchronisation task.
@@ -33,6 +34,16 @@ namespace Servers
                     if (Console.In.ReadLine() == null) Thread.Sleep(Timeout.Infinite);
                 }
                 return;
+            }
+            int m = Array.IndexOf(args, "--magento");
+            if (m >= 0)
+            {
+                // The Magento shop: the data file's root holds User, Password and Port, its children
+                // the shop's data (see MagentoServer).
+                var shop = XDocument.Load(args[m + 1]).Root;
+                var magento = new MagentoServer((string)shop.Attribute("User"), (string)shop.Attribute("Password"), (int?)shop.Attribute("Port") ?? 0, shop);
+                Console.WriteLine("magento " + magento.Url);
+                args = args.Take(m).Concat(args.Skip(m + 2)).ToArray();
             }
             int port = args.Length > 0 ? int.Parse(args[0]) : 0;
             var data = args.Length > 1 ? XDocument.Load(args[1]).Root : new XElement("Remote");

@@ -158,6 +158,7 @@ namespace Soneta.Core
 
         public static Row Read(Session session, string tableName, XElement element)
         {
+            tableName = (string)element.Attribute("Table") ?? tableName;
             var row = Find(session.Tables[tableName], element);
             if ((string)element.Attribute("Delete") == "true")
             {
@@ -174,7 +175,7 @@ namespace Soneta.Core
             }
             foreach (var child in element.Elements())
             {
-                if (child.Name == "RelacjaZewn") continue;
+                if (child.Name == "RelacjaZewn" || child.Name.LocalName.Contains(".")) continue;
                 var property = row.GetType().GetProperty(child.Name.LocalName);
                 if (property == null || !property.CanWrite)
                     throw new InvalidOperationException($"Pole '{child.Name.LocalName}' nie istnieje w tabeli '{tableName}'.");

@@ -1,0 +1,12 @@
+// Stand-in for the host ERP: the member that the Magento jobs' definitions read besides those of the
+// other shops (the name of a configuration element's row).
+using Soneta.Business;
+
+namespace Soneta.Core
+{
+    public partial class ElemSysZewn
+    {
+        /// <summary>The name of the configuration element's row (such as a product group).</summary>
+        public string Nazwa => Element?.ToString();
+    }
+}
