@@ -1,6 +1,6 @@
 // Stand-ins for outside servers: the console entry. Starts every stand-in on 127.0.0.1, prints
 // their base URLs and serves until Enter is pressed or the input ends.
-//   Servers [port] [remote data file]
+//   Servers [port] [remote data file] [--presta <PrestaShop data file>]
 // The remote data file fills the method-invoker stand-in: its root's attributes Baza, Operator and
 // Haslo are the credentials; a Row element (attribute Tabela) holds one row; a Task element
 // (Tabela, Akcja, SystemZewn, Zapis) is an open synchronisation task.
@@ -15,6 +15,10 @@ namespace Servers
     {
         public static void Main(string[] args)
         {
+            int at = Array.IndexOf(args, "--presta");
+            var presta = at < 0 ? null : PrestaShopServer.Load(args[at + 1]);
+            if (presta != null) Console.WriteLine("prestashop " + presta.Url);
+            if (at >= 0) args = args.Take(at).Concat(args.Skip(at + 2)).ToArray();
             int port = args.Length > 0 ? int.Parse(args[0]) : 0;
             var data = args.Length > 1 ? XDocument.Load(args[1]).Root : new XElement("Remote");
             using (var invoker = new MethodInvokerServer((string)data.Attribute("Baza"), (string)data.Attribute("Operator"), (string)data.Attribute("Haslo"), port))
