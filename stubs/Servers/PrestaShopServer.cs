@@ -160,7 +160,8 @@ namespace Servers
                     break;
                 case "PUT" when id > 0:
                     sent.SetElementValue("id", id);
-                    found.ReplaceWith(sent);
+                    sent = new XElement(sent);
+                    Resource(resource)[Resource(resource).IndexOf(found)] = sent;
                     Reply(context, 200, new XElement("prestashop", Read(resource)(sent)));
                     break;
                 case "DELETE" when id > 0:

@@ -95,7 +95,10 @@ namespace Soneta.Core
             using (var input = XmlReader.Create(new MemoryStream(info.Xml)))
             using (var writer = XmlWriter.Create(builder))
                 Transform().Transform(input, Arguments(), writer);
-            return GenericXml.Read(Session, TableName, XDocument.Parse(builder.ToString()).Root);
+            var root = XDocument.Parse(builder.ToString()).Root;
+            // A root <Rows> holds several rows (e.g. each downloaded order); the last one read is returned.
+            return root.Name.LocalName == "Rows" ? root.Elements().Select(e => GenericXml.Read(Session, TableName, e)).ToList().LastOrDefault()
+                : GenericXml.Read(Session, TableName, root);
         }
 
         private XslCompiledTransform Transform()
@@ -117,7 +120,8 @@ namespace Soneta.Core
 
     /// <summary>The generic XML form of a row: scalar properties as elements, referenced rows nested
     /// one level, row collections as repeated elements; ID and Guid as attributes. On import the
-    /// attributes ID, Guid or Key (a property name) name an existing row; Delete="true" deletes it.</summary>
+    /// attributes ID, Guid or Key (property names, space-separated) name an existing row; Delete="true"
+    /// deletes it. A row's external relations are &lt;RelacjaZewn SystemZewn="symbol"&gt;external id&lt;/RelacjaZewn&gt;.</summary>
     internal static class GenericXml
     {
         private static IEnumerable<PropertyInfo> Properties(Type type) =>
@@ -142,16 +146,20 @@ namespace Soneta.Core
                 else if (value is IEnumerable items)
                     element.Add(items.OfType<Row>().Select(item => Write(item, true, property.Name)));
             }
+            if (!nested && row is GuidedRow owner && row.Session != null)
+                element.Add(row.Session.Tables["RelacjeZewn"].OfType<RelacjaZewn>().Where(r => r.Zapis == owner.Guid)
+                    .Select(r => new XElement("RelacjaZewn", new XAttribute("SystemZewn", r.SystemZewn?.Symbol ?? ""), r.ZapisZewn)));
             return element;
         }
 
         public static Row Read(Session session, string tableName, XElement element)
         {
             var row = Find(session.Tables[tableName], element);
+            var relations = element.Elements("RelacjaZewn").ToList();
             if ((string)element.Attribute("Delete") == "true")
             {
                 row?.Delete();
-                return row;
+                return Relate(session, tableName, row, relations);
             }
             bool added = row == null;
             if (added)
@@ -161,7 +169,7 @@ namespace Soneta.Core
                 row = (Row)Activator.CreateInstance(type);
                 if (row is GuidedRow guided && Guid.TryParse((string)element.Attribute("Guid"), out var guid)) guided.Guid = guid;
             }
-            foreach (var child in element.Elements())
+            foreach (var child in element.Elements().Except(relations))
             {
                 var property = row.GetType().GetProperty(child.Name.LocalName);
                 if (property == null || !property.CanWrite)
@@ -175,6 +183,16 @@ namespace Soneta.Core
                 property.SetValue(row, value);
             }
             if (added) session.AddRow(row);
+            return Relate(session, tableName, row, relations);
+        }
+
+        /// <summary>Adds the relations of a row (or of the row named by their attributes Zapis and ZapisTabela).</summary>
+        private static Row Relate(Session session, string tableName, Row row, List<XElement> relations)
+        {
+            foreach (var relation in relations)
+                session.AddRow(new RelacjaZewn { SystemZewn = (SystemZewn)CoreModule.GetInstance(session).SystemyZewn.WgSymbol[(string)relation.Attribute("SystemZewn")],
+                    ZapisTabela = (string)relation.Attribute("ZapisTabela") ?? tableName, ZapisZewn = relation.Value,
+                    Zapis = relation.Attribute("Zapis") != null ? Guid.Parse((string)relation.Attribute("Zapis")) : ((GuidedRow)row).Guid });
             return row;
         }
 
@@ -186,7 +204,7 @@ namespace Soneta.Core
             if (!string.IsNullOrEmpty(id) && int.Parse(id) > 0)
                 return table.FirstOrDefault(r => r.ID == int.Parse(id));
             if (!string.IsNullOrEmpty(key))
-                return table.FirstOrDefault(r => Format(r.GetValue(key)) == element.Element(key)?.Value);
+                return table.FirstOrDefault(r => key.Split(' ').All(k => Format(r.GetValue(k)) == element.Element(k)?.Value));
             if (Guid.TryParse(guid, out var g))
                 return table.FirstOrDefault(r => (r as GuidedRow)?.Guid == g);
             return null;

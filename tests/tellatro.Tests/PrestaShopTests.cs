@@ -99,6 +99,79 @@ namespace tellatro.Tests
             Assert.Equal(new[] { ("1", "Kurier"), ("2", "Paczkomat") }, Client().GetShippingMethods().Select(m => (m.Code, m.Name)));
         }
 
+        private T Add<T>(T row) where T : Row => session.AddRow(row);
+
+        private void Task(Guid zapis, string table, string action) =>
+            Add(new ZadanieZewnSynch { SystemZewn = shop, Zapis = zapis, ZapisTabela = table, Akcja = action });
+
+        private Towar Linked(string kod, string nazwa, long externalId)
+        {
+            var towar = Add(new Towar { Kod = kod, Nazwa = nazwa });
+            Add(new RelacjaZewn { SystemZewn = shop, ZapisTabela = "Towary", Zapis = towar.Guid, ZapisZewn = externalId.ToString() });
+            return towar;
+        }
+
+        private ElemSysZewn Element(string value, RodzajElementuESklepu rodzaj, string external = null) =>
+            Add(new ElemSysZewn { SystemZewn = shop, Element = Add(new DictionaryItem { Category = "Towary", Value = value }), Rodzaj = rodzaj, ElementZewn = external });
+
+        private string[] Tasks() => CoreModule.GetInstance(login.CreateSession()).ZadaniaZewnSynch.OfType<ZadanieZewnSynch>().Select(z => $"{z.ZapisTabela} {z.Akcja}").ToArray();
+
+        [Fact]
+        public void SendStockStatus_SetsTheStockAvailableOfEachProductAndClearsTheTasks()
+        {
+            server.Add("products", Entity("product", Name("Kubek")));
+            server.Add("products", Entity("product", Name("Talerz")));
+            var kubek = Linked("KUBEK", "Kubek", 2);
+            kubek.StanMagazynu = 7;
+            Task(kubek.Guid, "Towary", "UpdateStockInfo");
+            session.Save();
+
+            var result = Client().SendStockStatus();
+
+            Assert.True(1 == result.Completed, string.Join("|", result.Logs));
+            Assert.Equal(new[] { ("1", "0"), ("2", "7") }, server.All("stock_availables").Select(s => ((string)s.Element("id_product"), (string)s.Element("quantity"))));
+            Assert.Empty(Tasks());
+        }
+
+        [Fact]
+        public void SendProducts_CarriesCategoriesManufacturersFeaturesAndProductsToTheShop()
+        {
+            server.Add("configurations", Entity("configuration", new XElement("name", "PS_LANG_DEFAULT"), new XElement("value", 1)));
+            server.Add("categories", Entity("category", new XElement("id_parent", 0), new XElement("is_root_category", 1), Name("Root")));
+            server.Add("categories", Entity("category", new XElement("id_parent", 1), new XElement("is_root_category", 0), Name("Home")));
+            server.Add("categories", Entity("category", new XElement("id_parent", 2), new XElement("is_root_category", 0), Name("Stara")));
+            server.Add("manufacturers", Entity("manufacturer", new XElement("name", "Stary")));
+            server.Add("products", Entity("product", Name("Kubek stary"), new XElement("price", "9.50")));
+            server.Add("products", Entity("product", Name("Usunięty")));
+            Element("Home", RodzajElementuESklepu.GrupaTowarow, "2");
+            var kubki = Element("Kubki", RodzajElementuESklepu.GrupaTowarow);
+            var acme = Element("Acme", RodzajElementuESklepu.Producent);
+            var kolor = Add(new FeatureDefinition { TableName = "Towary", Name = "Kolor", ReferenceTableName = "Towary" });
+            var kubek = Linked("KUBEK", "Kubek", 1);
+            var usuniety = Linked("USUNIETY", "Usunięty", 2);
+            var talerz = Add(new Towar { Kod = "TALERZ", Nazwa = "Talerz", EAN = "5901234123457" });
+            Task(shop.Guid, "SystemyZewn", "UpdateProductGroups");
+            Task(shop.Guid, "SystemyZewn", "UpdateProducerList");
+            Task(kolor.Guid, "FeatureDefs", "Add");
+            Task(kubek.Guid, "Towary", "Update");
+            Task(usuniety.Guid, "Towary", "Delete");
+            Task(talerz.Guid, "Towary", "Add");
+            session.Save();
+
+            var result = Client().SendProducts();
+
+            Assert.Equal((3, 0), (result.Completed, result.Interrupted));
+            Assert.Equal(new[] { "1 0 Root", "2 1 Home", "4 1 Kubki" }, server.All("categories").Select(c => $"{c.Element("id").Value} {c.Element("id_parent").Value} {c.Element("name").Value}"));
+            Assert.Equal("4", kubki.ElementZewn);
+            Assert.Equal(new[] { "Acme" }, server.All("manufacturers").Select(m => m.Element("name").Value));
+            Assert.Equal(server.All("manufacturers").Single().Element("id").Value, acme.ElementZewn);
+            Assert.Equal(new[] { "Kolor" }, server.All("product_features").Select(f => f.Element("name").Value));
+            Assert.Equal(new[] { "1 Kubek 9.50", "3 Talerz " }, server.All("products").Select(p => $"{p.Element("id").Value} {p.Element("name").Value} {(string)p.Element("price")}"));
+            Assert.Equal("5901234123457", server.All("products").Last().Element("ean13").Value);
+            Assert.Contains(CoreModule.GetInstance(session).RelacjeZewn.OfType<RelacjaZewn>(), r => r.Zapis == talerz.Guid && r.ZapisZewn == "3");
+            Assert.Empty(Tasks());
+        }
+
         [Fact]
         public void InpostPoint_MissingPointGivesNoPoint()
         {

@@ -1,0 +1,33 @@
+// Stand-in for the host ERP (Soneta.Towary): the members of goods that the PrestaShop jobs' Integrator
+// definitions read.
+namespace Soneta.Towary
+{
+    public partial class TowaryModule
+    {
+        public abstract partial class TowarRow
+        {
+            /// <summary>The product's quantity in stock, sent to the shops.</summary>
+            public decimal StanMagazynu { get => Get<decimal>(); set => Set(value); }
+        }
+    }
+}
+
+namespace Soneta.Core
+{
+    using System.Linq;
+
+    public partial class ZadanieZewnSynch
+    {
+        /// <summary>The id of the task's row in the task's system, from the row's relation.</summary>
+        public string ZapisZewn => Session?.Tables["RelacjeZewn"].OfType<RelacjaZewn>().FirstOrDefault(r => r.Zapis == Zapis && r.SystemZewn == SystemZewn)?.ZapisZewn;
+    }
+}
+
+namespace Soneta.Core
+{
+    public partial class ElemSysZewn
+    {
+        /// <summary>The name of the element's row (e.g. a product group), as the shop shows it.</summary>
+        public string Nazwa => Element?.ToString();
+    }
+}
