@@ -165,9 +165,9 @@ namespace Servers
                     Reply(context, 200, new XElement("prestashop", Read(resource)(sent)));
                     break;
                 case "DELETE" when id > 0:
-                    found.Remove();
+                    Resource(resource).Remove(found);
                     if (resource == "products")
-                        Resource("stock_availables").Where(s => (long)s.Element("id_product") == id).ToList().ForEach(s => s.Remove());
+                        Resource("stock_availables").RemoveAll(s => (long)s.Element("id_product") == id);
                     Reply(context, 200, new XElement("prestashop"));
                     break;
                 default:

@@ -42,6 +42,8 @@ namespace tellatro.Tests
 
         private static XElement Entity(string name, params object[] content) => new XElement(name, content);
 
+        private static XElement InHome() => new XElement("associations", new XElement("categories", new XElement("category", new XElement("id", 2))));
+
         private static XElement Name(string text) => new XElement("name", new XElement("language", new XAttribute("id", 1), text));
 
         private tellatro.e_Sklepy.SystemZewn Client() => new ShopFactory().Create(shop);
@@ -141,8 +143,8 @@ namespace tellatro.Tests
             server.Add("categories", Entity("category", new XElement("id_parent", 1), new XElement("is_root_category", 0), Name("Home")));
             server.Add("categories", Entity("category", new XElement("id_parent", 2), new XElement("is_root_category", 0), Name("Stara")));
             server.Add("manufacturers", Entity("manufacturer", new XElement("name", "Stary")));
-            server.Add("products", Entity("product", Name("Kubek stary"), new XElement("price", "9.50")));
-            server.Add("products", Entity("product", Name("Usunięty")));
+            server.Add("products", Entity("product", Name("Kubek stary"), new XElement("price", "9.50"), InHome()));
+            server.Add("products", Entity("product", Name("Usunięty"), InHome()));
             Element("Home", RodzajElementuESklepu.GrupaTowarow, "2");
             var kubki = Element("Kubki", RodzajElementuESklepu.GrupaTowarow);
             var acme = Element("Acme", RodzajElementuESklepu.Producent);
@@ -160,7 +162,7 @@ namespace tellatro.Tests
 
             var result = Client().SendProducts();
 
-            Assert.Equal((3, 0), (result.Completed, result.Interrupted));
+            Assert.True((3, 0) == (result.Completed, result.Interrupted), string.Join("|", result.Logs));
             Assert.Equal(new[] { "1 0 Root", "2 1 Home", "4 1 Kubki" }, server.All("categories").Select(c => $"{c.Element("id").Value} {c.Element("id_parent").Value} {c.Element("name").Value}"));
             Assert.Equal("4", kubki.ElementZewn);
             Assert.Equal(new[] { "Acme" }, server.All("manufacturers").Select(m => m.Element("name").Value));
