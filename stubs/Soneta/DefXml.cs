@@ -189,7 +189,8 @@ namespace Soneta.Core
         /// <summary>Adds the relations of a row (or of the row named by their attributes Zapis and ZapisTabela).</summary>
         private static Row Relate(Session session, string tableName, Row row, List<XElement> relations)
         {
-            foreach (var relation in relations)
+            foreach (var relation in relations.Where(r => !session.Tables["RelacjeZewn"].OfType<RelacjaZewn>().Any(o => o.ZapisZewn == r.Value && o.SystemZewn?.Symbol == (string)r.Attribute("SystemZewn")
+                && o.ZapisTabela == ((string)r.Attribute("ZapisTabela") ?? tableName))))
                 session.AddRow(new RelacjaZewn { SystemZewn = (SystemZewn)CoreModule.GetInstance(session).SystemyZewn.WgSymbol[(string)relation.Attribute("SystemZewn")],
                     ZapisTabela = (string)relation.Attribute("ZapisTabela") ?? tableName, ZapisZewn = relation.Value,
                     Zapis = relation.Attribute("Zapis") != null ? Guid.Parse((string)relation.Attribute("Zapis")) : ((GuidedRow)row).Guid });

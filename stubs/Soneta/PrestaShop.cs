@@ -31,3 +31,17 @@ namespace Soneta.Core
         public string Nazwa => Element?.ToString();
     }
 }
+
+namespace Soneta.Handel
+{
+    public partial class HandelModule
+    {
+        public abstract partial class DokumentHandlowyRow
+        {
+            /// <summary>The shop's carrier of an order (its id there).</summary>
+            public string Przewoznik { get => Get<string>(); set => Set(value); }
+            /// <summary>The tracking number of the shipment.</summary>
+            public string NumerPrzesylki { get => Get<string>(); set => Set(value); }
+        }
+    }
+}

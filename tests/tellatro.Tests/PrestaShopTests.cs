@@ -8,6 +8,7 @@ using Soneta.Business;
 using Soneta.Business.Db;
 using Soneta.Core;
 using Soneta.Core.Enums;
+using Soneta.Handel;
 using Soneta.Towary;
 using tellatro.e_Sklepy;
 using tellatro.e_Sklepy.PrestaShop;
@@ -171,6 +172,59 @@ namespace tellatro.Tests
             Assert.Equal(new[] { "1 Kubek 9.50", "3 Talerz " }, server.All("products").Select(p => $"{p.Element("id").Value} {p.Element("name").Value} {(string)p.Element("price")}"));
             Assert.Equal("5901234123457", server.All("products").Last().Element("ean13").Value);
             Assert.Contains(CoreModule.GetInstance(session).RelacjeZewn.OfType<RelacjaZewn>(), r => r.Zapis == talerz.Guid && r.ZapisZewn == "3");
+            Assert.Empty(Tasks());
+        }
+
+        private static XElement E(string name, object value) => new XElement(name, value);
+
+        private void ShopOrder(long state)
+        {
+            server.Add("customers", Entity("customer", E("is_guest", 0), E("firstname", "Jan"), E("lastname", "Nowak")));
+            server.Add("addresses", Entity("address", E("id_customer", 1), E("address1", "Długa 1"), E("city", "Kraków")));
+            server.Add("orders", Entity("order", E("id_address_delivery", 1), E("id_address_invoice", 1), E("id_customer", 1), E("id_carrier", 1), E("current_state", state),
+                E("reference", "ABCDEF"), E("total_paid_tax_incl", "34.60"), E("total_shipping_tax_incl", "10.00"), E("total_shipping_tax_excl", "8.13")));
+            server.Add("order_details", Entity("order_detail", E("id_order", 1), E("product_id", 5), E("product_attribute_id", 0), E("product_name", "Kubek"),
+                E("product_quantity", 2), E("unit_price_tax_incl", "12.30"), E("unit_price_tax_excl", "10.00")));
+        }
+
+        [Fact]
+        public void ReceiveOrders_CreatesTheOrdersOfTheDownloadedStatusesAsLinkedErpOrders()
+        {
+            Add(new SysZewnStatus { SystemZewn = shop, StatusZewn = "Płatność zaakceptowana", Pobieranie = true, StatusPrzed = "2" });
+            Add(new SysZewnStatus { SystemZewn = shop, StatusZewn = "Nowe", Pobieranie = true, StatusPrzed = "Nowe" });
+            session.Save();
+            ShopOrder(2);
+            server.Add("orders", Entity("order", E("id_address_delivery", 1), E("id_address_invoice", 1), E("id_customer", 1), E("current_state", 5), E("reference", "WYSLANE")));
+
+            Client().ReceiveOrders();
+
+            var order = HandelModule.GetInstance(login.CreateSession()).DokHandlowe.OfType<DokumentHandlowy>().Single();
+            Assert.Equal(("ABCDEF", KategoriaHandlowa.ZamowienieOdbiorcy, "2", "1"), (order.Numer, order.Kategoria, order.StatusZewn, order.Przewoznik));
+            Assert.Equal("1", CoreModule.GetInstance(order.Session).RelacjeZewn.WgSystemZewn[shop, order.Guid].Single().ZapisZewn);
+        }
+
+        [Fact]
+        public void UpdateOrders_SendsCarrierTrackingTotalsAndTheNewStateToTheShop()
+        {
+            ShopOrder(2);
+            server.Add("order_invoices", Entity("order_invoice", E("id_order", 1), E("total_paid_tax_incl", "34.60")));
+            server.Add("order_payments", Entity("order_payment", E("order_reference", "ABCDEF"), E("amount", "34.60")));
+            server.Add("order_carriers", Entity("order_carrier", E("id_order", 1), E("id_carrier", 1)));
+            server.Find("order_details", 1).SetElementValue("product_quantity", 3);
+            var order = Add(new DokumentHandlowy { Numer = "ABCDEF", Kategoria = KategoriaHandlowa.ZamowienieOdbiorcy, StatusZewn = "4", Przewoznik = "3", NumerPrzesylki = "PL123" });
+            Add(new RelacjaZewn { SystemZewn = shop, ZapisTabela = "DokHandlowe", Zapis = order.Guid, ZapisZewn = "1" });
+            foreach (var action in new[] { "UpdateShipmentInfo", "UpdateOrder", "UpdateStatus" })
+                Task(order.Guid, "DokHandlowe", action);
+            session.Save();
+
+            Assert.Equal(1, Client().UpdateOrders());
+
+            Assert.Equal(("3", "PL123"), ((string)server.All("order_carriers").Single().Element("id_carrier"), (string)server.All("order_carriers").Single().Element("tracking_number")));
+            Assert.Equal("4", (string)server.All("order_histories").Single().Element("id_order_state"));
+            var shopOrder = server.All("orders").Single();
+            Assert.Equal(("4", 46.90m), ((string)shopOrder.Element("current_state"), (decimal)shopOrder.Element("total_paid_tax_incl")));
+            Assert.Equal(46.90m, (decimal)server.All("order_invoices").Single().Element("total_paid_tax_incl"));
+            Assert.Equal(46.90m, (decimal)server.All("order_payments").Single().Element("amount"));
             Assert.Empty(Tasks());
         }
 

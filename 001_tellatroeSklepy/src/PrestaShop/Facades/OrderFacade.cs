@@ -10,6 +10,7 @@ using Soneta.Tools;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -60,12 +61,12 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
 			// missing token becomes an empty string.
 			inpostSensbitFactory = new InpostSensbitFactory(this.Credentials.Server.Replace("/api/", String.Empty), token, String.Empty, String.Empty);
 
-			// StatusPrzed of each status marked for download must be an integer. Otherwise
-			// Int64.Parse throws when the facade is constructed.
+			// StatusPrzed of each status marked for download is the shop's state id; one that is not
+			// a number matches no order.
 			if (!system.SysZewnStatusy.Any(x => x.Pobieranie))
 				_searchCriteria = new List<long?>();
 			else
-				_searchCriteria = system.SysZewnStatusy.Where(x => x.Pobieranie).Select(x => (long?)Int64.Parse(x.StatusPrzed)).ToList();
+				_searchCriteria = system.SysZewnStatusy.Where(x => x.Pobieranie).Select(x => Int64.TryParse(x.StatusPrzed, out var state) ? state : (long?)null).ToList();
 		}
 
 		#endregion Constructors
@@ -420,19 +421,17 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
 
 										// First throws when the order has no matching detail row.
 										var orderDetail = _orderDetailFactory.GetByFilter(filter).First();
-										// The quantity text has '.' replaced by ',' before
-										// double.Parse, so parsing depends on ',' being the
-										// current culture's decimal separator. The int cast then
-										// drops any fraction, so "2.75" becomes 2.
-										orderDetail.product_quantity = (int) double.Parse((detail.product_quantity.Replace('.', ',')));
+										// The quantity is read with a dot as the decimal separator.
+										// The int cast then drops any fraction, so "2.75" becomes 2.
+										orderDetail.product_quantity = (int) double.Parse(detail.product_quantity, CultureInfo.InvariantCulture);
 
 										// Gdy zamówiony produkt jest zwrócony i masz chcesz zmienić jego status na produkt skasowany
 										if (!String.IsNullOrWhiteSpace(detail.product_quantity_return))
-											orderDetail.product_quantity_return = (int) double.Parse(detail.product_quantity_return.Replace('.', ','));
+											orderDetail.product_quantity_return = (int) double.Parse(detail.product_quantity_return, CultureInfo.InvariantCulture);
 
 										// Gdy zamówiony produkt jest zwrócony i masz chcesz zmienić jego status na produkt do wymiany
 										if (!String.IsNullOrWhiteSpace(detail.product_quantity_refunded))
-											orderDetail.product_quantity_refunded = (int) double.Parse(detail.product_quantity_refunded.Replace('.', ','));
+											orderDetail.product_quantity_refunded = (int) double.Parse(detail.product_quantity_refunded, CultureInfo.InvariantCulture);
 
 										// Line totals are recomputed from the stored unit price
 										// and the new quantity, e.g. 12.50 × 3 = 37.50.

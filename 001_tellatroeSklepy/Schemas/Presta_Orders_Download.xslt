@@ -1,0 +1,20 @@
+<?xml version="1.0" encoding="utf-8"?>
+<!-- Integrator definition Presta_Orders_Download (table DokHandlowe): each downloaded order as a
+     customer order found by its reference or added, with the shop's status and carrier and its link
+     to the shop. -->
+<xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform" xmlns:def="urn:soneta:defxml" def:table="DokHandlowe">
+  <xsl:param name="EXTERNAL_PARAM_ExternalSystem"/>
+  <xsl:template match="/*">
+    <Rows>
+      <xsl:for-each select="DownloadOrderRequestModel/Order">
+        <DokumentHandlowy Key="Numer">
+          <Numer><xsl:value-of select="reference"/></Numer>
+          <Kategoria>ZamowienieOdbiorcy</Kategoria>
+          <StatusZewn><xsl:value-of select="current_state"/></StatusZewn>
+          <Przewoznik><xsl:value-of select="id_carrier"/></Przewoznik>
+          <RelacjaZewn SystemZewn="{$EXTERNAL_PARAM_ExternalSystem}"><xsl:value-of select="id"/></RelacjaZewn>
+        </DokumentHandlowy>
+      </xsl:for-each>
+    </Rows>
+  </xsl:template>
+</xsl:stylesheet>
