@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Xml.Linq;
 using Servers;
 using Soneta.Business;
@@ -11,6 +12,7 @@ using Soneta.Core.Enums;
 using Soneta.Handel;
 using Soneta.Towary;
 using tellatro.e_Sklepy;
+using tellatro.e_Sklepy.Workers;
 using tellatro.e_Sklepy.PrestaShop;
 using tellatro.e_Sklepy.PrestaShop.Factories;
 using tellatro.e_Sklepy.PrestaShop.Model;
@@ -226,6 +228,65 @@ namespace tellatro.Tests
             Assert.Equal(46.90m, (decimal)server.All("order_invoices").Single().Element("total_paid_tax_incl"));
             Assert.Equal(46.90m, (decimal)server.All("order_payments").Single().Element("amount"));
             Assert.Empty(Tasks());
+        }
+
+        [Fact]
+        public void ConnectDialogs_ListNoPaymentMethodsAndTheCarriers_StoreTheChosenCarrierOnTheElement()
+        {
+            server.Add("carriers", Entity("carrier", E("name", "Kurier")));
+            server.Add("carriers", Entity("carrier", E("name", "Paczkomat")));
+            var element = Element("Kurier DPD", RodzajElementuESklepu.Inny);
+            session.Save();
+            var context = new Context(session);
+            context.Set(shop);
+            context.Set(element.Element);
+            context.Set(new Soneta.Kasa.SposobZaplaty());
+
+            Assert.Empty((string[])new ConnectPayments(context).GetListPaymentMethod());
+            var dialog = new ConnectShippingMethods(context);
+            var methods = (string[])dialog.GetListShippingMethod();
+            Assert.Equal(new[] { "1 - Kurier", "2 - Paczkomat" }, methods);
+            dialog.ShippingMethod = methods[1];
+            context.Set(dialog);
+            typeof(ConnectShippingMethodWorker).GetMethod("ConnectShippingMethod", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new ConnectShippingMethodWorker(context), null);
+
+            Assert.Equal("2", element.ElementZewn);
+        }
+
+        [Fact]
+        public void ConnectProducts_PagesTheShopsProductsAndAddsRepointsOrRemovesTheLinksOnCommit()
+        {
+            foreach (var name in new[] { "Kubek", "Talerz", "Miska" })
+                server.Add("products", Entity("product", Name(name), E("ean13", "590" + name.Length)));
+            var kubek = Linked("KUBEK", "Kubek", 1);
+            var talerz = Add(new Towar { Kod = "TALERZ", Nazwa = "Talerz" });
+            Linked("MISKA", "Miska", 3);
+            shop.Config.IloscMapowanychTowarow = 3;
+            session.Save();
+
+            var dialog = new ConnectProducts(new ShopFactory().Create(shop));
+            Assert.Equal(new[] { "Kubek KUBEK", "Talerz ", "Miska MISKA" }, dialog.CurrentList.Select(m => $"{m.ExternalName} {m.InternalProduct?.Kod}"));
+            Assert.True(dialog.IsDownloadNextDisabled() == false);
+            dialog.CurrentList[1].InternalProduct = talerz;
+            dialog.CurrentList[2].InternalProduct = null;
+            dialog.OnCommitting(null);
+            dialog.OnCommitted(null);
+
+            var relations = CoreModule.GetInstance(login.CreateSession()).RelacjeZewn.WgSystemZewn[shop].OrderBy(r => r.ZapisZewn);
+            Assert.Equal(new[] { ("1", kubek.Guid), ("2", talerz.Guid) }, relations.Select(r => (r.ZapisZewn, r.Zapis)));
+        }
+
+        [Fact]
+        public void AddProductToTellatro_CreatesTheLinkedErpProductFromTheShopsProduct()
+        {
+            server.Add("products", Entity("product", Name("Kubek")));
+            server.Add("products", Entity("product", Name("Dzbanek"), E("reference", "DZBANEK"), E("ean13", "5901234123457"), InHome()));
+
+            var guid = Client().AddProductToTellatro("2");
+
+            var towar = TowaryModule.GetInstance(login.CreateSession()).Towary[guid];
+            Assert.Equal(("DZBANEK", "Dzbanek", "5901234123457"), (towar.Kod, towar.Nazwa, towar.EAN));
+            Assert.Equal("2", CoreModule.GetInstance(towar.Session).RelacjeZewn.WgSystemZewn[shop, guid].Single().ZapisZewn);
         }
 
         [Fact]
