@@ -147,7 +147,8 @@ namespace Host
             var worker = type.GetConstructor(new[] { typeof(Context) }) != null ? Activator.CreateInstance(type, context) : Activator.CreateInstance(type);
             foreach (var property in type.GetProperties().Where(p => p.GetCustomAttribute<ContextAttribute>() != null))
                 property.SetValue(worker, context[property.PropertyType] ?? rows.FirstOrDefault(property.PropertyType.IsInstanceOfType));
-            var method = type.GetMethod(action);
+            // The action method takes the session or the context (a worker may overload its name).
+            var method = type.GetMethod(action, new[] { typeof(Session) }) ?? type.GetMethod(action, new[] { typeof(Context) });
             var result = method.Invoke(worker, method.GetParameters().Select(p => p.ParameterType == typeof(Context) ? (object)context : session).ToArray());
             if (result is QueryContextInformation query && query.Parameters != null)
             {
