@@ -121,7 +121,8 @@ namespace Soneta.Core
     /// <summary>The generic XML form of a row: scalar properties as elements, referenced rows nested
     /// one level, row collections as repeated elements; ID and Guid as attributes. On import the
     /// attributes ID, Guid or Key (property names, space-separated) name an existing row; Delete="true"
-    /// deletes it. A row's external relations are &lt;RelacjaZewn SystemZewn="symbol"&gt;external id&lt;/RelacjaZewn&gt;.</summary>
+    /// deletes it. A row's external relations are &lt;RelacjaZewn SystemZewn="symbol"&gt;external id&lt;/RelacjaZewn&gt;, its
+    /// features &lt;Cecha Nazwa="name"&gt;value&lt;/Cecha&gt; (export only); binary values are base64.</summary>
     internal static class GenericXml
     {
         private static IEnumerable<PropertyInfo> Properties(Type type) =>
@@ -130,7 +131,7 @@ namespace Soneta.Core
 
         private static bool IsScalar(Type type) =>
             type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)
-            || type == typeof(Guid) || type == typeof(Soneta.Types.Date);
+            || type == typeof(Guid) || type == typeof(Soneta.Types.Date) || type == typeof(byte[]);
 
         public static XElement Write(Row row, bool nested, string name = null)
         {
@@ -148,7 +149,9 @@ namespace Soneta.Core
             }
             if (!nested && row is GuidedRow owner && row.Session != null)
                 element.Add(row.Session.Tables["RelacjeZewn"].OfType<RelacjaZewn>().Where(r => r.Zapis == owner.Guid)
-                    .Select(r => new XElement("RelacjaZewn", new XAttribute("SystemZewn", r.SystemZewn?.Symbol ?? ""), r.ZapisZewn)));
+                    .Select(r => new XElement("RelacjaZewn", new XAttribute("SystemZewn", r.SystemZewn?.Symbol ?? ""), r.ZapisZewn)),
+                    row.Session.Tables["FeatureDefs"].OfType<FeatureDefinition>().Where(d => d.TableName == row.Table?.Name && row[d.Name] != null)
+                    .Select(d => new XElement("Cecha", new XAttribute("Nazwa", d.Name), Format(row[d.Name]))));
             return element;
         }
 
@@ -217,6 +220,7 @@ namespace Soneta.Core
             {
                 case null: return null;
                 case bool b: return b ? "true" : "false";
+                case byte[] bytes: return Convert.ToBase64String(bytes);
                 case DateTime d: return XmlConvert.ToString(d, XmlDateTimeSerializationMode.Unspecified);
                 case IFormattable f: return f.ToString(null, CultureInfo.InvariantCulture);
                 default: return value.ToString();
@@ -228,6 +232,7 @@ namespace Soneta.Core
             if (type == typeof(string)) return text;
             if (type.IsEnum) return Enum.Parse(type, text);
             if (type == typeof(Guid)) return Guid.Parse(text);
+            if (type == typeof(byte[])) return Convert.FromBase64String(text);
             if (type == typeof(DateTime)) return XmlConvert.ToDateTime(text, XmlDateTimeSerializationMode.Unspecified);
             if (type == typeof(Soneta.Types.Date)) return Soneta.Types.Date.Parse(text);
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);

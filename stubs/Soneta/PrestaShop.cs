@@ -1,11 +1,18 @@
-// Stand-in for the host ERP (Soneta.Towary): the members of goods that the PrestaShop jobs' Integrator
-// definitions read.
+// Stand-in for the host ERP (Soneta.Towary, Soneta.Core, Soneta.Handel): the members of goods, tasks,
+// configuration elements and trade documents that the PrestaShop jobs' Integrator definitions read.
 namespace Soneta.Towary
 {
+    using System.Collections.Generic;
+    using System.Linq;
+    using Soneta.Business.Db;
+
     public partial class TowaryModule
     {
         public abstract partial class TowarRow
         {
+            /// <summary>The files attached to the product (e.g. its pictures).</summary>
+            public IEnumerable<Attachment> Attachments => Session.Tables["Attachments"].OfType<Attachment>().Where(a => a.Parent == this).ToList();
+
             /// <summary>The product's quantity in stock, sent to the shops.</summary>
             public decimal StanMagazynu { get => Get<decimal>(); set => Set(value); }
         }

@@ -155,6 +155,12 @@ namespace tellatro.Tests
             var kubek = Linked("KUBEK", "Kubek", 1);
             var usuniety = Linked("USUNIETY", "Usunięty", 2);
             var talerz = Add(new Towar { Kod = "TALERZ", Nazwa = "Talerz", EAN = "5901234123457" });
+            talerz["Kolor"] = "Biały";
+            var png = new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 };
+            Add(new Attachment(talerz, AttachmentType.File) { Name = "talerz.png", Data = png, WidocznyWSieci = true });
+            Add(new Attachment(kubek, AttachmentType.File) { Name = "kubek.png", Data = png, WidocznyWSieci = true });
+            Add(new Attachment(kubek, AttachmentType.File) { Name = "ukryte.png", Data = png });
+            Task(kubek.Guid, "Towary", "UpdateImages");
             Task(shop.Guid, "SystemyZewn", "UpdateProductGroups");
             Task(shop.Guid, "SystemyZewn", "UpdateProducerList");
             Task(kolor.Guid, "FeatureDefs", "Add");
@@ -165,14 +171,20 @@ namespace tellatro.Tests
 
             var result = Client().SendProducts();
 
-            Assert.True((3, 0) == (result.Completed, result.Interrupted), string.Join("|", result.Logs));
+            Assert.True((4, 0) == (result.Completed, result.Interrupted), string.Join("|", result.Logs));
             Assert.Equal(new[] { "1 0 Root", "2 1 Home", "4 1 Kubki" }, server.All("categories").Select(c => $"{c.Element("id").Value} {c.Element("id_parent").Value} {c.Element("name").Value}"));
             Assert.Equal("4", kubki.ElementZewn);
             Assert.Equal(new[] { "Acme" }, server.All("manufacturers").Select(m => m.Element("name").Value));
             Assert.Equal(server.All("manufacturers").Single().Element("id").Value, acme.ElementZewn);
             Assert.Equal(new[] { "Kolor" }, server.All("product_features").Select(f => f.Element("name").Value));
             Assert.Equal(new[] { "1 Kubek 9.50", "3 Talerz " }, server.All("products").Select(p => $"{p.Element("id").Value} {p.Element("name").Value} {(string)p.Element("price")}"));
-            Assert.Equal("5901234123457", server.All("products").Last().Element("ean13").Value);
+            var added = server.All("products").Last();
+            Assert.Equal("5901234123457", added.Element("ean13").Value);
+            var value = server.All("product_feature_values").Single();
+            Assert.Equal(("1", "Biały"), (value.Element("id_feature").Value, value.Element("value").Value));
+            Assert.Equal(("1", value.Element("id").Value), (added.Descendants("product_feature").Single().Element("id").Value, added.Descendants("product_feature").Single().Element("id_feature_value").Value));
+            Assert.Equal(new[] { "1 1", "3 2" }, server.All("products").Where(p => p.Element("id_default_image") != null)
+                .Select(p => $"{p.Element("id").Value} {p.Element("id_default_image").Value}"));
             Assert.Contains(CoreModule.GetInstance(session).RelacjeZewn.OfType<RelacjaZewn>(), r => r.Zapis == talerz.Guid && r.ZapisZewn == "3");
             Assert.Empty(Tasks());
         }
