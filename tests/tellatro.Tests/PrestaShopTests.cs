@@ -189,6 +189,21 @@ namespace tellatro.Tests
             Assert.Empty(Tasks());
         }
 
+        [Fact]
+        public void SendProducts_ShopWithoutARootCategoryGetsOneInTheDefaultLanguageAndTheGroupsUnderIt()
+        {
+            server.Add("configurations", Entity("configuration", E("name", "PS_LANG_DEFAULT"), E("value", 1)));
+            var kubki = Element("Kubki", RodzajElementuESklepu.GrupaTowarow);
+            Task(shop.Guid, "SystemyZewn", "UpdateProductGroups");
+            session.Save();
+
+            Client().SendProducts();
+
+            Assert.Equal(new[] { "1  1 1:Kategorie", "2 1 0 1:Kubki" }, server.All("categories").Select(c =>
+                $"{c.Element("id").Value} {(string)c.Element("id_parent")} {c.Element("is_root_category").Value} {c.Element("name").Element("language").Attribute("id").Value}:{c.Element("name").Value}"));
+            Assert.Equal("2", kubki.ElementZewn);
+        }
+
         private static XElement E(string name, object value) => new XElement(name, value);
 
         private void ShopOrder(long state)
