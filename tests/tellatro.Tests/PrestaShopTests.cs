@@ -293,7 +293,7 @@ namespace tellatro.Tests
 
             var dialog = new ConnectProducts(new ShopFactory().Create(shop));
             Assert.Equal(new[] { "Kubek KUBEK", "Talerz ", "Miska MISKA" }, dialog.CurrentList.Select(m => $"{m.ExternalName} {m.InternalProduct?.Kod}"));
-            Assert.True(dialog.IsDownloadNextDisabled() == false);
+            Assert.False(dialog.IsDownloadNextDisabled());
             dialog.CurrentList[1].InternalProduct = talerz;
             dialog.CurrentList[2].InternalProduct = null;
             dialog.OnCommitting(null);
