@@ -122,7 +122,7 @@ namespace Soneta.Core
     /// one level, row collections as repeated elements; ID and Guid as attributes. On import the
     /// attributes ID, Guid or Key (property names, space-separated) name an existing row; Delete="true"
     /// deletes it. A row's external relations are &lt;RelacjaZewn SystemZewn="symbol"&gt;external id&lt;/RelacjaZewn&gt;, its
-    /// features &lt;Cecha Nazwa="name"&gt;value&lt;/Cecha&gt; (export only); binary values are base64.</summary>
+    /// features &lt;Cecha Nazwa="name"&gt;value&lt;/Cecha&gt; (export only); binary values are written in base64.</summary>
     internal static class GenericXml
     {
         private static IEnumerable<PropertyInfo> Properties(Type type) =>
@@ -192,11 +192,16 @@ namespace Soneta.Core
         /// <summary>Adds the relations of a row (or of the row named by their attributes Zapis and ZapisTabela).</summary>
         private static Row Relate(Session session, string tableName, Row row, List<XElement> relations)
         {
-            foreach (var relation in relations.Where(r => !session.Tables["RelacjeZewn"].OfType<RelacjaZewn>().Any(o => o.ZapisZewn == r.Value && o.SystemZewn?.Symbol == (string)r.Attribute("SystemZewn")
-                && o.ZapisTabela == ((string)r.Attribute("ZapisTabela") ?? tableName))))
-                session.AddRow(new RelacjaZewn { SystemZewn = (SystemZewn)CoreModule.GetInstance(session).SystemyZewn.WgSymbol[(string)relation.Attribute("SystemZewn")],
-                    ZapisTabela = (string)relation.Attribute("ZapisTabela") ?? tableName, ZapisZewn = relation.Value,
+            foreach (var relation in relations)
+            {
+                var system = (SystemZewn)CoreModule.GetInstance(session).SystemyZewn.WgSymbol[(string)relation.Attribute("SystemZewn")];
+                var table = (string)relation.Attribute("ZapisTabela") ?? tableName;
+                // A row linked again to the same external record keeps its one relation.
+                if (session.Tables["RelacjeZewn"].OfType<RelacjaZewn>().Any(r => r.SystemZewn == system && r.ZapisTabela == table && r.ZapisZewn == relation.Value))
+                    continue;
+                session.AddRow(new RelacjaZewn { SystemZewn = system, ZapisTabela = table, ZapisZewn = relation.Value,
                     Zapis = relation.Attribute("Zapis") != null ? Guid.Parse((string)relation.Attribute("Zapis")) : ((GuidedRow)row).Guid });
+            }
             return row;
         }
 
@@ -232,7 +237,6 @@ namespace Soneta.Core
             if (type == typeof(string)) return text;
             if (type.IsEnum) return Enum.Parse(type, text);
             if (type == typeof(Guid)) return Guid.Parse(text);
-            if (type == typeof(byte[])) return Convert.FromBase64String(text);
             if (type == typeof(DateTime)) return XmlConvert.ToDateTime(text, XmlDateTimeSerializationMode.Unspecified);
             if (type == typeof(Soneta.Types.Date)) return Soneta.Types.Date.Parse(text);
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
