@@ -1,11 +1,11 @@
 // Stand-in for the host ERP (Soneta.Towary, Soneta.Core, Soneta.Handel): the members of goods, tasks,
 // configuration elements and trade documents that the PrestaShop jobs' Integrator definitions read.
+using System.Collections.Generic;
+using System.Linq;
+using Soneta.Business.Db;
+
 namespace Soneta.Towary
 {
-    using System.Collections.Generic;
-    using System.Linq;
-    using Soneta.Business.Db;
-
     public partial class TowaryModule
     {
         public abstract partial class TowarRow
@@ -21,17 +21,12 @@ namespace Soneta.Towary
 
 namespace Soneta.Core
 {
-    using System.Linq;
-
     public partial class ZadanieZewnSynch
     {
         /// <summary>The id of the task's row in the task's system, from the row's relation.</summary>
         public string ZapisZewn => Session?.Tables["RelacjeZewn"].OfType<RelacjaZewn>().FirstOrDefault(r => r.Zapis == Zapis && r.SystemZewn == SystemZewn)?.ZapisZewn;
     }
-}
 
-namespace Soneta.Core
-{
     public partial class ElemSysZewn
     {
         /// <summary>The name of the element's row (e.g. a product group), as the shop shows it.</summary>
