@@ -5,6 +5,7 @@
 // Shoper stand-in (see ShoperServer.Load).
 //   Servers --woocommerce <data file>   (the WooCommerce stand-in alone; see WooCommerceServer.Load)
 //   Servers [port] [remote data file] [--magento <data file>]   (see MagentoServer)
+//   Servers [port] [remote data file] [--presta <PrestaShop data file>]   (see PrestaShopServer.Load)
 // The remote data file fills the method-invoker stand-in: its root's attributes Baza, Operator and
 // Haslo are the credentials; a Row element (attribute Tabela) holds one row; a Task element
 // (Tabela, Akcja, SystemZewn, Zapis) is an open synchronisation task.
@@ -45,6 +46,10 @@ namespace Servers
                 Console.WriteLine("magento " + magento.Url);
                 args = args.Take(m).Concat(args.Skip(m + 2)).ToArray();
             }
+            int at = Array.IndexOf(args, "--presta");
+            var presta = at < 0 ? null : PrestaShopServer.Load(args[at + 1]);
+            if (presta != null) Console.WriteLine("prestashop " + presta.Url);
+            if (at >= 0) args = args.Take(at).Concat(args.Skip(at + 2)).ToArray();
             int port = args.Length > 0 ? int.Parse(args[0]) : 0;
             var data = args.Length > 1 ? XDocument.Load(args[1]).Root : new XElement("Remote");
             using (var invoker = new MethodInvokerServer((string)data.Attribute("Baza"), (string)data.Attribute("Operator"), (string)data.Attribute("Haslo"), port))

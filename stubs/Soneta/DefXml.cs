@@ -123,7 +123,9 @@ namespace Soneta.Core
     /// one level, row collections as repeated elements; ID and Guid as attributes. On import the
     /// attributes ID, Guid or Key (property names, separated by commas or spaces) name an existing row;
     /// Delete="true" deletes it; a reference may name its table in the attribute Table. The row's
-    /// external relations are elements RelacjaZewn (attribute SystemZewn, the external id as text).</summary>
+    /// external relations are elements RelacjaZewn (attribute SystemZewn, the external id as text; on
+    /// import the attributes Zapis and ZapisTabela may name another row), its features are exported as
+    /// Cecha elements (attribute Nazwa); binary values are written in base64.</summary>
     internal static class GenericXml
     {
         private static IEnumerable<PropertyInfo> Properties(Type type) =>
@@ -149,10 +151,11 @@ namespace Soneta.Core
                 else if (value is IEnumerable items)
                     element.Add(items.OfType<Row>().Select(item => Write(item, true, property.Name)));
             }
-            // The row's external relations: <RelacjaZewn SystemZewn="symbol">external id</RelacjaZewn>.
-            if (!nested && row is GuidedRow g && row.Session != null)
-                element.Add(row.Session.Tables["RelacjeZewn"].OfType<RelacjaZewn>().Where(r => r.Zapis == g.Guid)
-                    .Select(r => new XElement("RelacjaZewn", new XAttribute("SystemZewn", r.SystemZewn?.Symbol ?? ""), r.ZapisZewn)));
+            if (!nested && row is GuidedRow owner && row.Session != null)
+                element.Add(row.Session.Tables["RelacjeZewn"].OfType<RelacjaZewn>().Where(r => r.Zapis == owner.Guid)
+                    .Select(r => new XElement("RelacjaZewn", new XAttribute("SystemZewn", r.SystemZewn?.Symbol ?? ""), r.ZapisZewn)),
+                    row.Session.Tables["FeatureDefs"].OfType<FeatureDefinition>().Where(d => d.TableName == row.Table?.Name && row[d.Name] != null)
+                    .Select(d => new XElement("Cecha", new XAttribute("Nazwa", d.Name), Format(row[d.Name]))));
             return element;
         }
 
@@ -160,10 +163,11 @@ namespace Soneta.Core
         {
             tableName = (string)element.Attribute("Table") ?? tableName;
             var row = Find(session.Tables[tableName], element);
+            var relations = element.Elements("RelacjaZewn").ToList();
             if ((string)element.Attribute("Delete") == "true")
             {
                 row?.Delete();
-                return row;
+                return Relate(session, tableName, row, relations);
             }
             bool added = row == null;
             if (added)
@@ -173,7 +177,7 @@ namespace Soneta.Core
                 row = (Row)Activator.CreateInstance(type);
                 if (row is GuidedRow guided && Guid.TryParse((string)element.Attribute("Guid"), out var guid)) guided.Guid = guid;
             }
-            foreach (var child in element.Elements())
+            foreach (var child in element.Elements().Except(relations))
             {
                 if (child.Name == "RelacjaZewn" || child.Name.LocalName.Contains(".")) continue;
                 var property = row.GetType().GetProperty(child.Name.LocalName);
@@ -188,13 +192,22 @@ namespace Soneta.Core
                 property.SetValue(row, value);
             }
             if (added) session.AddRow(row);
-            foreach (var relation in element.Elements("RelacjaZewn").Where(r => !session.Tables["RelacjeZewn"].OfType<RelacjaZewn>()
-                         .Any(x => x.Zapis == ((GuidedRow)row).Guid && x.ZapisZewn == r.Value && x.SystemZewn?.Symbol == (string)r.Attribute("SystemZewn"))))
-                session.AddRow(new RelacjaZewn
-                {
-                    SystemZewn = session.Tables["SystemyZewn"].OfType<SystemZewn>().First(s => s.Symbol == (string)relation.Attribute("SystemZewn")),
-                    ZapisTabela = tableName, Zapis = ((GuidedRow)row).Guid, ZapisZewn = relation.Value
-                });
+            return Relate(session, tableName, row, relations);
+        }
+
+        /// <summary>Adds the relations of a row (or of the row named by their attributes Zapis and ZapisTabela).</summary>
+        private static Row Relate(Session session, string tableName, Row row, List<XElement> relations)
+        {
+            foreach (var relation in relations)
+            {
+                var system = (SystemZewn)CoreModule.GetInstance(session).SystemyZewn.WgSymbol[(string)relation.Attribute("SystemZewn")];
+                var table = (string)relation.Attribute("ZapisTabela") ?? tableName;
+                // A row linked again to the same external record keeps its one relation.
+                if (session.Tables["RelacjeZewn"].OfType<RelacjaZewn>().Any(r => r.SystemZewn == system && r.ZapisTabela == table && r.ZapisZewn == relation.Value))
+                    continue;
+                session.AddRow(new RelacjaZewn { SystemZewn = system, ZapisTabela = table, ZapisZewn = relation.Value,
+                    Zapis = relation.Attribute("Zapis") != null ? Guid.Parse((string)relation.Attribute("Zapis")) : ((GuidedRow)row).Guid });
+            }
             return row;
         }
 
