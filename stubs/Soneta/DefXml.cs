@@ -137,7 +137,10 @@ namespace Soneta.Core
             type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)
             || type == typeof(Guid) || type == typeof(Soneta.Types.Date) || type == typeof(byte[]);
 
-        public static XElement Write(Row row, bool nested, string name = null)
+        /// <summary>Writes a row; a nested row (a reference or an item of a collection) has its scalar
+        /// properties only, but an item's references are written too (e.g. the product of a document's
+        /// item). Every row but an item carries its external relations.</summary>
+        public static XElement Write(Row row, bool nested, string name = null, bool item = false)
         {
             var element = new XElement(name ?? row.GetType().Name, new XAttribute("ID", row.ID));
             if (row is GuidedRow guided) element.Add(new XAttribute("Guid", guided.Guid));
@@ -146,12 +149,13 @@ namespace Soneta.Core
                 var value = property.GetValue(row);
                 if (value == null) continue;
                 if (IsScalar(property.PropertyType)) element.Add(new XElement(property.Name, Format(value)));
+                else if (item && value is Row itemReference) element.Add(Write(itemReference, true, property.Name));
                 else if (nested) continue;
                 else if (value is Row reference) element.Add(Write(reference, true, property.Name));
                 else if (value is IEnumerable items)
-                    element.Add(items.OfType<Row>().Select(item => Write(item, true, property.Name)));
+                    element.Add(items.OfType<Row>().Select(i => Write(i, true, property.Name, true)));
             }
-            if (!nested && row is GuidedRow owner && row.Session != null)
+            if (!item && row is GuidedRow owner && row.Session != null)
                 element.Add(row.Session.Tables["RelacjeZewn"].OfType<RelacjaZewn>().Where(r => r.Zapis == owner.Guid)
                     .Select(r => new XElement("RelacjaZewn", new XAttribute("SystemZewn", r.SystemZewn?.Symbol ?? ""), r.ZapisZewn)),
                     row.Session.Tables["FeatureDefs"].OfType<FeatureDefinition>().Where(d => d.TableName == row.Table?.Name && row[d.Name] != null)

@@ -233,14 +233,14 @@ namespace tellatro.Tests
         }
 
         [Fact]
-        public void UpdateOrders_SendsCarrierTrackingTotalsAndTheNewStateToTheShop()
+        public void UpdateOrders_SendsCarrierTrackingRowsTotalsAndTheNewStateToTheShop()
         {
             ShopOrder(2);
             server.Add("order_invoices", Entity("order_invoice", E("id_order", 1), E("total_paid_tax_incl", "34.60")));
             server.Add("order_payments", Entity("order_payment", E("order_reference", "ABCDEF"), E("amount", "34.60")));
             server.Add("order_carriers", Entity("order_carrier", E("id_order", 1), E("id_carrier", 1)));
-            server.Find("order_details", 1).SetElementValue("product_quantity", 3);
             var order = Add(new DokumentHandlowy { Numer = "ABCDEF", Kategoria = KategoriaHandlowa.ZamowienieOdbiorcy, StatusZewn = "4", DostawaZewn = "3", ListPrzewozowy = "PL123" });
+            Add(new PozycjaDokHandlowego { Dokument = order, Towar = Linked("KUBEK", "Kubek", 5), Ilosc = 3 });
             Add(new RelacjaZewn { SystemZewn = shop, ZapisTabela = "DokHandlowe", Zapis = order.Guid, ZapisZewn = "1" });
             foreach (var action in new[] { "UpdateShipmentInfo", "UpdateOrder", "UpdateStatus" })
                 Task(order.Guid, "DokHandlowe", action);
@@ -254,6 +254,7 @@ namespace tellatro.Tests
             Assert.Equal(("4", 46.90m), ((string)shopOrder.Element("current_state"), (decimal)shopOrder.Element("total_paid_tax_incl")));
             Assert.Equal(46.90m, (decimal)server.All("order_invoices").Single().Element("total_paid_tax_incl"));
             Assert.Equal(46.90m, (decimal)server.All("order_payments").Single().Element("amount"));
+            Assert.Equal(3, (int)server.All("order_details").Single().Element("product_quantity"));
             Assert.Empty(Tasks());
         }
 
