@@ -239,7 +239,7 @@ namespace tellatro.Tests
         public void UpdateOrders_SendsShipmentsAndCommentsOfTheLinkedOrders()
         {
             server.Orders.Add(XElement.Parse("<order><entityId>100</entityId><incrementId>000000100</incrementId><status>pending</status></order>"));
-            var dok = session.AddRow(new DokumentHandlowy { Numer = "ZO/1", Kategoria = KategoriaHandlowa.ZamowienieOdbiorcy, StatusZewn = "processing" });
+            var dok = session.AddRow(new DokumentHandlowy { Numer = "ZO/1", Kategoria = KategoriaHandlowa.ZamowienieOdbiorcy, StatusZewn = "processing", ListPrzewozowy = "PL123" });
             Link(dok, "DokHandlowe", "100");
             AddTask(dok.Guid, "DokHandlowe", "UpdateStatus");
             AddTask(dok.Guid, "DokHandlowe", "UpdateShipmentInfo");
@@ -248,6 +248,7 @@ namespace tellatro.Tests
             Assert.Equal("processing", (string)order.Element("status"));
             Assert.Equal("ZO/1: Bufor", (string)order.Element("statusHistories").Element("item").Element("comment"));
             Assert.Equal("100", (string)server.Shipments.Single().Element("orderId"));
+            Assert.Equal("PL123", (string)server.Shipments.Single().Descendants("trackNumber").Single());
             Assert.Empty(Tasks());
         }
     }
