@@ -1,6 +1,6 @@
 // Stand-in for the host ERP: the members that the WooCommerce definitions of the Integrator read
-// and write (a product's price, stock and pictures, the external relations of products, documents
-// and tasks). Only what those definitions use.
+// and write (a product's price, the external relations of products and documents, attachments' data
+// as text, the values of dictionary features). Only what those definitions use.
 using System;
 using System.Linq;
 using Soneta.Business;
@@ -21,6 +21,16 @@ namespace Soneta.Handel
     public partial class DokumentHandlowy
     {
         public RowSet<RelacjaZewn> RelacjeZewn => this.Relacje();
+    }
+}
+
+namespace Soneta.Business
+{
+    public partial class FeatureDefinition
+    {
+        /// <summary>The values a dictionary feature takes: the dictionary entries of the feature's name.</summary>
+        public RowSet<Db.DictionaryItem> Slownik =>
+            new RowSet<Db.DictionaryItem>(() => Session.Tables["Dictionary"].OfType<Db.DictionaryItem>().Where(d => d.Category == Name));
     }
 }
 

@@ -239,6 +239,8 @@ namespace tellatro.Tests
             var eSoki = session.AddRow(new ElemSysZewn { SystemZewn = shop, Element = soki, Rodzaj = RodzajElementuESklepu.KategorieProduktow });
             session.AddRow(new ZadanieZewnSynch { SystemZewn = shop, Zapis = shop.Guid, ZapisTabela = "SystemyZewn", Akcja = "UpdateProductGroups" });
             var kolor = session.AddRow(new FeatureDefinition { TableName = "Towary", Name = "Kolor" });
+            session.AddRow(new DictionaryItem { Category = "Kolor", Value = "czerwony" });
+            session.AddRow(new DictionaryItem { Category = "Kolor", Value = "zielony" });
             Task(kolor, "FeatureDefs", "Add");
             var rozmiar = session.AddRow(new FeatureDefinition { TableName = "Towary", Name = "Rozmiar" });
             var pRozmiar = server.Add("products/attributes", new JObject { ["name"] = "Rozmiar" });
@@ -256,6 +258,7 @@ namespace tellatro.Tests
             var attribute = server["products/attributes"].Single();
             Assert.Equal("Kolor", (string)attribute["name"]);
             Assert.Equal((string)attribute["id"], ExternalId(kolor));
+            Assert.Equal(new[] { "czerwony", "zielony" }, server[$"products/attributes/{attribute["id"]}/terms"].Select(t => (string)t["name"]));
             Assert.Empty(Tasks());
         }
 
