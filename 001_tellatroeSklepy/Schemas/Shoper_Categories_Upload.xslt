@@ -4,8 +4,8 @@
   <xsl:template match="/*">
     <categories>
       <xsl:for-each select="ElementySysZewn[contains('|GrupaTowarow|Grupa|KategorieProduktow|KategorieProduktu|KategoriaArtykułów|', concat('|', Rodzaj, '|'))]">
-        <xsl:variable name="name"><xsl:call-template name="last"><xsl:with-param name="path" select="ElementNazwa"/></xsl:call-template></xsl:variable>
-        <xsl:variable name="parent" select="substring(ElementNazwa, 1, string-length(ElementNazwa) - string-length($name) - 1)"/>
+        <xsl:variable name="name"><xsl:call-template name="last"><xsl:with-param name="path" select="Nazwa"/></xsl:call-template></xsl:variable>
+        <xsl:variable name="parent" select="substring(Nazwa, 1, string-length(Nazwa) - string-length($name) - 1)"/>
         <CategoryProxy>
           <order>0</order>
           <translations>
@@ -19,12 +19,12 @@
             <Id><xsl:value-of select="@ID"/></Id>
             <ParentId>
               <xsl:choose>
-                <xsl:when test="../ElementySysZewn[contains('|GrupaTowarow|Grupa|KategorieProduktow|KategorieProduktu|KategoriaArtykułów|', concat('|', Rodzaj, '|')) and ElementNazwa = $parent]"><xsl:value-of select="../ElementySysZewn[contains('|GrupaTowarow|Grupa|KategorieProduktow|KategorieProduktu|KategoriaArtykułów|', concat('|', Rodzaj, '|')) and ElementNazwa = $parent]/@ID"/></xsl:when>
+                <xsl:when test="../ElementySysZewn[contains('|GrupaTowarow|Grupa|KategorieProduktow|KategorieProduktu|KategoriaArtykułów|', concat('|', Rodzaj, '|')) and Nazwa = $parent]"><xsl:value-of select="../ElementySysZewn[contains('|GrupaTowarow|Grupa|KategorieProduktow|KategorieProduktu|KategoriaArtykułów|', concat('|', Rodzaj, '|')) and Nazwa = $parent]/@ID"/></xsl:when>
                 <xsl:otherwise>0</xsl:otherwise>
               </xsl:choose>
             </ParentId>
             <Value><xsl:value-of select="$name"/></Value>
-            <Path><xsl:value-of select="ElementNazwa"/></Path>
+            <Path><xsl:value-of select="Nazwa"/></Path>
           </Internal>
         </CategoryProxy>
       </xsl:for-each>

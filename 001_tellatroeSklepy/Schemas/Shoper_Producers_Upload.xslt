@@ -6,8 +6,8 @@
       <xsl:for-each select="ElementySysZewn[Rodzaj = 'Producent' or Rodzaj = 'ProducenciProduktow']">
         <producer>
           <producer_id><xsl:value-of select="ElementZewn"/></producer_id>
-          <name><xsl:value-of select="ElementNazwa"/></name>
-          <Internal><Id><xsl:value-of select="@ID"/></Id><Value><xsl:value-of select="ElementNazwa"/></Value></Internal>
+          <name><xsl:value-of select="Nazwa"/></name>
+          <Internal><Id><xsl:value-of select="@ID"/></Id><Value><xsl:value-of select="Nazwa"/></Value></Internal>
         </producer>
       </xsl:for-each>
     </producers>

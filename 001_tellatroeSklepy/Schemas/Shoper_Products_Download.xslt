@@ -7,7 +7,7 @@
       <Kod><xsl:value-of select="code"/></Kod>
       <Nazwa><xsl:value-of select="translations/item[1]/value/TranslationForCreationDto/name"/></Nazwa>
       <EAN><xsl:value-of select="ean"/></EAN>
-      <xsl:if test="string(stock/price)"><CenaSprzedazy><xsl:value-of select="stock/price"/></CenaSprzedazy></xsl:if>
+      <xsl:if test="string(stock/price)"><CenaPodstawowa><xsl:value-of select="stock/price"/></CenaPodstawowa></xsl:if>
       <xsl:if test="string(stock/stock)"><Stan><xsl:value-of select="stock/stock"/></Stan></xsl:if>
       <RelacjaZewn SystemZewn="{$EXTERNAL_PARAM_ExternalSystem}"><xsl:value-of select="product_id"/></RelacjaZewn>
     </Towar>

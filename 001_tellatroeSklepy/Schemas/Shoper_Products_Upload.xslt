@@ -21,7 +21,7 @@
         </xsl:for-each>
       </Images>
       <stock>
-        <price><xsl:value-of select="CenaSprzedazy"/></price>
+        <price><xsl:value-of select="CenaPodstawowa"/></price>
         <stock><xsl:value-of select="Stan"/></stock>
       </stock>
       <translations>

@@ -8,7 +8,7 @@
   <xsl:template match="/*">
     <categories>
       <xsl:for-each select="ElementySysZewn[contains($groups, concat('|', Rodzaj, '|'))]">
-        <xsl:variable name="path" select="Wartosc"/>
+        <xsl:variable name="path" select="Nazwa"/>
         <xsl:variable name="name"><xsl:call-template name="last"><xsl:with-param name="text" select="$path"/></xsl:call-template></xsl:variable>
         <xsl:variable name="parent" select="substring($path, 1, string-length($path) - string-length($name) - 1)"/>
         <ProductCategory>
@@ -17,8 +17,8 @@
           <Internal>
             <Id><xsl:value-of select="@ID"/></Id>
             <ParentId>
-              <xsl:value-of select="../ElementySysZewn[contains($groups, concat('|', Rodzaj, '|')) and Wartosc = $parent]/@ID"/>
-              <xsl:if test="not(../ElementySysZewn[contains($groups, concat('|', Rodzaj, '|')) and Wartosc = $parent])">0</xsl:if>
+              <xsl:value-of select="../ElementySysZewn[contains($groups, concat('|', Rodzaj, '|')) and Nazwa = $parent]/@ID"/>
+              <xsl:if test="not(../ElementySysZewn[contains($groups, concat('|', Rodzaj, '|')) and Nazwa = $parent])">0</xsl:if>
             </ParentId>
             <Value><xsl:value-of select="$path"/></Value>
             <Path><xsl:value-of select="$path"/></Path>

@@ -1,5 +1,5 @@
 // Stand-in for the host ERP: the members that the Shoper jobs read and write through the Integrator
-// definitions (a product's price and stock, a document's parcel and shipping, a task's external id).
+// definitions (a product's stock and pictures, a document's parcel and shipping, a task's external id).
 using System.Collections.Generic;
 using System.Linq;
 using Soneta.Business.Db;
@@ -9,7 +9,6 @@ namespace Soneta.Towary
 {
     public partial class Towar
     {
-        public decimal CenaSprzedazy { get => Get<decimal>(); set => Set(value); }
         public decimal Stan { get => Get<decimal>(); set => Set(value); }
         /// <summary>The product's attachments shown on the net (its images in e-shops).</summary>
         public IEnumerable<Attachment> Zalaczniki => Session.Tables["Attachments"].OfType<Attachment>().Where(a => a.Parent == this && a.WidocznyWSieci).ToList();
@@ -29,12 +28,6 @@ namespace Soneta.Handel
 
 namespace Soneta.Core
 {
-    public partial class ElemSysZewn
-    {
-        /// <summary>The name of the element (a product group's path, a producer's name).</summary>
-        public string ElementNazwa => Element?.ToString();
-    }
-
     public partial class ZadanieZewnSynch
     {
         /// <summary>The external id of the task's record in its system (from the record's relation).</summary>

@@ -53,12 +53,6 @@ namespace Soneta.Core
         public string SystemZewnSymbol => SystemZewn?.Symbol;
     }
 
-    public partial class ElemSysZewn
-    {
-        /// <summary>The element's value as the host shows it (a product group's path).</summary>
-        public string Wartosc => Element?.ToString();
-    }
-
     public static partial class RelacjeExtensions
     {
         public static RowSet<RelacjaZewn> Relacje(this GuidedRow row) =>

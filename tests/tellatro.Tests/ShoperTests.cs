@@ -157,7 +157,7 @@ namespace tellatro.Tests
             var guid = Client().AddProductToTellatro(id.ToString());
 
             var towar = TowaryModule.GetInstance(session).Towary[guid];
-            Assert.Equal(("KUBEK", "Kubek", 12.50m, 3m), (towar.Kod, towar.Nazwa, towar.CenaSprzedazy, towar.Stan));
+            Assert.Equal(("KUBEK", "Kubek", 12.50m, 3m), (towar.Kod, towar.Nazwa, towar.CenaPodstawowa, towar.Stan));
             Assert.Equal(id.ToString(), Relation(towar));
             var e = Assert.Throws<ShoperClientException>(() => Client().AddProductToTellatro("999"));
             Assert.Equal(System.Net.HttpStatusCode.NotFound, e.ResponseHttpStatusCode);
@@ -188,7 +188,7 @@ namespace tellatro.Tests
             var usuniety = Add(new Towar { Kod = "STARY" });
             Link(usuniety, "Towary", stary);
             Task(usuniety.Guid, "Towary", "Delete");
-            var nowy = Add(new Towar { Kod = "KUBEK", Nazwa = "Kubek", CenaSprzedazy = 9.99m, Stan = 4 });
+            var nowy = Add(new Towar { Kod = "KUBEK", Nazwa = "Kubek", CenaPodstawowa = 9.99m, Stan = 4 });
             Add(new Attachment(nowy, AttachmentType.File) { Name = "kubek.jpg", Data = new byte[] { 1, 2, 3 }, WidocznyWSieci = true });
             Task(nowy.Guid, "Towary", "Add");
             var talerz = Add(new Towar { Kod = "TALERZ", Nazwa = "Talerz głęboki" });
