@@ -1,5 +1,5 @@
-// Stand-in for the host ERP: the member that the e-shop jobs' definitions read besides those of the
-// other shops (the name of a configuration element's row).
+// Stand-in for the host ERP: the name of a configuration element's row, which the e-shop jobs'
+// definitions read (Magento's, PrestaShop's, Shoper's and WooCommerce's).
 using Soneta.Business;
 
 namespace Soneta.Core
