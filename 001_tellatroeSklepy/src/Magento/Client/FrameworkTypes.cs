@@ -27,16 +27,8 @@ namespace tellatro.e_Sklepy.Magento
     /// The same criteria under the name that salesOrderRepositoryV1GetList uses.
     /// </summary>
     [XmlType(Namespace = MagentoNamespaces.Catalog)]
-    public partial class FrameworkSearchCriteria
+    public partial class FrameworkSearchCriteria : FrameworkSearchCriteriaInterface
     {
-        [XmlArrayItem("item", IsNullable = false)] public FrameworkSearchFilterGroup[] filterGroups { get; set; }
-        [XmlArrayItem("item", IsNullable = false)] public FrameworkSortOrder[] sortOrders { get; set; }
-        public int pageSize { get => _pageSize; set { _pageSize = value; pageSizeSpecified = true; } }
-        private int _pageSize;
-        [XmlIgnore] public bool pageSizeSpecified { get; set; }
-        public int currentPage { get => _currentPage; set { _currentPage = value; currentPageSpecified = true; } }
-        private int _currentPage;
-        [XmlIgnore] public bool currentPageSpecified { get; set; }
     }
 
     [XmlType(Namespace = MagentoNamespaces.Catalog)]
