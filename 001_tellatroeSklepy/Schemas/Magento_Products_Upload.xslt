@@ -21,7 +21,7 @@
             <m:disabled>false</m:disabled>
             <m:types><xsl:if test="position() = 1"><m:item>image</m:item><m:item>small_image</m:item><m:item>thumbnail</m:item></xsl:if></m:types>
             <m:content>
-              <m:base64EncodedData><xsl:value-of select="DataBase64"/></m:base64EncodedData>
+              <m:base64EncodedData><xsl:value-of select="Data"/></m:base64EncodedData>
               <m:type>image/jpeg</m:type>
               <m:name><xsl:value-of select="Name"/></m:name>
             </m:content>

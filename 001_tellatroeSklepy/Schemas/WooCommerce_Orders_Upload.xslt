@@ -5,8 +5,8 @@
   <xsl:param name="EXTERNAL_PARAM_ExternalSystem"/>
   <xsl:template match="/DokumentHandlowy">
     <Order>
-      <xsl:for-each select="RelacjeZewn[SystemZewnSymbol = $EXTERNAL_PARAM_ExternalSystem]">
-        <id><xsl:value-of select="ZapisZewn"/></id>
+      <xsl:for-each select="RelacjaZewn[@SystemZewn = $EXTERNAL_PARAM_ExternalSystem]">
+        <id><xsl:value-of select="."/></id>
       </xsl:for-each>
       <status><xsl:value-of select="StatusZewn"/></status>
     </Order>

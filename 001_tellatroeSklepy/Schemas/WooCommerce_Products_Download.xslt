@@ -16,7 +16,7 @@
         <Attachment Table="Attachments" Key="Parent Name">
           <Parent Table="Towary" Key="Kod"><Kod><xsl:value-of select="$kod"/></Kod></Parent>
           <Name><xsl:value-of select="name"/></Name>
-          <DataBase64><xsl:value-of select="content"/></DataBase64>
+          <Data><xsl:value-of select="content"/></Data>
           <WidocznyWSieci>true</WidocznyWSieci>
         </Attachment>
       </xsl:for-each>

@@ -7,8 +7,8 @@
   <xsl:template match="/Towar">
     <Product>
       <guid><xsl:value-of select="@Guid"/></guid>
-      <xsl:for-each select="RelacjeZewn[SystemZewnSymbol = $EXTERNAL_PARAM_ExternalSystem]">
-        <id><xsl:value-of select="ZapisZewn"/></id>
+      <xsl:for-each select="RelacjaZewn[@SystemZewn = $EXTERNAL_PARAM_ExternalSystem]">
+        <id><xsl:value-of select="."/></id>
       </xsl:for-each>
       <name><xsl:value-of select="Nazwa"/></name>
       <sku><xsl:value-of select="Kod"/></sku>
@@ -17,7 +17,7 @@
         <xsl:for-each select="Zalaczniki[WidocznyWSieci = 'true']">
           <ProductImage>
             <name><xsl:value-of select="Name"/></name>
-            <content><xsl:value-of select="DataBase64"/></content>
+            <content><xsl:value-of select="Data"/></content>
           </ProductImage>
         </xsl:for-each>
       </images>

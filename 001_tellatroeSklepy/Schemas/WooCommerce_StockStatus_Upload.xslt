@@ -6,8 +6,8 @@
   <xsl:template match="/Towar">
     <Product>
       <guid><xsl:value-of select="@Guid"/></guid>
-      <xsl:for-each select="RelacjeZewn[SystemZewnSymbol = $EXTERNAL_PARAM_ExternalSystem]">
-        <id><xsl:value-of select="ZapisZewn"/></id>
+      <xsl:for-each select="RelacjaZewn[@SystemZewn = $EXTERNAL_PARAM_ExternalSystem]">
+        <id><xsl:value-of select="."/></id>
       </xsl:for-each>
       <manage_stock>true</manage_stock>
       <stock_quantity><xsl:value-of select="format-number(Stan, '0')"/></stock_quantity>
