@@ -27,7 +27,7 @@
         </xsl:if>
         <xsl:if test="$EXTERNAL_PARAM_ActionName = 'Add' or $EXTERNAL_PARAM_ActionName = 'UpdateImages'">
           <images>
-            <xsl:for-each select="Attachments[WidocznyWSieci = 'true']">
+            <xsl:for-each select="Zalaczniki">
               <image><Base64EncodedData><xsl:value-of select="Data"/></Base64EncodedData><Default><xsl:value-of select="position() = 1"/></Default></image>
             </xsl:for-each>
           </images>

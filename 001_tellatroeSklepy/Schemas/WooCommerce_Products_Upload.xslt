@@ -14,7 +14,7 @@
       <sku><xsl:value-of select="Kod"/></sku>
       <regular_price><xsl:value-of select="CenaPodstawowa"/></regular_price>
       <images>
-        <xsl:for-each select="Zalaczniki[WidocznyWSieci = 'true']">
+        <xsl:for-each select="Zalaczniki">
           <ProductImage>
             <name><xsl:value-of select="Name"/></name>
             <content><xsl:value-of select="Data"/></content>
