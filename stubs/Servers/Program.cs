@@ -1,11 +1,9 @@
 // Stand-ins for outside servers: the console entry. Starts every stand-in on 127.0.0.1, prints
 // their base URLs and serves until Enter is pressed or the input ends.
-//   Servers [port] [remote data file] [--shoper <data file>]
-// The Shoper data file: root attributes Port, ClientId and ClientSecret; its elements fill the
-// Shoper stand-in (see ShoperServer.Load).
-//   Servers --woocommerce <data file>   (the WooCommerce stand-in alone; see WooCommerceServer.Load)
-//   Servers [port] [remote data file] [--magento <data file>]   (see MagentoServer)
-//   Servers [port] [remote data file] [--presta <PrestaShop data file>]   (see PrestaShopServer.Load)
+//   Servers [port] [remote data file] [--shoper|--woocommerce|--magento|--presta <data file> ...]
+// Each shop option starts that shop's stand-in filled from its data file (see ShoperServer.Load,
+// WooCommerceServer.Load, MagentoServer, PrestaShopServer.Load); the Shoper file's root holds Port,
+// ClientId and ClientSecret.
 // The remote data file fills the method-invoker stand-in: its root's attributes Baza, Operator and
 // Haslo are the credentials; a Row element (attribute Tabela) holds one row; a Task element
 // (Tabela, Akcja, SystemZewn, Zapis) is an open synchronisation task.
@@ -20,36 +18,26 @@ namespace Servers
     {
         public static void Main(string[] args)
         {
-            int shoper = Array.IndexOf(args, "--shoper");
-            var shoperData = shoper < 0 ? null : XDocument.Load(args[shoper + 1]).Root;
-            if (shoper >= 0) args = args.Take(shoper).Concat(args.Skip(shoper + 2)).ToArray();
-            var shoperServer = shoperData == null ? null
-                : new ShoperServer((string)shoperData.Attribute("ClientId"), (string)shoperData.Attribute("ClientSecret"), (int?)shoperData.Attribute("Port") ?? 0);
-            shoperServer?.Load(shoperData);
-            if (shoperServer != null) Console.WriteLine("shoper " + shoperServer.Url);
-            if (args.Length == 2 && args[0] == "--woocommerce")
+            var shoper = Option(ref args, "--shoper");
+            if (shoper != null)
             {
-                using (var woo = WooCommerceServer.Load(args[1]))
-                {
-                    Console.WriteLine("woocommerce " + woo.Url);
-                    if (Console.In.ReadLine() == null) Thread.Sleep(Timeout.Infinite);
-                }
-                return;
+                var shop = XDocument.Load(shoper).Root;
+                var server = new ShoperServer((string)shop.Attribute("ClientId"), (string)shop.Attribute("ClientSecret"), (int?)shop.Attribute("Port") ?? 0);
+                server.Load(shop);
+                Console.WriteLine("shoper " + server.Url);
             }
-            int m = Array.IndexOf(args, "--magento");
-            if (m >= 0)
+            var woocommerce = Option(ref args, "--woocommerce");
+            if (woocommerce != null) Console.WriteLine("woocommerce " + WooCommerceServer.Load(woocommerce).Url);
+            var magento = Option(ref args, "--magento");
+            if (magento != null)
             {
                 // The Magento shop: the data file's root holds User, Password and Port, its children
                 // the shop's data (see MagentoServer).
-                var shop = XDocument.Load(args[m + 1]).Root;
-                var magento = new MagentoServer((string)shop.Attribute("User"), (string)shop.Attribute("Password"), (int?)shop.Attribute("Port") ?? 0, shop);
-                Console.WriteLine("magento " + magento.Url);
-                args = args.Take(m).Concat(args.Skip(m + 2)).ToArray();
+                var shop = XDocument.Load(magento).Root;
+                Console.WriteLine("magento " + new MagentoServer((string)shop.Attribute("User"), (string)shop.Attribute("Password"), (int?)shop.Attribute("Port") ?? 0, shop).Url);
             }
-            int at = Array.IndexOf(args, "--presta");
-            var presta = at < 0 ? null : PrestaShopServer.Load(args[at + 1]);
-            if (presta != null) Console.WriteLine("prestashop " + presta.Url);
-            if (at >= 0) args = args.Take(at).Concat(args.Skip(at + 2)).ToArray();
+            var presta = Option(ref args, "--presta");
+            if (presta != null) Console.WriteLine("prestashop " + PrestaShopServer.Load(presta).Url);
             int port = args.Length > 0 ? int.Parse(args[0]) : 0;
             var data = args.Length > 1 ? XDocument.Load(args[1]).Root : new XElement("Remote");
             using (var invoker = new MethodInvokerServer((string)data.Attribute("Baza"), (string)data.Attribute("Operator"), (string)data.Attribute("Haslo"), port))
@@ -60,6 +48,16 @@ namespace Servers
                 Console.WriteLine("method-invoker " + invoker.Url);
                 if (Console.In.ReadLine() == null) Thread.Sleep(Timeout.Infinite);
             }
+        }
+
+        /// <summary>The file named after an option such as --shoper, taken out of the arguments; null without it.</summary>
+        private static string Option(ref string[] args, string name)
+        {
+            int at = Array.IndexOf(args, name);
+            if (at < 0) return null;
+            var value = args[at + 1];
+            args = args.Take(at).Concat(args.Skip(at + 2)).ToArray();
+            return value;
         }
     }
 }
