@@ -99,7 +99,7 @@ namespace Soneta.Core
             // A root named Rows holds several rows, each in the table its attribute Table names
             // (the definition's table by default); the first row read is returned.
             if (root.Name.LocalName != "Rows") return GenericXml.Read(Session, TableName, root);
-            return root.Elements().Select(e => GenericXml.Read(Session, (string)e.Attribute("Table") ?? TableName, e)).ToList().FirstOrDefault();
+            return root.Elements().Select(e => GenericXml.Read(Session, TableName, e)).ToList().FirstOrDefault();
         }
 
         private XslCompiledTransform Transform()
@@ -183,7 +183,7 @@ namespace Soneta.Core
             }
             foreach (var child in element.Elements().Except(relations))
             {
-                if (child.Name == "RelacjaZewn" || child.Name.LocalName.Contains(".")) continue;
+                if (child.Name.LocalName.Contains(".")) continue;
                 var property = row.GetType().GetProperty(child.Name.LocalName);
                 if (property == null || !property.CanWrite)
                     throw new InvalidOperationException($"Pole '{child.Name.LocalName}' nie istnieje w tabeli '{tableName}'.");
