@@ -219,7 +219,7 @@ namespace tellatro.e_Sklepy
                     var dictionaryItem = (FeatureDefinition)elemSysZewn.Element;
                     var relation = relations.WgSystemZewn[sklep, dictionaryItem.Guid].GetNext();
                     var condition = RowCondition.Empty;
-                    condition &= new FieldCondition.Equal("Element", elemSysZewn);
+                    condition &= new FieldCondition.Equal("Element", elemSysZewn.Element);
                     // When the shop no longer lists this element but the feature is linked, the
                     // feature is removed from the shop.
                     if (sklep.ElementySysZewn[condition].GetNext() == null)

@@ -89,14 +89,17 @@ namespace Host
             return 0;
         }
 
-        /// <summary>Makes the registered implementation of the service with the session, as the host
-        /// does, and calls the method with one parameter object filled from Name=Value pairs.</summary>
+        /// <summary>Makes the registered implementation of the service with the session (without one when
+        /// it takes none), as the host does, and calls the method with the session or with one parameter
+        /// object filled from Name=Value pairs.</summary>
         private static object RunService(Session session, List<Assembly> addIns, string serviceName, string methodName, string[] values)
         {
             var registration = addIns.SelectMany(a => a.GetCustomAttributes<ServiceAttribute>())
                 .First(s => s.ServiceType.FullName == serviceName);
-            var service = Activator.CreateInstance(registration.Implementation, session);
+            var service = registration.Implementation.GetConstructor(new[] { typeof(Session) }) != null
+                ? Activator.CreateInstance(registration.Implementation, session) : Activator.CreateInstance(registration.Implementation);
             var method = registration.ServiceType.GetMethod(methodName);
+            if (method.GetParameters()[0].ParameterType == typeof(Session)) return method.Invoke(service, new object[] { session });
             var parameter = Activator.CreateInstance(method.GetParameters()[0].ParameterType);
             foreach (var pair in values.Select(v => v.Split(new[] { '=' }, 2)))
             {
@@ -143,6 +146,17 @@ namespace Host
                 Array.Copy(group.ToArray(), array, array.Length);
                 context[array.GetType()] = array;
                 context.Set(group.First());
+            }
+            // Before it offers the action, the host asks the worker's IsVisible<Action>, IsEnabled<Action>
+            // and IsVisible, each parameter given by its type; one that it cannot give hides the action.
+            foreach (var check in type.GetMethods(BindingFlags.Public | BindingFlags.Static)
+                         .Where(m => m.ReturnType == typeof(bool) && new[] { "IsVisible" + action, "IsEnabled" + action, "IsVisible" }.Contains(m.Name)))
+            {
+                var arguments = check.GetParameters().Select(p => p.ParameterType == typeof(Context) ? (object)context : p.ParameterType == typeof(Session) ? session
+                    : p.ParameterType == typeof(Login) ? session.Login : p.ParameterType == typeof(UILocation) ? new UILocation()
+                    : context[p.ParameterType] ?? rows.FirstOrDefault(p.ParameterType.IsInstanceOfType)).ToArray();
+                if (arguments.Contains(null) || !(bool)check.Invoke(null, arguments))
+                    throw new InvalidOperationException("the action is not available");
             }
             var worker = type.GetConstructor(new[] { typeof(Context) }) != null ? Activator.CreateInstance(type, context) : Activator.CreateInstance(type);
             foreach (var property in type.GetProperties().Where(p => p.GetCustomAttribute<ContextAttribute>() != null))

@@ -178,7 +178,8 @@ namespace Soneta.Core.Config
         public bool ZadaniaSynchTow { get; set; }
         public bool ZadaniaSynchObraz { get; set; }
         public bool ZadaniaSynchStatusZewn { get; set; }
-        public bool ZadaniaSynchStanTow { get; set; }
+        /// <summary>One setting with Ogolne.ZadaniaSynchStanTow.</summary>
+        public bool ZadaniaSynchStanTow { get => Ogolne.ZadaniaSynchStanTow; set => Ogolne.ZadaniaSynchStanTow = value; }
         public bool ZadaniaSynchKonfig { get; set; }
         public int IloscMapowanychTowarow { get; set; }
         public string DomyslnyZestawCech { get; set; }

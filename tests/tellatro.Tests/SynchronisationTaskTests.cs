@@ -33,7 +33,7 @@ namespace tellatro.Tests
                 var shop = session.AddRow(new SystemZewnESklep { Symbol = symbol, Blokada = blokada });
                 var c = shop.Config;
                 c.ZadaniaSynchTow = c.ZadaniaSynchObraz = c.ZadaniaSynchStatusZewn = c.ZadaniaSynchStanTow = c.ZadaniaSynchKonfig = flags;
-                c.Ogolne.ZadaniaSynchStanTow = c.Ogolne.ZadaniaSynchDok = flags;
+                c.Ogolne.ZadaniaSynchDok = flags;
                 c.WarunekTowarow = "Nazwa != 'Ukryty'";
                 return shop;
             }
@@ -104,6 +104,8 @@ namespace tellatro.Tests
         public void ShopConfigurationElementsQueueTheirTasks()
         {
             var kolor = login.CreateSession().AddRow(new FeatureDefinition { TableName = "Towary", Name = "Kolor" });
+            // The feature is already linked to ON: its new element updates it in the shop.
+            login.CreateSession().AddRow(new RelacjaZewn { SystemZewn = Shop("ON"), ZapisTabela = "FeatureDefs", Zapis = kolor.Guid, ZapisZewn = "5" });
             Edit(() =>
             {
                 foreach (var (rodzaj, element) in new (RodzajElementuESklepu, Row)[]
