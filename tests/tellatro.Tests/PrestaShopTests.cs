@@ -186,6 +186,7 @@ namespace tellatro.Tests
             Assert.Equal(new[] { "1 1", "3 2" }, server.All("products").Where(p => p.Element("id_default_image") != null)
                 .Select(p => $"{p.Element("id").Value} {p.Element("id_default_image").Value}"));
             Assert.Contains(CoreModule.GetInstance(session).RelacjeZewn.OfType<RelacjaZewn>(), r => r.Zapis == talerz.Guid && r.ZapisZewn == "3");
+            Assert.DoesNotContain(CoreModule.GetInstance(session).RelacjeZewn.OfType<RelacjaZewn>(), r => r.Zapis == usuniety.Guid);
             Assert.Empty(Tasks());
         }
 
@@ -212,7 +213,7 @@ namespace tellatro.Tests
             server.Add("addresses", Entity("address", E("id_customer", 1), E("address1", "Długa 1"), E("city", "Kraków")));
             server.Add("orders", Entity("order", E("id_address_delivery", 1), E("id_address_invoice", 1), E("id_customer", 1), E("id_carrier", 1), E("current_state", state),
                 E("reference", "ABCDEF"), E("total_paid_tax_incl", "34.60"), E("total_shipping_tax_incl", "10.00"), E("total_shipping_tax_excl", "8.13")));
-            server.Add("order_details", Entity("order_detail", E("id_order", 1), E("product_id", 5), E("product_attribute_id", 0), E("product_name", "Kubek"),
+            server.Add("order_details", Entity("order_detail", E("id_order", 1), E("product_id", 5), E("product_attribute_id", 0), E("product_name", "Kubek"), E("product_reference", "KUBEK"),
                 E("product_quantity", 2), E("unit_price_tax_incl", "12.30"), E("unit_price_tax_excl", "10.00")));
         }
 
@@ -224,12 +225,17 @@ namespace tellatro.Tests
             session.Save();
             ShopOrder(2);
             server.Add("orders", Entity("order", E("id_address_delivery", 1), E("id_address_invoice", 1), E("id_customer", 1), E("current_state", 5), E("reference", "WYSLANE")));
+            server.Add("order_details", Entity("order_detail", E("id_order", 1), E("product_id", 6), E("product_reference", "TALERZ"), E("product_quantity", 3)));
+            Add(new Towar { Kod = "KUBEK", Nazwa = "Kubek" });
+            Add(new Towar { Kod = "TALERZ", Nazwa = "Talerz" });
+            session.Save();
 
             Client().ReceiveOrders();
 
             var order = HandelModule.GetInstance(login.CreateSession()).DokHandlowe.OfType<DokumentHandlowy>().Single();
             Assert.Equal(("ABCDEF", KategoriaHandlowa.ZamowienieOdbiorcy, "2", "1"), (order.Numer, order.Kategoria, order.StatusZewn, order.DostawaZewn));
             Assert.Equal("1", CoreModule.GetInstance(order.Session).RelacjeZewn.WgSystemZewn[shop, order.Guid].Single().ZapisZewn);
+            Assert.Equal(new[] { ("KUBEK", 2m), ("TALERZ", 3m) }, order.Pozycje.Select(p => (p.Towar.Kod, p.Ilosc)));
         }
 
         [Fact]
