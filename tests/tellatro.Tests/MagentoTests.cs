@@ -208,6 +208,7 @@ namespace tellatro.Tests
             Assert.Null(ServerProduct("SKU2"));
             Assert.Equal(("Towar NOWY", "12.5", "4"), ((string)ServerProduct("NOWY").Element("name"), (string)ServerProduct("NOWY").Element("price"), (string)ServerProduct("NOWY").Element("attributeSetId")));
             Assert.Equal("NOWY", CoreModule.GetInstance(session).RelacjeZewn.WgSystemZewn[shop, nowy.Guid].Single().ZapisZewn);
+            Assert.DoesNotContain("SKU2", CoreModule.GetInstance(session).RelacjeZewn.WgSystemZewn[shop].Select(r => r.ZapisZewn));
             Assert.Empty(Tasks());
         }
 
@@ -225,12 +226,13 @@ namespace tellatro.Tests
         public void ReceiveOrders_CreatesTheOrdersOfTheConfiguredStatusesLinkedToTheShop()
         {
             var kubek = AddTowar("SKU1");
-            server.Orders.Add(XElement.Parse("<order><entityId>100</entityId><incrementId>000000100</incrementId><status>pending</status><items><item><sku>SKU1</sku><qtyOrdered>2</qtyOrdered></item></items></order>"));
+            server.Orders.Add(XElement.Parse("<order><entityId>100</entityId><incrementId>000000100</incrementId><status>pending</status><items><item><sku>SKU1</sku><qtyOrdered>2</qtyOrdered></item></items>"
+                + "<extensionAttributes><shippingAssignments><item><shipping><method>flatrate_flatrate</method></shipping></item></shippingAssignments></extensionAttributes></order>"));
             server.Orders.Add(XElement.Parse("<order><entityId>101</entityId><incrementId>000000101</incrementId><status>complete</status></order>"));
             session.AddRow(new SysZewnStatus { SystemZewn = shop, StatusZewn = "pending", StatusPrzed = "pending", Pobieranie = true });
             Client.ReceiveOrders();
             var order = HandelModule.GetInstance(session).DokHandlowe.OfType<DokumentHandlowy>().Single();
-            Assert.Equal(("000000100", KategoriaHandlowa.ZamowienieOdbiorcy, "pending"), (order.Numer, order.Kategoria, order.StatusZewn));
+            Assert.Equal(("000000100", KategoriaHandlowa.ZamowienieOdbiorcy, "pending", "flatrate_flatrate"), (order.Numer, order.Kategoria, order.StatusZewn, order.DostawaZewn));
             Assert.Equal("100", CoreModule.GetInstance(session).RelacjeZewn.WgSystemZewn[shop, order.Guid].Single().ZapisZewn);
             Assert.Equal(new[] { (kubek, 2m) }, order.Pozycje.Select(p => (p.Towar, p.Ilosc)));
         }
@@ -239,7 +241,7 @@ namespace tellatro.Tests
         public void UpdateOrders_SendsShipmentsAndCommentsOfTheLinkedOrders()
         {
             server.Orders.Add(XElement.Parse("<order><entityId>100</entityId><incrementId>000000100</incrementId><status>pending</status></order>"));
-            var dok = session.AddRow(new DokumentHandlowy { Numer = "ZO/1", Kategoria = KategoriaHandlowa.ZamowienieOdbiorcy, StatusZewn = "processing", ListPrzewozowy = "PL123" });
+            var dok = session.AddRow(new DokumentHandlowy { Numer = "ZO/1", Kategoria = KategoriaHandlowa.ZamowienieOdbiorcy, StatusZewn = "processing", ListPrzewozowy = "PL123", DostawaZewn = "flatrate_flatrate" });
             Link(dok, "DokHandlowe", "100");
             AddTask(dok.Guid, "DokHandlowe", "UpdateStatus");
             AddTask(dok.Guid, "DokHandlowe", "UpdateShipmentInfo");
@@ -248,7 +250,7 @@ namespace tellatro.Tests
             Assert.Equal("processing", (string)order.Element("status"));
             Assert.Equal("ZO/1: Bufor", (string)order.Element("statusHistories").Element("item").Element("comment"));
             Assert.Equal("100", (string)server.Shipments.Single().Element("orderId"));
-            Assert.Equal("PL123", (string)server.Shipments.Single().Descendants("trackNumber").Single());
+            Assert.Equal(("PL123", "flatrate_flatrate"), ((string)server.Shipments.Single().Descendants("trackNumber").Single(), (string)server.Shipments.Single().Descendants("title").Single()));
             Assert.Empty(Tasks());
         }
     }
