@@ -9,6 +9,7 @@
       <Towar Key="Kod">
         <Kod><xsl:value-of select="$kod"/></Kod>
         <Nazwa><xsl:value-of select="name"/></Nazwa>
+        <xsl:if test="string(global_unique_id)"><EAN><xsl:value-of select="global_unique_id"/></EAN></xsl:if>
         <xsl:if test="string(regular_price)"><CenaPodstawowa><xsl:value-of select="regular_price"/></CenaPodstawowa></xsl:if>
         <xsl:if test="string(stock_quantity)"><Stan><xsl:value-of select="stock_quantity"/></Stan></xsl:if>
       </Towar>

@@ -12,6 +12,7 @@
       </xsl:for-each>
       <name><xsl:value-of select="Nazwa"/></name>
       <sku><xsl:value-of select="Kod"/></sku>
+      <global_unique_id><xsl:value-of select="EAN"/></global_unique_id>
       <regular_price><xsl:value-of select="CenaPodstawowa"/></regular_price>
       <images>
         <xsl:for-each select="Zalaczniki">

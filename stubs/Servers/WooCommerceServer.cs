@@ -43,13 +43,15 @@ namespace Servers
         public List<JObject> this[string collection] => Collections.TryGetValue(collection, out var list) ? list : Collections[collection] = new List<JObject>();
 
         /// <summary>Stores a resource in a collection with a new id (the id it carries is replaced,
-        /// except for payment gateways and shipping methods, whose ids are names).</summary>
+        /// except for payment gateways and shipping methods, whose ids are names); a category
+        /// without a parent gets parent 0, a top category, as the shop answers it.</summary>
         public JObject Add(string collection, JObject item)
         {
             lock (sync)
             {
                 if (item["id"] == null || item["id"].Type == JTokenType.Integer) item["id"] = ++lastId;
                 if (collection == "products" && item["images"] == null) item["images"] = new JArray();
+                if (collection == "products/categories" && item["parent"] == null) item["parent"] = 0;
                 this[collection].Add(item);
                 return item;
             }

@@ -99,7 +99,7 @@ namespace tellatro.Tests
             server.Add("payment_gateways", new JObject { ["id"] = "cod", ["title"] = "Pobranie", ["method_title"] = "Za pobraniem" });
             server.Add("shipping_methods", new JObject { ["id"] = "flat_rate", ["title"] = "Stała stawka" });
             var sposob = session.AddRow(new SposobZaplaty { Nazwa = "Gotówka" });
-            var dostawa = session.AddRow(new DictionaryItem { Category = "SposobDostawy", Value = "Kurier" });
+            var dostawa = session.AddRow(new DictionaryItem { Category = "Handel.Dostawa", Value = "Kurier" });
             var payment = session.AddRow(new ElemSysZewn { SystemZewn = shop, Element = sposob });
             var shipping = session.AddRow(new ElemSysZewn { SystemZewn = shop, Element = dostawa });
             var context = new Context(session);
@@ -160,14 +160,14 @@ namespace tellatro.Tests
             var url = server.AddFile("kubek.png", Picture);
             var product = server.Add("products", JObject.FromObject(new
             {
-                name = "Kubek", sku = "KUBEK", regular_price = "12.50", stock_quantity = 7,
+                name = "Kubek", sku = "KUBEK", regular_price = "12.50", stock_quantity = 7, global_unique_id = "5901234123457",
                 images = new[] { new { id = 0, src = url, name = "kubek.png" } }
             }));
 
             var guid = Client.AddProductToTellatro((string)product["id"]);
 
             var towar = TowaryModule.GetInstance(session).Towary[guid];
-            Assert.Equal(("KUBEK", "Kubek", 12.50m, 7m), (towar.Kod, towar.Nazwa, towar.CenaPodstawowa, towar.Stan));
+            Assert.Equal(("KUBEK", "Kubek", 12.50m, 7m, "5901234123457"), (towar.Kod, towar.Nazwa, towar.CenaPodstawowa, towar.Stan, towar.EAN));
             var picture = Assert.Single(towar.Zalaczniki);
             Assert.Equal("kubek.png", picture.Name);
             Assert.Equal(Picture, picture.Data);
@@ -176,7 +176,7 @@ namespace tellatro.Tests
         [Fact]
         public void SendProducts_AddsNewProductsWithTheirPicturesAsMediaAndLinksThem()
         {
-            var kubek = Towar("KUBEK");
+            var kubek = Towar("KUBEK", "5901234123457");
             kubek.CenaPodstawowa = 12.5m;
             session.AddRow(new Attachment(kubek, AttachmentType.File) { Name = "kubek.png", Data = Picture, WidocznyWSieci = true });
             var talerz = Towar("TALERZ");
@@ -189,7 +189,7 @@ namespace tellatro.Tests
             Assert.Equal((1, 1), (result.Completed, result.Interrupted));
             Assert.Contains("Towar o nazwie TALERZ już znajduje się e-sklepie.", result.Logs);
             var added = server["products"].Single(p => (string)p["sku"] == "KUBEK");
-            Assert.Equal(("kubek", "12.5"), ((string)added["name"], (string)added["regular_price"]));
+            Assert.Equal(("kubek", "12.5", "5901234123457"), ((string)added["name"], (string)added["regular_price"], (string)added["global_unique_id"]));
             var src = (string)added["images"][0]["src"];
             Assert.Equal(Picture, new WebClient().DownloadData(src));
             Assert.Equal((int)added["images"][0]["id"], (int)server["media"].Single()["id"]);
@@ -232,7 +232,7 @@ namespace tellatro.Tests
         [Fact]
         public void SendProducts_CreatesAndRemovesCategoriesAndAttributes()
         {
-            var obsolete = server.Add("products/categories", new JObject { ["name"] = "Stara", ["parent"] = 0 });
+            var obsolete = server.Add("products/categories", new JObject { ["name"] = "Stara" });
             var napoje = session.AddRow(new DictionaryItem { Category = "F.Grupa", Value = "Napoje" });
             var soki = session.AddRow(new DictionaryItem { Category = "F.Grupa", Value = "Napoje\\Soki" });
             var eNapoje = session.AddRow(new ElemSysZewn { SystemZewn = shop, Element = napoje, Rodzaj = RodzajElementuESklepu.KategorieProduktow });
@@ -260,6 +260,17 @@ namespace tellatro.Tests
             Assert.Equal((string)attribute["id"], ExternalId(kolor));
             Assert.Equal(new[] { "czerwony", "zielony" }, server[$"products/attributes/{attribute["id"]}/terms"].Select(t => (string)t["name"]));
             Assert.Empty(Tasks());
+
+            // A second run: a new subgroup under a group that the first run created lands under it.
+            var nektary = session.AddRow(new DictionaryItem { Category = "F.Grupa", Value = "Napoje\\Nektary" });
+            var eNektary = session.AddRow(new ElemSysZewn { SystemZewn = shop, Element = nektary, Rodzaj = RodzajElementuESklepu.KategorieProduktow });
+            session.AddRow(new ZadanieZewnSynch { SystemZewn = shop, Zapis = shop.Guid, ZapisTabela = "SystemyZewn", Akcja = "UpdateProductGroups" });
+
+            Client.SendProducts();
+
+            var cNektary = server["products/categories"].Single(c => (string)c["name"] == "Nektary");
+            Assert.Equal(((string)cNapoje["id"], (string)cNektary["id"]), ((string)cNektary["parent"], eNektary.ElementZewn));
+            Assert.Equal(3, server["products/categories"].Count);
         }
 
         [Fact]
