@@ -147,20 +147,22 @@ namespace Host
                 context[array.GetType()] = array;
                 context.Set(group.First());
             }
+            // What the host gives for a type: the context, its session and login, a UI location, or the
+            // context's value or chosen row of that type.
+            object Given(Type t) => t == typeof(Context) ? context : t == typeof(Session) ? session : t == typeof(Login) ? session.Login
+                : t == typeof(UILocation) ? new UILocation() : context[t] ?? rows.FirstOrDefault(t.IsInstanceOfType);
             // Before it offers the action, the host asks the worker's IsVisible<Action>, IsEnabled<Action>
-            // and IsVisible, each parameter given by its type; one that it cannot give hides the action.
+            // and IsVisible; a parameter that it cannot give hides the action.
             foreach (var check in type.GetMethods(BindingFlags.Public | BindingFlags.Static)
                          .Where(m => m.ReturnType == typeof(bool) && new[] { "IsVisible" + action, "IsEnabled" + action, "IsVisible" }.Contains(m.Name)))
             {
-                var arguments = check.GetParameters().Select(p => p.ParameterType == typeof(Context) ? (object)context : p.ParameterType == typeof(Session) ? session
-                    : p.ParameterType == typeof(Login) ? session.Login : p.ParameterType == typeof(UILocation) ? new UILocation()
-                    : context[p.ParameterType] ?? rows.FirstOrDefault(p.ParameterType.IsInstanceOfType)).ToArray();
+                var arguments = check.GetParameters().Select(p => Given(p.ParameterType)).ToArray();
                 if (arguments.Contains(null) || !(bool)check.Invoke(null, arguments))
                     throw new InvalidOperationException("the action is not available");
             }
             var worker = type.GetConstructor(new[] { typeof(Context) }) != null ? Activator.CreateInstance(type, context) : Activator.CreateInstance(type);
             foreach (var property in type.GetProperties().Where(p => p.GetCustomAttribute<ContextAttribute>() != null))
-                property.SetValue(worker, context[property.PropertyType] ?? rows.FirstOrDefault(property.PropertyType.IsInstanceOfType));
+                property.SetValue(worker, Given(property.PropertyType));
             // The action's method: the one marked as an action when the name is overloaded.
             var method = type.GetMethods().Where(m => m.Name == action).OrderBy(m => m.GetCustomAttribute<ActionAttribute>() == null).First();
             var result = method.Invoke(worker, method.GetParameters().Select(p => p.ParameterType == typeof(Context) ? (object)context : session).ToArray());
