@@ -13,7 +13,8 @@
           <RelacjaZewn SystemZewn="{$EXTERNAL_PARAM_ExternalSystem}"><xsl:value-of select="Order/order_id"/></RelacjaZewn>
         </DokumentHandlowy>
         <xsl:for-each select="OrderProducts/OrderProduct">
-          <PozycjaDokHandlowego Table="PozycjeDokHan">
+          <PozycjaDokHandlowego Table="PozycjeDokHan" Key="Dokument.Numer,Towar.Kod">
+            <Dokument.Numer><xsl:value-of select="../../Order/code"/></Dokument.Numer><Towar.Kod><xsl:value-of select="code"/></Towar.Kod>
             <Dokument Key="Numer"><Numer><xsl:value-of select="../../Order/code"/></Numer></Dokument>
             <Towar Key="Kod"><Kod><xsl:value-of select="code"/></Kod></Towar>
             <Ilosc><xsl:value-of select="quantity"/></Ilosc>

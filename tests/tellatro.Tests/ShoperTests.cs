@@ -242,6 +242,7 @@ namespace tellatro.Tests
             server.Add("order-products", new JObject { ["order_id"] = nowe.ToString(), ["code"] = "KUBEK", ["quantity"] = "2", ["name"] = "Kubek" });
 
             Client().ReceiveOrders();
+            Client().ReceiveOrders(); // the order keeps its status, so it comes again
 
             var dokument = session.Tables["DokHandlowe"].OfType<DokumentHandlowy>().Single();
             Assert.Equal(("S/1", KategoriaHandlowa.ZamowienieOdbiorcy, "1", "5"), (dokument.Numer, dokument.Kategoria, dokument.StatusZewn, dokument.DostawaZewn));

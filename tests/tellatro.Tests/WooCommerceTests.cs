@@ -261,16 +261,20 @@ namespace tellatro.Tests
             Assert.Equal(new[] { "czerwony", "zielony" }, server[$"products/attributes/{attribute["id"]}/terms"].Select(t => (string)t["name"]));
             Assert.Empty(Tasks());
 
-            // A second run: a new subgroup under a group that the first run created lands under it.
-            var nektary = session.AddRow(new DictionaryItem { Category = "F.Grupa", Value = "Napoje\\Nektary" });
-            var eNektary = session.AddRow(new ElemSysZewn { SystemZewn = shop, Element = nektary, Rodzaj = RodzajElementuESklepu.KategorieProduktow });
+            // A second run: new subgroups three and four levels deep land under the groups of their paths.
+            var jablkowe = session.AddRow(new DictionaryItem { Category = "F.Grupa", Value = "Napoje\\Soki\\Jabłkowe" });
+            var metne = session.AddRow(new DictionaryItem { Category = "F.Grupa", Value = "Napoje\\Soki\\Jabłkowe\\Mętne" });
+            var eJablkowe = session.AddRow(new ElemSysZewn { SystemZewn = shop, Element = jablkowe, Rodzaj = RodzajElementuESklepu.KategorieProduktow });
+            var eMetne = session.AddRow(new ElemSysZewn { SystemZewn = shop, Element = metne, Rodzaj = RodzajElementuESklepu.KategorieProduktow });
             session.AddRow(new ZadanieZewnSynch { SystemZewn = shop, Zapis = shop.Guid, ZapisTabela = "SystemyZewn", Akcja = "UpdateProductGroups" });
 
             Client.SendProducts();
 
-            var cNektary = server["products/categories"].Single(c => (string)c["name"] == "Nektary");
-            Assert.Equal(((string)cNapoje["id"], (string)cNektary["id"]), ((string)cNektary["parent"], eNektary.ElementZewn));
-            Assert.Equal(3, server["products/categories"].Count);
+            var cJablkowe = server["products/categories"].Single(c => (string)c["name"] == "Jabłkowe");
+            var cMetne = server["products/categories"].Single(c => (string)c["name"] == "Mętne");
+            Assert.Equal(((string)cSoki["id"], (string)cJablkowe["id"]), ((string)cJablkowe["parent"], eJablkowe.ElementZewn));
+            Assert.Equal(((string)cJablkowe["id"], (string)cMetne["id"]), ((string)cMetne["parent"], eMetne.ElementZewn));
+            Assert.Equal(4, server["products/categories"].Count);
         }
 
         [Fact]

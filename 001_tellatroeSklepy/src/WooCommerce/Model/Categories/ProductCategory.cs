@@ -28,12 +28,12 @@ namespace tellatro.e_Sklepy.WooCommerce.Model.Categories
         [JsonIgnore]
         public Internal Internal { get; set; }
         /// <summary>
-        /// Goes one level up only, using Parent.name rather than Parent.Path. Example: parent
-        /// "Shoes" and name "Boots" give "Shoes\Boots"; with no parent, just "Boots".
+        /// The whole path, built from Parent.Path. Example: parent "Shoes" and name "Boots" give
+        /// "Shoes\Boots"; with no parent, just "Boots".
         /// </summary>
         [JsonIgnore]
         [XmlIgnore]
-        public string Path => (Parent == null ? "" : Parent.name + "\\") + name;
+        public string Path => (Parent == null ? "" : Parent.Path + "\\") + name;
         [JsonIgnore]
         [XmlIgnore]
         public ProductCategory Parent { get; set; }
