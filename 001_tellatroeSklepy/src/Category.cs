@@ -50,7 +50,7 @@ namespace tellatro.e_Sklepy
                     if (!Parent.Paths.ContainsKey(language.Key))
                         continue;
                     var parentPath = Parent == null ? "" : Parent.Paths[language.Key];
-                    result.Add(language.Key, parentPath);
+                    result.Add(language.Key, string.IsNullOrWhiteSpace(parentPath) ? language.Value : parentPath + @"\" + language.Value);
                 }
                 return result;
             }
@@ -59,18 +59,19 @@ namespace tellatro.e_Sklepy
         public override string ToString() => $"{Id}";
 
         /// <summary>
-        /// Matches a full backslash-separated path of names below this node, trying each language
-        /// in turn; the first match wins.
+        /// Matches a full backslash-separated path of names, from the top of the tree down to a
+        /// category below this node, trying each language of this node's paths in turn; the first
+        /// match wins.
         /// </summary>
         public ICategoryComposite FindCategoryByName(string categoryName)
         {
-            foreach (var language in Names)
+            foreach (var language in Paths)
             {
                 var paths = CategoryHelper.TraverseValuesWithPaths(categories, x => x.Categories,
-                    x => new[] { x }, x => x.Names[language.Key], x => string.Empty, string.Empty, @"\").ToList();
+                    x => new[] { x }, x => x.Names[language.Key], x => string.Empty, language.Value, @"\").ToList();
                 
-                // Paths end with the separator because leaf values get an empty name, e.g.
-                // "Root\Shoes" is stored as "\Shoes\Shoes\"-style combined text ending in "\".
+                // Paths end with the separator because leaf values get an empty name, e.g. the
+                // category "Root\Home\Shoes" is stored as "Root\Home\Shoes\".
                 var category = paths.FirstOrDefault(x => x.Item2.Equals(categoryName.Trim() + @"\"))?.Item1;
                 if (category != null)
                 {

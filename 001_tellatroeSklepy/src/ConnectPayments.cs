@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using Soneta.Business;
@@ -18,9 +19,9 @@ namespace tellatro.e_Sklepy
         private string _paymentMethod;
         /// <summary>
         /// Static cache keyed by shop symbol and shared by all instances; a shop's list is fetched
-        /// only once per process.
+        /// once per process, again after a failed fetch.
         /// </summary>
-        private static readonly Dictionary<string, string[]> _paymentMethods = new Dictionary<string, string[]>();
+        private static readonly ConcurrentDictionary<string, string[]> _paymentMethods = new ConcurrentDictionary<string, string[]>();
 
         [Caption("Element zewnętrzny"), Priority(2), DefaultWidth(20)]
         public string PaymentMethod
@@ -55,11 +56,11 @@ namespace tellatro.e_Sklepy
             facade = _shopFactory.Create(_systemZewn);
             try
             {
-                _paymentMethods.Add(_systemZewn.Symbol, facade.GetPaymentMethods().Select(p => p.Code + " - " + p.Name).ToArray());
+                _paymentMethods.TryAdd(_systemZewn.Symbol, facade.GetPaymentMethods().Select(p => p.Code + " - " + p.Name).ToArray());
             }
             catch (Exception)
             {
-                _paymentMethods.Add(_systemZewn.Symbol, new string[0] { });
+                return new string[0] { };
             }
             return _paymentMethods[_systemZewn.Symbol];
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using Soneta.Business;
@@ -19,7 +20,7 @@ namespace tellatro.e_Sklepy
         /// Static cache keyed by shop symbol, shared across instances and kept for the process
         /// lifetime.
         /// </summary>
-        private static readonly Dictionary<string, string[]> ShippingMethods = new Dictionary<string, string[]>();
+        private static readonly ConcurrentDictionary<string, string[]> ShippingMethods = new ConcurrentDictionary<string, string[]>();
 
         private readonly SystemZewnESklep _systemZewn;
         private string _shippingMethod;
@@ -59,14 +60,14 @@ namespace tellatro.e_Sklepy
 
             try
             {
-                // A failed fetch caches an empty list, so that shop shows no methods until the
-                // process restarts.
-                ShippingMethods.Add(_systemZewn.Symbol,
+                // A failed fetch shows an empty list and is not cached, so the next opening asks
+                // the shop again.
+                ShippingMethods.TryAdd(_systemZewn.Symbol,
                     system.GetShippingMethods().Select(p => p.Code + " - " + p.Name).ToArray());
             }
             catch (Exception)
             {
-                ShippingMethods.Add(_systemZewn.Symbol, new string[] { });
+                return new string[] { };
             }
 
             return ShippingMethods[_systemZewn.Symbol];

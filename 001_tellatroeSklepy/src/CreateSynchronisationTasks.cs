@@ -22,10 +22,10 @@ namespace tellatro.e_Sklepy
         public bool Update { get; set; } = false;
         
         /// <summary>
-        /// Shares priority 1 and the caption of Update, so two fields show the same label.
+        /// Shares priority 1 with Add.
         /// </summary>
         [Priority(1)]
-        [Caption("Aktualizuj")]
+        [Caption("Aktualizuj stany")]
         public bool UpdateStockInfo { get; set; } = false;
     }
 

@@ -245,9 +245,9 @@ namespace tellatro.e_Sklepy
                         }
                     }
 
-                    // A detached element whose feature was never linked only cancels its pending
-                    // task.
-                    if (relation == null && elemSysZewn.State == RowState.Detached)
+                    // A detached or deleted element whose feature was never linked only cancels its
+                    // pending task.
+                    if (relation == null && (elemSysZewn.State == RowState.Detached || elemSysZewn.State == RowState.Deleted))
                     {
                         var zadanieZewn =
                             CoreModule.ZadaniaZewnSynch.WgSystemZewn[sklep].FirstOrDefault(z =>
@@ -262,7 +262,8 @@ namespace tellatro.e_Sklepy
                         return;
                     }
 
-                    if (relation == null && elemSysZewn.State == RowState.Deleted)
+                    // A new element whose feature was never linked adds the feature to the shop.
+                    if (relation == null && elemSysZewn.State == RowState.New)
                     {
                         action = SynchronisationTaskAction.Add;
                     }

@@ -16,10 +16,15 @@ namespace tellatro.e_Sklepy
 
         public LogWriter(String path)
         {
-            // Leading and trailing backslashes are trimmed before joining, so "C:\logs\" gives
-            // "C:\logs\e-sklepy.log".
-            this.path = path.Trim('\\') + @"\" + FileName;
-            streamWriter = new StreamWriter(this.path, true);
+            // Trailing backslashes are trimmed before joining, so "C:\logs\" gives
+            // "C:\logs\e-sklepy.log" and a share "\\server\logs" keeps its leading backslashes.
+            this.path = path.TrimEnd('\\') + @"\" + FileName;
+            // Opened for writing at its end, not in append mode, so that a full log can be emptied
+            // through this writer; nothing is opened for a blank folder.
+            if (this.path.Equals(@"\" + FileName))
+                return;
+            streamWriter = new StreamWriter(new FileStream(this.path, FileMode.OpenOrCreate, FileAccess.Write, FileShare.Read));
+            streamWriter.BaseStream.Seek(0, SeekOrigin.End);
         }
 
         public void Write(String content)
@@ -35,7 +40,10 @@ namespace tellatro.e_Sklepy
         private void EnsureLogSize()
         {
             if (Math.Abs(new FileInfo(path).Length) >= MaxFileSize)
-                File.WriteAllText(path, String.Empty);
+            {
+                streamWriter.Flush();
+                streamWriter.BaseStream.SetLength(0);
+            }
         }
 
         public void Dispose()

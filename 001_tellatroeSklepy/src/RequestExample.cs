@@ -56,7 +56,7 @@ namespace tellatro.e_Sklepy
                     throw new System.IO.FileNotFoundException(Soneta.Tools.CoreTools.TranslateFormat("Nie odnaleziono pliku {0}.", new object[] { FileName }));
             string result = "";
             if (System.IO.File.Exists(FileName))
-                using (var fs = System.IO.File.Open(FileName, System.IO.FileMode.Open))
+                using (var fs = System.IO.File.OpenRead(FileName))
                 {
                     var data = new byte[fs.Length];
                     // A single Read call is trusted to fill the buffer; the returned count is not

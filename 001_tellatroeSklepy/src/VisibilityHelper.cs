@@ -21,7 +21,7 @@ namespace tellatro.e_Sklepy
             // Outside a goods-array context the option is always visible. Otherwise it needs a
             // folder path containing "Towary" and no page XML name, which means the main list.
             return !context.Contains(typeof(Soneta.Towary.Towar[]))
-                || context.Get(out UILocation uiLoc) && uiLoc.FolderNormalizedPath.Contains(@"Towary") && string.IsNullOrWhiteSpace(uiLoc.PageXmlName);
+                || context.Get(out UILocation uiLoc) && uiLoc.FolderNormalizedPath != null && uiLoc.FolderNormalizedPath.Contains(@"Towary") && string.IsNullOrWhiteSpace(uiLoc.PageXmlName);
         }
 
         /// <summary>

@@ -120,6 +120,14 @@ namespace tellatro.Tests
 
             Assert.Equal(new[] { "ON FeatureDefs Kolor UpdateProductFeatureDefs", "ON SystemyZewn ON UpdateProducerList",
                 "ON SystemyZewn ON UpdateProductGroups", "ON Towary KUBEK UpdateStockInfo" }, Tasks());
+
+            // A feature not linked yet is added to the shop by its new element; removing the element takes the task back.
+            var rozmiar = login.CreateSession().AddRow(new FeatureDefinition { TableName = "Towary", Name = "Rozmiar" });
+            ElemSysZewn element = null;
+            Edit(() => element = user.AddRow(new ElemSysZewn { SystemZewn = Shop("ON"), Rodzaj = RodzajElementuESklepu.Parametr, Element = rozmiar }));
+            Assert.Contains("ON FeatureDefs Rozmiar Add", Tasks());
+            Edit(() => element.Delete());
+            Assert.DoesNotContain(Tasks(), t => t.Contains("Rozmiar"));
         }
 
         [Fact]

@@ -25,8 +25,8 @@ namespace tellatro.e_Sklepy.Helpers
         /// </summary>
         public static bool IsSuccessfulStatusCode(this HttpStatusCode statusCode)
         {
-            // Only the listed errors and the value 0 count as failures; every other code, even one
-            // in the 4xx or 5xx range not listed, counts as success.
+            // The listed errors, every other code in the 4xx or 5xx range and the value 0 (no
+            // response) count as failures.
             switch (statusCode)
             {
                 case HttpStatusCode.InternalServerError:
@@ -38,7 +38,7 @@ namespace tellatro.e_Sklepy.Helpers
                 case HttpStatusCode.NotFound:
                     return false;
                 default:
-                    return statusCode != 0;
+                    return statusCode != 0 && (int)statusCode < 400;
             }
         }
 

@@ -1,5 +1,7 @@
 using tellatro.e_Sklepy.PrestaShop.Model;
 using tellatro.e_Sklepy.PrestaShop.Model.AuxEntities;
+using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
@@ -11,6 +13,9 @@ namespace tellatro.e_Sklepy
     /// </summary>
     public static partial class XmlHelper
     {
+        // A serializer made with overrides is not cached by the framework, so one is kept per type.
+        private static readonly ConcurrentDictionary<Type, XmlSerializer> SerializersWithoutNamespaces = new ConcurrentDictionary<Type, XmlSerializer>();
+
         public static string SerializeToXml<T>(this T input)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(T));
@@ -46,7 +51,7 @@ namespace tellatro.e_Sklepy
                     overrides.Add(typeof(order_row), attrs);
                     overrides.Add(typeof(AssociationsOrder), attrs);
                     overrides.Add(typeof(product), attrs);
-                    XmlSerializer serializer = new XmlSerializer(typeof(T), overrides);
+                    XmlSerializer serializer = SerializersWithoutNamespaces.GetOrAdd(typeof(T), type => new XmlSerializer(type, overrides));
                     XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
                     ns.Add("", ""); // Default namespaces
                     serializer.Serialize(writer, input, ns);

@@ -57,7 +57,7 @@ namespace tellatro.e_Sklepy.Workers
         public static bool IsVisibleConnect(Context context, UILocation location)
         {
             return VisibilityHelper.IsLicence(context.Session)
-                && (string.Equals(location.PageXmlName, "ESklepDostawa") || location.FolderNormalizedPath.Equals(@"Ustawienia/SystemyZewnetrzne/SklepyInternetowe"));
+                && (string.Equals(location.PageXmlName, "ESklepDostawa") || string.Equals(location.FolderNormalizedPath, @"Ustawienia/SystemyZewnetrzne/SklepyInternetowe"));
         }
     }
 }

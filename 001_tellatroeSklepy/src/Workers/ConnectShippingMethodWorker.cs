@@ -59,9 +59,9 @@ namespace tellatro.e_Sklepy.Workers
         public static bool IsVisibleConnect(Context context, UILocation location, DictionaryItem sposobDostawy)
         {
             // Shown only on the shop delivery page or the online shops settings folder; the null
-            // check keeps Equals from failing when there is no folder path.
+            // checks keep Equals from failing when there is no page or folder path.
             return VisibilityHelper.IsLicence(context.Session) && 
-                   (location.PageXmlName.Equals("ESklepDostawa") || 
+                   (string.Equals(location.PageXmlName, "ESklepDostawa") || 
                     (location.FolderNormalizedPath != null && location.FolderNormalizedPath.Equals("Ustawienia/SystemyZewnetrzne/SklepyInternetowe"))) && 
                    sposobDostawy.Category != null && sposobDostawy.Category.Equals("Handel.Dostawa");
         }

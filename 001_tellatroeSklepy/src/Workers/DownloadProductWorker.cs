@@ -24,19 +24,22 @@ namespace tellatro.e_Sklepy.Workers
             // Switches off product synchronisation tasks while importing and keeps the previous
             // setting so it can be restored afterwards.
             bool pom = ChangeProductSynchTaskStatus(session, false);
+            try
+            {
+                SystemZewn systemZewn = shopFactory.Create(SystemZewnESklep);
+                // The returned Guid must identify the Towar just created, because the lookup below
+                // depends on it.
+                Guid guid2 = systemZewn.AddProductToTellatro(Map.ExternalId.ToString());
 
-            SystemZewn systemZewn = shopFactory.Create(SystemZewnESklep);
-            // The returned Guid must identify the Towar just created, because the lookup below
-            // depends on it.
-            Guid guid2 = systemZewn.AddProductToTellatro(Map.ExternalId.ToString());
-
-            TowaryModule towarModule = TowaryModule.GetInstance(SystemZewnESklep);
-            Towar towar = towarModule.Towary[guid2];
-            Map.InternalProduct = towar;
-
-            // Restores the saved setting; if the import throws, this line is skipped and the tasks
-            // stay disabled.
-            ChangeProductSynchTaskStatus(session, pom);
+                TowaryModule towarModule = TowaryModule.GetInstance(SystemZewnESklep);
+                Towar towar = towarModule.Towary[guid2];
+                Map.InternalProduct = towar;
+            }
+            finally
+            {
+                // Restores the saved setting, also when the import throws.
+                ChangeProductSynchTaskStatus(session, pom);
+            }
         }
 
         public static bool IsEnabledWork(ProductMap map)

@@ -24,9 +24,9 @@ namespace tellatro.e_Sklepy.Workers
 
         public static bool IsVisible(Context context)
         {
-            // Shown only on the sales orders list, not on a page of a single order; the folder
-            // path is not checked for null here.
-            return context.Get(out UILocation location) && location.FolderNormalizedPath.StartsWith("Handel/Sprzedaz/ZamowieniaOdOdbiorcow") && string.IsNullOrWhiteSpace(location.PageXmlName);
+            // Shown only on the sales orders list, not on a page of a single order nor where there
+            // is no folder path.
+            return context.Get(out UILocation location) && location.FolderNormalizedPath != null && location.FolderNormalizedPath.StartsWith("Handel/Sprzedaz/ZamowieniaOdOdbiorcow") && string.IsNullOrWhiteSpace(location.PageXmlName);
         }
 
         public static bool IsVisibleReceiveOrders(Context context)
