@@ -16,7 +16,7 @@ namespace tellatro.Integrator
 
         public LogFileGenerator(string path)
         {
-            this._path = path.Trim('\\') + "\\" + LogFile;
+            this._path = path.TrimEnd('\\') + "\\" + LogFile;
             this._streamWriter = File.AppendText(_path);
         }
 

@@ -221,6 +221,11 @@ namespace tellatro.Tests
             var log = File.ReadAllText(Path.Combine(folder, LogFileGenerator.LogFile));
             Assert.Contains("Integrator GET action", log);
             Assert.Contains("<Kod>A</Kod>", log);
+
+            // A folder given from its root with backslashes (a share path starts with two) stays rooted.
+            settings.ŚcieżkaDoPlikuZLogami = folder.Replace('/', '\\') + "\\";
+            Update(new UpdateParams(), false, "<Produkt><Kod>A</Kod></Produkt>");
+            Assert.Contains("Integrator UPDATE action", File.ReadAllText(Path.Combine(folder, LogFileGenerator.LogFile)));
         }
     }
 }
