@@ -85,7 +85,7 @@ namespace tellatro.Integrator
             if (loop >= 10 && loop % 10 == 0)
             {
                 var percent = loop * 2;
-                return ((count / iloscRekordow) * 100) < percent;
+                return ((count / (double)iloscRekordow) * 100) < percent;
             }
             return false;
         }
