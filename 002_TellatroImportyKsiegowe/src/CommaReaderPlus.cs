@@ -1,5 +1,6 @@
 using Soneta.EI;
 using System;
+using System.Text.RegularExpressions;
 
 namespace Tellatro.ImportyKsiegowe
 {
@@ -34,9 +35,9 @@ namespace Tellatro.ImportyKsiegowe
             {
                 return null;
             }
-            // Unescapes in this order: "\r" and "\n" first, then a doubled backslash to one; for
-            // example "a\\nb" becomes "a", newline, "b".
-            return txt.Replace("\\r", "\r").Replace("\\n", "\n").Replace("\\\\", "\\");
+            // Unescapes in one pass from the left: "\r" and "\n" become line breaks and a doubled
+            // backslash becomes one; for example the text a\\nb becomes "a", backslash, "n", "b".
+            return Regex.Replace(txt, @"\\[\\rn]", m => m.Value == "\\r" ? "\r" : m.Value == "\\n" ? "\n" : "\\");
         }
     }
 }
