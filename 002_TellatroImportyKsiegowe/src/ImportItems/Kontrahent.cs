@@ -301,17 +301,16 @@ namespace Tellatro.ImportyKsiegowe.ImportItems
         }
 
         /// <summary>
-        /// A null argument reaches the second branch and throws, because only the empty string is
-        /// returned unchanged.
+        /// A null or empty argument gives the empty string, as no VAT number.
         /// </summary>
         private static string GetBaseEuVat(string euvat)
         {
             if (!string.IsNullOrEmpty(euvat) && char.IsLetter(euvat[0]))
                 return euvat.Trim();
-            else if (euvat != "")
+            else if (!string.IsNullOrEmpty(euvat))
                 return euvat.Trim().Replace("-", "");
             else
-                return euvat;
+                return "";
         }
         private static string GetBaseEuVat(ImportContext context, string euvat)
         {
