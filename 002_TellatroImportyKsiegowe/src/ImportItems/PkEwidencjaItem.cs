@@ -22,12 +22,12 @@ namespace Tellatro.ImportyKsiegowe.ImportItems
         protected override DokEwidencji Find(ImportContext context)
         {
             // An existing document counts as a match only if it is of type PK with the same value
-            // and the same contractor. The contractor is compared by reference after resolving the
-            // code.
+            // and the same counterparty. The counterparty is compared by reference after resolving
+            // the code by its type, as AfterImport sets it.
             return FindEwidencja<DokEwidencji>(context, Numer, Data, ewid => {
                 if ((int)ewid.Typ == (int)TypEwidencji.PK)
                 {
-                    if ((ewid.Wartosc.Value == Wartosc) && ((object)ewid.Podmiot == (object)Kontrahent.Znajdz(context, PodmiotKod)))
+                    if ((ewid.Wartosc.Value == Wartosc) && ((object)ewid.Podmiot == (string.IsNullOrEmpty(PodmiotKod) ? null : ZnajdzPodmiot(context, TypPodmiotu, PodmiotKod))))
                     {                        
                         return true;
                     }
