@@ -243,7 +243,7 @@ namespace Soneta.EwidencjaVat
 {
     public enum TypEwidencjiVAT { Brak, Sprzedaz, Zakup }
 
-    public enum TypProceduryVAT { DostawaTowarów, Usługa, ProceduraSpecjalna, KwotowaDlaWSTO, Import_uslug, Wnt }
+    public enum TypProceduryVAT { DostawaTowarów, Usługa, ProceduraSpecjalna, KwotowaDlaWSTO, Import_uslug, Wnt, TypDokumentuSprzedazVAT, TypDokumentuZakupVAT }
 
     public enum GrupaElementuVAT { Brak, ZakupyDoWSTO, Grupa32 }
 

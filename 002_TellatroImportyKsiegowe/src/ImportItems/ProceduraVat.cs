@@ -85,12 +85,12 @@ namespace Tellatro.ImportyKsiegowe.ImportItems
                 return null;
             }
 
-            // Goods and services set the document's JPK type directly; every other type is added
-            // as a separate relation row.
+            // The JPK document types of sales and purchases set the document's JPK type directly;
+            // every other type, goods and services too, is added as a separate relation row.
             switch ((TypProceduryVAT)proceduraVAT.Typ)
             {
-                case TypProceduryVAT.DostawaTowarów:
-                case TypProceduryVAT.Usługa:
+                case TypProceduryVAT.TypDokumentuSprzedazVAT:
+                case TypProceduryVAT.TypDokumentuZakupVAT:
                     document.TypDokumentuJPK = proceduraVAT;
                     break;
                 default:
