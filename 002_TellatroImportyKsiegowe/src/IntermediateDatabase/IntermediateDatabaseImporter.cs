@@ -80,7 +80,8 @@ namespace Tellatro.ImportyKsiegowe.IntermediateDatabase
                 // rejects the row.
                 Update(dataContext, data, result);
 
-                results.Add(result);
+                if (result.IsCommited)
+                    results.Add(result);
             }
             catch (Exception ex)
             {
