@@ -205,6 +205,22 @@ namespace tellatro.Tests
             Assert.Equal("2", kubki.ElementZewn);
         }
 
+        [Fact]
+        public void SendProducts_AGroupFoundInTheShopByItsNameIsKeptAndLinked()
+        {
+            server.Add("configurations", Entity("configuration", E("name", "PS_LANG_DEFAULT"), E("value", 1)));
+            server.Add("categories", Entity("category", E("id_parent", 0), E("is_root_category", 1), Name("Root")));
+            server.Add("categories", Entity("category", E("id_parent", 1), E("is_root_category", 0), Name("Kubki")));
+            var kubki = Element("Kubki", RodzajElementuESklepu.GrupaTowarow);
+            Task(shop.Guid, "SystemyZewn", "UpdateProductGroups");
+            session.Save();
+
+            Client().SendProducts();
+
+            Assert.Equal(new[] { "1 Root", "2 Kubki" }, server.All("categories").Select(c => $"{c.Element("id").Value} {c.Element("name").Value}"));
+            Assert.Equal("2", kubki.ElementZewn);
+        }
+
         private static XElement E(string name, object value) => new XElement(name, value);
 
         private void ShopOrder(long state)

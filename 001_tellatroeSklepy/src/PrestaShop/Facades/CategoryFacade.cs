@@ -197,6 +197,17 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                                             if (root != null) break;
                                         }
 
+                                        // A category found at the same path is kept and linked to
+                                        // its element like a new one.
+                                        if (root != null)
+                                        {
+                                            var sysElement = System.ElementySysZewn.Where(e =>
+                                                e.Element is DictionaryItem &&
+                                                e.Rodzaj == RodzajElementuESklepu.KategorieProduktu &&
+                                                e.ID == int.Parse(proxy.Internal.Id)).First();
+                                            ((ElemSysZewn) session[sysElement]).ElementZewn = root.Id.ToString();
+                                            elemIdent.Add(root.Id);
+                                        }
 
                                         // No match was found, so the category is created under the
                                         // category at its parent path.
