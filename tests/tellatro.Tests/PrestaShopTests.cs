@@ -262,7 +262,7 @@ namespace tellatro.Tests
             server.Add("order_payments", Entity("order_payment", E("order_reference", "ABCDEF"), E("amount", "34.60")));
             server.Add("order_carriers", Entity("order_carrier", E("id_order", 1), E("id_carrier", 1)));
             var order = Add(new DokumentHandlowy { Numer = "ABCDEF", Kategoria = KategoriaHandlowa.ZamowienieOdbiorcy, StatusZewn = "4", DostawaZewn = "3", ListPrzewozowy = "PL123" });
-            Add(new PozycjaDokHandlowego { Dokument = order, Towar = Linked("KUBEK", "Kubek", 5), Ilosc = 3 });
+            Add(new PozycjaDokHandlowego { Dokument = order, Towar = Linked("KUBEK", "Kubek", 5), Ilosc = 3.00m });
             Add(new RelacjaZewn { SystemZewn = shop, ZapisTabela = "DokHandlowe", Zapis = order.Guid, ZapisZewn = "1" });
             foreach (var action in new[] { "UpdateShipmentInfo", "UpdateOrder", "UpdateStatus" })
                 Task(order.Guid, "DokHandlowe", action);
