@@ -205,6 +205,22 @@ namespace tellatro.Tests
             Assert.Equal("2", kubki.ElementZewn);
         }
 
+        [Fact]
+        public void SendProducts_AGroupFoundInTheShopByItsNameIsKeptAndLinked()
+        {
+            server.Add("configurations", Entity("configuration", E("name", "PS_LANG_DEFAULT"), E("value", 1)));
+            server.Add("categories", Entity("category", E("id_parent", 0), E("is_root_category", 1), Name("Root")));
+            server.Add("categories", Entity("category", E("id_parent", 1), E("is_root_category", 0), Name("Kubki")));
+            var kubki = Element("Kubki", RodzajElementuESklepu.GrupaTowarow);
+            Task(shop.Guid, "SystemyZewn", "UpdateProductGroups");
+            session.Save();
+
+            Client().SendProducts();
+
+            Assert.Equal(new[] { "1 Root", "2 Kubki" }, server.All("categories").Select(c => $"{c.Element("id").Value} {c.Element("name").Value}"));
+            Assert.Equal("2", kubki.ElementZewn);
+        }
+
         private static XElement E(string name, object value) => new XElement(name, value);
 
         private void ShopOrder(long state)
@@ -246,7 +262,7 @@ namespace tellatro.Tests
             server.Add("order_payments", Entity("order_payment", E("order_reference", "ABCDEF"), E("amount", "34.60")));
             server.Add("order_carriers", Entity("order_carrier", E("id_order", 1), E("id_carrier", 1)));
             var order = Add(new DokumentHandlowy { Numer = "ABCDEF", Kategoria = KategoriaHandlowa.ZamowienieOdbiorcy, StatusZewn = "4", DostawaZewn = "3", ListPrzewozowy = "PL123" });
-            Add(new PozycjaDokHandlowego { Dokument = order, Towar = Linked("KUBEK", "Kubek", 5), Ilosc = 3 });
+            Add(new PozycjaDokHandlowego { Dokument = order, Towar = Linked("KUBEK", "Kubek", 5), Ilosc = 3.00m });
             Add(new RelacjaZewn { SystemZewn = shop, ZapisTabela = "DokHandlowe", Zapis = order.Guid, ZapisZewn = "1" });
             foreach (var action in new[] { "UpdateShipmentInfo", "UpdateOrder", "UpdateStatus" })
                 Task(order.Guid, "DokHandlowe", action);
