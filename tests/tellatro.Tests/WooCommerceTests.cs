@@ -278,6 +278,20 @@ namespace tellatro.Tests
         }
 
         [Fact]
+        public void SendProducts_KeepsAndLinksAShopCategoryOfTheGroupsPath()
+        {
+            var existing = server.Add("products/categories", new JObject { ["name"] = "Napoje" });
+            var napoje = session.AddRow(new DictionaryItem { Category = "F.Grupa", Value = "Napoje" });
+            var eNapoje = session.AddRow(new ElemSysZewn { SystemZewn = shop, Element = napoje, Rodzaj = RodzajElementuESklepu.KategorieProduktow });
+            session.AddRow(new ZadanieZewnSynch { SystemZewn = shop, Zapis = shop.Guid, ZapisTabela = "SystemyZewn", Akcja = "UpdateProductGroups" });
+
+            Client.SendProducts();
+
+            Assert.Equal(existing, server["products/categories"].Single());
+            Assert.Equal((string)existing["id"], eNapoje.ElementZewn);
+        }
+
+        [Fact]
         public void SendStockStatus_SetsTheShopsStockFromTheErp()
         {
             var kubek = Towar("KUBEK");

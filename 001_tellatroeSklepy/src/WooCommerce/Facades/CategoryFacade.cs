@@ -135,8 +135,8 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                                         foreach (var rr in groups)
                                         {
                                             // The last match over all roots wins; if the path is
-                                            // found anywhere, the category exists and nothing is
-                                            // created.
+                                            // found anywhere, the category exists: nothing is
+                                            // created, and it is kept and linked instead.
                                             var proxy = TraverseCategories(rr).FirstOrDefault(i => i.Path == item.Internal.Path);
                                             if (proxy != null)
                                             {
@@ -146,6 +146,9 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
 
                                         if (category != null)
                                         {
+                                            var element = System.ElementySysZewn.Where(e => (e.Element is DictionaryItem) && e.Rodzaj == RodzajElementuESklepu.KategorieProduktow && e.ID == int.Parse(item.Internal.Id)).First();
+                                            ((ElemSysZewn)session[element]).ElementZewn = category.id;
+                                            ids.Add(category.id);
                                             continue;
                                         }
 
