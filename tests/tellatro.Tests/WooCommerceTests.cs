@@ -230,6 +230,22 @@ namespace tellatro.Tests
         }
 
         [Fact]
+        public void SendProducts_KeepsTheDeleteTaskOfAProductThatTheShopRefusedToDelete()
+        {
+            var stary = Towar("STARY");
+            var pStary = Product("STARY", "Stary");
+            Link(stary, "Towary", pStary["id"]);
+            Task(stary, "Towary", "Delete");
+            stary.Delete();
+            shop.Config.HasloApi = "cs_zle";
+
+            Assert.ThrowsAny<Exception>(() => Client.SendProducts());
+
+            Assert.Equal(pStary, server["products"].Single());
+            Assert.Equal(new[] { "Towary Delete" }, Tasks());
+        }
+
+        [Fact]
         public void SendProducts_CreatesAndRemovesCategoriesAndAttributes()
         {
             var obsolete = server.Add("products/categories", new JObject { ["name"] = "Stara" });

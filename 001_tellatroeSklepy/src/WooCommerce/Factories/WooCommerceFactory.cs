@@ -109,11 +109,15 @@ namespace tellatro.e_Sklepy.WooCommerce.Factories
                 Log(true, payload);
             }
             var response = client.Execute(request);
-            // 404 is the only status that raises an exception here; other failure statuses return
-            // normally.
+            // 404 raises ResourceNotFoundException; other failure statuses raise the client
+            // exception, as in Execute<T>.
             if (response.StatusCode == HttpStatusCode.NotFound)
             {
                 throw new ResourceNotFoundException(CoreTools.Translate("Resource not found"), response.ErrorException);
+            }
+            if (!RequestHelper.IsSuccessfulStatusCode(response.StatusCode))
+            {
+                throw new WooCommerceClientException(response.Content, response.ErrorMessage, response.StatusCode, response.ErrorException);
             }
         }
     }
