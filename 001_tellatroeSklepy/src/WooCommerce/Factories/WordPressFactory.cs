@@ -95,8 +95,8 @@ namespace tellatro.e_Sklepy.WooCommerce.Factories
         }
 
         /// <summary>
-        /// Unlike Execute&lt;T&gt;, this overload logs only the request, and it raises an error
-        /// only on 404; every other status code is ignored.
+        /// Unlike Execute&lt;T&gt;, this overload logs only the request; it raises
+        /// ResourceNotFoundException on 404 and the client exception on other failure statuses.
         /// </summary>
         protected void Execute(RestRequest request)
         {
@@ -115,6 +115,8 @@ namespace tellatro.e_Sklepy.WooCommerce.Factories
 
             if (restResponse.StatusCode == HttpStatusCode.NotFound)
                 throw new ResourceNotFoundException(Soneta.Tools.CoreTools.Translate("Resource not found"), restResponse.ErrorException);
+            if (!RequestHelper.IsSuccessfulStatusCode(restResponse.StatusCode))
+                throw new WooCommerceClientException(restResponse.Content, restResponse.ErrorMessage, restResponse.StatusCode, restResponse.ErrorException);
         }
     }
 }
