@@ -131,6 +131,8 @@ namespace Servers
                     if (collection == "products") CheckProduct(json, null);
                     json.Remove("id");
                     if (collection == "products/attributes" && json["slug"] == null) json["slug"] = "pa_" + ((string)json["name"]).ToLowerInvariant();
+                    if (collection == "products/attributes" && ((string)json["slug"]).Length > "pa_".Length + 28)
+                        throw new ApiError(400, "invalid_product_attribute_slug_too_long", "Slug \"" + json["slug"] + "\" is too long (28 characters max). Shorten it, please.");
                     return Add(collection, json);
                 case "PUT" when single:
                     if (collection == "products") CheckProduct(json, item);

@@ -294,6 +294,20 @@ namespace tellatro.Tests
         }
 
         [Fact]
+        public void SendProducts_LinksTheAttributesCreatedBeforeOneThatTheShopRefuses()
+        {
+            var kolor = session.AddRow(new FeatureDefinition { TableName = "Towary", Name = "Kolor" });
+            var temperatura = session.AddRow(new FeatureDefinition { TableName = "Towary", Name = "Maksymalna temperatura użytkowania" });
+            Task(kolor, "FeatureDefs", "Add");
+            Task(temperatura, "FeatureDefs", "Add");
+
+            Assert.Contains("invalid_product_attribute_slug_too_long", Assert.ThrowsAny<Exception>(() => Client.SendProducts()).Message);
+
+            Assert.Equal((string)server["products/attributes"].Single()["id"], ExternalId(kolor));
+            Assert.Equal(new[] { "FeatureDefs Add" }, Tasks());
+        }
+
+        [Fact]
         public void SendProducts_KeepsAndLinksAShopCategoryOfTheGroupsPath()
         {
             var existing = server.Add("products/categories", new JObject { ["name"] = "Napoje" });

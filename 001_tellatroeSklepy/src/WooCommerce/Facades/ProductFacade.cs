@@ -563,6 +563,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
 
         void AddAttributes()
         {
+            Exception error = null;
             // RowCount is int.MaxValue, so every pending attribute is fetched in one call.
             using (Session session = System.Session.Login.CreateSession(false, true))
             {
@@ -586,42 +587,51 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
 
                     var xmlAttributeDefs = document.SelectNodes("GetResult/Rows/Row/Xml");
                     List<ZadanieSynchronizacji> synchronizationTasks = new List<ZadanieSynchronizacji>();
-                    foreach (XmlNode xmlRow in xmlAttributeDefs)
+                    // The first failure ends the pass; the attributes created before it are still
+                    // linked and their tasks removed, and the failure is raised after the save.
+                    try
                     {
-                        var xmlAttributeDef = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
-
-                        // The row is written back to a string and wrapped in a RestResponse only
-                        // so that RestSharp's XML deserializer can read it.
-                        RestSharp.RestResponse fakedRestSharpResponse;
-                        using (var stringWriter = new global::System.IO.StringWriter())
+                        foreach (XmlNode xmlRow in xmlAttributeDefs)
                         {
-                            using (var xmlTextWriter = global::System.Xml.XmlWriter.Create(stringWriter))
+                            var xmlAttributeDef = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
+
+                            // The row is written back to a string and wrapped in a RestResponse only
+                            // so that RestSharp's XML deserializer can read it.
+                            RestSharp.RestResponse fakedRestSharpResponse;
+                            using (var stringWriter = new global::System.IO.StringWriter())
                             {
-                                xmlAttributeDef.WriteTo(xmlTextWriter);
-                                xmlTextWriter.Flush();
-                                fakedRestSharpResponse = new RestSharp.RestResponse{Content = stringWriter.GetStringBuilder().ToString()};
+                                using (var xmlTextWriter = global::System.Xml.XmlWriter.Create(stringWriter))
+                                {
+                                    xmlAttributeDef.WriteTo(xmlTextWriter);
+                                    xmlTextWriter.Flush();
+                                    fakedRestSharpResponse = new RestSharp.RestResponse{Content = stringWriter.GetStringBuilder().ToString()};
+                                }
                             }
+                            var deserializer = new RestSharp.Deserializers.XmlDeserializer();
+                            var attrToPost = deserializer.Deserialize<Model.Products.ProductAttribute>(fakedRestSharpResponse);
+
+                            var resultAttr = productAttributeFactory.Post<Model.Products.ProductAttribute>(Credentials.User, Credentials.Password, attrToPost);
+
+                            // Terms are posted under the new attribute's id, so the attribute has to
+                            // be created first.
+                            foreach (var term in attrToPost.Terms)
+                            {
+                                productAttributeTermFactory.Post(Credentials.User, Credentials.Password, resultAttr.id.Value, term);
+                            }
+
+                            synchronizationTasks.Add(new ZadanieSynchronizacji
+                            {
+                                Akcja = "Add",
+                                SystemZewn = System.Symbol,
+                                Tabela = "FeatureDefs",
+                                Zapis = attrToPost.Guid.ToString(),
+                                ZapisZewn = resultAttr.id.ToString()
+                            });
                         }
-                        var deserializer = new RestSharp.Deserializers.XmlDeserializer();
-                        var attrToPost = deserializer.Deserialize<Model.Products.ProductAttribute>(fakedRestSharpResponse);
-
-                        var resultAttr = productAttributeFactory.Post<Model.Products.ProductAttribute>(Credentials.User, Credentials.Password, attrToPost);
-
-                        // Terms are posted under the new attribute's id, so the attribute has to
-                        // be created first.
-                        foreach (var term in attrToPost.Terms)
-                        {
-                            productAttributeTermFactory.Post(Credentials.User, Credentials.Password, resultAttr.id.Value, term);
-                        }
-
-                        synchronizationTasks.Add(new ZadanieSynchronizacji
-                        {
-                            Akcja = "Add",
-                            SystemZewn = System.Symbol,
-                            Tabela = "FeatureDefs",
-                            Zapis = attrToPost.Guid.ToString(),
-                            ZapisZewn = resultAttr.id.ToString()
-                        });
+                    }
+                    catch (Exception e)
+                    {
+                        error = e;
                     }
                     TaskActions.DeleteSynchronizationTasks(systemZewnESklep, synchronizationTasks);
 
@@ -630,6 +640,8 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
 
                 session.Save();
             }
+            if (error != null)
+                throw error;
         }
 
         /// <summary>
