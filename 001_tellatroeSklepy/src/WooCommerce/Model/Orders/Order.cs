@@ -56,7 +56,8 @@ namespace tellatro.e_Sklepy.WooCommerce.Model.Orders
         public bool? set_paid { get; set; }
         /// <summary>
         /// Read-only view of the "vat_number" meta entry, kept out of order JSON by JsonIgnore.
-        /// Returns an empty string when meta_data is null or has no entry with that key.
+        /// Returns an empty string when meta_data is null, has no entry with that key or its value
+        /// is null.
         /// </summary>
         [JsonIgnore]
         public string vat_number
@@ -67,7 +68,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Model.Orders
                 {
                     // If the key appears more than once, the first matching entry wins.
                     var orderMeta = meta_data.First(x => x != null && x.key.Equals(VatNumberMetaName));
-                    return orderMeta.value.ToString();
+                    return orderMeta.value?.ToString() ?? string.Empty;
                 }
                 else
                     return string.Empty;
