@@ -669,12 +669,12 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                 var result = Integrator.Update(System.Session, updateParams);
                 
                 var document = XmlDocumentCreator.Create(result);
+                // Errors are checked before the first row is read, so a failed update shows the
+                // integrator's error.
+                XmlHelper.CheckForErrors(document, IntegratorAction.Update);
                 var rows = document.SelectNodes("UpdateResult/Rows/Row")?.Cast<XmlNode>().ToList();
-                // This reads the first row before checking for errors. A failed update without a
-                // Guid node throws a NullReferenceException here rather than the integrator error.
                 var xmlRow = rows.First();
                 var guid = xmlRow.SelectSingleNode("Guid").InnerText;
-                XmlHelper.CheckForErrors(document, IntegratorAction.Update);
 
                 transaction.Commit();
                 return Guid.Parse(guid);
