@@ -265,12 +265,9 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                                     if (actionName == "UpdateImages")
                                     {
                                         // Every image currently on the shop product is deleted
-                                        // from the media library before the new ones are uploaded.
-                                        // If the upload then fails, the product is left with no
-                                        // images on the shop.
+                                        // from the media library once the new ones are uploaded,
+                                        // so a failed upload leaves them in place.
                                         var productForRemove = productFactory.GetSingle(int.Parse(toPost.id), Credentials.User, Credentials.Password);
-                                        foreach(var image in productForRemove.images)
-                                            wordPressMediaFactory.Delete(image.id.Value);
 
                                         if (toPost.images != null && toPost.images.Any())
                                         {
@@ -281,6 +278,9 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                                                 image.src = media.guid.raw;
                                             }
                                         }
+
+                                        foreach(var image in productForRemove.images)
+                                            wordPressMediaFactory.Delete(image.id.Value);
                                     }
 
                                     try
