@@ -230,6 +230,22 @@ namespace tellatro.Tests
         }
 
         [Fact]
+        public void SendProducts_KeepsTheDeleteTaskOfAProductThatTheShopRefusedToDelete()
+        {
+            var stary = Towar("STARY");
+            var pStary = Product("STARY", "Stary");
+            Link(stary, "Towary", pStary["id"]);
+            Task(stary, "Towary", "Delete");
+            stary.Delete();
+            shop.Config.HasloApi = "cs_zle";
+
+            Assert.ThrowsAny<Exception>(() => Client.SendProducts());
+
+            Assert.Equal(pStary, server["products"].Single());
+            Assert.Equal(new[] { "Towary Delete" }, Tasks());
+        }
+
+        [Fact]
         public void SendProducts_CreatesAndRemovesCategoriesAndAttributes()
         {
             var obsolete = server.Add("products/categories", new JObject { ["name"] = "Stara" });
@@ -275,6 +291,34 @@ namespace tellatro.Tests
             Assert.Equal(((string)cSoki["id"], (string)cJablkowe["id"]), ((string)cJablkowe["parent"], eJablkowe.ElementZewn));
             Assert.Equal(((string)cJablkowe["id"], (string)cMetne["id"]), ((string)cMetne["parent"], eMetne.ElementZewn));
             Assert.Equal(4, server["products/categories"].Count);
+        }
+
+        [Fact]
+        public void SendProducts_LinksTheAttributesCreatedBeforeOneThatTheShopRefuses()
+        {
+            var kolor = session.AddRow(new FeatureDefinition { TableName = "Towary", Name = "Kolor" });
+            var temperatura = session.AddRow(new FeatureDefinition { TableName = "Towary", Name = "Maksymalna temperatura użytkowania" });
+            Task(kolor, "FeatureDefs", "Add");
+            Task(temperatura, "FeatureDefs", "Add");
+
+            Assert.Contains("invalid_product_attribute_slug_too_long", Assert.ThrowsAny<Exception>(() => Client.SendProducts()).Message);
+
+            Assert.Equal((string)server["products/attributes"].Single()["id"], ExternalId(kolor));
+            Assert.Equal(new[] { "FeatureDefs Add" }, Tasks());
+        }
+
+        [Fact]
+        public void SendProducts_KeepsAndLinksAShopCategoryOfTheGroupsPath()
+        {
+            var existing = server.Add("products/categories", new JObject { ["name"] = "Napoje" });
+            var napoje = session.AddRow(new DictionaryItem { Category = "F.Grupa", Value = "Napoje" });
+            var eNapoje = session.AddRow(new ElemSysZewn { SystemZewn = shop, Element = napoje, Rodzaj = RodzajElementuESklepu.KategorieProduktow });
+            session.AddRow(new ZadanieZewnSynch { SystemZewn = shop, Zapis = shop.Guid, ZapisTabela = "SystemyZewn", Akcja = "UpdateProductGroups" });
+
+            Client.SendProducts();
+
+            Assert.Equal(existing, server["products/categories"].Single());
+            Assert.Equal((string)existing["id"], eNapoje.ElementZewn);
         }
 
         [Fact]
