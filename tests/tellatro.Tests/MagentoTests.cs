@@ -213,6 +213,19 @@ namespace tellatro.Tests
         }
 
         [Fact]
+        public void SendProducts_KeepsAndLinksAShopCategoryFoundByItsPath()
+        {
+            var grupa = session.AddRow(new Soneta.Business.Db.DictionaryItem { Category = "F.Grupa", Value = "Kubki" });
+            var element = session.AddRow(new ElemSysZewn { SystemZewn = shop, Element = grupa, Rodzaj = RodzajElementuESklepu.GrupaTowarow });
+            server.Categories.Add(new XElement("category", new XElement("id", 50), new XElement("parentId", 1), new XElement("name", "Kubki")));
+            AddTask(shop.Guid, "SystemyZewn", "UpdateProductGroups");
+            Client.SendProducts();
+            Assert.Equal(new[] { "1:Root Catalog", "50:Kubki" }, server.Categories.Select(c => (string)c.Element("id") + ":" + (string)c.Element("name")));
+            Assert.Equal("50", element.ElementZewn);
+            Assert.Empty(Tasks());
+        }
+
+        [Fact]
         public void SendProducts_TakesAnExistingAttributeAnsweredAsAlreadyExists()
         {
             server.Attributes.Add(new XElement("attribute", new XElement("attributeId", 9), new XElement("attributeCode", "kolor")));

@@ -156,8 +156,8 @@ namespace tellatro.e_Sklepy.Magento
                                             continue;
                                         }
                                         var finded = category.Search(proxy.Internal.Path);
-                                        // A category found by path is neither created nor added to
-                                        // elemIdent, so it is removed by Delete further down.
+                                        // A category found by path is not created again: it is
+                                        // kept and linked to the local element below.
                                         if (finded == null)
                                         {
                                             var parent = category.SearchParent(proxy.Internal.Path);
@@ -181,9 +181,14 @@ namespace tellatro.e_Sklepy.Magento
                                                 elemIdent.Add(request.result.id);
                                             }
                                         }
+                                        else
+                                        {
+                                            var actual = _magentoSystemZewn.System.ElementySysZewn.Where(e => e.Element is Soneta.Business.Db.DictionaryItem && e.Rodzaj == RodzajElementuESklepu.KategoriaArtykułów && e.ID == int.Parse(proxy.Internal.Id)).First();
+                                            ((ElemSysZewn)mySession[actual]).ElementZewn = finded.Id.ToString();
+                                            elemIdent.Add(finded.Id);
+                                        }
                                     }
-                                    // Removes every shop category not listed in elemIdent,
-                                    // including ones that were found by path but not linked.
+                                    // Removes every shop category not listed in elemIdent.
                                     Delete(category, elemIdent);
                                 }
                                 catch (Exception ex)
