@@ -200,7 +200,7 @@ namespace Servers
                 case "catalogProductAttributeRepositoryV1GetList":
                     return Result(Page(r, Attributes));
                 case "catalogProductAttributeRepositoryV1Get":
-                    return new XElement("result", Find(Attributes, "attributeCode", (string)r.Element("attributeCode"), "attribute").Nodes());
+                    return new XElement("result", Attribute((string)r.Element("attributeCode")).Nodes());
                 case "catalogProductAttributeRepositoryV1Save":
                 {
                     var attribute = r.Element("attribute");
@@ -210,7 +210,7 @@ namespace Servers
                     return new XElement("result", Store(Attributes, "attributeId", attribute).Nodes());
                 }
                 case "catalogProductAttributeRepositoryV1DeleteById":
-                    Attributes.Remove(Find(Attributes, "attributeCode", (string)r.Element("attributeCode"), "attribute"));
+                    Attributes.Remove(Attribute((string)r.Element("attributeCode")));
                     return Result(true);
                 case "catalogProductAttributeManagementV1Assign":
                 {
@@ -251,6 +251,12 @@ namespace Servers
         private XElement Product(string sku) =>
             Products.FirstOrDefault(p => (string)p.Element("sku") == sku)
             ?? throw new Fault("The product that was requested doesn't exist. Verify the product and try again. (SKU " + sku + ")");
+
+        /// <summary>An attribute by its code; a missing one is the shop's fault, whose text keeps its
+        /// placeholder as Magento's SOAP faults do.</summary>
+        private XElement Attribute(string code) =>
+            Attributes.FirstOrDefault(a => (string)a.Element("attributeCode") == code)
+            ?? throw new Fault("The attribute with a \"%1\" attributeCode doesn't exist. Verify the attribute and try again.");
 
         /// <summary>Adds a product or updates the one with its SKU (elements sent replace the stored
         /// ones, so a gallery sent replaces the gallery); a name taken by another product is refused

@@ -236,6 +236,21 @@ namespace tellatro.Tests
         }
 
         [Fact]
+        public void SendProducts_DeletesAttributesAndClearsTheTaskOfOneNoLongerInTheShop()
+        {
+            server.Attributes.Add(new XElement("attribute", new XElement("attributeId", 9), new XElement("attributeCode", "kolor")));
+            foreach (var kod in new[] { "kolor", "rozmiar" })
+            {
+                var cecha = session.AddRow(new FeatureDefinition { TableName = "Towary", Name = kod });
+                Link(cecha, "FeatureDefs", kod);
+                AddTask(cecha.Guid, "FeatureDefs", "Delete");
+            }
+            Client.SendProducts();
+            Assert.Empty(server.Attributes);
+            Assert.Empty(Tasks());
+        }
+
+        [Fact]
         public void ReceiveOrders_CreatesTheOrdersOfTheConfiguredStatusesLinkedToTheShop()
         {
             var kubek = AddTowar("SKU1");

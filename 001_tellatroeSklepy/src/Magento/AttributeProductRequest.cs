@@ -211,7 +211,7 @@ namespace tellatro.e_Sklepy.Magento
 
         /// <summary>
         /// Deletes attributes named in pending "Delete" tasks for FeatureDefs and clears the tasks
-        /// only where the shop reports success.
+        /// only where the shop reports success or no longer has the attribute.
         /// </summary>
         private void DeleteAttributes()
         {
@@ -258,10 +258,20 @@ namespace tellatro.e_Sklepy.Magento
                         catch (Exception e)
                         {
 
-                            if (!e.Message.Contains("already exists"))
+                            // An attribute that no longer exists in the shop is already deleted,
+                            // so its task is cleared too.
+                            if (!e.Message.Contains("exist"))
                             {
                                 throw;
                             }
+                            tasks.Add(new ZadanieSynchronizacji
+                            {
+                                Akcja = "Delete",
+                                SystemZewn = _magentoSystemZewn.System.Symbol,
+                                Tabela = "FeatureDefs",
+                                Zapis = "",
+                                ZapisZewn = attribute.attributeCode
+                            });
 
                         }
                     }
