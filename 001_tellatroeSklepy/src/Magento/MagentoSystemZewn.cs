@@ -406,6 +406,8 @@ namespace tellatro.e_Sklepy.Magento
         /// </summary>
         public override Guid AddProductToTellatro(string externalId)
         {
+            SetDefaultView();
+
             var req = new ProductRequest(this);
             var product = req.GetProduct(externalId);
             XmlSerializer SerializerObj = new XmlSerializer(typeof(CatalogDataProductInterface));
@@ -434,11 +436,8 @@ namespace tellatro.e_Sklepy.Magento
                 var data = Integrator.Update(System.Session, par);
                 var resultDoc = XmlDocumentCreator.Create(data);
                 var nodeList = resultDoc.SelectNodes("UpdateResult/Rows/Row")?.Cast<XmlNode>().ToList();
-                // The Guid is read before the error check, so a result with no rows fails here
-                // with an exception from First().
-                var guidOfProd = nodeList.First().SelectSingleNode("Guid").InnerText;
-
                 XmlHelper.CheckForErrors(resultDoc, IntegratorAction.Update);
+                var guidOfProd = nodeList.First().SelectSingleNode("Guid").InnerText;
 
                 prgr.Commit();
                 return Guid.Parse(guidOfProd);
