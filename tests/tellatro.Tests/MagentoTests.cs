@@ -213,12 +213,40 @@ namespace tellatro.Tests
         }
 
         [Fact]
+        public void SendProducts_KeepsAndLinksAShopCategoryFoundByItsPath()
+        {
+            var grupa = session.AddRow(new Soneta.Business.Db.DictionaryItem { Category = "F.Grupa", Value = "Kubki" });
+            var element = session.AddRow(new ElemSysZewn { SystemZewn = shop, Element = grupa, Rodzaj = RodzajElementuESklepu.GrupaTowarow });
+            server.Categories.Add(new XElement("category", new XElement("id", 50), new XElement("parentId", 1), new XElement("name", "Kubki")));
+            AddTask(shop.Guid, "SystemyZewn", "UpdateProductGroups");
+            Client.SendProducts();
+            Assert.Equal(new[] { "1:Root Catalog", "50:Kubki" }, server.Categories.Select(c => (string)c.Element("id") + ":" + (string)c.Element("name")));
+            Assert.Equal("50", element.ElementZewn);
+            Assert.Empty(Tasks());
+        }
+
+        [Fact]
         public void SendProducts_TakesAnExistingAttributeAnsweredAsAlreadyExists()
         {
             server.Attributes.Add(new XElement("attribute", new XElement("attributeId", 9), new XElement("attributeCode", "kolor")));
             AddTask(session.AddRow(new FeatureDefinition { TableName = "Towary", Name = "Kolor" }).Guid, "FeatureDefs", "Add");
             Client.SendProducts();
             Assert.Equal(("9", "4"), ((string)server.Attributes.Single().Element("attributeId"), (string)server.Attributes.Single().Element("attributeSetId")));
+            Assert.Empty(Tasks());
+        }
+
+        [Fact]
+        public void SendProducts_DeletesAttributesAndClearsTheTaskOfOneNoLongerInTheShop()
+        {
+            server.Attributes.Add(new XElement("attribute", new XElement("attributeId", 9), new XElement("attributeCode", "kolor")));
+            foreach (var kod in new[] { "kolor", "rozmiar" })
+            {
+                var cecha = session.AddRow(new FeatureDefinition { TableName = "Towary", Name = kod });
+                Link(cecha, "FeatureDefs", kod);
+                AddTask(cecha.Guid, "FeatureDefs", "Delete");
+            }
+            Client.SendProducts();
+            Assert.Empty(server.Attributes);
             Assert.Empty(Tasks());
         }
 
