@@ -1,7 +1,8 @@
 // Stand-in for the Shoper shop's REST API (/webapi/rest/): a token from `auth` for the right client
 // id and secret, then, with that bearer token, lists (page, limit, filters), reads, creates (ids
 // assigned here), changes and deletes of the resources that the e-Sklepy client calls, the category
-// tree computed from the categories' parents, product stocks and parcels (one per order). Data in memory.
+// tree computed from the categories' parents, product stocks and parcels (one per order); a product code
+// held by another product and an image file that is not an image are refused. Data in memory.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -121,6 +122,7 @@ namespace Servers
                     case "POST":
                         var added = JObject.Parse(body);
                         if (resource == "products" && items.Any(p => (string)p["code"] == (string)added["code"])) { Error(context, 400, "validation", "'code': product code already exists"); return; }
+                        if (resource == "product-images" && !new[] { ".jpg", ".jpeg", ".png", ".gif" }.Contains(Path.GetExtension((string)added["file"] ?? "").ToLowerInvariant())) { Error(context, 400, "validation", "'file': not an image"); return; }
                         if (resource == "parcels")
                         {
                             if (!data["orders"].Any(o => (string)o["order_id"] == (string)added["order_id"])) { Error(context, 404, "object_not_found", "Order does not exist"); return; }
@@ -132,6 +134,7 @@ namespace Servers
                     case "PUT" when item != null:
                         var changes = JObject.Parse(body);
                         changes.Remove(key);
+                        if (resource == "products" && changes["code"] != null && items.Any(p => p != item && (string)p["code"] == (string)changes["code"])) { Error(context, 400, "validation", "'code': product code already exists"); return; }
                         item.Merge(changes, new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace });
                         Json(context, 200, true);
                         break;
