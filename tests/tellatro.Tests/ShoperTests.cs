@@ -233,6 +233,22 @@ namespace tellatro.Tests
         }
 
         [Fact]
+        public void SendProductsKeepsTheTaskOfAnUpdateTheShopRefuses()
+        {
+            int talerz = Product("TALERZ", "Talerz");
+            Product("KUBEK", "Kubek");
+            var towar = Add(new Towar { Kod = "KUBEK", Nazwa = "Talerz" });
+            Link(towar, "Towary", talerz);
+            Task(towar.Guid, "Towary", "Update");
+
+            var result = Client().SendProducts();
+
+            Assert.Equal((0, 1), (result.Completed, result.Interrupted));
+            Assert.Equal("TALERZ", (string)server["products"].Single(p => (int)p["product_id"] == talerz)["code"]);
+            Assert.Equal(new[] { "Update" }, Tasks());
+        }
+
+        [Fact]
         public void ReceiveOrdersCreatesTheOrdersOfTheDownloadedStatuses()
         {
             var kubek = Add(new Towar { Kod = "KUBEK" });

@@ -134,8 +134,9 @@ namespace tellatro.e_Sklepy.Shoper.Factories
         }
 
         /// <summary>
-        /// Variant for calls whose response body is not needed; only a 404 is turned into an
-        /// exception, and nothing is logged for the response.
+        /// Variant for calls whose response body is not needed; a 404 is turned into
+        /// ResourceNotFoundException, any other failure into ShoperClientException, and nothing is
+        /// logged for the response.
         /// </summary>
         protected void Execute(RestRequest request, string accessToken = null)
         {
@@ -164,12 +165,14 @@ namespace tellatro.e_Sklepy.Shoper.Factories
 
             var response = client.Execute(request);
 
-            // Other failure statuses pass silently here. The message is translated, so callers
-            // that compare it with the English text depend on the translation.
+            // The message is translated, so callers that compare it with the English text depend
+            // on the translation.
             if (response.StatusCode == HttpStatusCode.NotFound)
                 throw new ResourceNotFoundException(CoreTools.Translate("Resource not found"), response.ErrorException);
+            if (!RequestHelper.IsSuccessfulStatusCode(response.StatusCode))
+                throw new ShoperClientException(response.Content, response.ErrorMessage, response.StatusCode, response.ErrorException);
 
-            // A 404 throws before this line, so that call is not counted for throttling.
+            // A failure throws before this line, so that call is not counted for throttling.
             ShoperApiHelper.CallsCount++;
         }
     }

@@ -54,8 +54,8 @@ namespace tellatro.e_Sklepy.Shoper.Factories
 
         public void Delete(int id, string accessToken)
         {
-            // Goes through the non-generic Execute, so only a 404 raises; other error statuses are
-            // ignored.
+            // Goes through the non-generic Execute, so a 404 raises ResourceNotFoundException and
+            // other error statuses ShoperClientException.
             var request = new RestRequest($"{EntityName}/{id}", Method.DELETE);
             Execute(request, accessToken);
         }
