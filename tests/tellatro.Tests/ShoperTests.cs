@@ -295,5 +295,18 @@ namespace tellatro.Tests
             Assert.Contains(first.ToString(), e.Message);
             Assert.Single(server["parcels"]);
         }
+
+        [Fact]
+        public void UpdateOrdersKeepsTheShipmentTaskOfAParcelTheShopRefuses()
+        {
+            var zamowienie = Add(new DokumentHandlowy { Numer = "S/9", ListPrzewozowy = "PL9" });
+            Link(zamowienie, "DokHandlowe", 99); // the order is no longer in the shop
+            Task(zamowienie.Guid, "DokHandlowe", "UpdateShipmentInfo");
+
+            Assert.Equal(0, Client().UpdateOrders());
+
+            Assert.Empty(server["parcels"]);
+            Assert.Equal(new[] { "UpdateShipmentInfo" }, Tasks());
+        }
     }
 }

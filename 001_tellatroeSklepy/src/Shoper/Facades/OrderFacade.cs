@@ -137,10 +137,11 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                 catch (Exception e)
                                 {
                                     // Only the "already sent" message aborts the run, and it
-                                    // aborts it with a readable error. Any other post failure is
-                                    // swallowed, and its task is still deleted below.
+                                    // aborts it with a readable error. Any other post failure
+                                    // keeps its task for a later run.
                                     if (e.Message.Contains("All products has been already sent"))
                                         throw new Exception(CoreTools.TranslateFormat("Zamówienie o numerze id: {0} ma już przypisany numer listu przewozowego.", parcel.order_id));
+                                    continue;
                                 }
                                 tasks.Add(new ZadanieSynchronizacji
                                 {
