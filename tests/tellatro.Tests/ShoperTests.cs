@@ -249,6 +249,20 @@ namespace tellatro.Tests
         }
 
         [Fact]
+        public void SendProductsLinksANewProductWhoseImageTheShopRefuses()
+        {
+            var nowy = Add(new Towar { Kod = "KUBEK", Nazwa = "Kubek" });
+            Add(new Attachment(nowy, AttachmentType.File) { Name = "instrukcja.pdf", Data = new byte[] { 1 }, WidocznyWSieci = true });
+            Task(nowy.Guid, "Towary", "Add");
+
+            var result = Client().SendProducts();
+
+            Assert.Equal(1, result.Interrupted);
+            Assert.Equal((string)server["products"].Single()["product_id"], Relation(nowy));
+            Assert.Empty(Tasks());
+        }
+
+        [Fact]
         public void ReceiveOrdersCreatesTheOrdersOfTheDownloadedStatuses()
         {
             var kubek = Add(new Towar { Kod = "KUBEK" });

@@ -682,6 +682,17 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                         throw;
                                     }
 
+                                    // The product exists in the shop now, so its task is done
+                                    // even if an image upload below fails.
+                                    listOfTask.Add(new ZadanieSynchronizacji
+                                    {
+                                        Akcja = "Add",
+                                        SystemZewn = System.Symbol,
+                                        Tabela = "Towary",
+                                        Zapis = key,
+                                        ZapisZewn = id.ToString()
+                                    });
+
                                     if (product.Images != null && product.Images.Any())
                                     {
                                         foreach (var img in product.Images.OrderByDescending(x => x.@default))
@@ -701,14 +712,6 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                         }
                                     }
 
-                                    listOfTask.Add(new ZadanieSynchronizacji
-                                    {
-                                        Akcja = "Add",
-                                        SystemZewn = System.Symbol,
-                                        Tabela = "Towary",
-                                        Zapis = key,
-                                        ZapisZewn = id.ToString()
-                                    });
                                     operationResult.Completed++;
                                 }
                                 catch (Exception e)
