@@ -266,6 +266,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
         /// </summary>
         private void AddAttributes()
         {
+            Exception error = null;
             using (var session = System.Session.Login.CreateSession(false, true))
             {
                 using (var tx = session.Logout(true))
@@ -356,7 +357,18 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                         // the task row carried.
                         data.attribute_group_id = lastId;
 
-                        var currentId = _attributesFactory.Add(data, token.AccessToken);
+                        int currentId;
+                        try
+                        {
+                            currentId = _attributesFactory.Add(data, token.AccessToken);
+                        }
+                        catch (Exception e)
+                        {
+                            // A refused attribute keeps its task; the ones added are still
+                            // recorded below, and the error is raised once they are saved.
+                            error = e;
+                            continue;
+                        }
 
                         listOfTasks.Add(new ZadanieSynchronizacji
                         {
@@ -372,6 +384,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                 }
                 session.Save();
             }
+            if (error != null) throw error;
         }
 
         /// <summary>
