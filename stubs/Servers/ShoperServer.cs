@@ -122,6 +122,7 @@ namespace Servers
                     case "POST":
                         var added = JObject.Parse(body);
                         if (resource == "products" && items.Any(p => (string)p["code"] == (string)added["code"])) { Error(context, 400, "validation", "'code': product code already exists"); return; }
+                        if (resource == "attribute-groups" && added["active"]?.Type == JTokenType.Boolean) added["active"] = (bool)added["active"] ? 1 : 0; // the shop keeps the flag as a number
                         if (resource == "product-images" && !new[] { ".jpg", ".jpeg", ".png", ".gif" }.Contains(Path.GetExtension((string)added["file"] ?? "").ToLowerInvariant())) { Error(context, 400, "validation", "'file': not an image"); return; }
                         if (resource == "parcels")
                         {

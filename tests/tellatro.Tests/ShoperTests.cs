@@ -233,6 +233,20 @@ namespace tellatro.Tests
         }
 
         [Fact]
+        public void SendProductsAddsTheConfiguredAttributeGroupOnce()
+        {
+            shop.Config.DomyslnyZestawCech = "Cechy";
+            Task(Add(new FeatureDefinition { TableName = "Towary", Name = "Kolor" }).Guid, "FeatureDefs", "Add");
+            Client().SendProducts();
+            Task(Add(new FeatureDefinition { TableName = "Towary", Name = "Rozmiar" }).Guid, "FeatureDefs", "Add");
+            Client().SendProducts();
+
+            var group = server["attribute-groups"].Single();
+            Assert.Equal("Cechy", (string)group["name"]);
+            Assert.Equal(new[] { (int)group["attribute_group_id"] }, server["attributes"].Select(a => (int)a["attribute_group_id"]).Distinct());
+        }
+
+        [Fact]
         public void SendProductsKeepsTheTaskOfAnUpdateTheShopRefuses()
         {
             int talerz = Product("TALERZ", "Talerz");

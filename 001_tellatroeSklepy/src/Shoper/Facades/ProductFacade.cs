@@ -305,13 +305,12 @@ namespace tellatro.e_Sklepy.Shoper.Facades
 
                         // If the configured group name is found in the shop, that group's id is
                         // used and its categories are refreshed first. Otherwise a new group is
-                        // added under DefaultAttributeGroupName, not under the configured name.
-                        // This means a later lookup by the configured name can miss it again.
+                        // added under the configured name, so later runs find it.
                         lastId = attributeGroup?.AttributeGroupId ?? _attributeGroupsFactory.Add(new AttributeGroupForCreationDto()
                         {
                             Active = true,
                             LangId = 1,
-                            Name = DefaultAttributeGroupName,
+                            Name = System.Config.DomyslnyZestawCech,
                             Categories = categoriesIds
                         }, token.AccessToken);
                     }
