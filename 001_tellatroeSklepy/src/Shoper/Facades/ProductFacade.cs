@@ -464,7 +464,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                     // default image first. The product's stock.gfx_id can then
                                     // point at it straight away. With more than one image flagged
                                     // as default, the last one uploaded wins.
-                                    foreach (var img in product.Images.OrderByDescending(x => x.@default))
+                                    foreach (var img in product.Images?.OrderByDescending(x => x.@default) ?? Enumerable.Empty<ImageRequestDto>())
                                     {
                                         img.product_id = product.product_id;
                                         var imageId = _productImagesFactory.Add(img, accessToken.AccessToken);
