@@ -18,6 +18,7 @@ namespace tellatro.e_Sklepy.Shoper.Model.Common
 
         public int type { get; set; }
 
+        [JsonProperty("default")]
         public string Default { get; set; }
     }
 }
