@@ -11,7 +11,7 @@ namespace tellatro.e_Sklepy.Shoper.Model.Product
     public class ProductForMappingDto : IShoperFactoryEntity
     {
         [XmlElement(IsNullable = true)]
-        public int product_id { get; set; }
+        public int? product_id { get; set; }
 
         public string ean { get; set; }
 
