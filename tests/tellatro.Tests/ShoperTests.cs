@@ -233,6 +233,50 @@ namespace tellatro.Tests
         }
 
         [Fact]
+        public void SendProductsAddsTheConfiguredAttributeGroupOnce()
+        {
+            shop.Config.DomyslnyZestawCech = "Cechy";
+            Task(Add(new FeatureDefinition { TableName = "Towary", Name = "Kolor" }).Guid, "FeatureDefs", "Add");
+            Client().SendProducts();
+            Task(Add(new FeatureDefinition { TableName = "Towary", Name = "Rozmiar" }).Guid, "FeatureDefs", "Add");
+            Client().SendProducts();
+
+            var group = server["attribute-groups"].Single();
+            Assert.Equal("Cechy", (string)group["name"]);
+            Assert.Equal(new[] { (int)group["attribute_group_id"] }, server["attributes"].Select(a => (int)a["attribute_group_id"]).Distinct());
+        }
+
+        [Fact]
+        public void SendProductsKeepsTheTaskOfAnUpdateTheShopRefuses()
+        {
+            int talerz = Product("TALERZ", "Talerz");
+            Product("KUBEK", "Kubek");
+            var towar = Add(new Towar { Kod = "KUBEK", Nazwa = "Talerz" });
+            Link(towar, "Towary", talerz);
+            Task(towar.Guid, "Towary", "Update");
+
+            var result = Client().SendProducts();
+
+            Assert.Equal((0, 1), (result.Completed, result.Interrupted));
+            Assert.Equal("TALERZ", (string)server["products"].Single(p => (int)p["product_id"] == talerz)["code"]);
+            Assert.Equal(new[] { "Update" }, Tasks());
+        }
+
+        [Fact]
+        public void SendProductsLinksANewProductWhoseImageTheShopRefuses()
+        {
+            var nowy = Add(new Towar { Kod = "KUBEK", Nazwa = "Kubek" });
+            Add(new Attachment(nowy, AttachmentType.File) { Name = "instrukcja.pdf", Data = new byte[] { 1 }, WidocznyWSieci = true });
+            Task(nowy.Guid, "Towary", "Add");
+
+            var result = Client().SendProducts();
+
+            Assert.Equal(1, result.Interrupted);
+            Assert.Equal((string)server["products"].Single()["product_id"], Relation(nowy));
+            Assert.Empty(Tasks());
+        }
+
+        [Fact]
         public void ReceiveOrdersCreatesTheOrdersOfTheDownloadedStatuses()
         {
             var kubek = Add(new Towar { Kod = "KUBEK" });
@@ -278,6 +322,19 @@ namespace tellatro.Tests
             var e = Assert.Throws<Exception>(() => Client().UpdateOrders());
             Assert.Contains(first.ToString(), e.Message);
             Assert.Single(server["parcels"]);
+        }
+
+        [Fact]
+        public void UpdateOrdersKeepsTheShipmentTaskOfAParcelTheShopRefuses()
+        {
+            var zamowienie = Add(new DokumentHandlowy { Numer = "S/9", ListPrzewozowy = "PL9" });
+            Link(zamowienie, "DokHandlowe", 99); // the order is no longer in the shop
+            Task(zamowienie.Guid, "DokHandlowe", "UpdateShipmentInfo");
+
+            Assert.Equal(0, Client().UpdateOrders());
+
+            Assert.Empty(server["parcels"]);
+            Assert.Equal(new[] { "UpdateShipmentInfo" }, Tasks());
         }
     }
 }

@@ -266,6 +266,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
         /// </summary>
         private void AddAttributes()
         {
+            Exception error = null;
             using (var session = System.Session.Login.CreateSession(false, true))
             {
                 using (var tx = session.Logout(true))
@@ -304,13 +305,12 @@ namespace tellatro.e_Sklepy.Shoper.Facades
 
                         // If the configured group name is found in the shop, that group's id is
                         // used and its categories are refreshed first. Otherwise a new group is
-                        // added under DefaultAttributeGroupName, not under the configured name.
-                        // This means a later lookup by the configured name can miss it again.
+                        // added under the configured name, so later runs find it.
                         lastId = attributeGroup?.AttributeGroupId ?? _attributeGroupsFactory.Add(new AttributeGroupForCreationDto()
                         {
                             Active = true,
                             LangId = 1,
-                            Name = DefaultAttributeGroupName,
+                            Name = System.Config.DomyslnyZestawCech,
                             Categories = categoriesIds
                         }, token.AccessToken);
                     }
@@ -356,7 +356,18 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                         // the task row carried.
                         data.attribute_group_id = lastId;
 
-                        var currentId = _attributesFactory.Add(data, token.AccessToken);
+                        int currentId;
+                        try
+                        {
+                            currentId = _attributesFactory.Add(data, token.AccessToken);
+                        }
+                        catch (Exception e)
+                        {
+                            // A refused attribute keeps its task; the ones added are still
+                            // recorded below, and the error is raised once they are saved.
+                            error = e;
+                            continue;
+                        }
 
                         listOfTasks.Add(new ZadanieSynchronizacji
                         {
@@ -372,6 +383,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                 }
                 session.Save();
             }
+            if (error != null) throw error;
         }
 
         /// <summary>
@@ -452,7 +464,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                     // default image first. The product's stock.gfx_id can then
                                     // point at it straight away. With more than one image flagged
                                     // as default, the last one uploaded wins.
-                                    foreach (var img in product.Images.OrderByDescending(x => x.@default))
+                                    foreach (var img in product.Images?.OrderByDescending(x => x.@default) ?? Enumerable.Empty<ImageRequestDto>())
                                     {
                                         img.product_id = product.product_id;
                                         var imageId = _productImagesFactory.Add(img, accessToken.AccessToken);
@@ -682,6 +694,17 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                         throw;
                                     }
 
+                                    // The product exists in the shop now, so its task is done
+                                    // even if an image upload below fails.
+                                    listOfTask.Add(new ZadanieSynchronizacji
+                                    {
+                                        Akcja = "Add",
+                                        SystemZewn = System.Symbol,
+                                        Tabela = "Towary",
+                                        Zapis = key,
+                                        ZapisZewn = id.ToString()
+                                    });
+
                                     if (product.Images != null && product.Images.Any())
                                     {
                                         foreach (var img in product.Images.OrderByDescending(x => x.@default))
@@ -701,14 +724,6 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                         }
                                     }
 
-                                    listOfTask.Add(new ZadanieSynchronizacji
-                                    {
-                                        Akcja = "Add",
-                                        SystemZewn = System.Symbol,
-                                        Tabela = "Towary",
-                                        Zapis = key,
-                                        ZapisZewn = id.ToString()
-                                    });
                                     operationResult.Completed++;
                                 }
                                 catch (Exception e)
