@@ -89,11 +89,17 @@ namespace tellatro.Tests
                 using (var server = new ShoperServer("klient", "sekret"))
                 {
                     server.Add("payments", new JObject { ["name"] = "Przelew" });
-                    Assert.Equal("Przelew", new ShopFactory().Create(AddShoper("LOGI", server.Url)).GetPaymentMethods().Single().Name);
+                    var shop = AddShoper("LOGI", server.Url);
+                    Assert.Equal("Przelew", new ShopFactory().Create(shop).GetPaymentMethods().Single().Name);
+                    var text = File.ReadAllText(log);
+                    Assert.True(text.Length < 10000, text.Length.ToString());
+                    Assert.Contains("SHOPER - RESPONSE MESSAGE:", text);
+
+                    // A folder of backslashes alone names no folder: nothing is written, not even at the root.
+                    settings.ŚcieżkaDoPlikuZLogami = @"\";
+                    new ShopFactory().Create(shop).GetPaymentMethods();
+                    Assert.False(File.Exists(@"\e-sklepy.log"));
                 }
-                var text = File.ReadAllText(log);
-                Assert.True(text.Length < 10000, text.Length.ToString());
-                Assert.Contains("SHOPER - RESPONSE MESSAGE:", text);
             }
             finally
             {

@@ -177,13 +177,11 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                     ?.Cast<XmlNode>()
                     .ToList();
 
-                // The Guid is read before CheckForErrors. If the result has no rows, First()
-                // throws InvalidOperationException, so that exception reaches the caller before
-                // any Integrator error message is reported.
-                var guid = xmlRows.First().SelectSingleNode("Guid").InnerText;
-
+                // Errors are checked before the Guid is read, so a failed import reports the
+                // Integrator's error message.
                 const IntegratorAction integratorAction = IntegratorAction.Update;
                 XmlHelper.CheckForErrors(packageDocument, integratorAction);
+                var guid = xmlRows.First().SelectSingleNode("Guid").InnerText;
                 tx.Commit();
 
                 return Guid.Parse(guid);
