@@ -242,18 +242,11 @@ namespace tellatro.e_Sklepy.Magento
                         if (string.IsNullOrWhiteSpace(t.InnerText)) continue;
                         var xmlDocumentRow = XmlDocumentCreator.Create(t.FirstChild.InnerText);
                         var attribute = XmlHelper.Deserialize<CatalogProductAttributeRepositoryV1DeleteByIdRequest>(xmlDocumentRow);
+                        bool deleted;
                         try
                         {
                             var response = Client.catalogProductAttributeRepositoryV1DeleteById(attribute);
-                            if (response.result)
-                                tasks.Add(new ZadanieSynchronizacji
-                                {
-                                    Akcja = "Delete",
-                                    SystemZewn = _magentoSystemZewn.System.Symbol,
-                                    Tabela = "FeatureDefs",
-                                    Zapis = "",
-                                    ZapisZewn = attribute.attributeCode
-                                });
+                            deleted = response.result;
                         }
                         catch (Exception e)
                         {
@@ -264,6 +257,9 @@ namespace tellatro.e_Sklepy.Magento
                             {
                                 throw;
                             }
+                            deleted = true;
+                        }
+                        if (deleted)
                             tasks.Add(new ZadanieSynchronizacji
                             {
                                 Akcja = "Delete",
@@ -272,8 +268,6 @@ namespace tellatro.e_Sklepy.Magento
                                 Zapis = "",
                                 ZapisZewn = attribute.attributeCode
                             });
-
-                        }
                     }
                     var systemZewn = (SystemZewnESklep)mySession[_magentoSystemZewn.System];
                     TaskActions.DeleteSynchronizationTasks(systemZewn, tasks);
