@@ -11,7 +11,6 @@ using Soneta.Business;
 using Soneta.Core;
 using Soneta.Core.Enums;
 using tellatro.e_Sklepy;
-using tellatro.e_Sklepy.Shoper;
 using tellatro.e_Sklepy.Workers;
 using tellatro.e_Sklepy.Magento;
 using tellatro.e_Sklepy.PrestaShop;
