@@ -35,13 +35,13 @@ namespace Tellatro.ImportyKsiegowe.ImportItems
         {
             var typ = Zakup ? TypDokumentu.ZakupEwidencja : TypDokumentu.SprzedażEwidencja;
             var podmiot = ZnajdzPodmiot(context, TypPodmiotu, PodmiotKod);
-            return FindEwidencja<VATEwidencja>(context, Numer, Data, ewid => ewid.Typ == typ && (object)ewid.Podmiot == podmiot);
+            return FindEwidencja<VATEwidencja>(context, Numer, Data, ewid => ewid.Typ == typ && ewid.Podmiot == podmiot);
         }
 
         protected override void AfterImport(ImportContext context, DokEwidencji ewidencja)
         {
             var vat = (VATEwidencja)ewidencja;
-            vat.Podmiot = (IPodmiot)ZnajdzPodmiot(context, TypPodmiotu, PodmiotKod);
+            vat.Podmiot = ZnajdzPodmiot(context, TypPodmiotu, PodmiotKod);
 
             if (DataOperacji != Date.Empty)
                 vat.DataOperacji = DataOperacji;

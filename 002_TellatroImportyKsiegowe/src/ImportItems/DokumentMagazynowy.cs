@@ -20,13 +20,13 @@ namespace Tellatro.ImportyKsiegowe.ImportItems
         protected override DokEwidencji Find(ImportContext context)
         {
             var podmiot = ZnajdzPodmiot(context, TypPodmiotu, PodmiotKod);
-            return FindEwidencja<InnaEwidencja>(context, Numer, Data, ewid => ewid.Wartosc.Value == Wartosc && (object)ewid.Podmiot == podmiot);
+            return FindEwidencja<InnaEwidencja>(context, Numer, Data, ewid => ewid.Wartosc.Value == Wartosc && ewid.Podmiot == podmiot);
         }
 
         protected override void AfterImport(ImportContext context, DokEwidencji ewidencja)
         {
             if (!string.IsNullOrEmpty(PodmiotKod))
-                ewidencja.Podmiot = (IPodmiot)ZnajdzPodmiot(context, TypPodmiotu, PodmiotKod);
+                ewidencja.Podmiot = ZnajdzPodmiot(context, TypPodmiotu, PodmiotKod);
             SetWartosc(ewidencja);
         }
     }

@@ -27,7 +27,7 @@ namespace Tellatro.ImportyKsiegowe.ImportItems
             return FindEwidencja<DokEwidencji>(context, Numer, Data, ewid => {
                 if ((int)ewid.Typ == (int)TypEwidencji.PK)
                 {
-                    if ((ewid.Wartosc.Value == Wartosc) && ((object)ewid.Podmiot == (string.IsNullOrEmpty(PodmiotKod) ? null : ZnajdzPodmiot(context, TypPodmiotu, PodmiotKod))))
+                    if ((ewid.Wartosc.Value == Wartosc) && (ewid.Podmiot == (string.IsNullOrEmpty(PodmiotKod) ? null : ZnajdzPodmiot(context, TypPodmiotu, PodmiotKod))))
                     {                        
                         return true;
                     }
@@ -46,7 +46,7 @@ namespace Tellatro.ImportyKsiegowe.ImportItems
                     throw new ArgumentOutOfRangeException("ewidencja", "Wymagana jest PKEwidencja");
 
                 var podmiot = ZnajdzPodmiot(context, TypPodmiotu, PodmiotKod);
-                pkEwidencja.SetPodmiot((IPodmiot)podmiot);
+                pkEwidencja.SetPodmiot(podmiot);
             }
             SetWartosc(ewidencja);
         }

@@ -87,14 +87,14 @@ namespace Tellatro.ImportyKsiegowe.ImportItems
 
             // The JPK document types of sales and purchases set the document's JPK type directly;
             // every other type, goods and services too, is added as a separate relation row.
-            switch ((TypProceduryVAT)proceduraVAT.Typ)
+            switch (proceduraVAT.Typ)
             {
                 case TypProceduryVAT.TypDokumentuSprzedazVAT:
                 case TypProceduryVAT.TypDokumentuZakupVAT:
                     document.TypDokumentuJPK = proceduraVAT;
                     break;
                 default:
-                    var rel = (RelProceduraVAT)document.Session.AddRow(
+                    var rel = document.Session.AddRow(
                         new RelProceduraVAT(document));
                     rel.Procedura = proceduraVAT;
                     if (proceduraVAT.Typ == TypProceduryVAT.ProceduraSpecjalna || proceduraVAT.Typ == TypProceduryVAT.KwotowaDlaWSTO)
