@@ -89,50 +89,50 @@ namespace Tellatro.ImportyKsiegowe.ImportItems
                 throw new Exception(string.Format("Brak symbolu analityki o nazwie {0} (dokument {1} z dnia {2}, źródło {3})", Nazwa, ewid.NumerDokumentu, ewid.DataDokumentu, zrodlo));
             }
 
-            ElemOpisuAnalitycznego row2;
+            ElemOpisuAnalitycznego elem;
             if (this.OpisZrodla == 0)
             {
-                row2 = new ElementOpisuEwidencji(ewid);
+                elem = new ElementOpisuEwidencji(ewid);
             }
             else
             {
-                row2 = new ElementOpisuZrodla(zrodlo);
+                elem = new ElementOpisuZrodla(zrodlo);
             }
 
             var analitics = KsiegaModule.GetInstance(context).OpisAnalityczny;
-            analitics.AddRow(row2);
+            analitics.AddRow(elem);
 
             // An empty dimension defaults to "Przychody".
-            row2.Wymiar = string.IsNullOrEmpty(this.Wymiar) ? "Przychody" : this.Wymiar;
-            row2.Symbol = this.Symbol;
-            row2.Kwota = string.IsNullOrWhiteSpace(this.KwotaSymbol) ? (Currency)this.Kwota : new Currency(this.Kwota, this.KwotaSymbol);
+            elem.Wymiar = string.IsNullOrEmpty(this.Wymiar) ? "Przychody" : this.Wymiar;
+            elem.Symbol = this.Symbol;
+            elem.Kwota = string.IsNullOrWhiteSpace(this.KwotaSymbol) ? (Currency)this.Kwota : new Currency(this.Kwota, this.KwotaSymbol);
             
             // With a currency symbol, the extra amount is set even when it is zero. Without one,
             // only a non-zero amount is set.
             if (!string.IsNullOrWhiteSpace(this.KwotaDodatkowaSymbol))
             {
-                row2.KwotaDodatkowa = new Currency(this.KwotaDodatkowa, this.KwotaDodatkowaSymbol);
+                elem.KwotaDodatkowa = new Currency(this.KwotaDodatkowa, this.KwotaDodatkowaSymbol);
             }
             else if (this.KwotaDodatkowa != 0)
             {
-                row2.KwotaDodatkowa = this.KwotaDodatkowa;
+                elem.KwotaDodatkowa = this.KwotaDodatkowa;
             }
 
             // The name is checked against the 80-character limit of the description field.
-            row2.Opis = this.SprawdzDlugoscPolaTekstowego(this.Nazwa, 80, "opis analityki");
+            elem.Opis = this.SprawdzDlugoscPolaTekstowego(this.Nazwa, 80, "opis analityki");
             // The budget position is linked only when both symbols are given and the budget is
             // found. An unknown budget leaves the field unset without error.
             if (!string.IsNullOrEmpty(this.Budzet) && !string.IsNullOrEmpty(this.PozycjaBudzetu))
             {
-                var mo = ZadaniaModule.GetInstance(row2);
-                var projekt = mo.BudzetyProjektu.wgSymbol[this.Budzet];
+                var zadaniaModule = ZadaniaModule.GetInstance(elem);
+                var projekt = zadaniaModule.BudzetyProjektu.wgSymbol[this.Budzet];
                 if (projekt != null)
                 {
-                    row2.PozycjaBudzProj = (IPozycjaBudzProjRow)mo.PozycjeBudzProj.wgSymbol[this.PozycjaBudzetu, projekt].GetNext();
+                    elem.PozycjaBudzProj = (IPozycjaBudzProjRow)zadaniaModule.PozycjeBudzProj.wgSymbol[this.PozycjaBudzetu, projekt].GetNext();
                 }
             }
 
-            return row2;
+            return elem;
         }
     }
 }
