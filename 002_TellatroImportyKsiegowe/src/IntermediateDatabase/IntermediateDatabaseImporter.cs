@@ -153,7 +153,7 @@ namespace Tellatro.ImportyKsiegowe.IntermediateDatabase
         /// Formats the exception, then each inner exception on its own line, recursing until
         /// InnerException is null.
         /// </summary>
-        private static string Format(Exception ex, string ident = null)
+        private static string Format(Exception ex, string indent = null)
         {
             if (ex == null)
                 throw new ArgumentNullException("ex");
@@ -161,10 +161,10 @@ namespace Tellatro.ImportyKsiegowe.IntermediateDatabase
             var message = string.Format("Błąd: {0}", ex.Message);
 
             ex = ex.InnerException;
-            ident = ident + "      ";
+            indent = indent + "      ";
 
             return ex != null 
-                ? message + Environment.NewLine + Format(ex, ident) 
+                ? message + Environment.NewLine + Format(ex, indent) 
                 : message;
         }
 

@@ -192,7 +192,7 @@ namespace Tellatro.ImportyKsiegowe.XML
         /// The mandatory flag only affects the string step. An optional missing value reaches the
         /// converter as an empty string, so the converter decides the result.
         /// </summary>
-        private static T1 GetComposed<T1>(XmlElement element, string name, bool mandatory, Func<XmlElement, string, bool, string> strExtractor, Func<string, T1> valueExtractor)
+        private static T GetComposed<T>(XmlElement element, string name, bool mandatory, Func<XmlElement, string, bool, string> strExtractor, Func<string, T> valueExtractor)
         {
             if (strExtractor == null)
             {
