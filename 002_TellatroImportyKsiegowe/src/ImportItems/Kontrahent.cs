@@ -137,10 +137,9 @@ namespace Tellatro.ImportyKsiegowe.ImportItems
                 // too.
                 var kontrahenci = (ZnajdzPoEuVat(context, GetBaseEuVat(context, EuVat)));
 
-                foreach (var nextKontrahent in kontrahenci)
+                foreach (var nKontrahent in kontrahenci)
                 {
                     var postInfo = "";
-                    var nKontrahent = nextKontrahent;
 
                     if (!nKontrahent.Blokada)
                     {
