@@ -142,9 +142,8 @@ namespace Tellatro.ImportyKsiegowe
 
         internal void RegisterProxy(ImportItem item, Row row)
         {
-            var proxy = new RowProxy(row);
             // Dictionary.Add throws when the same item is registered twice.
-            _proxiesToInitialize.Add(item, proxy);
+            _proxiesToInitialize.Add(item, new RowProxy(row));
         }
 
         internal void KontrahenciDodajWgKodu(string kod, Kontrahent kontrahent)

@@ -37,8 +37,7 @@ namespace Tellatro.ImportyKsiegowe
             IImportResult result;
             using (var fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
-                var sourceInfo = new FileSourceInfo(filePath);
-                result = Import(fileStream, sourceInfo);
+                result = Import(fileStream, new FileSourceInfo(filePath));
                 fileStream.Close();
             }
 
@@ -84,8 +83,7 @@ namespace Tellatro.ImportyKsiegowe
                 return Import(fileName);
             }
 
-            var sourceInfo = new FileSourceInfo(fileName);
-            return Import(namedStream.GetData(), sourceInfo);
+            return Import(namedStream.GetData(), new FileSourceInfo(fileName));
         }
 
         private IImportResult Import(byte[] buffer, ISourceInfo fileSourceInfo)

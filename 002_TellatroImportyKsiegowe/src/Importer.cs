@@ -124,8 +124,7 @@ namespace Tellatro.ImportyKsiegowe
 
         private static void Accept(ImportContext context)
         {
-            var items = context.Result.ImportedItems.Where(item => item.Acceptable);
-            Process(context, items, Accept);
+            Process(context, context.Result.ImportedItems.Where(item => item.Acceptable), Accept);
         }
 
         private static void Account(ImportContext context)

@@ -99,8 +99,7 @@ namespace Tellatro.ImportyKsiegowe.ImportItems
                 elem = new ElementOpisuZrodla(zrodlo);
             }
 
-            var analitics = KsiegaModule.GetInstance(context).OpisAnalityczny;
-            analitics.AddRow(elem);
+            KsiegaModule.GetInstance(context).OpisAnalityczny.AddRow(elem);
 
             // An empty dimension defaults to "Przychody".
             elem.Wymiar = string.IsNullOrEmpty(this.Wymiar) ? "Przychody" : this.Wymiar;

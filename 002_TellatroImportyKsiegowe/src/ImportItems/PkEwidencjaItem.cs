@@ -45,8 +45,7 @@ namespace Tellatro.ImportyKsiegowe.ImportItems
                 if (pkEwidencja == null)
                     throw new ArgumentOutOfRangeException("ewidencja", "Wymagana jest PKEwidencja");
 
-                var podmiot = ZnajdzPodmiot(context, TypPodmiotu, PodmiotKod);
-                pkEwidencja.SetPodmiot(podmiot);
+                pkEwidencja.SetPodmiot(ZnajdzPodmiot(context, TypPodmiotu, PodmiotKod));
             }
             SetWartosc(ewidencja);
         }

@@ -31,8 +31,7 @@ namespace Tellatro.ImportyKsiegowe.IntermediateDatabase
         [Action("Importuj z bazy pośredniej...", Target = ActionTarget.ToolbarWithText, Mode = ActionMode.SingleSession | ActionMode.ConfirmSave | ActionMode.Progress, Icon = ActionIcon.INSERT, Priority = 1001)]
         public void Import()
         {
-            var importParams = new ImportParams(_context, null);
-            new IntermediateDatabaseImporter(importParams).Import();
+            new IntermediateDatabaseImporter(new ImportParams(_context, null)).Import();
         }
 
         /// <summary>

@@ -38,9 +38,7 @@ namespace Tellatro.ImportyKsiegowe.IntermediateDatabase
 
             // Rows stream from a live query while states change, and each row is submitted
             // separately.
-            var intermediates = dataContext.GetDataToImport(_databaseIdent);
-            
-            foreach (var data in intermediates)
+            foreach (var data in dataContext.GetDataToImport(_databaseIdent))
             {
                 Import(dataContext, data, results);
             }

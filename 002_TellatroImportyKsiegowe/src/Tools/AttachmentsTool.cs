@@ -113,8 +113,7 @@ namespace Tellatro.ImportyKsiegowe.Tools
                 Name = attachment.Name
             };
 
-            var session = row.Session;
-            session.AddRow(dbAttachment);
+            row.Session.AddRow(dbAttachment);
 
             using (var memoryStream = new MemoryStream(attachment.IsCompressed ? Decompress(attachment.Data) : attachment.Data))
             {

@@ -54,8 +54,7 @@ namespace Tellatro.ImportyKsiegowe.XML
                 throw new Exception("Nie utworzono prywatnego readera XML.");
             }
 
-            var importer = new Importer(this.Params);
-            return importer.Import(xmlReader);
+            return new Importer(this.Params).Import(xmlReader);
         }
     }
 }
