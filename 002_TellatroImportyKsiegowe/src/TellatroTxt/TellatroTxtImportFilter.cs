@@ -21,7 +21,7 @@ namespace Tellatro.ImportyKsiegowe.TellatroTxt
         /// </summary>
         private object Import(NamedStream namedStream)
         {
-            var importer = new TellatroTxtFileImporter(new ImportParams(this.Login, (Context)null, (ImportSettings.Settings)null));
+            var importer = new TellatroTxtFileImporter(new ImportParams(this.Login, null, null));
             var result = importer.Import(namedStream);
 
             new Log("Import księgowy", true);
