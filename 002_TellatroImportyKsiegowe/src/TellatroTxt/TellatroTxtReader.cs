@@ -60,11 +60,11 @@ namespace Tellatro.ImportyKsiegowe.TellatroTxt
             try
             {
                 var commaReader = new CommaReaderPlus(line, ';');
-                var apiCode = commaReader.ReadString();
+                var lineType = commaReader.ReadString();
 
                 // Codes are matched case-sensitively and exactly, so an unknown code, including a
                 // lower-case one, raises an exception.
-                switch (apiCode)
+                switch (lineType)
                 {
                     case "ODD":
                         return ReadOddzial(commaReader, info);
@@ -133,7 +133,7 @@ namespace Tellatro.ImportyKsiegowe.TellatroTxt
                         return ReadProceduraVat(commaReader, info);
 
                     default:
-                        throw new Exception("Nieznany typ wiersza " + apiCode);
+                        throw new Exception("Nieznany typ wiersza " + lineType);
                 }
             }
             catch (Exception ex)
