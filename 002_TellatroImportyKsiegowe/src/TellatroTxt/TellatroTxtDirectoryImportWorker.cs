@@ -28,8 +28,7 @@ namespace Tellatro.ImportyKsiegowe.TellatroTxt
         public void Import()
         {
             // Null settings leave loading of the import configuration to the importer.
-            var importer = new TellatroTxtDirectoryImporter(new ImportParams(this._context, null));
-            importer.Import();
+            new TellatroTxtDirectoryImporter(new ImportParams(this._context, null)).Import();
             new Log("Import księgowy", true);
         }
 

@@ -21,8 +21,7 @@ namespace Tellatro.ImportyKsiegowe.TellatroTxt
         /// </summary>
         private object Import(NamedStream namedStream)
         {
-            var importer = new TellatroTxtFileImporter(new ImportParams(this.Login, null, null));
-            var result = importer.Import(namedStream);
+            var result = new TellatroTxtFileImporter(new ImportParams(this.Login, null, null)).Import(namedStream);
 
             new Log("Import księgowy", true);
             return ImportMessage.GetMessageBoxInformation(result);
