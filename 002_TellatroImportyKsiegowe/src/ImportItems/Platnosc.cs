@@ -111,13 +111,13 @@ namespace Tellatro.ImportyKsiegowe.ImportItems
             // currency and a non-zero local amount goes to KwotaKsiegi.
             if (KwotaWaluta == decimal.Zero)
             {
-                platnosc.Kwota = (Soneta.Types.Currency)kwota;
+                platnosc.Kwota = kwota;
             }
             else
             {
                 platnosc.Kwota = new Soneta.Types.Currency(kwotaWaluta, KwotaWalutaSymbol);
                 if (kwota != decimal.Zero)
-                    platnosc.KwotaKsiegi = (Soneta.Types.Currency)kwota;
+                    platnosc.KwotaKsiegi = kwota;
             }
 
             return platnosc;
