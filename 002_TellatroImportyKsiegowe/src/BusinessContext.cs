@@ -103,7 +103,7 @@ namespace Tellatro.ImportyKsiegowe
         {
             // The context is cloned onto the current session so that rows it holds belong to the
             // live transaction; a null parameter context falls back to Context.Empty.
-            return (_importContext.Importer.Params.Context ?? Context.Empty).Clone(_importContext.Session.Session); ;
+            return (_importContext.Importer.Params.Context ?? Context.Empty).Clone(_importContext.Session.Session);
         }
 
         /// <summary>

@@ -61,7 +61,6 @@ namespace Tellatro.ImportyKsiegowe.AMS
 
         public void Dispose()
         {
-            ;
         }
 
         #region ISourceInfo

@@ -135,7 +135,7 @@ namespace Tellatro.ImportyKsiegowe.ImportItems
             }
 
             // The rate is passed as a fraction: 23 becomes 0.23.
-            var vatDef = StaticsCoreModule.GetCore(session).DefStawekVat[(StatusStawkiVat)this.Status, new Percent(this.Stawka / new decimal(100)), kraj, false];
+            var vatDef = StaticsCoreModule.GetCore(session).DefStawekVat[(StatusStawkiVat)this.Status, new Percent(this.Stawka / 100m), kraj, false];
             if (vatDef == null)
                 throw new Exception($"Nie znaleziono definicji stawki VAT w wysokości {Stawka}%{KodKrajuVAT} typu '{(StatusStawkiVat)this.Status}'.");
 
