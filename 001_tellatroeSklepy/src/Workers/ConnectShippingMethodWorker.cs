@@ -24,7 +24,7 @@ namespace tellatro.e_Sklepy.Workers
 
         private object ConnectShippingMethod()
         {
-            Context.Get(out ConnectShippingMethods _params);
+            Context.Get(out ConnectShippingMethods parameters);
             Context.Get(out SystemZewnESklep systemZewnESklep);
             // Changes run inside one transaction; if nothing is committed, the mapping change is
             // not kept.
@@ -32,13 +32,13 @@ namespace tellatro.e_Sklepy.Workers
             {
                 // First throws if the selected delivery method has no external-system element;
                 // IsEnabledConnect checks that such an element exists.
-                ElemSysZewn elemSysZewn = systemZewnESklep.ElementySysZewn.First(e => e.Element == _params.SposobDostawy);
+                ElemSysZewn elemSysZewn = systemZewnESklep.ElementySysZewn.First(e => e.Element == parameters.SposobDostawy);
                 // Only the first whitespace-separated token is stored, e.g. "flat_rate Flat rate"
                 // becomes "flat_rate"; blank input clears the mapping to an empty string.
                 elemSysZewn.ElementZewn =
-                    string.IsNullOrWhiteSpace(_params.ShippingMethod)
+                    string.IsNullOrWhiteSpace(parameters.ShippingMethod)
                         ? string.Empty
-                        : _params.ShippingMethod.Split(new[] {' ', '\t'}, StringSplitOptions.RemoveEmptyEntries)[0];
+                        : parameters.ShippingMethod.Split(new[] {' ', '\t'}, StringSplitOptions.RemoveEmptyEntries)[0];
                 
                 transaction.Commit();
             }

@@ -23,22 +23,22 @@ namespace tellatro.e_Sklepy.Workers
 
             // Switches off product synchronisation tasks while importing and keeps the previous
             // setting so it can be restored afterwards.
-            bool pom = ChangeProductSynchTaskStatus(session, false);
+            bool wasEnabled = ChangeProductSynchTaskStatus(session, false);
             try
             {
                 SystemZewn systemZewn = shopFactory.Create(SystemZewnESklep);
                 // The returned Guid must identify the Towar just created, because the lookup below
                 // depends on it.
-                Guid guid2 = systemZewn.AddProductToTellatro(Map.ExternalId.ToString());
+                Guid guid = systemZewn.AddProductToTellatro(Map.ExternalId.ToString());
 
                 TowaryModule towarModule = TowaryModule.GetInstance(SystemZewnESklep);
-                Towar towar = towarModule.Towary[guid2];
+                Towar towar = towarModule.Towary[guid];
                 Map.InternalProduct = towar;
             }
             finally
             {
                 // Restores the saved setting, also when the import throws.
-                ChangeProductSynchTaskStatus(session, pom);
+                ChangeProductSynchTaskStatus(session, wasEnabled);
             }
         }
 
@@ -53,19 +53,19 @@ namespace tellatro.e_Sklepy.Workers
         /// </summary>
         private bool ChangeProductSynchTaskStatus(Session session, bool enabled)
         {
-            bool pom;
-            using (Session session1 = session.Login.CreateSession(false, true))
+            bool wasEnabled;
+            using (Session separateSession = session.Login.CreateSession(false, true))
             {
-                using (ITransaction transaction = session1.Logout(true))
+                using (ITransaction transaction = separateSession.Logout(true))
                 {
-                    SystemZewnESklep todo = (SystemZewnESklep)session1[SystemZewnESklep];
-                    pom = todo.Config.ZadaniaSynchTow;
-                    todo.Config.ZadaniaSynchTow = enabled;
+                    SystemZewnESklep eSklep = (SystemZewnESklep)separateSession[SystemZewnESklep];
+                    wasEnabled = eSklep.Config.ZadaniaSynchTow;
+                    eSklep.Config.ZadaniaSynchTow = enabled;
                     transaction.Commit();
                 }
-                session1.Save();
+                separateSession.Save();
             }
-            return pom;
+            return wasEnabled;
         }
     }
 }
