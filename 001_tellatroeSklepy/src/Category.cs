@@ -18,7 +18,7 @@ namespace tellatro.e_Sklepy
 
         public Dictionary<long, string> Names { get; }        
 
-        internal Category(category prestaCategory, ICategoryComposite Parent)
+        internal Category(category prestaCategory, ICategoryComposite parent)
         {
             // Duplicate language ids in the source would make ToDictionary throw.
             Names = prestaCategory.name.Select(x => new KeyValuePair<long, string>(x.id, x.Value))
@@ -26,7 +26,7 @@ namespace tellatro.e_Sklepy
             // A missing id becomes 0, the same id the tree root reports.
             Id = prestaCategory.id.GetValueOrDefault();
             IsRoot = prestaCategory.is_root_category == 1;
-            this.Parent = Parent;
+            this.Parent = parent;
         }
 
         void ICategoryComposite.Add(ICategoryComposite category) => categories.Add(category);

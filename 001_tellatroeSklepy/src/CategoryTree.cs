@@ -14,10 +14,10 @@ namespace tellatro.e_Sklepy
         private List<ICategoryComposite> categories;
         public ICategoryComposite MainPageCategory { get; }
 
-        internal CategoryTree(IEnumerable<category> presteCategories)
+        internal CategoryTree(IEnumerable<category> prestaCategories)
         {
             categories = new List<ICategoryComposite>();
-            foreach (var prestaCategory in presteCategories)
+            foreach (var prestaCategory in prestaCategories)
             {
                 var parent = findParent(categories, prestaCategory);
                 var category = new Category(prestaCategory, parent);
@@ -46,9 +46,9 @@ namespace tellatro.e_Sklepy
             {
                 if (category.Id == prestaCategory.id_parent)
                     return category;
-                var sth = findParent(category.Categories, prestaCategory);
-                if ((long?)sth?.Id == prestaCategory.id_parent)
-                    return sth;
+                var found = findParent(category.Categories, prestaCategory);
+                if ((long?)found?.Id == prestaCategory.id_parent)
+                    return found;
             }
             return this;
         }

@@ -49,18 +49,18 @@ namespace tellatro.e_Sklepy
             CreateRelations();
 
             _packageNumber++;
-            List<ProductMap> currentList = _externalSystem.GetProductsForMapping(_packageNumber, _productsInPackage, out _totalCount);
+            List<ProductMap> downloadedList = _externalSystem.GetProductsForMapping(_packageNumber, _productsInPackage, out _totalCount);
             // If the new page ends with the same external name as the current one, the shop
             // returned no further products; the view is cleared and nothing is added to _packages,
             // which also disables further paging.
-            if (CurrentList.LastOrDefault()?.ExternalName == currentList.LastOrDefault()?.ExternalName)
+            if (CurrentList.LastOrDefault()?.ExternalName == downloadedList.LastOrDefault()?.ExternalName)
             {
                 CurrentList = new List<ProductMap>();
             }
             else
             {
-                CurrentList = currentList;
-                _packages.Add(currentList);
+                CurrentList = downloadedList;
+                _packages.Add(downloadedList);
             }
 
             FillRelations(CurrentList);
@@ -150,14 +150,14 @@ namespace tellatro.e_Sklepy
                 {
                     foreach (var product in CurrentList)
                     {
-                        var relInternal = co.RelacjeZewn
+                        var relacja = co.RelacjeZewn
                                    .WgSystemZewn[_externalSystem.System]
                                    .Where(x => x.ZapisZewn == product.ExternalId.ToString())
                                    .FirstOrDefault();
 
-                        if (product.InternalProduct != null && relInternal == null)
+                        if (product.InternalProduct != null && relacja == null)
                         {
-                            relInternal = new RelacjaZewn
+                            relacja = new RelacjaZewn
                             {
                                 Zapis = product.InternalProduct.Guid,
                                 ZapisZewn = product.ExternalId.ToString(),
@@ -165,16 +165,16 @@ namespace tellatro.e_Sklepy
                                 SystemZewn = s.Get<SystemZewnESklep>(_externalSystem.System)
                             };
 
-                            co.RelacjeZewn.AddRow(relInternal);
+                            co.RelacjeZewn.AddRow(relacja);
                         }
-                        else if (product.InternalProduct != null && relInternal != null)
+                        else if (product.InternalProduct != null && relacja != null)
                         {
-                            if (relInternal.Zapis != product.InternalProduct.Guid)
-                                relInternal.Zapis = product.InternalProduct.Guid;
+                            if (relacja.Zapis != product.InternalProduct.Guid)
+                                relacja.Zapis = product.InternalProduct.Guid;
                         }
-                        else if(product.InternalProduct == null && relInternal != null)
+                        else if(product.InternalProduct == null && relacja != null)
                         {
-                            relInternal.Delete();
+                            relacja.Delete();
                         }
                     }
                     // Saved in a separate session, so the relations persist independently of the

@@ -114,8 +114,8 @@ namespace tellatro.e_Sklepy
 
         private void RegisterConfigurationEvents()
         {
-            CoreModule.ElemSysZewnSchema.AddOnAdded(ShopConfigrationEventHandler);
-            CoreModule.ElemSysZewnSchema.AddOnDeleted(ShopConfigrationEventHandler);
+            CoreModule.ElemSysZewnSchema.AddOnAdded(ShopConfigurationEventHandler);
+            CoreModule.ElemSysZewnSchema.AddOnDeleted(ShopConfigurationEventHandler);
         }
 
         private void RegisterAttachmentEvents()
@@ -142,7 +142,7 @@ namespace tellatro.e_Sklepy
                     .FirstOrDefault(r => r.SystemZewn == eSklep && r.ZapisTabela.Equals("Towary") &&
                                          r.Zapis.Equals(towar.Guid));
 
-                var check = CheckProductVisibility(eSklep, towar);
+                var isVisible = CheckProductVisibility(eSklep, towar);
 
 
                 if (!UpdateProductsTaskEnabled(eSklep)) continue;
@@ -150,7 +150,7 @@ namespace tellatro.e_Sklepy
                 // A product that is deleted or no longer visible in a shop is removed from it when
                 // it is linked; when it is not linked, nothing exists on the shop side, so its
                 // pending tasks are deleted instead.
-                if (action == SynchronisationTaskAction.Delete || !check)
+                if (action == SynchronisationTaskAction.Delete || !isVisible)
                 {
                     if (relacja != null && taskTow == null)
                     {
@@ -179,7 +179,7 @@ namespace tellatro.e_Sklepy
             }
         }
 
-        private void ShopConfigrationEventHandler(CoreModule.ElemSysZewnRow elemSysZewn)
+        private void ShopConfigurationEventHandler(CoreModule.ElemSysZewnRow elemSysZewn)
         {
             if (!(elemSysZewn.SystemZewn is SystemZewnESklep sklep)) return;
             _session = elemSysZewn.Session;
@@ -191,9 +191,9 @@ namespace tellatro.e_Sklepy
                 var towaryModule = TowaryModule.GetInstance(_session);
                 foreach (Towar product in towaryModule.Towary)
                 {
-                    var check = sklep.CzyTowarWidoczny(product);
+                    var isVisible = sklep.CzyTowarWidoczny(product);
                     var relacja = CoreModule.RelacjeZewn.WgSystemZewn[sklep, product.Guid].GetNext();
-                    if (check && relacja != null)
+                    if (isVisible && relacja != null)
                         TaskActions.AddTask(CoreModule, sklep, product, "Towary",
                             SynchronisationTaskAction.UpdateStockInfo);
                 }
@@ -216,8 +216,8 @@ namespace tellatro.e_Sklepy
                 var action = SynchronisationTaskAction.UpdateProductFeatureDefs;
                 if (elemSysZewn.Rodzaj == RodzajElementuESklepu.Parametr)
                 {
-                    var dictionaryItem = (FeatureDefinition)elemSysZewn.Element;
-                    var relation = relations.WgSystemZewn[sklep, dictionaryItem.Guid].GetNext();
+                    var featureDefinition = (FeatureDefinition)elemSysZewn.Element;
+                    var relation = relations.WgSystemZewn[sklep, featureDefinition.Guid].GetNext();
                     var condition = RowCondition.Empty;
                     condition &= new FieldCondition.Equal("Element", elemSysZewn.Element);
                     // When the shop no longer lists this element but the feature is linked, the
@@ -231,7 +231,7 @@ namespace tellatro.e_Sklepy
                     if (relation != null && elemSysZewn.State == RowState.Deleted)
                     {
                         var zadanieZewn =
-                            CoreModule.ZadaniaZewnSynch.WgSystemZewn[sklep, dictionaryItem.Guid].FirstOrDefault(z =>
+                            CoreModule.ZadaniaZewnSynch.WgSystemZewn[sklep, featureDefinition.Guid].FirstOrDefault(z =>
                                 z.Akcja.Equals("Delete"));
                         if (zadanieZewn != null)
                         {
@@ -251,7 +251,7 @@ namespace tellatro.e_Sklepy
                     {
                         var zadanieZewn =
                             CoreModule.ZadaniaZewnSynch.WgSystemZewn[sklep].FirstOrDefault(z =>
-                                z.Zapis == dictionaryItem.Guid);
+                                z.Zapis == featureDefinition.Guid);
                         if (zadanieZewn == null) return;
                         using (var t = _session.Logout(true))
                         {
@@ -270,7 +270,7 @@ namespace tellatro.e_Sklepy
 
                     // Parameter tasks point at the feature definition and use table "FeatureDefs";
                     // other kinds point at the shop itself.
-                    row = dictionaryItem;
+                    row = featureDefinition;
                 }
 
                 if (elemSysZewn.Rodzaj == RodzajElementuESklepu.GrupaTowarow)
@@ -292,8 +292,8 @@ namespace tellatro.e_Sklepy
                 var eSklep = (SystemZewnESklep)o;
                 var towar = attachment.Parent as TowaryModule.TowarRow;
                 if (!UpdatePhotosTaskEnabled(eSklep)) continue;
-                var check = CheckProductVisibility(eSklep, towar);                
-                if (!check) continue;
+                var isVisible = CheckProductVisibility(eSklep, towar);                
+                if (!isVisible) continue;
                 TaskActions.AddTask(CoreModule, eSklep, towar, "Towary",
                     SynchronisationTaskAction.UpdateImages);
             }

@@ -21,9 +21,9 @@ namespace tellatro.e_Sklepy
         public static void AddSynchronisationTask(DokumentHandlowy dokumentHandlowy, SynchronisationTaskAction action)
         {
             var coreModule = CoreModule.GetInstance(dokumentHandlowy);
-            RowCondition t = new FieldCondition.Equal("Typ", TypSystemuZewn.ESklep);
-            t &= new FieldCondition.Equal("Blokada", false);
-            var systemyZewn = coreModule.SystemyZewn.WgSymbol[t];
+            RowCondition condition = new FieldCondition.Equal("Typ", TypSystemuZewn.ESklep);
+            condition &= new FieldCondition.Equal("Blokada", false);
+            var systemyZewn = coreModule.SystemyZewn.WgSymbol[condition];
             var enumerator = systemyZewn.GetEnumerator();
             while (enumerator.MoveNext())
             {
@@ -58,9 +58,9 @@ namespace tellatro.e_Sklepy
         public static void AddUpdateStatusTask(DokumentHandlowy dokumentHandlowy, StanDokumentuHandlowego newState, KategoriaHandlowa category)
         {
             var coreModule = CoreModule.GetInstance(dokumentHandlowy);
-            RowCondition t = new FieldCondition.Equal("Typ", TypSystemuZewn.ESklep);
-            t &= new FieldCondition.Equal("Blokada", false);
-            var systemyZewn = coreModule.SystemyZewn.WgSymbol[t];
+            RowCondition condition = new FieldCondition.Equal("Typ", TypSystemuZewn.ESklep);
+            condition &= new FieldCondition.Equal("Blokada", false);
+            var systemyZewn = coreModule.SystemyZewn.WgSymbol[condition];
             var enumerator = systemyZewn.GetEnumerator();
             while (enumerator.MoveNext())
             {
@@ -76,7 +76,7 @@ namespace tellatro.e_Sklepy
 
                 // Changes are made in a logged-out transaction, which is committed once per shop
                 // even when nothing was added.
-                using (var t1 = ((Row)eSklep).Session.Logout(true))
+                using (var transaction = ((Row)eSklep).Session.Logout(true))
                 {
                     #region Insert
                     // Sales: approved or buffered documents linked to the shop get one status
@@ -129,7 +129,7 @@ namespace tellatro.e_Sklepy
                         }
                     }
                     #endregion
-                    t1.Commit();
+                    transaction.Commit();
                     eSklep.Session.InvokeChanged();
                 }
             }
@@ -143,7 +143,7 @@ namespace tellatro.e_Sklepy
         public static void AddTask(CoreModule module, SystemZewnESklep eSklep, Row row, string table, SynchronisationTaskAction action)
         {
             if (eSklep.Blokada) return;
-            using (var t1 = eSklep.Session.Logout(true))
+            using (var transaction = eSklep.Session.Logout(true))
             {
                 var task = module.ZadaniaZewnSynch.WgSystemZewn[eSklep].FirstOrDefault(z => z.Zapis == row.GetGuidedRoot().Guid && z.ZapisTabela.Equals(table));
                 var relation = module.RelacjeZewn.WgSystemZewn[eSklep, row.GetGuidedRoot().Guid].GetNext();
@@ -209,7 +209,7 @@ namespace tellatro.e_Sklepy
                     return;
 
                 module.ZadaniaZewnSynch.AddRow(newTask);
-                t1.Commit();
+                transaction.Commit();
                 eSklep.Session.InvokeChanged();
             }
         }

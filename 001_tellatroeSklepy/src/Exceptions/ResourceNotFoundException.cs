@@ -11,8 +11,8 @@ namespace tellatro.e_Sklepy.Exceptions
             : base(message)
         {}
 
-        public ResourceNotFoundException(string message, Exception innereException)
-            : base(message, innereException)
+        public ResourceNotFoundException(string message, Exception innerException)
+            : base(message, innerException)
         {}
     }
 }
