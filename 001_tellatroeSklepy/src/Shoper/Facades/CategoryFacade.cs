@@ -113,25 +113,25 @@ namespace tellatro.e_Sklepy.Shoper.Facades
 
                         XmlHelper.CheckForErrors(xmlDocument, IntegratorAction.Get);
 
-                        List<XmlNode> productNodes = xmlDocument.SelectNodes("GetResult/Rows/Row/Xml")?.Cast<XmlNode>()
+                        List<XmlNode> categoryNodes = xmlDocument.SelectNodes("GetResult/Rows/Row/Xml")?.Cast<XmlNode>()
                             .ToList();
 
-                        if (productNodes == null || productNodes.Count == 0) getResults = false;
+                        if (categoryNodes == null || categoryNodes.Count == 0) getResults = false;
 
-                        if (productNodes != null)
+                        if (categoryNodes != null)
                         {
                             // Reads LastRow even when the page is empty; a missing node there
                             // throws NullReferenceException.
                             lastId = Convert.ToInt32(xmlDocument.SelectSingleNode("GetResult/LastRow/Id").InnerText);
-                            foreach (var productNode in productNodes)
+                            foreach (var categoryNode in categoryNodes)
                             {
                                 try
                                 {
-                                    Trace.Write($"Przetwarzanie kategorii {++count} z {productNodes.Count}.", "Progress");
+                                    Trace.Write($"Przetwarzanie kategorii {++count} z {categoryNodes.Count}.", "Progress");
                                     Thread.Sleep(20);
 
-                                    XmlDocument xmlProduct = XmlDocumentCreator.Create(productNode.FirstChild.InnerText);
-                                    var categories = XmlHelper.Deserialize<CategoryContainer>(xmlProduct);
+                                    XmlDocument xmlCategories = XmlDocumentCreator.Create(categoryNode.FirstChild.InnerText);
+                                    var categories = XmlHelper.Deserialize<CategoryContainer>(xmlCategories);
 
                                     // Called only for its side effect of setting Level, which the
                                     // ordering below needs so parents are created before their
@@ -214,8 +214,8 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                                 // The element is re-fetched through the current
                                                 // session so the change is saved by this page's
                                                 // transaction.
-                                                Soneta.Core.ElemSysZewn element2 = (Soneta.Core.ElemSysZewn) session[(Soneta.Business.Row) element];
-                                                element2.ElementZewn = newShoperId.ToString();
+                                                Soneta.Core.ElemSysZewn sessionElement = (Soneta.Core.ElemSysZewn) session[(Soneta.Business.Row) element];
+                                                sessionElement.ElementZewn = newShoperId.ToString();
                                                 allRemotedSyncElementIdList.Add(newShoperId);
                                             }
                                             else
@@ -236,8 +236,8 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                                         ((Soneta.Business.Row) e).ID == int.Parse(categoryProxy.Internal.Id))
                                                     .First();
                                             
-                                                Soneta.Core.ElemSysZewn element2 = (Soneta.Core.ElemSysZewn) session[(Soneta.Business.Row) element];
-                                                element2.ElementZewn = newShoperId.ToString();
+                                                Soneta.Core.ElemSysZewn sessionElement = (Soneta.Core.ElemSysZewn) session[(Soneta.Business.Row) element];
+                                                sessionElement.ElementZewn = newShoperId.ToString();
                                                 allRemotedSyncElementIdList.Add(newShoperId);
                                             }
                                         }

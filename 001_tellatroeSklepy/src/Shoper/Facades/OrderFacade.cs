@@ -162,8 +162,8 @@ namespace tellatro.e_Sklepy.Shoper.Facades
 
                         // Deletion goes through this session's copy of the external system, so it
                         // belongs to the same transaction as the commit.
-                        var session1 = ((SystemZewnESklep)session[System]);
-                        TaskActions.DeleteSynchronizationTasks(session1, tasks);
+                        var mySystem = ((SystemZewnESklep)session[System]);
+                        TaskActions.DeleteSynchronizationTasks(mySystem, tasks);
                         tran.Commit();
                     }
 
@@ -246,8 +246,8 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                         if (orders == null || orders.Count == 0)
                             next = false;
 
-                        var session1 = ((SystemZewnESklep)session[System]);
-                        TaskActions.DeleteSynchronizationTasks(session1, tasks);
+                        var mySystem = ((SystemZewnESklep)session[System]);
+                        TaskActions.DeleteSynchronizationTasks(mySystem, tasks);
                         tran.Commit();
                     }
 

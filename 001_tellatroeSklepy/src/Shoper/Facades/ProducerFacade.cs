@@ -39,14 +39,14 @@ namespace tellatro.e_Sklepy.Shoper.Facades
 
 			while (run)
 			{
-				var counter2 = 0;
+				var rowNumber = 0;
 				iterationCounter++;
 
 				using (var session = ((Row) this.System).Session.Login.CreateSession())
 				{
 					using (var transaction = session.Logout(true))
 					{
-						var paramz = new GetParams
+						var getParams = new GetParams
 						{
 							ActionName = "UpdateProducerList", 
 							TableName = "SystemyZewn",
@@ -58,7 +58,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
 							LastId = lastId
 						};
 
-						var xml = Integrator.Get(session, paramz);
+						var xml = Integrator.Get(session, getParams);
 
 						// The comparer stops the run when the integrator returns the same XML as
 						// before. Without this check, a response that keeps repeating would loop
@@ -70,30 +70,30 @@ namespace tellatro.e_Sklepy.Shoper.Facades
 
 						var xmlDoc = XmlDocumentCreator.Create(xml);
 						XmlHelper.CheckForErrors(xmlDoc, IntegratorAction.Get);
-						var elementNode = xmlDoc.SelectNodes("GetResult/Rows/Row/Xml")?.Cast<XmlNode>().ToList();
+						var producerNodes = xmlDoc.SelectNodes("GetResult/Rows/Row/Xml")?.Cast<XmlNode>().ToList();
 
-						if (elementNode == null || elementNode.Count == 0) run = false;
+						if (producerNodes == null || producerNodes.Count == 0) run = false;
 
-						if (elementNode != null)
+						if (producerNodes != null)
 						{
 							// LastId from this page becomes the paging cursor for the next Get
 							// call, with RowCount 1 per request.
 							lastId = Convert.ToInt32(xmlDoc.SelectSingleNode("GetResult/LastRow/Id").InnerText);
 
-							foreach (var producerNode in elementNode)
+							foreach (var producerNode in producerNodes)
 							{
 								// A failure in one item is counted as interrupted and logged, and
 								// the loop moves on. The transaction is still committed with
 								// whatever ids were already set.
 								try
 								{
-									Trace.Write($"Przetwarzanie producenta {++counter2} z {elementNode.Count}.", "Progress");
+									Trace.Write($"Przetwarzanie producenta {++rowNumber} z {producerNodes.Count}.", "Progress");
 									global::System.Threading.Thread.Sleep(20);
 
-									var producerCollection = XmlDocumentCreator.Create(producerNode.FirstChild.InnerText);
-									var producers2 = XmlHelper.Deserialize<ProducersCollection>(producerCollection);
+									var producersDocument = XmlDocumentCreator.Create(producerNode.FirstChild.InnerText);
+									var collection = XmlHelper.Deserialize<ProducersCollection>(producersDocument);
 
-									foreach (var producer in producers2.items)
+									foreach (var producer in collection.items)
 									{
 										if (string.IsNullOrWhiteSpace(producer.producer_id))
 										{
@@ -127,7 +127,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
 									var notUsedManufacturers = producers.Select(m => m.producer_id)
 										.Where(x => addedManufacturers.All(a => !a.Equals(x))).ToList();
 
-									foreach (var model in notUsedManufacturers) _producerFactory.Delete(int.Parse(model), auth.AccessToken);
+									foreach (var producerId in notUsedManufacturers) _producerFactory.Delete(int.Parse(producerId), auth.AccessToken);
 								}
 								catch (Exception ex)
 								{

@@ -55,16 +55,16 @@ namespace tellatro.e_Sklepy.Shoper.Facades
         internal ResultCounter UpdateStockInfo()
         {
             var accessToken = _authFactory.GetAccessToken();
-            var transactions = 0;
+            var sentRows = 0;
 
             var repeat = true;
-            var packageTransaction = 0;
+            var packageNumber = 0;
             var lastId = 0;
             var operationResult = new ResultCounter();
             while (repeat)
             {
-                var transaction = 0;
-                packageTransaction++;
+                var rowNumber = 0;
+                packageNumber++;
                 using (var session = System.Session.Login.CreateSession())
                 {
                     using (var tx = session.Logout(true))
@@ -98,7 +98,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                             {
                                 if (string.IsNullOrWhiteSpace(xmlRow.InnerText))
                                     continue;
-                                global::System.Diagnostics.Trace.Write($"Przetwarzanie paczki {packageTransaction}.\nWysyłanie stanów magazynowych: {++transaction} z {xmlRows.Count}.",
+                                global::System.Diagnostics.Trace.Write($"Przetwarzanie paczki {packageNumber}.\nWysyłanie stanów magazynowych: {++rowNumber} z {xmlRows.Count}.",
                                     "Progress");
                                 // The 20 ms pause after each progress trace lets the trace
                                 // listener show progress before the next row starts.
@@ -124,7 +124,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                     Zapis = !string.IsNullOrWhiteSpace(data.Guid) ? data.Guid : "",
                                     ZapisZewn = data.product_id.ToString()
                                 });
-                                transactions++;
+                                sentRows++;
                                 operationResult.Completed++;
                             }
                         }
@@ -334,22 +334,21 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                     foreach (XmlNode xmlRow in xmlRows)
                     {
                         var transactionDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
-                        string jsonDocument;
+                        string xmlContent;
                         // The task row is written back out as an XML string because RestSharp's
                         // XmlDeserializer reads from the Content property of a RestResponse.
-                        // Despite the name jsonDocument, this content is XML.
                         using (var stringWriter = new StringWriter())
                         using (var xmlTextWriter = XmlWriter.Create(stringWriter))
                         {
                             transactionDocument.WriteTo(xmlTextWriter);
                             xmlTextWriter.Flush();
-                            jsonDocument = stringWriter.GetStringBuilder().ToString();
+                            xmlContent = stringWriter.GetStringBuilder().ToString();
                         }
                         
-                        var jsonModel = new RestResponse{ Content = jsonDocument };
+                        var response = new RestResponse{ Content = xmlContent };
                         var deserializer = new XmlDeserializer();
 
-                        var data = deserializer.Deserialize<AttributeDto>(jsonModel);
+                        var data = deserializer.Deserialize<AttributeDto>(response);
                         // Every attribute is assigned to the group chosen above, whatever group id
                         // the task row carried.
                         data.attribute_group_id = lastId;
@@ -395,12 +394,12 @@ namespace tellatro.e_Sklepy.Shoper.Facades
             var operationResult = new ResultCounter();
             var accessToken = _authFactory.GetAccessToken();
             var comparer = new ResultComparer();
-            var packageTransaction = 0;
+            var packageNumber = 0;
             var lastId = 0;
             while (repeat)
             {
-                var transaction = 0;
-                packageTransaction++;
+                var rowNumber = 0;
+                packageNumber++;
                 using (var session = System.Session.Login.CreateSession())
                 {
                     using (var tx = session.Logout(true))
@@ -442,7 +441,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                 try
                                 {
                                     var currentTrace = StringHelper.TraceAction("UpdateImages");
-                                    global::System.Diagnostics.Trace.Write($"Przetwarzanie paczki {packageTransaction}." + $"\n{currentTrace}{++transaction} z {xmlRows.Count}.", "Progress");
+                                    global::System.Diagnostics.Trace.Write($"Przetwarzanie paczki {packageNumber}." + $"\n{currentTrace}{++rowNumber} z {xmlRows.Count}.", "Progress");
                                     Thread.Sleep(20);
                                     var transactionDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
                                     // The Guid node is removed before deserializing, so ProductDto
@@ -491,9 +490,9 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                 }
                             }
                         }
-                        var sessionResult = (SystemZewnESklep)session[System];
+                        var mySystem = (SystemZewnESklep)session[System];
 
-                        TaskActions.DeleteSynchronizationTasks(sessionResult, listOfTask);
+                        TaskActions.DeleteSynchronizationTasks(mySystem, listOfTask);
                         tx.Commit();
                     }
 
@@ -513,13 +512,13 @@ namespace tellatro.e_Sklepy.Shoper.Facades
             var operationResult = new ResultCounter();
             var comparer = new ResultComparer();
             var repeat = true;
-            var transactions = 0;
+            var packageNumber = 0;
             var lastId = 0;
             var token = _authFactory.GetAccessToken();
             while (repeat)
             {
-                var transaction = 0;
-                transactions++;
+                var rowNumber = 0;
+                packageNumber++;
                 using (var session = System.Session.Login.CreateSession())
                 {
                     using (var tx = session.Logout(true))
@@ -556,7 +555,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                 try
                                 {
                                     var currentTrace = StringHelper.TraceAction("Update");
-                                    global::System.Diagnostics.Trace.Write($"Przetwarzanie paczki {transactions}." + $"\n{currentTrace}{++transaction} z {xmlRows.Count}.", "Progress");
+                                    global::System.Diagnostics.Trace.Write($"Przetwarzanie paczki {packageNumber}." + $"\n{currentTrace}{++rowNumber} z {xmlRows.Count}.", "Progress");
                                     Thread.Sleep(20);
                                     var transactionDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
                                     var key = GetGuidAndRemoveNode("ProductDto", transactionDocument);
@@ -597,9 +596,9 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                             }
                         }
 
-                        var sessionResult = (SystemZewnESklep)session[System];
+                        var mySystem = (SystemZewnESklep)session[System];
 
-                        TaskActions.DeleteSynchronizationTasks(sessionResult, listOfTask);
+                        TaskActions.DeleteSynchronizationTasks(mySystem, listOfTask);
                         tx.Commit();
                     }
 
@@ -620,12 +619,12 @@ namespace tellatro.e_Sklepy.Shoper.Facades
             var repeat = true;
             var operationResult = new ResultCounter();
             var comparer = new ResultComparer();
-            var transactions = 0;
+            var packageNumber = 0;
             var lastId = 0;
             while (repeat)
             {
-                var transaction = 0;
-                transactions++;
+                var rowNumber = 0;
+                packageNumber++;
                 using (var session = System.Session.Login.CreateSession())
                 {
                     using (var tx = session.Logout(true))
@@ -662,7 +661,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                 try
                                 {
                                     var currentTrace = StringHelper.TraceAction("Add");
-                                    global::System.Diagnostics.Trace.Write($"Przetwarzanie paczki {transactions}." + $"\n{currentTrace}{++transaction} z {xmlRows.Count}.", "Progress");
+                                    global::System.Diagnostics.Trace.Write($"Przetwarzanie paczki {packageNumber}." + $"\n{currentTrace}{++rowNumber} z {xmlRows.Count}.", "Progress");
                                     Thread.Sleep(20);
                                     var transactionDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
                                     var key = GetGuidAndRemoveNode("ProductDto", transactionDocument);
@@ -732,9 +731,9 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                             }
                         }
 
-                        var sessionResult = (SystemZewnESklep)session[System];
+                        var mySystem = (SystemZewnESklep)session[System];
 
-                        TaskActions.DeleteSynchronizationTasks(sessionResult, listOfTask);
+                        TaskActions.DeleteSynchronizationTasks(mySystem, listOfTask);
                         tx.Commit();
                     }
 
@@ -754,13 +753,13 @@ namespace tellatro.e_Sklepy.Shoper.Facades
         {
             var repeat = true;
             var operationResult = new ResultCounter();
-            var transactions = 0;
+            var packageNumber = 0;
             var lastId = 0;
             var token = _authFactory.GetAccessToken();
             while (repeat)
             {
-                var transaction = 0;
-                transactions++;
+                var rowNumber = 0;
+                packageNumber++;
                 using (var session = System.Session.Login.CreateSession())
                 {
                     using (var tx = session.Logout(true))
@@ -793,7 +792,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                     if (string.IsNullOrWhiteSpace(xmlRow.InnerText))
                                         continue;
 
-                                    global::System.Diagnostics.Trace.Write($"Przetwarzanie paczki {transactions}." + $"\nUsuwanie towarów: {++transaction} z {xmlRows.Count}.", "Progress");
+                                    global::System.Diagnostics.Trace.Write($"Przetwarzanie paczki {packageNumber}." + $"\nUsuwanie towarów: {++rowNumber} z {xmlRows.Count}.", "Progress");
                                     // The pause is 50 ms here, longer than the 20 ms the other
                                     // loops use between rows.
                                     Thread.Sleep(50);
@@ -835,9 +834,9 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                         }
                         if (xmlRows == null || xmlRows.Count == 0) repeat = false;
 
-                        var sessionResult = (SystemZewnESklep)session[System];
+                        var mySystem = (SystemZewnESklep)session[System];
 
-                        TaskActions.DeleteSynchronizationTasks(sessionResult, listOfTasks);
+                        TaskActions.DeleteSynchronizationTasks(mySystem, listOfTasks);
 
                         tx.Commit();
                     }

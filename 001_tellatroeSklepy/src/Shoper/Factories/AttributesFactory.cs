@@ -17,9 +17,9 @@ namespace tellatro.e_Sklepy.Shoper.Factories
         /// <summary>
         /// Returns the id that the server assigns to the new attribute.
         /// </summary>
-        public int Add(AttributeDto product, string accessToken)
+        public int Add(AttributeDto attribute, string accessToken)
         {
-            return Post<int>(accessToken, product);
+            return Post<int>(accessToken, attribute);
         }
 
         protected override string EntityName => "attributes";

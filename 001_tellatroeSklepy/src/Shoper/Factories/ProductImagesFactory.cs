@@ -42,9 +42,9 @@ namespace tellatro.e_Sklepy.Shoper.Factories
         /// <summary>
         /// Returns the id of the uploaded image.
         /// </summary>
-        public int Add(ImageRequestDto product, string accessToken)
+        public int Add(ImageRequestDto image, string accessToken)
         {
-            return Post<int>(accessToken, product);
+            return Post<int>(accessToken, image);
         }
 
         protected override string EntityName => "product-images";

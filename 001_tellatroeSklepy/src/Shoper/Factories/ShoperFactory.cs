@@ -93,14 +93,14 @@ namespace tellatro.e_Sklepy.Shoper.Factories
             {
                 // The exception message starts with a newline, then every parameter value followed
                 // by a blank line, then the response content.
-                var requestInterrupt = Environment.NewLine;
+                var requestParameters = Environment.NewLine;
 
                 foreach (var parameter in request.Parameters)
                 {
-                    requestInterrupt += parameter.Value?.ToString() + Environment.NewLine + Environment.NewLine;
+                    requestParameters += parameter.Value?.ToString() + Environment.NewLine + Environment.NewLine;
                 }
 
-                ShoperClientException shoperException = new ShoperClientException(requestInterrupt + response.Content,
+                ShoperClientException shoperException = new ShoperClientException(requestParameters + response.Content,
                     response.ErrorMessage, response.StatusCode, response.ErrorException);
 
                 throw shoperException;
