@@ -47,7 +47,7 @@ namespace tellatro.e_Sklepy
                 if (category.Id == prestaCategory.id_parent)
                     return category;
                 var found = findParent(category.Categories, prestaCategory);
-                if ((long?)found?.Id == prestaCategory.id_parent)
+                if (found?.Id == prestaCategory.id_parent)
                     return found;
             }
             return this;

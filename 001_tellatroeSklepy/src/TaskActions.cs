@@ -76,7 +76,7 @@ namespace tellatro.e_Sklepy
 
                 // Changes are made in a logged-out transaction, which is committed once per shop
                 // even when nothing was added.
-                using (var transaction = ((Row)eSklep).Session.Logout(true))
+                using (var transaction = eSklep.Session.Logout(true))
                 {
                     #region Insert
                     // Sales: approved or buffered documents linked to the shop get one status

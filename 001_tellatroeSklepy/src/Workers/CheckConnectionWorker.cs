@@ -26,7 +26,7 @@ namespace tellatro.e_Sklepy.Workers
             // The shop client is built from the context's system by the shared factory.
             SystemZewn synchronisationService = ShopFactory.Create(SystemZewnESklep);
             return synchronisationService.CheckConnection()
-                ? (object)new MessageBoxInformation("Sukces", CoreTools.Translate("Połączenie z e-sklepem działa poprawnie."))
+                ? new MessageBoxInformation("Sukces", CoreTools.Translate("Połączenie z e-sklepem działa poprawnie."))
                 : new MessageBoxInformation("Błąd", CoreTools.Translate("Nie można nawiązać połączenia z e-sklepem."));
         }
 

@@ -207,14 +207,14 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                                 // as interrupted.
                                                 Soneta.Core.ElemSysZewn element = this.System
                                                     .ElementySysZewn.Where(e =>
-                                                        ((Soneta.Core.ElemSysZewn) e).Element is Soneta.Business.Db.DictionaryItem &&
-                                                        ((Soneta.Core.ElemSysZewn) e).Rodzaj == RodzajElementuESklepu.Grupa &&
-                                                        ((Soneta.Business.Row) e).ID == int.Parse(categoryProxy.Internal.Id))
+                                                        e.Element is Soneta.Business.Db.DictionaryItem &&
+                                                        e.Rodzaj == RodzajElementuESklepu.Grupa &&
+                                                        e.ID == int.Parse(categoryProxy.Internal.Id))
                                                     .First();
                                                 // The element is re-fetched through the current
                                                 // session so the change is saved by this page's
                                                 // transaction.
-                                                Soneta.Core.ElemSysZewn sessionElement = (Soneta.Core.ElemSysZewn) session[(Soneta.Business.Row) element];
+                                                Soneta.Core.ElemSysZewn sessionElement = (Soneta.Core.ElemSysZewn) session[element];
                                                 sessionElement.ElementZewn = newShoperId.ToString();
                                                 allRemotedSyncElementIdList.Add(newShoperId);
                                             }
@@ -231,12 +231,12 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                             
                                                 Soneta.Core.ElemSysZewn element = this.System
                                                     .ElementySysZewn.Where(e =>
-                                                        ((Soneta.Core.ElemSysZewn) e).Element is Soneta.Business.Db.DictionaryItem &&
-                                                        ((Soneta.Core.ElemSysZewn) e).Rodzaj == RodzajElementuESklepu.Grupa &&
-                                                        ((Soneta.Business.Row) e).ID == int.Parse(categoryProxy.Internal.Id))
+                                                        e.Element is Soneta.Business.Db.DictionaryItem &&
+                                                        e.Rodzaj == RodzajElementuESklepu.Grupa &&
+                                                        e.ID == int.Parse(categoryProxy.Internal.Id))
                                                     .First();
                                             
-                                                Soneta.Core.ElemSysZewn sessionElement = (Soneta.Core.ElemSysZewn) session[(Soneta.Business.Row) element];
+                                                Soneta.Core.ElemSysZewn sessionElement = (Soneta.Core.ElemSysZewn) session[element];
                                                 sessionElement.ElementZewn = newShoperId.ToString();
                                                 allRemotedSyncElementIdList.Add(newShoperId);
                                             }

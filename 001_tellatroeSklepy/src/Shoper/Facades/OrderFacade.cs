@@ -106,7 +106,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                             ActionName = "UpdateShipmentInfo",
                             SchemaParam = System.Symbol,
                             TableName = "DokHandlowe",
-                            Search = (int)IntegratorSearch.StatusFinalized,
+                            Search = IntegratorSearch.StatusFinalized,
                             RowCount = 100,
                             LastId = lastIdRow
                         };
@@ -200,7 +200,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                             ActionName = "UpdateStatus",
                             SchemaParam = System.Symbol,
                             TableName = "DokHandlowe",
-                            Search = (int)IntegratorSearch.StatusFinalized,
+                            Search = IntegratorSearch.StatusFinalized,
                             RowCount = 100,
                             LastId = lastIdRow
                         };

@@ -42,7 +42,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
 				var rowNumber = 0;
 				iterationCounter++;
 
-				using (var session = ((Row) this.System).Session.Login.CreateSession())
+				using (var session = this.System.Session.Login.CreateSession())
 				{
 					using (var transaction = session.Logout(true))
 					{
@@ -108,7 +108,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
 																			 e.Rodzaj == RodzajElementuESklepu
 																				 .Producent &&
 																			 e.ID == producer.Internal.Id).First();
-											var producerElement = (ElemSysZewn) session[(Row) element];
+											var producerElement = (ElemSysZewn) session[element];
 
 											producerElement.ElementZewn = id.ToString();
 											addedManufacturers.Add(id.ToString());
@@ -137,7 +137,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
 							}
 						}
 
-						var system = (SystemZewnESklep) session[(GuidedRow) this.System];
+						var system = (SystemZewnESklep) session[this.System];
 
 						TaskActions.DeleteSynchronizationTasks(system,
 							new List<ZadanieSynchronizacji>
@@ -146,7 +146,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
 								{
 									Akcja = SynchronisationTaskAction.UpdateProducerList.ToString(), 
 									SystemZewn =
-										this.System.Symbol, Tabela = "SystemyZewn", Zapis = ((GuidedRow) this.System).Guid.ToString()
+										this.System.Symbol, Tabela = "SystemyZewn", Zapis = this.System.Guid.ToString()
 								}
 							});
 
