@@ -93,7 +93,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                             ActionName = "UpdateProductGroups",
                             TableName = "SystemyZewn",
                             SchemaName = "Shoper_Categories_Upload",
-                            Search = 3,
+                            Search = IntegratorSearch.Options,
                             ExternalSystem = System.Symbol,
                             SchemaParam = System.Symbol,
                             RowCount = 1,

@@ -51,7 +51,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
 							ActionName = "UpdateProducerList", 
 							TableName = "SystemyZewn",
 							SchemaName = "Shoper_Producers_Upload", 
-							Search = 3,
+							Search = IntegratorSearch.Options,
 							ExternalSystem = this.System.Symbol, 
 							SchemaParam = this.System.Symbol, 
 							RowCount = 1,
