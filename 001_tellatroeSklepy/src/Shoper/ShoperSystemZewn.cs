@@ -119,8 +119,7 @@ namespace tellatro.e_Sklepy.Shoper
         {
             try
             {
-                var token = _authFactory.GetAccessToken();
-                return token != null;
+                return _authFactory.GetAccessToken() != null;
             }
             catch
             {
@@ -141,15 +140,13 @@ namespace tellatro.e_Sklepy.Shoper
         /// </summary>
         public override List<ProductMap> GetProductsForMapping(int page, int pageSize, out int totalCount)
         {
-            var products = _productFacade.GetAllProducts(page, pageSize, out totalCount)
+            return _productFacade.GetAllProducts(page, pageSize, out totalCount)
                 .Select(x => new ProductMap
                 {
                     ExternalId = x.product_id,
                     ExternalName = x.translations.First().Value.name,
                     EAN = x.ean
                 }).ToList();
-
-            return products;
         }
 
         public override Guid AddProductToTellatro(string externalId) => _productFacade.AddProductToTellatro(externalId);

@@ -30,14 +30,12 @@ namespace tellatro.e_Sklepy.Shoper.Facades
         public IEnumerable<ShippingDto> GetShippingMethods()
         {
             // A new token is requested on every call; nothing is cached between the two methods.
-            ShoperAccessToken accessTokenModel = _authFactory.GetAccessToken();
-            return _shippingFactory.GetAllShippings(accessTokenModel.AccessToken);
+            return _shippingFactory.GetAllShippings(_authFactory.GetAccessToken().AccessToken);
         }
         
         public IEnumerable<PaymentDto> GetPaymentMethods()
         {
-            ShoperAccessToken accessTokenModel = _authFactory.GetAccessToken();
-            return _paymentFactory.GetAllPayments(accessTokenModel.AccessToken);
+            return _paymentFactory.GetAllPayments(_authFactory.GetAccessToken().AccessToken);
         }
     }
 }

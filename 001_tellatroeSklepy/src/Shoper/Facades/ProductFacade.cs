@@ -82,8 +82,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                         });
                         var packageDocument = XmlDocumentCreator.Create(package);
                         var xmlRows = packageDocument.SelectNodes("GetResult/Rows/Row/Xml")?.Cast<XmlNode>().ToList();
-                        const IntegratorAction integratorAction = IntegratorAction.Get;
-                        XmlHelper.CheckForErrors(packageDocument, integratorAction);
+                        XmlHelper.CheckForErrors(packageDocument, IntegratorAction.Get);
                         var listOfTasks = new List<ZadanieSynchronizacji>();
 
                         if (xmlRows != null)
@@ -179,8 +178,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
 
                 // Errors are checked before the Guid is read, so a failed import reports the
                 // Integrator's error message.
-                const IntegratorAction integratorAction = IntegratorAction.Update;
-                XmlHelper.CheckForErrors(packageDocument, integratorAction);
+                XmlHelper.CheckForErrors(packageDocument, IntegratorAction.Update);
                 var guid = xmlRows.First().SelectSingleNode("Guid").InnerText;
                 tx.Commit();
 
@@ -221,8 +219,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                     });
 
                     var packageDocument = XmlDocumentCreator.Create(package);
-                    const IntegratorAction integratorAction = IntegratorAction.Get;
-                    XmlHelper.CheckForErrors(packageDocument, integratorAction);
+                    XmlHelper.CheckForErrors(packageDocument, IntegratorAction.Get);
                     var xmlRows = packageDocument.SelectNodes("GetResult/Rows/Row/Xml");
                     var listOfTasks = new List<ZadanieSynchronizacji>();
 
@@ -326,8 +323,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                         }, token.AccessToken);
                     }
 
-                    const IntegratorAction integratorAction = IntegratorAction.Get;
-                    XmlHelper.CheckForErrors(packageDocument, integratorAction);
+                    XmlHelper.CheckForErrors(packageDocument, IntegratorAction.Get);
                     var xmlRows = packageDocument.SelectNodes("GetResult/Rows/Row/Xml");
                     var listOfTasks = new List<ZadanieSynchronizacji>();
 
@@ -424,8 +420,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                         if (comparer.IsTheSame(package))
                             return operationResult;
                         var packageDocument = XmlDocumentCreator.Create(package);
-                        const IntegratorAction integratorAction = IntegratorAction.Get;
-                        XmlHelper.CheckForErrors(packageDocument, integratorAction);
+                        XmlHelper.CheckForErrors(packageDocument, IntegratorAction.Get);
                         var xmlRows = packageDocument.SelectNodes("GetResult/Rows/Row/Xml")
                             ?.Cast<XmlNode>().ToList();
                         var listOfTask = new List<ZadanieSynchronizacji>();
@@ -538,8 +533,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                         if (comparer.IsTheSame(package))
                             return operationResult;
                         var packageDocument = XmlDocumentCreator.Create(package);
-                        const IntegratorAction integratorAction = IntegratorAction.Get;
-                        XmlHelper.CheckForErrors(packageDocument, integratorAction);
+                        XmlHelper.CheckForErrors(packageDocument, IntegratorAction.Get);
 
                         var xmlRows = packageDocument.SelectNodes("GetResult/Rows/Row/Xml")
                             ?.Cast<XmlNode>().ToList();
@@ -644,8 +638,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                         if (comparer.IsTheSame(package))
                             return operationResult;
                         var packageDocument = XmlDocumentCreator.Create(package);
-                        const IntegratorAction integratorAction = IntegratorAction.Get;
-                        XmlHelper.CheckForErrors(packageDocument, integratorAction);
+                        XmlHelper.CheckForErrors(packageDocument, IntegratorAction.Get);
 
                         var xmlRows = packageDocument.SelectNodes("GetResult/Rows/Row/Xml")
                             ?.Cast<XmlNode>().ToList();
@@ -777,8 +770,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                             LastId = lastId
                         });
                         var packageDocument = XmlDocumentCreator.Create(package);
-                        const IntegratorAction integratorAction = IntegratorAction.Get;
-                        XmlHelper.CheckForErrors(packageDocument, integratorAction);
+                        XmlHelper.CheckForErrors(packageDocument, IntegratorAction.Get);
                         var xmlRows = packageDocument.SelectNodes("GetResult/Rows/Row/Xml")?.Cast<XmlNode>().ToList();
                         var listOfTasks = new List<ZadanieSynchronizacji>();
 
@@ -856,10 +848,8 @@ namespace tellatro.e_Sklepy.Shoper.Facades
         public List<ProductForMappingDto> GetAllProducts(int page, int pageSize, out int totalCount)
         {
             var accessToken = _authFactory.GetAccessToken();
-            int totalProducts;
 
-            var products = _productFactory.GetAllProducts(page, pageSize, accessToken.AccessToken, out totalProducts).ToList();
-            totalCount = totalProducts;
+            var products = _productFactory.GetAllProducts(page, pageSize, accessToken.AccessToken, out totalCount).ToList();
 
             return products;
         }

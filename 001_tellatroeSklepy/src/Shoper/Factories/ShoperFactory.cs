@@ -100,19 +100,15 @@ namespace tellatro.e_Sklepy.Shoper.Factories
                     requestParameters += parameter.Value?.ToString() + Environment.NewLine + Environment.NewLine;
                 }
 
-                ShoperClientException shoperException = new ShoperClientException(requestParameters + response.Content,
+                throw new ShoperClientException(requestParameters + response.Content,
                     response.ErrorMessage, response.StatusCode, response.ErrorException);
-
-                throw shoperException;
             }
 
             #endregion
 
             // The success path deserializes the raw content; an empty body gives the JSON
             // serializer's default for T.
-            var target = JsonConvert.DeserializeObject<T>(response.Content);
-
-            return target;
+            return JsonConvert.DeserializeObject<T>(response.Content);
         }
 
         /// <summary>
