@@ -16,7 +16,7 @@ namespace tellatro.e_Sklepy
             string separator = null)
         {
             // A null pathStart or separator is treated as empty by string concatenation.
-            Func<string, string, string> pathCombine = (a, b) => a + separator + b;
+            Func<string, string, string> pathCombine = (path, name) => path + separator + name;
             var stack = new Stack<Tuple<T, string>>(items.Select(i => new Tuple<T, string>(i,
                 pathCombine(pathStart, childNameSelector(i)))));
 

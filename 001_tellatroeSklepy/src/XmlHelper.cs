@@ -33,7 +33,7 @@ namespace tellatro.e_Sklepy
         /// Serializes the tasks and renames the root element from the default ArrayOf name to the
         /// one the service expects.
         /// </summary>
-        public static string CreateDeleteTaskRequest(List<ZadanieSynchronizacji> zadanieSynchronizacji)
+        public static string CreateDeleteTaskRequest(List<ZadanieSynchronizacji> zadaniaSynchronizacji)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(List<ZadanieSynchronizacji>));
             var stringReq = "";
@@ -41,7 +41,7 @@ namespace tellatro.e_Sklepy
             {
                 using (var xmlWriter = XmlWriter.Create(stringWriter))
                 {
-                    serializer.Serialize(xmlWriter, zadanieSynchronizacji);
+                    serializer.Serialize(xmlWriter, zadaniaSynchronizacji);
                     stringReq = stringWriter.ToString();
                 }
             }

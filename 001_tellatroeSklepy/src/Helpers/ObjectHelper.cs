@@ -14,16 +14,16 @@ namespace tellatro.e_Sklepy.Helpers
         {
             var type = typeof(T);
 
-            var props = type.GetProperties(BindingFlags.Instance | BindingFlags.Public).ToArray();
+            var properties = type.GetProperties(BindingFlags.Instance | BindingFlags.Public).ToArray();
 
-            foreach (var pr in props)
+            foreach (var property in properties)
             {
-                var value = pr.GetValue(source);
+                var value = property.GetValue(source);
                 if (value is IList enumerable && enumerable.Count == 0)
                     continue;
                 if (value == null)
                     continue;
-                pr.SetValue(destination, value);
+                property.SetValue(destination, value);
             }
         }
     }

@@ -20,17 +20,17 @@ namespace tellatro.e_Sklepy
         {
             XmlSerializer serializer = new XmlSerializer(typeof(T));
 
-            string XmlStr = string.Empty;
+            string xml = string.Empty;
             using (var sw = new tellatro.e_Sklepy.XmlHelper.Utf8StringWriter())
             {
                 using (var writer = XmlWriter.Create(sw))
                 {
                     serializer.Serialize(writer, input);
-                    XmlStr = sw.ToString(); // Your XML
+                    xml = sw.ToString(); // Your XML
                 }
             }
 
-            return XmlStr;
+            return xml;
         }
 
         /// <summary>
