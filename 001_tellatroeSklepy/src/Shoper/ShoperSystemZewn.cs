@@ -55,9 +55,9 @@ namespace tellatro.e_Sklepy.Shoper
         public override int UpdateOrders()
         {
             // An order can appear in both lists; Distinct below counts it once.
-            var orderStatuses = _orderFacade.UpdateShipmentInfo();
+            var shippedOrders = _orderFacade.UpdateShipmentInfo();
             var orders = _orderFacade.UpdateOrders();
-            orders.AddRange(orderStatuses);
+            orders.AddRange(shippedOrders);
 
             return orders.Distinct().Count();
         }

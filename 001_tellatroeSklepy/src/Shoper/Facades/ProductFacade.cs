@@ -102,9 +102,9 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                 // The 20 ms pause after each progress trace lets the trace
                                 // listener show progress before the next row starts.
                                 Thread.Sleep(20);
-                                var transactionDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
+                                var rowDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
 
-                                var data = XmlHelper.Deserialize<ProductStockForUpdateDto>(transactionDocument);
+                                var data = XmlHelper.Deserialize<ProductStockForUpdateDto>(rowDocument);
                                 try
                                 {
                                     _productFactory.UpdateStockInfo(data, accessToken.AccessToken);
@@ -230,8 +230,8 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                         if (string.IsNullOrWhiteSpace(xmlRow.InnerText))
                             continue;
 
-                        var transactionDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
-                        var data = XmlHelper.Deserialize<DeleteAttributeRequestModel>(transactionDocument);
+                        var rowDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
+                        var data = XmlHelper.Deserialize<DeleteAttributeRequestModel>(rowDocument);
 
                         _attributesFactory.Delete((int)data.ExternalId, token.AccessToken);
 
@@ -280,7 +280,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                     
                     var packageDocument = XmlDocumentCreator.Create(package);
 
-                    var lastId = 0;
+                    var attributeGroupId = 0;
                     var mySystem = (SystemZewnESklep)session[System];
                     var categoriesIds = new List<int>();
                     var categoryTrees = _categoryFactory.GetCategoryTree(token.AccessToken);
@@ -301,7 +301,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                         // If the configured group name is found in the shop, that group's id is
                         // used and its categories are refreshed first. Otherwise a new group is
                         // added under the configured name, so later runs find it.
-                        lastId = attributeGroup?.AttributeGroupId ?? _attributeGroupsFactory.Add(new AttributeGroupForCreationDto()
+                        attributeGroupId = attributeGroup?.AttributeGroupId ?? _attributeGroupsFactory.Add(new AttributeGroupForCreationDto()
                         {
                             Active = true,
                             LangId = 1,
@@ -314,7 +314,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                         // No group name is configured yet, so the default name is stored in the
                         // config. Later runs then look the group up by name.
                         mySystem.Config.DomyslnyZestawCech = DefaultAttributeGroupName;
-                        lastId = _attributeGroupsFactory.Add(new AttributeGroupForCreationDto()
+                        attributeGroupId = _attributeGroupsFactory.Add(new AttributeGroupForCreationDto()
                         {
                             Active = true,
                             LangId = 1,
@@ -329,14 +329,14 @@ namespace tellatro.e_Sklepy.Shoper.Facades
 
                     foreach (XmlNode xmlRow in xmlRows)
                     {
-                        var transactionDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
+                        var rowDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
                         string xmlContent;
                         // The task row is written back out as an XML string because RestSharp's
                         // XmlDeserializer reads from the Content property of a RestResponse.
                         using (var stringWriter = new StringWriter())
                         using (var xmlTextWriter = XmlWriter.Create(stringWriter))
                         {
-                            transactionDocument.WriteTo(xmlTextWriter);
+                            rowDocument.WriteTo(xmlTextWriter);
                             xmlTextWriter.Flush();
                             xmlContent = stringWriter.GetStringBuilder().ToString();
                         }
@@ -347,7 +347,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                         var data = deserializer.Deserialize<AttributeDto>(response);
                         // Every attribute is assigned to the group chosen above, whatever group id
                         // the task row carried.
-                        data.attribute_group_id = lastId;
+                        data.attribute_group_id = attributeGroupId;
 
                         int currentId;
                         try
@@ -438,12 +438,12 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                     var currentTrace = StringHelper.TraceAction("UpdateImages");
                                     global::System.Diagnostics.Trace.Write($"Przetwarzanie paczki {packageNumber}." + $"\n{currentTrace}{++rowNumber} z {xmlRows.Count}.", "Progress");
                                     Thread.Sleep(20);
-                                    var transactionDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
+                                    var rowDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
                                     // The Guid node is removed before deserializing, so ProductDto
                                     // does not pick it up. The key is kept only as the task's
                                     // record reference.
-                                    var key = GetGuidAndRemoveNode("ProductDto", transactionDocument);
-                                    var product = XmlHelper.Deserialize<ProductDto>(transactionDocument);
+                                    var key = GetGuidAndRemoveNode("ProductDto", rowDocument);
+                                    var product = XmlHelper.Deserialize<ProductDto>(rowDocument);
 
                                     var productImages = _productImagesFactory.GetAllProductImages(accessToken.AccessToken, product.product_id.Value).ToList();
 
@@ -551,9 +551,9 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                     var currentTrace = StringHelper.TraceAction("Update");
                                     global::System.Diagnostics.Trace.Write($"Przetwarzanie paczki {packageNumber}." + $"\n{currentTrace}{++rowNumber} z {xmlRows.Count}.", "Progress");
                                     Thread.Sleep(20);
-                                    var transactionDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
-                                    var key = GetGuidAndRemoveNode("ProductDto", transactionDocument);
-                                    var product = XmlHelper.Deserialize<ProductDto>(transactionDocument);
+                                    var rowDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
+                                    var key = GetGuidAndRemoveNode("ProductDto", rowDocument);
+                                    var product = XmlHelper.Deserialize<ProductDto>(rowDocument);
                                     // A row without a Guid cannot be matched to its task. It is
                                     // skipped without being counted as completed or interrupted.
                                     if (string.IsNullOrEmpty(key))
@@ -656,9 +656,9 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                     var currentTrace = StringHelper.TraceAction("Add");
                                     global::System.Diagnostics.Trace.Write($"Przetwarzanie paczki {packageNumber}." + $"\n{currentTrace}{++rowNumber} z {xmlRows.Count}.", "Progress");
                                     Thread.Sleep(20);
-                                    var transactionDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
-                                    var key = GetGuidAndRemoveNode("ProductDto", transactionDocument);
-                                    var product = XmlHelper.Deserialize<ProductDto>(transactionDocument);
+                                    var rowDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
+                                    var key = GetGuidAndRemoveNode("ProductDto", rowDocument);
+                                    var product = XmlHelper.Deserialize<ProductDto>(rowDocument);
 
                                     var id = 0;
                                     try
@@ -788,9 +788,9 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                     // The pause is 50 ms here, longer than the 20 ms the other
                                     // loops use between rows.
                                     Thread.Sleep(50);
-                                    var transactionDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
+                                    var rowDocument = XmlDocumentCreator.Create(xmlRow.FirstChild.InnerText);
 
-                                    var data = XmlHelper.Deserialize<DeleteProductRequestModel>(transactionDocument);
+                                    var data = XmlHelper.Deserialize<DeleteProductRequestModel>(rowDocument);
                                     try
                                     {
                                         // Convert.ToInt32 throws if ExternalId is not numeric. The
