@@ -55,12 +55,12 @@ namespace tellatro.e_Sklepy
                     XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
                     ns.Add("", ""); // Default namespaces
                     serializer.Serialize(writer, input, ns);
-                    var temp = sw.ToString();
+                    var xml = sw.ToString();
 
                     // Removes the leftover default namespace on the model types the overrides do
                     // not cover.
-                    temp = temp.Replace(@"xmlns=""tellatro.e_Sklepy/PrestaShop/Model""", "");
-                    return temp;
+                    xml = xml.Replace(@"xmlns=""tellatro.e_Sklepy/PrestaShop/Model""", "");
+                    return xml;
                 }
             }
         }
