@@ -57,7 +57,7 @@ namespace tellatro.e_Sklepy.Magento
                         SchemaName = "Magento_AttributeDefs_Upload",
                         ExternalSystem = _magentoSystemZewn.System.Symbol,
                         ActionName = "Add",
-                        Search = 3,
+                        Search = IntegratorSearch.Options,
                         RowCount = int.MaxValue
                     };
                     var result = Integrator.Get(mySession, getParams);
@@ -225,7 +225,7 @@ namespace tellatro.e_Sklepy.Magento
                         SchemaName = "Magento_AttributeDefs_Delete",
                         ExternalSystem = _magentoSystemZewn.System.Symbol,
                         ActionName = "Delete",
-                        Search = 1,
+                        Search = IntegratorSearch.Condition,
                         Condition = "Akcja == \"Delete\" && SystemZewn.Symbol == \"" + _magentoSystemZewn.System.Symbol + "\" && ZapisTabela == \"FeatureDefs\""
 
                     };

@@ -56,7 +56,7 @@ namespace tellatro.e_Sklepy.Magento
             {
                 TableName = "SystemyZewn",
                 SchemaName = "Magento_Categories_Upload",
-                Search = 3,
+                Search = IntegratorSearch.Options,
                 ExternalSystem = magentoSystemZewn.System.Symbol,
                 ActionName = "UpdateProductGroups",
                 SchemaParam = magentoSystemZewn.System.Symbol,

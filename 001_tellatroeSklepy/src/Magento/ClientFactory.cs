@@ -71,7 +71,7 @@ namespace tellatro.e_Sklepy.Magento
             // Message size is raised to int.MaxValue and reader quotas to the maximum so large
             // order or catalog responses are not rejected by the default limits.
             BasicHttpBinding sourceBinding =
-                new BasicHttpBinding {MaxReceivedMessageSize = 2147483647, ReaderQuotas = XmlDictionaryReaderQuotas.Max};
+                new BasicHttpBinding {MaxReceivedMessageSize = int.MaxValue, ReaderQuotas = XmlDictionaryReaderQuotas.Max};
             // A plain substring test, so any URL containing "https" anywhere gets transport
             // security.
             if (url.Contains("https"))

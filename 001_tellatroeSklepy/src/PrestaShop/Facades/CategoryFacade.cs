@@ -67,7 +67,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                             ActionName = "UpdateProductGroups",
                             TableName = "SystemyZewn",
                             SchemaName = "Presta_Categories_Upload",
-                            Search = 3,
+                            Search = IntegratorSearch.Options,
                             ExternalSystem = System.Symbol,
                             SchemaParam = System.Symbol,
                             RowCount = 1,

@@ -68,7 +68,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                             ActionName = SynchronisationTaskAction.UpdateProducerList.ToString(),
                             TableName = "SystemyZewn",
                             SchemaName = "Presta_Producers_Upload",
-                            Search = 3,
+                            Search = IntegratorSearch.Options,
                             ExternalSystem = System.Symbol,
                             SchemaParam = System.Symbol,
                             RowCount = 1,

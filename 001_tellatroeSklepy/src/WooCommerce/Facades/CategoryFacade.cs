@@ -80,7 +80,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                             ActionName = @"UpdateProductGroups",
                             TableName = @"SystemyZewn",
                             SchemaName = @"WooCommerce_Categories_Upload",
-                            Search = 3,
+                            Search = IntegratorSearch.Options,
                             ExternalSystem = System.Symbol,
                             SchemaParam = System.Symbol,
                             RowCount = 1,

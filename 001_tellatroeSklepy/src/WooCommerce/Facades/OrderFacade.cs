@@ -93,7 +93,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                                 SchemaParam = System.Symbol,
                                 ActionName = "UpdateStatus",
                                 TableName = "DokHandlowe",
-                                Search = 3,
+                                Search = IntegratorSearch.StatusFinalized,
                                 RowCount = 100,
                                 LastId = lastId
                             };

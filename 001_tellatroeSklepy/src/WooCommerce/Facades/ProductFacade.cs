@@ -65,7 +65,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                         {
                             TableName = "Towary",
                             SchemaName = "WooCommerce_Products_Upload",
-                            Search = 3,
+                            Search = IntegratorSearch.Options,
                             ExternalSystem = System.Symbol,
                             SchemaParam = System.Symbol,
                             ActionName = "Add",
@@ -212,7 +212,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                         {
                             TableName = "Towary",
                             SchemaName = actionName == "UpdateStockInfo" ? "WooCommerce_StockStatus_Upload" : "WooCommerce_Products_Upload",
-                            Search = 3,
+                            Search = IntegratorSearch.Options,
                             ExternalSystem = System.Symbol,
                             SchemaParam = System.Symbol,
                             ActionName = actionName,
@@ -404,7 +404,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                         {
                             TableName = "ZadaniaZewnSynch",
                             SchemaName = "WooCommerce_Products_Delete",
-                            Search = 1,
+                            Search = IntegratorSearch.Condition,
                             ExternalSystem = System.Symbol,
                             SchemaParam = System.Symbol,
                             ActionName = "Delete",
@@ -519,7 +519,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                         SchemaName = "WooCommerce_AttributeDefs_Delete",
                         ExternalSystem = System.Symbol,
                         ActionName = "Delete",
-                        Search = 1,
+                        Search = IntegratorSearch.Condition,
                         Condition = "Akcja == \"Delete\" && SystemZewn.Symbol == \"" + System.Symbol + "\" && ZapisTabela == \"FeatureDefs\""
                     };
                     string data = Integrator.Get(session, parameters);
@@ -575,7 +575,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                         SchemaName = "WooCommerce_AttributeDefs_Upload",
                         ExternalSystem = System.Symbol,
                         ActionName = "Add",
-                        Search = 3,
+                        Search = IntegratorSearch.Options,
                         RowCount = int.MaxValue
                     };
 
