@@ -22,7 +22,7 @@ namespace tellatro.e_Sklepy.Magento
         private catalogProductAttributeGroupRepositoryV1PortTypeClient _productAttributeGroupClient;
         private readonly string _defaultView;
         private readonly CoreModule coreModule;
-        private const string DefaultAttributeGroupName = "Default";
+        private const string DefaultAttributeSetName = "Default";
 
         internal AttributeProductRequest(MagentoSystemZewn magentoSystemZewn)
         {
@@ -68,10 +68,10 @@ namespace tellatro.e_Sklepy.Magento
                     var nodes = doc.SelectNodes("GetResult/Rows/Row/Xml");
                     var tasks = new List<ZadanieSynchronizacji>();
 
-                    var attributeSetName = string.IsNullOrWhiteSpace(_magentoSystemZewn.System.Config.DomyslnyZestawCech) ? DefaultAttributeGroupName : _magentoSystemZewn.System.Config.DomyslnyZestawCech;
-                    var attributeSetRequest = AttributeSetClient.catalogAttributeSetRepositoryV1GetList(new CatalogAttributeSetRepositoryV1GetListRequest { searchCriteria = new FrameworkSearchCriteriaInterface() });
+                    var attributeSetName = string.IsNullOrWhiteSpace(_magentoSystemZewn.System.Config.DomyslnyZestawCech) ? DefaultAttributeSetName : _magentoSystemZewn.System.Config.DomyslnyZestawCech;
+                    var attributeSetResponse = AttributeSetClient.catalogAttributeSetRepositoryV1GetList(new CatalogAttributeSetRepositoryV1GetListRequest { searchCriteria = new FrameworkSearchCriteriaInterface() });
 
-                    var attributeSet = attributeSetRequest.result.items.FirstOrDefault(i => i.attributeSetName == attributeSetName);
+                    var attributeSet = attributeSetResponse.result.items.FirstOrDefault(i => i.attributeSetName == attributeSetName);
                     if (attributeSet == null)
                     {
                         var request = new CatalogAttributeSetManagementV1CreateRequest
@@ -81,7 +81,7 @@ namespace tellatro.e_Sklepy.Magento
                                 attributeSetName = attributeSetName,
                                 extensionAttributes = new EavDataAttributeSetExtensionInterface()
                             },
-                            skeletonId = attributeSetRequest.result.items.First(i => i.attributeSetName == DefaultAttributeGroupName).attributeSetId
+                            skeletonId = attributeSetResponse.result.items.First(i => i.attributeSetName == DefaultAttributeSetName).attributeSetId
                         };
                         attributeSet = AttributeSetManagementClient.catalogAttributeSetManagementV1Create(request).result;
                     }
@@ -106,11 +106,11 @@ namespace tellatro.e_Sklepy.Magento
                     };
 
 
-                    var groupRequest = ProductAttributeGroupClient.catalogProductAttributeGroupRepositoryV1GetList(new CatalogProductAttributeGroupRepositoryV1GetListRequest { searchCriteria = searchCriteria });
+                    var groupResponse = ProductAttributeGroupClient.catalogProductAttributeGroupRepositoryV1GetList(new CatalogProductAttributeGroupRepositoryV1GetListRequest { searchCriteria = searchCriteria });
                     // Attributes are always assigned to a group named "Attributes" within the
                     // chosen set, and the group is created when it is missing.
-                    var sGroup = groupRequest.result.items.FirstOrDefault(i => i.attributeGroupName.Equals("Attributes"));
-                    if (sGroup == null)
+                    var attributesGroup = groupResponse.result.items.FirstOrDefault(i => i.attributeGroupName.Equals("Attributes"));
+                    if (attributesGroup == null)
                     {
                         var attributeGroup = new EavDataAttributeGroupInterface
                         {
@@ -119,17 +119,17 @@ namespace tellatro.e_Sklepy.Magento
                             attributeGroupName = "Attributes"
 
                         };
-                        var createGrouprequest = new CatalogProductAttributeGroupRepositoryV1SaveRequest
+                        var createGroupRequest = new CatalogProductAttributeGroupRepositoryV1SaveRequest
                         {
                             group = attributeGroup
                         };
-                        sGroup = ProductAttributeGroupClient.catalogProductAttributeGroupRepositoryV1Save(createGrouprequest).result;
+                        attributesGroup = ProductAttributeGroupClient.catalogProductAttributeGroupRepositoryV1Save(createGroupRequest).result;
                     }
 
 
-                    foreach (XmlNode t in nodes)
+                    foreach (XmlNode node in nodes)
                     {
-                        var xmlDocumentRow = XmlDocumentCreator.Create(t.FirstChild.InnerText);
+                        var xmlDocumentRow = XmlDocumentCreator.Create(node.FirstChild.InnerText);
                         // The guid is removed before deserialising because it is not part of the
                         // attribute data; it is kept to identify the synchronisation task.
                         var guid = GetGuidAndRemoveNode(xmlDocumentRow);
@@ -174,7 +174,7 @@ namespace tellatro.e_Sklepy.Magento
                                 {
                                     attributeCode = response.result.attributeCode,
                                     attributeSetId = attributeSet.attributeSetId,
-                                    attributeGroupId = int.Parse(sGroup.attributeGroupId)
+                                    attributeGroupId = int.Parse(attributesGroup.attributeGroupId)
                                 });
                             }
 
@@ -203,9 +203,9 @@ namespace tellatro.e_Sklepy.Magento
         /// </summary>
         private static string GetGuidAndRemoveNode(XmlDocument xmlDocumentRow)
         {
-            var x = xmlDocumentRow.SelectSingleNode("CatalogDataProductAttributeInterface/guid");
-            var guid = x?.InnerText;
-            x?.ParentNode?.RemoveChild(x);
+            var guidNode = xmlDocumentRow.SelectSingleNode("CatalogDataProductAttributeInterface/guid");
+            var guid = guidNode?.InnerText;
+            guidNode?.ParentNode?.RemoveChild(guidNode);
             return guid;
         }
 
@@ -236,11 +236,11 @@ namespace tellatro.e_Sklepy.Magento
 
                     var nodes = doc.SelectNodes("GetResult/Rows/Row/Xml");
                     var tasks = new List<ZadanieSynchronizacji>();
-                    foreach (XmlNode t in nodes)
+                    foreach (XmlNode node in nodes)
                     {
                         // Rows with empty Xml are skipped.
-                        if (string.IsNullOrWhiteSpace(t.InnerText)) continue;
-                        var xmlDocumentRow = XmlDocumentCreator.Create(t.FirstChild.InnerText);
+                        if (string.IsNullOrWhiteSpace(node.InnerText)) continue;
+                        var xmlDocumentRow = XmlDocumentCreator.Create(node.FirstChild.InnerText);
                         var attribute = XmlHelper.Deserialize<CatalogProductAttributeRepositoryV1DeleteByIdRequest>(xmlDocumentRow);
                         bool deleted;
                         try

@@ -110,7 +110,7 @@ namespace tellatro.e_Sklepy.Magento
                             // The LastRow/Id node is read whenever nodes is not null, so an empty
                             // page with no LastRow element would throw here.
                             lastId = Convert.ToInt32(doc.SelectSingleNode("GetResult/LastRow/Id").InnerText);
-                            foreach (var t in nodes)
+                            foreach (var node in nodes)
                             {
                                 try
                                 {
@@ -125,7 +125,7 @@ namespace tellatro.e_Sklepy.Magento
                                             // escaped text; it is reparsed and rewritten so the
                                             // RestSharp deserializer can read it as response
                                             // content.
-                                            var tempDoc = XmlDocumentCreator.Create(t.FirstChild.InnerText);
+                                            var tempDoc = XmlDocumentCreator.Create(node.FirstChild.InnerText);
                                             tempDoc.WriteTo(xmlWriter);
                                             xmlWriter.Flush();
                                             response = new RestResponse { Content = writer.GetStringBuilder().ToString() };
@@ -150,26 +150,26 @@ namespace tellatro.e_Sklepy.Magento
                                     {
                                         // A numeric Id means the category is already linked to a
                                         // shop category; it is kept and nothing is created.
-                                        if (!string.IsNullOrEmpty(proxy.Id) && int.TryParse(proxy.Id, out int tempIntIdent))
+                                        if (!string.IsNullOrEmpty(proxy.Id) && int.TryParse(proxy.Id, out int linkedId))
                                         {
-                                            elemIdent.Add(tempIntIdent);
+                                            elemIdent.Add(linkedId);
                                             continue;
                                         }
-                                        var finded = category.Search(proxy.Internal.Path);
+                                        var found = category.Search(proxy.Internal.Path);
                                         // A category found by path is not created again: it is
                                         // kept and linked to the local element below.
-                                        if (finded == null)
+                                        if (found == null)
                                         {
                                             var parent = category.SearchParent(proxy.Internal.Path);
                                             // If the parent path is not in the tree, the category
                                             // is skipped silently and nothing is created.
                                             if (parent != null)
                                             {
-                                                var request = CreateCategoryRequest(proxy, parent.Id);
+                                                var saveResponse = CreateCategoryRequest(proxy, parent.Id);
                                                 // The new node is added to the in-memory tree so
                                                 // later, deeper categories can find it as their
                                                 // parent.
-                                                parent.AddChild(request.result.id, request.result.name);
+                                                parent.AddChild(saveResponse.result.id, saveResponse.result.name);
                                                 // First throws if no local category element has this
                                                 // Internal.Id, and the catch for the row records the
                                                 // error.
@@ -177,15 +177,15 @@ namespace tellatro.e_Sklepy.Magento
                                                 var element = (ElemSysZewn)mySession[actual];
                                                 // Stores the shop id on the local element so the
                                                 // next run treats this category as already linked.
-                                                element.ElementZewn = request.result.id.ToString();
-                                                elemIdent.Add(request.result.id);
+                                                element.ElementZewn = saveResponse.result.id.ToString();
+                                                elemIdent.Add(saveResponse.result.id);
                                             }
                                         }
                                         else
                                         {
                                             var actual = _magentoSystemZewn.System.ElementySysZewn.Where(e => e.Element is Soneta.Business.Db.DictionaryItem && e.Rodzaj == RodzajElementuESklepu.KategoriaArtykułów && e.ID == int.Parse(proxy.Internal.Id)).First();
-                                            ((ElemSysZewn)mySession[actual]).ElementZewn = finded.Id.ToString();
-                                            elemIdent.Add(finded.Id);
+                                            ((ElemSysZewn)mySession[actual]).ElementZewn = found.Id.ToString();
+                                            elemIdent.Add(found.Id);
                                         }
                                     }
                                     // Removes every shop category not listed in elemIdent.
@@ -355,7 +355,7 @@ namespace tellatro.e_Sklepy.Magento
                     Id = id,
                     Name = name
                 };
-                child.Path = setPath(name);
+                child.Path = ChildPath(name);
                 Children.Add(child);
                 return child;
             }
@@ -431,7 +431,7 @@ namespace tellatro.e_Sklepy.Magento
                 return Path;
             }
 
-            private string setPath(string name)
+            private string ChildPath(string name)
             {
                 // The root has a null Path, so the leading separator is trimmed: a root child
                 // named "A" gets "A", and its child "B" gets "A\B".

@@ -68,24 +68,24 @@ namespace tellatro.e_Sklepy.Magento
 
             // The order search result is serialized to UTF-8 XML so the Integrator can import it
             // with the Magento_Orders_Download schema.
-            XmlSerializer SerializerObj = new XmlSerializer(typeof(SalesDataOrderSearchResultInterface));
+            XmlSerializer serializer = new XmlSerializer(typeof(SalesDataOrderSearchResultInterface));
 
-            string XmlStr = "";
+            string xml = "";
             using (var sw = new XmlHelper.Utf8StringWriter())
             {
                 using (var writer = XmlWriter.Create(sw))
                 {
-                    SerializerObj.Serialize(writer, orders.Item1);
-                    XmlStr = sw.ToString(); // Your XML
+                    serializer.Serialize(writer, orders.Item1);
+                    xml = sw.ToString(); // Your XML
                 }
             }
 
             // Wysyłam do Integratora dane.
-            using (var prgr = System.Session.Logout(true))
+            using (var transaction = System.Session.Logout(true))
             {
                 var par = new UpdateParams()
                 {
-                    Data = XmlHelper.CreateUpdateParamsData(XmlStr),
+                    Data = XmlHelper.CreateUpdateParamsData(xml),
                     TableName = "DokHandlowe",
                     SchemaName = "Magento_Orders_Download",
                     SchemaParam = orders.Item2.System.Symbol,
@@ -94,7 +94,7 @@ namespace tellatro.e_Sklepy.Magento
                 var data = Integrator.Update(System.Session, par);
                 var resultDoc = XmlDocumentCreator.Create(data);
                 XmlHelper.CheckForErrors(resultDoc, IntegratorAction.Update);
-                prgr.Commit();
+                transaction.Commit();
             }
 
             // After import, pending shipment numbers and status comments are pushed back to the
@@ -136,7 +136,7 @@ namespace tellatro.e_Sklepy.Magento
                 // fails.
                 using (var session = System.Login.CreateSession())
                 {
-                    using (var prgr = session.Logout(true))
+                    using (var transaction = session.Logout(true))
                     {
                         var param = new GetParams()
                         {
@@ -197,11 +197,11 @@ namespace tellatro.e_Sklepy.Magento
                         if (nodeList == null || nodeList.Count == 0)
                             next = false;
 
-                        var sek = (SystemZewnESklep)session[System];
+                        var sessionSystem = (SystemZewnESklep)session[System];
                         // Only tasks that were sent are deleted, so unsent ones come back in the
                         // next run.
-                        TaskActions.DeleteSynchronizationTasks(sek, tasks);
-                        prgr.Commit();
+                        TaskActions.DeleteSynchronizationTasks(sessionSystem, tasks);
+                        transaction.Commit();
                     }
                     session.Save();
                 }
@@ -224,7 +224,7 @@ namespace tellatro.e_Sklepy.Magento
             {
                 using (var session = System.Login.CreateSession())
                 {
-                    using (var prgr = session.Logout(true))
+                    using (var transaction = session.Logout(true))
                     {
                         var param = new GetParams()
                         {
@@ -281,9 +281,9 @@ namespace tellatro.e_Sklepy.Magento
                         if (nodeList == null || nodeList.Count == 0)
                             next = false;
 
-                        var sek = (SystemZewnESklep)session[System];
-                        TaskActions.DeleteSynchronizationTasks(sek, tasks);
-                        prgr.Commit();
+                        var sessionSystem = (SystemZewnESklep)session[System];
+                        TaskActions.DeleteSynchronizationTasks(sessionSystem, tasks);
+                        transaction.Commit();
                     }
                     session.Save();
                 }
@@ -410,24 +410,24 @@ namespace tellatro.e_Sklepy.Magento
 
             var req = new ProductRequest(this);
             var product = req.GetProduct(externalId);
-            XmlSerializer SerializerObj = new XmlSerializer(typeof(CatalogDataProductInterface));
+            XmlSerializer serializer = new XmlSerializer(typeof(CatalogDataProductInterface));
 
-            string XmlStr = "";
+            string xml = "";
             using (var sw = new XmlHelper.Utf8StringWriter())
             {
                 using (var writer = XmlWriter.Create(sw))
                 {
-                    SerializerObj.Serialize(writer, product);
-                    XmlStr = sw.ToString(); // Your XML
+                    serializer.Serialize(writer, product);
+                    xml = sw.ToString(); // Your XML
                 }
             }
 
             // Wysyłam do Integratora dane.
-            using (var prgr = System.Session.Logout(true))
+            using (var transaction = System.Session.Logout(true))
             {
                 var par = new UpdateParams()
                 {
-                    Data = XmlHelper.CreateUpdateParamsData(XmlStr),
+                    Data = XmlHelper.CreateUpdateParamsData(xml),
                     TableName = "Towary",
                     SchemaName = "Magento_Products_Download",
                     SchemaParam = System.Symbol,
@@ -439,7 +439,7 @@ namespace tellatro.e_Sklepy.Magento
                 XmlHelper.CheckForErrors(resultDoc, IntegratorAction.Update);
                 var guidOfProd = nodeList.First().SelectSingleNode("Guid").InnerText;
 
-                prgr.Commit();
+                transaction.Commit();
                 return Guid.Parse(guidOfProd);
             }
 

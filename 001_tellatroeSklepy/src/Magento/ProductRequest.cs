@@ -33,7 +33,7 @@ namespace tellatro.e_Sklepy.Magento
 		private catalogAttributeSetManagementV1PortTypeClient _attributeSetManagementClient;
 		private catalogAttributeSetRepositoryV1PortTypeClient _attributeSetClient;
 
-		private const string DefaultAttributeGroupName = "Default";
+		private const string DefaultAttributeSetName = "Default";
 
 		private string _defaultView;
 
@@ -157,7 +157,7 @@ namespace tellatro.e_Sklepy.Magento
 
 								var templateDoc = XmlDocumentCreator.Create(xmlNode.FirstChild.InnerText);
 								var updateStockRequest = XmlHelper.Deserialize<CatalogInventoryStockRegistryV1UpdateStockItemBySkuRequest>(templateDoc);
-								CatalogInventoryStockRegistryV1UpdateStockItemBySkuResponse result2 = null;
+								CatalogInventoryStockRegistryV1UpdateStockItemBySkuResponse updateResponse = null;
 								try
 								{
 									// The current stock item is read first, and only qty and
@@ -172,7 +172,7 @@ namespace tellatro.e_Sklepy.Magento
 									item.qty = updateStockRequest.stockItem.qty;
 									item.isInStock = updateStockRequest.stockItem.isInStock;
 									updateStockRequest.stockItem = item;
-									result2 =
+									updateResponse =
 										CatalogInventoryStockRegistryClient.catalogInventoryStockRegistryV1UpdateStockItemBySku(
 											updateStockRequest);
 								}
@@ -189,7 +189,7 @@ namespace tellatro.e_Sklepy.Magento
 
 								// A zero result is not recorded as a task, so the row stays
 								// pending and is offered again on a later run.
-								if (result2.result == 0)
+								if (updateResponse.result == 0)
 								{
 									continue;
 								}
@@ -203,11 +203,11 @@ namespace tellatro.e_Sklepy.Magento
 						}
 						if (productsList == null || productsList.Count == 0) runAgain = false;
 						var magentoSystem = _magentoSystemZewn.System;
-						var magentoSystem2 = (SystemZewnESklep)session[magentoSystem];
+						var sessionSystem = (SystemZewnESklep)session[magentoSystem];
 						// Removal runs on the system object bound to this batch's session, not on
 						// the one held by the field. This keeps the deletion inside the
 						// transaction committed just below.
-						TaskActions.DeleteSynchronizationTasks(magentoSystem2, tasks);
+						TaskActions.DeleteSynchronizationTasks(sessionSystem, tasks);
 						transaction.Commit();
 					}
 					session.Save();
@@ -272,10 +272,10 @@ namespace tellatro.e_Sklepy.Magento
 									var templateDoc = XmlDocumentCreator.Create(xmlNode.FirstChild.InnerText);
 									var deleteRequest = XmlHelper.Deserialize<CatalogProductRepositoryV1DeleteByIdRequest>(templateDoc);
 
-									CatalogProductRepositoryV1DeleteByIdResponse result2 = null;
+									CatalogProductRepositoryV1DeleteByIdResponse deleteResponse = null;
 									try
 									{
-										result2 = CatalogProductRepositoryClient.catalogProductRepositoryV1DeleteById(deleteRequest);
+										deleteResponse = CatalogProductRepositoryClient.catalogProductRepositoryV1DeleteById(deleteRequest);
 									}
 									catch (ProtocolException)
 									{
@@ -287,7 +287,7 @@ namespace tellatro.e_Sklepy.Magento
 
 									// A false result leaves the task in place, so the deletion is
 									// retried on a later run.
-									if (!result2.result)
+									if (!deleteResponse.result)
 									{
 										continue;
 									}
@@ -305,8 +305,8 @@ namespace tellatro.e_Sklepy.Magento
 						if (productsList == null || productsList.Count == 0) runAgain = false;
 
 						var magentoSystem = _magentoSystemZewn.System;
-						var magentoSystem2 = (SystemZewnESklep)session[magentoSystem];
-						TaskActions.DeleteSynchronizationTasks(magentoSystem2, tasks);
+						var sessionSystem = (SystemZewnESklep)session[magentoSystem];
+						TaskActions.DeleteSynchronizationTasks(sessionSystem, tasks);
 						transaction.Commit();
 					}
 					session.Save();
@@ -432,7 +432,7 @@ namespace tellatro.e_Sklepy.Magento
 										{
 											searchCriteria = new FrameworkSearchCriteriaInterface()
 										});
-									var attributeSetName = string.IsNullOrWhiteSpace(_magentoSystemZewn.System.Config.DomyslnyZestawCech) ? DefaultAttributeGroupName : _magentoSystemZewn.System.Config.DomyslnyZestawCech;
+									var attributeSetName = string.IsNullOrWhiteSpace(_magentoSystemZewn.System.Config.DomyslnyZestawCech) ? DefaultAttributeSetName : _magentoSystemZewn.System.Config.DomyslnyZestawCech;
 									var attributeSet = setNamesResponse.result.items.FirstOrDefault(i => i.attributeSetName == attributeSetName);
 									productRow.attributeSetId = attributeSet.attributeSetId;
 
@@ -444,11 +444,11 @@ namespace tellatro.e_Sklepy.Magento
 									{
 										continue;
 									}
-									CatalogProductRepositoryV1SaveResponse result2 = null;
+									CatalogProductRepositoryV1SaveResponse saveResponse = null;
 
 									try
 									{
-										result2 = CatalogProductRepositoryClient.catalogProductRepositoryV1Save(
+										saveResponse = CatalogProductRepositoryClient.catalogProductRepositoryV1Save(
 											new CatalogProductRepositoryV1SaveRequest
 											{
 												product = productRow
@@ -460,7 +460,7 @@ namespace tellatro.e_Sklepy.Magento
 									}
 									// A null response is not recorded as a task, so the row is
 									// retried later.
-									if (result2 == null)
+									if (saveResponse == null)
 									{
 										continue;
 									}
@@ -472,7 +472,7 @@ namespace tellatro.e_Sklepy.Magento
 											SystemZewn = _magentoSystemZewn.System.Symbol,
 											Tabela = "Towary",
 											Zapis = guid,
-											ZapisZewn = result2.result.sku
+											ZapisZewn = saveResponse.result.sku
 										});
 									resultCounter.Completed++;
 								}
@@ -484,8 +484,8 @@ namespace tellatro.e_Sklepy.Magento
 							}
 						}
 						var magentoSystem = _magentoSystemZewn.System;
-						var magentoSystem2 = (SystemZewnESklep)session[magentoSystem];
-						TaskActions.DeleteSynchronizationTasks(magentoSystem2, tasks);
+						var sessionSystem = (SystemZewnESklep)session[magentoSystem];
+						TaskActions.DeleteSynchronizationTasks(sessionSystem, tasks);
 						transaction.Commit();
 					}
 					session.Save();
@@ -499,10 +499,10 @@ namespace tellatro.e_Sklepy.Magento
 		/// Returns the text of the guid element under the given root element name, or null when
 		/// that element is absent.
 		/// </summary>
-		private static string GetGuid(XmlDocument xmlDocumentRow, string catalogdataproductinterface)
+		private static string GetGuid(XmlDocument xmlDocumentRow, string rootElementName)
 		{
-			var innerText = xmlDocumentRow.SelectSingleNode(catalogdataproductinterface + "/guid");
-			return innerText != null ? innerText.InnerText : null;
+			var guidNode = xmlDocumentRow.SelectSingleNode(rootElementName + "/guid");
+			return guidNode != null ? guidNode.InnerText : null;
 		}
 
 
