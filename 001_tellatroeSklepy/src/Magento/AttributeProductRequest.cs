@@ -169,7 +169,7 @@ namespace tellatro.e_Sklepy.Magento
                         {
                             if (attributeSet != null)
                             {
-                                var product = ProductAttributeManagementClient.catalogProductAttributeManagementV1Assign(
+                                ProductAttributeManagementClient.catalogProductAttributeManagementV1Assign(
                                 new CatalogProductAttributeManagementV1AssignRequest
                                 {
                                     attributeCode = response.result.attributeCode,
@@ -291,7 +291,7 @@ namespace tellatro.e_Sklepy.Magento
 
         private void Delete(string attrCode)
         {
-            var resp = Client.catalogProductAttributeRepositoryV1DeleteById(new CatalogProductAttributeRepositoryV1DeleteByIdRequest { attributeCode = attrCode });
+            Client.catalogProductAttributeRepositoryV1DeleteById(new CatalogProductAttributeRepositoryV1DeleteByIdRequest { attributeCode = attrCode });
         }
 
         private catalogProductAttributeRepositoryV1PortTypeClient Client => _client ?? (_client = ClientFactory<catalogProductAttributeRepositoryV1PortTypeClient, catalogProductAttributeRepositoryV1PortType>.Create(

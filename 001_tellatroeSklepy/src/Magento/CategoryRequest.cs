@@ -52,7 +52,7 @@ namespace tellatro.e_Sklepy.Magento
 
         private static GetParams GetIntegratorParams(MagentoSystemZewn magentoSystemZewn, int lastId)
         {
-            var getParams = new GetParams
+            return new GetParams
             {
                 TableName = "SystemyZewn",
                 SchemaName = "Magento_Categories_Upload",
@@ -63,7 +63,6 @@ namespace tellatro.e_Sklepy.Magento
                 RowCount = 1,
                 LastId = lastId
             };
-            return getParams;
         }
 
         /// <summary>
@@ -101,7 +100,6 @@ namespace tellatro.e_Sklepy.Magento
                         XmlHelper.CheckForErrors(doc, IntegratorAction.Get);
 
                         var nodes = doc.SelectNodes("GetResult/Rows/Row/Xml")?.Cast<XmlNode>().ToList();
-                        var tempContent = string.Empty;
                         // The loop ends only after a page with no rows; that final pass still
                         // clears the synchronisation task and commits.
                         if (nodes == null || nodes.Count == 0) process = false;

@@ -350,9 +350,7 @@ namespace tellatro.e_Sklepy.Magento
 
             ProductRequest productReq = new ProductRequest(this);
 
-            var retVal = productReq.UpdateStockInfo();
-
-            return retVal;
+            return productReq.UpdateStockInfo();
         }
 
         public override bool CheckConnection()

@@ -60,8 +60,7 @@ namespace tellatro.e_Sklepy.Magento
             }
             // The merged list is returned with the source shop so the caller knows where the
             // orders came from.
-            var result = new Tuple<SalesDataOrderSearchResultInterface, MagentoSystemZewn>(new SalesDataOrderSearchResultInterface() { items = orders.ToArray() }, _magentoSystemZewn);
-            return result;
+            return new Tuple<SalesDataOrderSearchResultInterface, MagentoSystemZewn>(new SalesDataOrderSearchResultInterface() { items = orders.ToArray() }, _magentoSystemZewn);
         }
     }
 }

@@ -36,9 +36,7 @@ namespace tellatro.e_Sklepy.Magento
             {
                 cartId = 1
             };
-            var response = client.quotePaymentMethodManagementV1GetList(request);
-
-            return response;
+            return client.quotePaymentMethodManagementV1GetList(request);
         }
     }
 }

@@ -202,8 +202,7 @@ namespace tellatro.e_Sklepy.Magento
 							}
 						}
 						if (productsList == null || productsList.Count == 0) runAgain = false;
-						var magentoSystem = _magentoSystemZewn.System;
-						var sessionSystem = (SystemZewnESklep)session[magentoSystem];
+						var sessionSystem = (SystemZewnESklep)session[_magentoSystemZewn.System];
 						// Removal runs on the system object bound to this batch's session, not on
 						// the one held by the field. This keeps the deletion inside the
 						// transaction committed just below.
@@ -304,8 +303,7 @@ namespace tellatro.e_Sklepy.Magento
 						}
 						if (productsList == null || productsList.Count == 0) runAgain = false;
 
-						var magentoSystem = _magentoSystemZewn.System;
-						var sessionSystem = (SystemZewnESklep)session[magentoSystem];
+						var sessionSystem = (SystemZewnESklep)session[_magentoSystemZewn.System];
 						TaskActions.DeleteSynchronizationTasks(sessionSystem, tasks);
 						transaction.Commit();
 					}
@@ -483,8 +481,7 @@ namespace tellatro.e_Sklepy.Magento
 								}
 							}
 						}
-						var magentoSystem = _magentoSystemZewn.System;
-						var sessionSystem = (SystemZewnESklep)session[magentoSystem];
+						var sessionSystem = (SystemZewnESklep)session[_magentoSystemZewn.System];
 						TaskActions.DeleteSynchronizationTasks(sessionSystem, tasks);
 						transaction.Commit();
 					}

@@ -36,9 +36,7 @@ namespace tellatro.e_Sklepy.Magento
             {
                 cartId = 49
             };
-            var response = client.quoteShippingMethodManagementV1GetList(request);
-           
-            return response;
+            return client.quoteShippingMethodManagementV1GetList(request);
         }
     }
 }
