@@ -74,7 +74,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                 {
                     using (var transaction = session.Logout(true))
                     {
-                        var idMinus = 0;
+                        var rowNumber = 0;
                         var parameters = new GetParams
                         {
                             ActionName = @"UpdateProductGroups",
@@ -109,7 +109,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                             {
                                 try
                                 {
-                                    Trace.Write(string.Format("Przetwarzanie kategorii {0} z {1}.", ++idMinus, xmlNodes.Count), "Progress");
+                                    Trace.Write(string.Format("Przetwarzanie kategorii {0} z {1}.", ++rowNumber, xmlNodes.Count), "Progress");
                                     // Pauses briefly after each progress message.
                                     Thread.Sleep(20);
 
@@ -132,12 +132,12 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                                         }
 
                                         ProductCategory category = null;
-                                        foreach (var rr in groups)
+                                        foreach (var root in groups)
                                         {
                                             // The last match over all roots wins; if the path is
                                             // found anywhere, the category exists: nothing is
                                             // created, and it is kept and linked instead.
-                                            var proxy = TraverseCategories(rr).FirstOrDefault(i => i.Path == item.Internal.Path);
+                                            var proxy = TraverseCategories(root).FirstOrDefault(i => i.Path == item.Internal.Path);
                                             if (proxy != null)
                                             {
                                                 category = proxy;
@@ -156,46 +156,46 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                                         // for example "A\B\C" gives "A\B", and a path with no
                                         // backslash gives "", which leads to a root category being
                                         // created.
-                                        var rootPath = item.Internal.Path.Contains(@"\") ?
+                                        var parentPath = item.Internal.Path.Contains(@"\") ?
                                             item.Internal.Path.Substring(0, item.Internal.Path.LastIndexOf('\\')) : "";
 
-                                        ProductCategory rootCategory = null;
-                                        foreach (var rr in groups)
+                                        ProductCategory parentCategory = null;
+                                        foreach (var root in groups)
                                         {
-                                            var proxy = TraverseCategories(rr).FirstOrDefault(i => i.Path == rootPath);
+                                            var proxy = TraverseCategories(root).FirstOrDefault(i => i.Path == parentPath);
                                             if (proxy != null)
                                             {
-                                                rootCategory = proxy;
+                                                parentCategory = proxy;
                                             }
                                         }
 
-                                        if (rootCategory != null)
+                                        if (parentCategory != null)
                                         {
-                                            var cl = CreateCategory(item, rootCategory.id);
-                                            if (rootCategory.Children == null)
+                                            var created = CreateCategory(item, parentCategory.id);
+                                            if (parentCategory.Children == null)
                                             {
-                                                rootCategory.Children = new List<ProductCategory>();
+                                                parentCategory.Children = new List<ProductCategory>();
                                             }
-                                            cl.Internal = item.Internal;
-                                            rootCategory.Children.Add(cl);
+                                            created.Internal = item.Internal;
+                                            parentCategory.Children.Add(created);
                                             // First() throws when no external-system element
                                             // matches the internal id; the catch below then counts
                                             // the row as interrupted.
                                             var element = System.ElementySysZewn.Where(e => (e.Element is DictionaryItem) && e.Rodzaj == RodzajElementuESklepu.KategorieProduktow && e.ID == int.Parse(item.Internal.Id)).First();
                                             var ele = (ElemSysZewn)session[element];
-                                            ele.ElementZewn = cl.id.ToString();
-                                            ids.Add(cl.id);
+                                            ele.ElementZewn = created.id.ToString();
+                                            ids.Add(created.id);
                                         }
                                         else
                                         {
-                                            var cl = CreateCategory(item, null);
+                                            var created = CreateCategory(item, null);
                                             // New roots are added to groups so that children
                                             // handled later in this loop can find them by path.
-                                            groups.Add(cl);
+                                            groups.Add(created);
                                             var element = System.ElementySysZewn.Where(e => (e.Element is DictionaryItem) && e.Rodzaj == RodzajElementuESklepu.KategorieProduktow && e.ID == int.Parse(item.Internal.Id)).First();
                                             var ele = (ElemSysZewn)session[element];
-                                            ele.ElementZewn = cl.id.ToString();
-                                            ids.Add(cl.id);
+                                            ele.ElementZewn = created.id.ToString();
+                                            ids.Add(created.id);
                                         }
                                     }
 
@@ -217,8 +217,8 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
 
                         // The synchronization task for this system is removed before commit, on
                         // every pass and not only the last one.
-                        var row = (SystemZewnESklep)session[(GuidedRow)this.System];
-                        TaskActions.DeleteSynchronizationTasks(row, new List<ZadanieSynchronizacji>() {
+                        var sessionSystem = (SystemZewnESklep)session[(GuidedRow)this.System];
+                        TaskActions.DeleteSynchronizationTasks(sessionSystem, new List<ZadanieSynchronizacji>() {
                             new ZadanieSynchronizacji()
                             {
                                 Akcja = @"UpdateProductGroups",
@@ -253,10 +253,10 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
 
         private static string GetGuidAndRemoveNode(string type, XmlDocument xmlDocumentRow)
         {
-            var nodeRowXml = xmlDocumentRow.SelectSingleNode(type + "/guid");
-            var borIdGuid = nodeRowXml != null ? nodeRowXml.InnerText : null;
-            nodeRowXml?.ParentNode?.RemoveChild(nodeRowXml);
-            return borIdGuid;
+            var guidNode = xmlDocumentRow.SelectSingleNode(type + "/guid");
+            var guid = guidNode != null ? guidNode.InnerText : null;
+            guidNode?.ParentNode?.RemoveChild(guidNode);
+            return guid;
         }
 
         /// <summary>
@@ -293,9 +293,9 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
         /// Sets the parent on the passed object itself before posting it; a null parent is left out
         /// of the body, so the category is created at the top level.
         /// </summary>
-        private ProductCategory CreateCategory(ProductCategory category, string rootCategoryId)
+        private ProductCategory CreateCategory(ProductCategory category, string parentCategoryId)
         {
-            category.parent = rootCategoryId;
+            category.parent = parentCategoryId;
             return categoryFactory.Post(Credentials.User, Credentials.Password, category);
         }
 

@@ -70,12 +70,12 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
             {
                 // Processes packages until the integrator returns no rows, so it can make several
                 // round trips even when nothing is left to send.
-                var isPackageAvaliable = true;
+                var isPackageAvailable = true;
                 var ordersReturned = 0;
                 var counter = 0;
                 var lastId = 0;
 
-                while(isPackageAvaliable)
+                while(isPackageAvailable)
                 {
 
                     // Each package gets its own session and transaction, so tasks deleted for
@@ -148,7 +148,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                             }
                             // The loop ends only on an empty or missing package; a full package of
                             // 100 always triggers another request starting after lastId.
-                            if (rows == null || rows.Count == 0) isPackageAvaliable = false;
+                            if (rows == null || rows.Count == 0) isPackageAvailable = false;
 
                             // The system row is fetched again inside the new session, because task
                             // deletion must run on a row owned by that session.

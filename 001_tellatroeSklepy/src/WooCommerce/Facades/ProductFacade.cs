@@ -131,10 +131,10 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                                         }
                                     }
 
-                                    Product result2;
+                                    Product addedProduct;
                                     try
                                     {
-                                        result2 = productFactory.Post(Credentials.User, Credentials.Password, toPost);
+                                        addedProduct = productFactory.Post(Credentials.User, Credentials.Password, toPost);
                                     }
                                     catch (Exception e) when (e.Message.Contains("product_invalid_sku"))
                                     {
@@ -150,7 +150,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                                         SystemZewn = System.Symbol,
                                         Tabela = "Towary",
                                         Zapis = guid,
-                                        ZapisZewn = result2.id
+                                        ZapisZewn = addedProduct.id
                                     });
                                     result.Completed++;
                                 }
