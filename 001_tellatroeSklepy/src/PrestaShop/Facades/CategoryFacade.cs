@@ -45,14 +45,14 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
         /// </summary>
         public ResultCounter UpdateCategories()
         {
-            var counter = true;
+            var keepReading = true;
             var result = new ResultCounter();
             var comparer = new ResultComparer();
 
             var paramLastCount = 0;
             var lastId = 0;
 
-            while (counter)
+            while (keepReading)
             {
                 var rowCount = 0;
 
@@ -73,11 +73,11 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                             RowCount = 1,
                             LastId = lastId
                         };
-                        var rows = Integrator.Get(session, getParameters);
+                        var resultXml = Integrator.Get(session, getParameters);
                         // Returning here ends the whole update without deleting the sync tasks or
                         // committing this pass's transaction.
-                        if (comparer.IsTheSame(rows)) return result;
-                        var document = XmlDocumentCreator.Create(rows);
+                        if (comparer.IsTheSame(resultXml)) return result;
+                        var document = XmlDocumentCreator.Create(resultXml);
                         XmlHelper.CheckForErrors(document, IntegratorAction.Get);
                         var xmlNodeList = document.SelectNodes("GetResult/Rows/Row/Xml")?.Cast<XmlNode>().ToList();
                         var guid = string.Empty;
@@ -85,7 +85,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
 
                         // An empty page still runs the task cleanup and commit below before the
                         // loop ends.
-                        if (xmlNodeList == null || xmlNodeList.Count == 0) counter = false;
+                        if (xmlNodeList == null || xmlNodeList.Count == 0) keepReading = false;
                         if (xmlNodeList != null)
                         {
                             // The cursor is moved before the rows are processed, so a row that
@@ -122,9 +122,9 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                                     // The shop's default language id names the root category if
                                     // one has to be created; First throws when the configuration
                                     // is missing, which counts this row as interrupted.
-                                    var internalId = long.Parse(configs.First().value);
+                                    var defaultLanguageId = long.Parse(configs.First().value);
 
-                                    var prestaCategories = GetPrestaCategories(internalId);
+                                    var prestaCategories = GetPrestaCategories(defaultLanguageId);
 
                                     var tree = new CategoryTree(prestaCategories);
 
@@ -305,10 +305,10 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                             }
                         }
 
-                        var environment = (SystemZewnESklep) session[System];
+                        var sessionSystem = (SystemZewnESklep) session[System];
 
 
-                        TaskActions.DeleteSynchronizationTasks(environment, new List<ZadanieSynchronizacji>
+                        TaskActions.DeleteSynchronizationTasks(sessionSystem, new List<ZadanieSynchronizacji>
                         {
                             new ZadanieSynchronizacji
                             {

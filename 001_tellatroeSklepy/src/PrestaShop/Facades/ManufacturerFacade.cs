@@ -74,10 +74,10 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                             RowCount = 1,
                             LastId = lastId
                         };
-                        var rows = Integrator.Get(session, getParameters);
+                        var resultXml = Integrator.Get(session, getParameters);
                         // Returning here skips task deletion and the commit for this pass.
-                        if (comparer.IsTheSame(rows)) return result;
-                        var document = XmlDocumentCreator.Create(rows);
+                        if (comparer.IsTheSame(resultXml)) return result;
+                        var document = XmlDocumentCreator.Create(resultXml);
                         XmlHelper.CheckForErrors(document, IntegratorAction.Get);
                         var xmlNodeList = document.SelectNodes("GetResult/Rows/Row/Xml")?.Cast<XmlNode>().ToList();
 
@@ -115,7 +115,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                                         // existing id is just kept.
                                         if ( !manufacturer.id.HasValue )
                                         {
-                                            var addManufacturer = _manufacturerFactory.Add(manufacturer);
+                                            var addedManufacturer = _manufacturerFactory.Add(manufacturer);
                                             var sysElement = System.ElementySysZewn.FirstOrDefault(e =>
                                                 e.Element is DictionaryItem
                                                 && e.ID == manufacturer.Internal.Id
@@ -124,8 +124,8 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                                             // exception that follows marks the row interrupted
                                             // after the shop manufacturer was already added.
                                             var elem = (ElemSysZewn)session[sysElement];
-                                            elem.ElementZewn = addManufacturer.id.ToString();
-                                            addedManufacturers.Add( addManufacturer.id.Value );
+                                            elem.ElementZewn = addedManufacturer.id.ToString();
+                                            addedManufacturers.Add( addedManufacturer.id.Value );
                                         }
                                         else
                                         {
@@ -151,9 +151,9 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
 
                         // Task cleanup and commit run on every pass, including the final empty
                         // one.
-                        var environment = (SystemZewnESklep) session[System];
+                        var sessionSystem = (SystemZewnESklep) session[System];
 
-                        TaskActions.DeleteSynchronizationTasks(environment, new List<ZadanieSynchronizacji>
+                        TaskActions.DeleteSynchronizationTasks(sessionSystem, new List<ZadanieSynchronizacji>
                         {
                             new ZadanieSynchronizacji
                             {

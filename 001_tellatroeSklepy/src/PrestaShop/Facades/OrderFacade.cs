@@ -103,17 +103,17 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
             // and parcel locker. GetAddress and GetCustomer throw ArgumentNullException when the
             // id is null.
             models = orders.Select(item => new { item, invoiceAddress = GetAddress(item.id_address_invoice) })
-				.Select(a => new { a, customer = GetCustomer(a.item.id_customer) })
-				.Select(a => new { a, deliveryAddress = GetAddress(a.a.item.id_address_delivery) })
-				.Select(a => new { a, paczkomatPoint = GetPaczkomatPoint(a.a.a.item.id) })
-				.Select(a => new DownloadOrderRequestModel
+				.Select(withInvoice => new { withInvoice, customer = GetCustomer(withInvoice.item.id_customer) })
+				.Select(withCustomer => new { withCustomer, deliveryAddress = GetAddress(withCustomer.withInvoice.item.id_address_delivery) })
+				.Select(withDelivery => new { withDelivery, paczkomatPoint = GetPaczkomatPoint(withDelivery.withCustomer.withInvoice.item.id) })
+				.Select(withPoint => new DownloadOrderRequestModel
 				{
-					DeliveryAddress = a.a.deliveryAddress,
-					Customer = a.a.a.customer,
-					CustomerIsGuest = a.a.a.customer.is_guest == 1,
-					InvoiceAddress = a.a.a.a.invoiceAddress,
-					Order = a.a.a.a.item,
-					ParcelLocker = a.paczkomatPoint
+					DeliveryAddress = withPoint.withDelivery.deliveryAddress,
+					Customer = withPoint.withDelivery.withCustomer.customer,
+					CustomerIsGuest = withPoint.withDelivery.withCustomer.customer.is_guest == 1,
+					InvoiceAddress = withPoint.withDelivery.withCustomer.withInvoice.invoiceAddress,
+					Order = withPoint.withDelivery.withCustomer.withInvoice.item,
+					ParcelLocker = withPoint.paczkomatPoint
 				}).ToList();
 
 			// serializacja
@@ -211,12 +211,12 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
 
 									// Make sure to write all writer content
 									writer.Flush();
-									var rssXeroxResponse = new RestSharp.RestResponse { Content = sw.GetStringBuilder().ToString() };
+									var response = new RestSharp.RestResponse { Content = sw.GetStringBuilder().ToString() };
 
 									var deserializer = new RestSharp.Deserializers.XmlDeserializer();
 									// The serialized XML is wrapped in a RestResponse only so that
 									// the RestSharp XmlDeserializer can map it onto order_carrier.
-									deserializedCarrier = deserializer.Deserialize<order_carrier>(rssXeroxResponse);
+									deserializedCarrier = deserializer.Deserialize<order_carrier>(response);
 								}
 
 								var filter = new Dictionary<string, string> { { "id_order", deserializedCarrier.id_order } };
@@ -359,13 +359,13 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
 
 		private List<string> UpdateOrdersDetails()
 		{
-			var moreRecods = true;
+			var moreRecords = true;
 
 			var updatedOrderIds = new List<string>();
 
 			var packageCount = 0;
 			var lastId = 0;
-			while (moreRecods)
+			while (moreRecords)
 			{
 				using (var session = this.System.Session.Login.CreateSession())
 				{
@@ -507,7 +507,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
 							}
 						}
 
-						if (nodesResult == null || nodesResult.Count == 0) moreRecods = false;
+						if (nodesResult == null || nodesResult.Count == 0) moreRecords = false;
 
 						SystemZewnESklep systemySesji = (SystemZewnESklep)session[this.System];
 						TaskActions.DeleteSynchronizationTasks(systemySesji, synchronizationTasks);
@@ -527,12 +527,12 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
 		private List<string> UpdateOrdersStatus()
 		{
 			// aktualizacja statusu zamówienia
-			var moreRecods = true;
+			var moreRecords = true;
 			var updatedOrderIds = new List<string>();
 
 			var packageCount = 0;
 			int lastId = 0;
-			while (moreRecods)
+			while (moreRecords)
 			{
 				using (var session = this.System.Session.Login.CreateSession())
 				{
@@ -602,7 +602,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
 							}
 						}
 
-						if (nodesResult == null || nodesResult.Count == 0) moreRecods = false;
+						if (nodesResult == null || nodesResult.Count == 0) moreRecords = false;
 
 						SystemZewnESklep systemySesji = (SystemZewnESklep)session[this.System];
 						TaskActions.DeleteSynchronizationTasks(systemySesji, synchronizationTasks);

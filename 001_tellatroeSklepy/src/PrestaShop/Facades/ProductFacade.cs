@@ -123,8 +123,8 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                                         }
                                     }
 
-                                    var restClient = new XmlDeserializer();
-                                    product product = restClient.Deserialize<product>(response);                                     
+                                    var deserializer = new XmlDeserializer();
+                                    product product = deserializer.Deserialize<product>(response);                                     
 
                                     // The first associated category becomes the default category.
                                     // A product with no categories throws here, and that item is
@@ -373,8 +373,8 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                             RowCount = 100,
                             LastId = lastId
                         };
-                        string result1 = Integrator.Get(session, getParams);
-                        XmlDocument xmlDocument = XmlDocumentCreator.Create(result1);
+                        string resultData = Integrator.Get(session, getParams);
+                        XmlDocument xmlDocument = XmlDocumentCreator.Create(resultData);
                         XmlHelper.CheckForErrors(xmlDocument, IntegratorAction.Get);
                         var nodes = xmlDocument.SelectNodes("GetResult/Rows/Row/Xml")?.Cast<XmlNode>().ToList();
                         List<ZadanieSynchronizacji> synchronizationTasks = new List<ZadanieSynchronizacji>();
@@ -622,11 +622,11 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                                 {
                                     throw new global::System.Exception(ExceptionHelper.ModifyExceptionWhenWrongCredentials(e));
                                 }
-                                List<stock_available> stockAvalilableList = _stockAvailableFactory.GetByFilter(new Dictionary<string, string>() {{ "id_product", parentProduct.id.ToString() } }, string.Empty, string.Empty);
+                                List<stock_available> stockAvailableList = _stockAvailableFactory.GetByFilter(new Dictionary<string, string>() {{ "id_product", parentProduct.id.ToString() } }, string.Empty, string.Empty);
                                 // A nonzero id_product_attribute selects the combination's record,
                                 // and 0 selects the product-level record. First throws if the shop
                                 // has no such record.
-                                stock_available stockAvailableOnList = stockAvailable.id_product_attribute != 0 ? stockAvalilableList.First(x => x.id_product_attribute == stockAvailable.id_product_attribute) : stockAvalilableList.First(x => x.id_product_attribute == 0);
+                                stock_available stockAvailableOnList = stockAvailable.id_product_attribute != 0 ? stockAvailableList.First(x => x.id_product_attribute == stockAvailable.id_product_attribute) : stockAvailableList.First(x => x.id_product_attribute == 0);
                                 stockAvailableOnList.depends_on_stock = stockAvailable.depends_on_stock;
                                 stockAvailableOnList.out_of_stock = stockAvailable.out_of_stock;
                                 stockAvailableOnList.quantity = stockAvailable.quantity;
@@ -776,8 +776,8 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                                         }
                                     }
 
-                                    var restClient = new XmlDeserializer();
-                                    product modifiedProduct = restClient.Deserialize<product>(response);
+                                    var deserializer = new XmlDeserializer();
+                                    product modifiedProduct = deserializer.Deserialize<product>(response);
 
                                     product product;
                                     try
@@ -936,8 +936,8 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                             }
                         }
 
-                        var restClient = new XmlDeserializer();
-                        product_feature productFeature = restClient.Deserialize<product_feature>(response);
+                        var deserializer = new XmlDeserializer();
+                        product_feature productFeature = deserializer.Deserialize<product_feature>(response);
                         var addedProductFeature = _productFeatureFactory.Add(productFeature);
                         // A null result from Add leaves the task pending without any error being
                         // logged.
