@@ -58,7 +58,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
 
                 paramLastCount++;
 
-                using (Session session = ((Row) System).Session.Login.CreateSession())
+                using (Session session = System.Session.Login.CreateSession())
                 {
                     using (ITransaction transaction = session.Logout(true))
                     {

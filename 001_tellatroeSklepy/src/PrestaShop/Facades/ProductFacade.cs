@@ -520,7 +520,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
                                         Akcja = "UpdateImages",
                                         SystemZewn = System.Symbol,
                                         Tabela = "Towary",
-                                        Zapis = guid.ToString(),
+                                        Zapis = guid,
                                         ZapisZewn = "0"
                                     });
 

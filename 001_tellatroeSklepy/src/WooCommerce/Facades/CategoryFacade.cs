@@ -217,14 +217,14 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
 
                         // The synchronization task for this system is removed before commit, on
                         // every pass and not only the last one.
-                        var sessionSystem = (SystemZewnESklep)session[(GuidedRow)this.System];
+                        var sessionSystem = (SystemZewnESklep)session[this.System];
                         TaskActions.DeleteSynchronizationTasks(sessionSystem, new List<ZadanieSynchronizacji>() {
                             new ZadanieSynchronizacji()
                             {
                                 Akcja = @"UpdateProductGroups",
                                 SystemZewn = System.Symbol,
                                 Tabela = @"SystemyZewn",
-                                Zapis = ((GuidedRow)this.System).Guid.ToString()
+                                Zapis = this.System.Guid.ToString()
                             }});
 
                         transaction.Commit();

@@ -35,7 +35,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                 var xmlOrders = XmlHelper.SerializeToXml(orders);
                 // Logout(true) opens an editing transaction; nothing the integrator imports is
                 // kept unless CheckForErrors passes and Commit is reached.
-                using (ITransaction t = ((Row)this.System).Session.Logout(true))
+                using (ITransaction t = this.System.Session.Logout(true))
                 {
                     UpdateParams updateParams = new UpdateParams()
                     {
@@ -46,7 +46,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                         Data = XmlHelper.CreateUpdateParamsData(xmlOrders)
                     };
 
-                    var result = Integrator.Update(((Row)this.System).Session, updateParams);
+                    var result = Integrator.Update(this.System.Session, updateParams);
                     var doc = XmlDocumentCreator.Create(result);
                     XmlHelper.CheckForErrors(doc, IntegratorAction.Update);
 
@@ -80,7 +80,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
 
                     // Each package gets its own session and transaction, so tasks deleted for
                     // earlier packages stay saved if a later package fails.
-                    using (Session session = ((Row)this.System).Session.Login.CreateSession())
+                    using (Session session = this.System.Session.Login.CreateSession())
                     {
                         using (ITransaction t = session.Logout(true))
                         {
@@ -152,7 +152,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
 
                             // The system row is fetched again inside the new session, because task
                             // deletion must run on a row owned by that session.
-                            var sysZewn = (SystemZewnESklep)session[(GuidedRow)this.System];
+                            var sysZewn = (SystemZewnESklep)session[this.System];
                             TaskActions.DeleteSynchronizationTasks(sysZewn, synchronizationTasks);
 
                             t.Commit();
