@@ -278,7 +278,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
         /// </summary>
         private GetParams CreateParams(bool detailsUpdate, int lastId)
         {
-			var getParams = new GetParams
+			return new GetParams
 			{
 				SchemaName = "Presta_Orders_Upload",
 				ExternalSystem = this.System.Symbol,
@@ -289,8 +289,6 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
 				RowCount = 100,
 				LastId = lastId
 			};
-
-			return getParams;
         }
 		/// <summary>
 		/// The field names are lowercase because they must match the XML element names used for

@@ -44,11 +44,10 @@ namespace tellatro.e_Sklepy.WooCommerce.Factories
         {
             // Example: entityId 12 and variationId 34 give products/12/variations/34.
             var resourceName = !isVariation ? $"{EntityName}/{entityId}" : $"{EntityName}/{entityId}/variations/{variationId}";
-            var request = new RestRequest(resourceName, Method.PUT)
+            return new RestRequest(resourceName, Method.PUT)
             {
                 RequestFormat = DataFormat.Json
             };
-            return request;
         }
     }
 }

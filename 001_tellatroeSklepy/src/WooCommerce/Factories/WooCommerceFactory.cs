@@ -70,8 +70,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Factories
 
             }
             // On success the body is parsed with Newtonsoft.Json, not RestSharp's deserializer.
-            var json = JsonConvert.DeserializeObject<T>(response.Content);
-            return json;
+            return JsonConvert.DeserializeObject<T>(response.Content);
         }
 
         private void Log(bool request, string payload)

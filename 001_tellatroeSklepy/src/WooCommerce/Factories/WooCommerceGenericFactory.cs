@@ -51,8 +51,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Factories
         /// </summary>
         public List<T> GetAll(int page, int pageSize, string consumerKey, string consumerSecret, Dictionary<string, List<string>> filters = null)
         {
-            var wynik = SpecifiedGet<List<T>>(consumerKey, consumerSecret, filters, per_page: pageSize, page: page);
-            return wynik;
+            return SpecifiedGet<List<T>>(consumerKey, consumerSecret, filters, per_page: pageSize, page: page);
         }
 
         public T Get(string consumerKey, string consumerSecret, Dictionary<string, List<string>> filters = null, int limit = 50, int page = 1)

@@ -72,9 +72,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Factories
                     restResponse.StatusCode, restResponse.ErrorException);
             }
 
-            var responseObject = JsonConvert.DeserializeObject<T>(restResponse.Content);
-
-            return responseObject;
+            return JsonConvert.DeserializeObject<T>(restResponse.Content);
         }
 
         /// <summary>
