@@ -49,12 +49,12 @@ namespace tellatro.e_Sklepy.PrestaShop
         #region UpdateOrders()
         public override int UpdateOrders()
         {
-            var x = _orderFacade.UpdateShipmentInfo();
-            var z = _orderFacade.UpdateOrders();
+            var shipmentOrderIds = _orderFacade.UpdateShipmentInfo();
+            var updatedOrderIds = _orderFacade.UpdateOrders();
             // An order touched by both shipment and status updates is counted once. For example, 3
             // shipments plus 2 statuses with 1 order in common gives 4.
-            z.AddRange(x);
-            return z.Distinct().Count();
+            updatedOrderIds.AddRange(shipmentOrderIds);
+            return updatedOrderIds.Distinct().Count();
         }
         #endregion UpdateOrders()
         #region SendProducts()
@@ -105,10 +105,10 @@ namespace tellatro.e_Sklepy.PrestaShop
                 // Logs are written only when ZapisujLogi is set. Otherwise the log path is an
                 // empty string.
                 CategoryFactory factory = new CategoryFactory(Credentials.Server, Credentials.ApiKey, Credentials.Password, (config.ZapisujLogi ? config.ŚcieżkaDoPlikuZLogami : ""));
-                List<category> xml = factory.GetAll();
+                List<category> categories = factory.GetAll();
                 // Any non-null category list counts as a working connection. Any exception,
                 // including bad credentials, yields false.
-                return xml != null;
+                return categories != null;
             }
             catch
             {

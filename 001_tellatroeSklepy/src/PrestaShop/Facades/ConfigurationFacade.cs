@@ -28,9 +28,7 @@ namespace tellatro.e_Sklepy.PrestaShop.Facades
         {
             try
             {
-                var methods = _carrierFactory.GetAll();
-
-                return methods;
+                return _carrierFactory.GetAll();
             }
             catch (Exception e)
             {
