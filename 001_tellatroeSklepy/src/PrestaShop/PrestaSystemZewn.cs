@@ -28,8 +28,7 @@ namespace tellatro.e_Sklepy.PrestaShop
         #region PrestaSystemZewn(...)
         public PrestaSystemZewn(SystemZewnESklep system) : base(system)
         {
-            var ogolne = (CoreModule.ConfigNode.SystemZewnSettingsNode.OgolneLeaf) (system.Config);
-            Credentials = new PrestaCredentials(ogolne.Serwer.Trim('/') + "/api/", system.Config.KluczApi, string.Empty);
+            Credentials = new PrestaCredentials(system.Config.Serwer.Trim('/') + "/api/", system.Config.KluczApi, string.Empty);
             _categoryFacade = new CategoryFacade(Credentials, this.System);
             _productFacade = new ProductFacade(Credentials, this.System);
             _orderFacade = new OrderFacade(Credentials, this.System);
@@ -101,7 +100,7 @@ namespace tellatro.e_Sklepy.PrestaShop
         {
             try
             {
-                var config = (CoreModule.ConfigNode.SklepyInternetoweSettingsLeaf)CoreModule.GetInstance(this.System).Config.SklepyInternetoweSettings;
+                var config = CoreModule.GetInstance(this.System).Config.SklepyInternetoweSettings;
                 // Logs are written only when ZapisujLogi is set. Otherwise the log path is an
                 // empty string.
                 CategoryFactory factory = new CategoryFactory(Credentials.Server, Credentials.ApiKey, Credentials.Password, (config.ZapisujLogi ? config.ŚcieżkaDoPlikuZLogami : ""));
