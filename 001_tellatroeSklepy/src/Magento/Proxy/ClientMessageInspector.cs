@@ -56,18 +56,18 @@ namespace tellatro.e_Sklepy.Magento.Proxy
 
         private Message CreateMessage(string message, MessageVersion version, bool sending = true)
         {
-            string trimmedXML = string.Empty;
+            string rewrittenXml = string.Empty;
             // Outgoing messages move from the proxy's fixed address and view to the real shop;
             // incoming ones are mapped back so the proxy accepts them.
             if (sending)
-                trimmedXML = message.Replace("http://203.0.113.20/magento22/", Helper.MagentoUrl)
+                rewrittenXml = message.Replace("http://203.0.113.20/magento22/", Helper.MagentoUrl)
                     .Replace("/soap/default", "/soap/" + Helper.DefaultView);
             else
-                trimmedXML = message.Replace(Helper.MagentoUrl, "http://203.0.113.20/magento22/")
+                rewrittenXml = message.Replace(Helper.MagentoUrl, "http://203.0.113.20/magento22/")
                     .Replace("/soap/" + Helper.DefaultView, "/soap/default");
             var stream = new MemoryStream();
             var writer = new StreamWriter(stream);
-            writer.Write(trimmedXML);
+            writer.Write(rewrittenXml);
             writer.Flush();
             stream.Position = 0;
             XmlReader messageReader = XmlReader.Create(stream);
@@ -75,7 +75,7 @@ namespace tellatro.e_Sklepy.Magento.Proxy
             var msg = Message.CreateMessage(messageReader, int.MaxValue, version);
 
             if (saveLog)
-                Log(sending, trimmedXML);
+                Log(sending, rewrittenXml);
 
             return msg;
         }

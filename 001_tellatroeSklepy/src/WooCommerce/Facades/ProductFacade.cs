@@ -610,13 +610,13 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                             var deserializer = new RestSharp.Deserializers.XmlDeserializer();
                             var attrToPost = deserializer.Deserialize<Model.Products.ProductAttribute>(fakedRestSharpResponse);
 
-                            var resultAttr = productAttributeFactory.Post<Model.Products.ProductAttribute>(Credentials.User, Credentials.Password, attrToPost);
+                            var addedAttribute = productAttributeFactory.Post<Model.Products.ProductAttribute>(Credentials.User, Credentials.Password, attrToPost);
 
                             // Terms are posted under the new attribute's id, so the attribute has to
                             // be created first.
                             foreach (var term in attrToPost.Terms)
                             {
-                                productAttributeTermFactory.Post(Credentials.User, Credentials.Password, resultAttr.id.Value, term);
+                                productAttributeTermFactory.Post(Credentials.User, Credentials.Password, addedAttribute.id.Value, term);
                             }
 
                             synchronizationTasks.Add(new ZadanieSynchronizacji
@@ -625,7 +625,7 @@ namespace tellatro.e_Sklepy.WooCommerce.Facades
                                 SystemZewn = System.Symbol,
                                 Tabela = "FeatureDefs",
                                 Zapis = attrToPost.Guid.ToString(),
-                                ZapisZewn = resultAttr.id.ToString()
+                                ZapisZewn = addedAttribute.id.ToString()
                             });
                         }
                     }
