@@ -30,7 +30,7 @@ namespace tellatro.Integrator
             
             viewChanges.Condition = condition;
 
-            bool flag;
+            bool moreRows;
             // zmienna przechowująca wiersze do eksportu
             var list = new List<Row>();
             ChangeInfo last = null;
@@ -43,7 +43,7 @@ namespace tellatro.Integrator
                 var arrayList = new ArrayList();
 
                 Row[] tmpRows;
-                flag = viewChanges.GetNext(last, out tmpRows);
+                moreRows = viewChanges.GetNext(last, out tmpRows);
                 foreach (ChangeInfo changeInfo in tmpRows)
                 {
                     last = changeInfo;
@@ -71,11 +71,11 @@ namespace tellatro.Integrator
                     time = last.Time;
                     id = last.ID;
                 }
-                lastInfo = new LastInfo() {Date = time, Id = id, End = !flag};
+                lastInfo = new LastInfo() {Date = time, Id = id, End = !moreRows};
                 
                 // co 10 pętli sprawdzane jest, czy znaleziono wystarczająco rekordów - zabezpieczenie w przypadku, gdy 
                 // przetwarzamy miliony zmian, ale otrzymujemy 0 wierszy
-            } while (flag && list.Count < pars.RowCount && !Break(list.Count, pars.RowCount, counter));
+            } while (moreRows && list.Count < pars.RowCount && !Break(list.Count, pars.RowCount, counter));
 
             return list;
         }

@@ -27,7 +27,7 @@ namespace tellatro.Integrator
             view.LoadingRowsCount = pars.RowCount;
             view.Condition = condition;
             
-            bool flag = view.GetNext(RowFinder.Find(table, pars.LastId), out Row[] tmpRows);
+            bool moreRows = view.GetNext(RowFinder.Find(table, pars.LastId), out Row[] tmpRows);
             
             Row last = null;
             if (tmpRows.Length > 0)
@@ -38,7 +38,7 @@ namespace tellatro.Integrator
             lastInfo = new LastInfo()
                            {
                                Id = last?.ID ?? 0,
-                               End = !flag
+                               End = !moreRows
                            };
             return tmpRows;
         }

@@ -50,7 +50,7 @@ namespace tellatro.Integrator
                 view.Condition = new FieldCondition.Equal("Akcja", pars.ActionName);
             }
             view.LoadingRowsCount = pars.RowCount;
-            bool flag;
+            bool moreRows;
 
             var list = new List<Row>();
             
@@ -65,7 +65,7 @@ namespace tellatro.Integrator
             {
                 counter++;
 
-                flag = view.GetNext(last, out Row[] tmpRows);
+                moreRows = view.GetNext(last, out Row[] tmpRows);
                 var guidId = tmpRows.OfType<ZadanieZewnSynch>()
                                     .ToLookup(x => x.Zapis, x => x.ID)
                                     .ToDictionary(x => x.Key, x => x.Min());
@@ -82,10 +82,10 @@ namespace tellatro.Integrator
                 lastInfo = new LastInfo()
                 {
                     Id = last?.ID ?? 0,
-                    End = !flag
+                    End = !moreRows
                 };
 
-            } while (flag && list.Count < pars.RowCount && !Break(list.Count, pars.RowCount, counter));
+            } while (moreRows && list.Count < pars.RowCount && !Break(list.Count, pars.RowCount, counter));
             return list;
         }
 
