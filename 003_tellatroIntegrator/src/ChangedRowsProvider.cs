@@ -40,17 +40,17 @@ namespace tellatro.Integrator
             {
                 counter++;
 
-                var arrayList = new ArrayList();
+                var sourceGuids = new ArrayList();
 
                 Row[] tmpRows;
                 moreRows = viewChanges.GetNext(last, out tmpRows);
                 foreach (ChangeInfo changeInfo in tmpRows)
                 {
                     last = changeInfo;
-                    arrayList.Add(changeInfo.SourceGuid);
+                    sourceGuids.Add(changeInfo.SourceGuid);
                 }
 
-                RowCondition conditionGuid = new FieldCondition.In("Guid", arrayList.ToArray());
+                RowCondition conditionGuid = new FieldCondition.In("Guid", sourceGuids.ToArray());
                 conditionGuid &= string.IsNullOrEmpty(pars.Condition) ? RowCondition.Empty : RowCondition.Compile(pars.Condition);
                 var viewSource = session.Tables[pars.TableName, true].PrimaryKey.CreateView();
                 viewSource.Condition = conditionGuid;

@@ -22,9 +22,9 @@ namespace tellatro.Integrator
                     return null;
                 }
 
-                if (Guid.TryParse(pars.ExternalSystem, out Guid groupIdFirst))
+                if (Guid.TryParse(pars.ExternalSystem, out Guid systemZewnGuid))
                 {
-                    return module.SystemyZewn[groupIdFirst];   
+                    return module.SystemyZewn[systemZewnGuid];   
                 }
 
                 return apiKeyRequired
@@ -73,10 +73,10 @@ namespace tellatro.Integrator
                 {
                     last = tmpRows[tmpRows.Length - 1] as ZadanieZewnSynch;
 
-                    var view2 = session.Tables[pars.TableName, true].PrimaryKey.CreateView();
-                    view2.Condition = (string.IsNullOrEmpty(pars.Condition) ? RowCondition.Empty : RowCondition.Compile(pars.Condition)) & guidId.Keys
+                    var sourceView = session.Tables[pars.TableName, true].PrimaryKey.CreateView();
+                    sourceView.Condition = (string.IsNullOrEmpty(pars.Condition) ? RowCondition.Empty : RowCondition.Compile(pars.Condition)) & guidId.Keys
                         .Aggregate(RowCondition.Empty, (x, y) => x | new FieldCondition.Equal("Guid", y));
-                    list.AddRange(view2.OrderBy(x => guidId[x.GetGuidedRoot().Guid]));
+                    list.AddRange(sourceView.OrderBy(x => guidId[x.GetGuidedRoot().Guid]));
                 }
                 
                 lastInfo = new LastInfo()
