@@ -50,12 +50,12 @@ namespace tellatro.Integrator
                     }
                 }
 
-                int num = 0;
+                int rowNo = 0;
 
                 // An error on one row is recorded on that row and the loop goes on to the next.
                 foreach (var xmlFormattedData in rows)
                 {
-                    num++;
+                    rowNo++;
 
                     int id = 0;
                     Guid guid = Guid.Empty;
@@ -178,7 +178,7 @@ namespace tellatro.Integrator
 
                     result.AddUpdatInfo(new UpdateInfo()
                     {
-                        No = num,
+                        No = rowNo,
                         ID = id,
                         Guid = guid.ToString(),
                         Metadata = new Metadata() {Identyfikator = identyfikator},
