@@ -28,7 +28,7 @@ namespace tellatro.Integrator
             {
                 // Only an unblocked Integracja schema whose name and table both match is used; the
                 // first match wins.
-                var schemaDefinition = ((CoreModule.DefXmlNagTable)CoreModule.GetInstance(Session).DefsXmlNag).WgSelektor[
+                var schemaDefinition = CoreModule.GetInstance(Session).DefsXmlNag.WgSelektor[
                         SelektorDefXml.Integracja]
                     .Cast<DefXmlNagIntegrator>()
                     .FirstOrDefault(n => n.Nazwa == pars.SchemaName && n.TableName == pars.TableName && !n.Blokada);
@@ -75,14 +75,14 @@ namespace tellatro.Integrator
                         // one row in another's save.
                         using (Session session = Session.Login.CreateSession(false, false))
                         {
-                            using (var transaction = ((Session)session).Logout(true))
+                            using (var transaction = session.Logout(true))
                             {
                                 if (xmlFormattedData is string s)
                                 {
                                     // The schema is taken again from the new session so the import
                                     // runs against that session's rows.
                                     schemaDefinition =
-                                        ((Session)session)[schemaDefinition] as DefXmlNagIntegrator;
+                                        session[schemaDefinition] as DefXmlNagIntegrator;
                                     var bytes = Encoding.UTF8.GetBytes(s);
                                     var calc = schemaDefinition.GetPropertyCalculator(
                                         schemaDefinition.DefXmlElemRoot);
@@ -134,7 +134,7 @@ namespace tellatro.Integrator
                             if (!string.IsNullOrWhiteSpace(pars.ResultSchemaName))
                             {
                                 var schemaResultDefinition =
-                                    ((CoreModule.DefXmlNagTable)CoreModule.GetInstance(Session).DefsXmlNag).WgSelektor[
+                                    CoreModule.GetInstance(Session).DefsXmlNag.WgSelektor[
                                             SelektorDefXml.Integracja]
                                         .Cast<DefXmlNagIntegrator>()
                                         .FirstOrDefault(n =>
