@@ -132,7 +132,7 @@ namespace tellatro.Integrator.Exchange
         {
           { "Tabela", () => impDef.Tabela },
           { "Zapis", () => metadataNode?["Identyfikator"]?.InnerText },
-          { "ZapisZewn", () => t(resultRowNode["Guid"]?.InnerText) },
+          { "ZapisZewn", () => GuidOrEmpty(resultRowNode["Guid"]?.InnerText) },
           { "Akcja", () => impDef.Akcja },
           { "SystemZewn", () => elemSysZewn.SystemZewn.Config.KluczApi }
         };
@@ -286,7 +286,7 @@ namespace tellatro.Integrator.Exchange
     /// Returns the Guid in standard form, or an empty string when the text is not a Guid or is all
     /// zeros.
     /// </summary>
-    internal static string t(string innerText)
+    internal static string GuidOrEmpty(string innerText)
     {
       Guid res;
       return Guid.TryParse(innerText, out res) && res != Guid.Empty ? $"{res}" : string.Empty;
