@@ -212,7 +212,7 @@ namespace tellatro.Integrator.Exchange
         // external system.
         if ("ZadaniaZewnSynch".Equals(invokeParams.MethodArgs["TableName"]))
         {
-          invokeParams.MethodArgs["Search"] = 1;
+          invokeParams.MethodArgs["Search"] = IntegratorSearch.Condition;
           invokeParams.MethodArgs["Condition"] = "Akcja = '" + impDef.Akcja +
                                                  "' && SystemZewn.Guid = '" +
                                                  elemSysZewn.SystemZewn.Config.KluczApi + "'";
