@@ -19,7 +19,7 @@ namespace tellatro.Integrator
 
         public object ConvertGet(Session session, IList rows, bool shouldCheckRestrictions)
         {
-            var result = new GetResult(rows)
+            return new GetResult(rows)
                                    {
                                        LastRow = new LastInfo
                                        {
@@ -28,7 +28,6 @@ namespace tellatro.Integrator
                                            End = _lastInfo.End
                                        }
                                    };
-            return result;
         }
 
         public object ConvertUpdate(Session session, IList rows, bool shouldCheckRestrictions)

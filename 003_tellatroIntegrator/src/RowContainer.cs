@@ -60,8 +60,7 @@ namespace tellatro.Integrator
                 }
                 else
                 {
-                    var cleared = StringExtensions.RemoveFirstLines(entry, 1);
-                    writer.WriteRaw(cleared);
+                    writer.WriteRaw(StringExtensions.RemoveFirstLines(entry, 1));
                 }
 
                 writer.WriteEndElement();

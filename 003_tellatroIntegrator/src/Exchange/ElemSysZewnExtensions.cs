@@ -180,8 +180,7 @@ namespace tellatro.Integrator.Exchange
         UpdateMethod tryUpdate,
         XmlDocument @in, ref bool eot, out XmlDocument @out)
       {
-        var result = transform(@in);
-        var exceptions = tryUpdate(result, ref eot, out @out);
+        var exceptions = tryUpdate(transform(@in), ref eot, out @out);
         if (!eot)
         {
           exceptions.AddRange(UpdateResultOk(@out));
