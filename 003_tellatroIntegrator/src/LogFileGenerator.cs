@@ -47,9 +47,9 @@ namespace tellatro.Integrator
             ns.Add(string.Empty, string.Empty);
             var serializer = new XmlSerializer(result.GetType());
             var builder = new StringBuilder();
-            var sw = XmlWriter.Create(builder, new XmlWriterSettings(){Indent=true});
-            serializer.Serialize(sw, result, ns);
-            sw.Flush();
+            var xmlWriter = XmlWriter.Create(builder, new XmlWriterSettings(){Indent=true});
+            serializer.Serialize(xmlWriter, result, ns);
+            xmlWriter.Flush();
             return builder.ToString();
         }
 
