@@ -128,7 +128,7 @@ namespace Tellatro.ImportyKsiegowe.ImportItems
 
                 if (euVat != EuVat)
                     ImportContext.WriteLog(
-                        "Ostrzeżenie - kontrahent o kodzie {0} posiada inny EuVAT {1} niz w pliku importowym {2} (NIP:{3})", new object[] { kontrahent.Kod, euVat, EuVat, Nip });
+                        "Ostrzeżenie - kontrahent o kodzie {0} posiada inny EuVAT {1} niz w pliku importowym {2} (NIP:{3})", kontrahent.Kod, euVat, EuVat, Nip);
             }
             else if (EuVat != "")
             {
@@ -181,7 +181,7 @@ namespace Tellatro.ImportyKsiegowe.ImportItems
                         else
                         {
                             ImportContext.WriteLog(
-                            "Ostrzeżenie - Podczas dodawania kontrahenta {0} NIP:{1} EuVAT:{2}{4} znaleziono w bazie rekordy o identycznym EuVAT: {3}", new object[] { Kod, Nip, EuVat, nKontrahent.Kod, postInfo });
+                            "Ostrzeżenie - Podczas dodawania kontrahenta {0} NIP:{1} EuVAT:{2}{4} znaleziono w bazie rekordy o identycznym EuVAT: {3}", Kod, Nip, EuVat, nKontrahent.Kod, postInfo);
                         }
                     }
                 }

@@ -105,7 +105,7 @@ namespace Tellatro.ImportyKsiegowe.ImportItems
             // skips the line, even if net or VAT is non-zero.
             if (this.Brutto == decimal.Zero)
             {
-                ImportContext.WriteLog("Ostrzeżenie - dokument {0} z dnia {1} posiada zerowe kwoty w stawce {2}{3}", new object[] { ewidencja.NumerDokumentu, ewidencja.DataDokumentu, Stawka, KodKrajuVAT });
+                ImportContext.WriteLog("Ostrzeżenie - dokument {0} z dnia {1} posiada zerowe kwoty w stawce {2}{3}", ewidencja.NumerDokumentu, ewidencja.DataDokumentu, Stawka, KodKrajuVAT);
                 return null;
             }
 
@@ -131,7 +131,7 @@ namespace Tellatro.ImportyKsiegowe.ImportItems
             if (this.Stawka == decimal.Zero && this.Status == (int)StatusStawkiVat.Zwolniona)
             {
                 this.Status = (int)StatusStawkiVat.Opodatkowana;
-                ImportContext.WriteLog("Ostrzeżenie - dokonano automatycznie zmiany stawki VAT z: 0% zaniżona na: 0% opodatkowana.", new object[0]);
+                ImportContext.WriteLog("Ostrzeżenie - dokonano automatycznie zmiany stawki VAT z: 0% zaniżona na: 0% opodatkowana.");
             }
 
             // The rate is passed as a fraction: 23 becomes 0.23.
