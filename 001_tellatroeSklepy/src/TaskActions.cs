@@ -220,7 +220,6 @@ namespace tellatro.e_Sklepy
         /// </summary>
         public static void DeleteSynchronizationTasks(SystemZewnESklep eSklep, List<ZadanieSynchronizacji> synchronisationTasks)
         {
-            string response = string.Empty;
             string parameters = XmlHelper.CreateDeleteTaskRequest(synchronisationTasks);
          
             var updateParameters = new UpdateParams
@@ -230,7 +229,7 @@ namespace tellatro.e_Sklepy
                 SchemaName = GetSchemaName(eSklep.Config.Rodzaj),
                 TableName = "ZadaniaZewnSynch"
             };
-            var deleteTaskResponse = Integrator.Update(eSklep.Session, updateParameters);
+            Integrator.Update(eSklep.Session, updateParameters);
         }
         /// <summary>
         /// Maps the shop type to its after-sync schema name; other types throw

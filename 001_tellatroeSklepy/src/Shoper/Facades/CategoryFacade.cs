@@ -136,7 +136,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                     // Called only for its side effect of setting Level, which the
                                     // ordering below needs so parents are created before their
                                     // children.
-                                    var flatCategories = FillRecursive(categories);
+                                    FillRecursive(categories);
 
                                     foreach (CategoryProxy categoryProxy in categories.OrderBy(c => c.Level))
                                     {

@@ -132,7 +132,7 @@ namespace tellatro.e_Sklepy.Shoper.Facades
                                 var parcel = XmlHelper.Deserialize<Parcel>(xmlResult);
                                 try
                                 {
-                                    var postResult = parcelFactory.Post<int>(accessToken.AccessToken, parcel);
+                                    parcelFactory.Post<int>(accessToken.AccessToken, parcel);
                                 }
                                 catch (Exception e)
                                 {
