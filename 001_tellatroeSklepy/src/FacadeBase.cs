@@ -14,8 +14,8 @@ namespace tellatro.e_Sklepy
             var coreModule = CoreModule.GetInstance(system.Session);
             Credentials = credentials;
             System = system;
-            LogPath = ((CoreModule.ConfigNode.SklepyInternetoweSettingsLeaf)coreModule.Config.SklepyInternetoweSettings).ZapisujLogi
-                ? ((CoreModule.ConfigNode.SklepyInternetoweSettingsLeaf)coreModule.Config.SklepyInternetoweSettings).ŚcieżkaDoPlikuZLogami
+            LogPath = coreModule.Config.SklepyInternetoweSettings.ZapisujLogi
+                ? coreModule.Config.SklepyInternetoweSettings.ŚcieżkaDoPlikuZLogami
                 : string.Empty;
         }
 
